@@ -1,4 +1,3 @@
-using GameDataEnum;
 using UnityEngine;
 
 /// <summary>

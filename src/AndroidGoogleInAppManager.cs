@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Prime31;
-using Debug = UnityDebug;
 
 /// <summary>
 /// 구글 인앱 매니저.

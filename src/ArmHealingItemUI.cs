@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// One row of the healing popup for one unit type: the count is kept between 0 and the injured

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// Tabbed frame that hosts the healing contents for the player's current territory.

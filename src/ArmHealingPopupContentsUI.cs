@@ -99,7 +99,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 	#region Properties
 
 	/// <summary>
-	/// Setting the tab always clears the list first; only the Injured tab fills it again.
+	/// Setting the tab always clears the list first; only the ArmHealing tab fills it again.
 	/// </summary>
 	public GLEnum.ArmHealingType ActiveTab
 	{
@@ -109,7 +109,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 
 			switch (value)
 			{
-			case GLEnum.ArmHealingType.Injured:
+			case GLEnum.ArmHealingType.ArmHealing:
 				SetArmHealingListItem();
 				break;
 			}
@@ -124,7 +124,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 	{
 		switch (m_HealingPopup.ActiveTab)
 		{
-		case GLEnum.ArmHealingType.Injured:
+		case GLEnum.ArmHealingType.ArmHealing:
 			// 치료되어 사라진 아이템 체크.
 			List<ArmHealingItemUI> lostedArmHealingItemList = new List<ArmHealingItemUI>();
 			foreach (ArmHealingItemUI itemUpd in m_ArmHealingItemUIList)
@@ -228,7 +228,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 		GLEnum.MessageStringType msgType = GLEnum.MessageStringType.None;
 		switch (m_HealingPopup.ActiveTab)
 		{
-		case GLEnum.ArmHealingType.Injured:
+		case GLEnum.ArmHealingType.ArmHealing:
 			msgType = GLEnum.MessageStringType.NoInfoArmHealingMessage;
 			break;
 		}

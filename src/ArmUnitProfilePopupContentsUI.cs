@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using GameLibrary.Net.NetResponse;
 
 [AddComponentMenu("Project/Popup/ArmUnitProfilePopup/ArmUnitProfilePopupContentsUI")]
 public class ArmUnitProfilePopupContentsUI : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SimpleJSON;
 
 /// <summary>
 /// 메뉴 버튼

@@ -620,7 +620,7 @@ public class PopupCommonHeroCollectionUI : UnityEngine.MonoBehaviour
         
         switch(m_CollectionType)
         {
-            case GLEnum.CollectType.GradeCollect:
+            case GLEnum.CollectType.HeroGradeCollect:
                 targetTitle     = string.Format(GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.GradeCollectTitle), DISPLAY_HERO_GRADE[m_CurrentPage]);
                 collectedHeroList = DM.Inst.GetCollectedGradeHeroList(DISPLAY_HERO_GRADE[m_CurrentPage], out count_Total);
 

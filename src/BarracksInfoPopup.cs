@@ -139,9 +139,9 @@ public class BarracksInfoPopup : TabbedFramePopupBase {
                 );
                 m_CommonFrameUI.ActiveTab = tabIndex;
                 m_ContentsUI.ActiveTab = m_ActivatedTab;
-                // Only the Army tab reserves 120 units of tip space; the other tabs use none.
+                // Only the State tab reserves 120 units of tip space; the other tabs use none.
                 m_CommonFrameUI.TipSpace =
-                (m_ActivatedTab == GLEnum.BarracksInfoType.Army) ?
+                (m_ActivatedTab == GLEnum.BarracksInfoType.State) ?
                     120f : 0f;
             }
         }

@@ -1,7 +1,3 @@
-using GLEnum = GameEnum;
-using GL = GameLogic;
-using DM = GameDataManager;
-using SN = ServerConst;
 
 using System;
 using System.Collections;

@@ -1,6 +1,3 @@
-using GLEnum = GameEnum;
-using GL = GameLogic;
-using DM = GameDataManager;
 
 using UnityEngine;
 

@@ -186,7 +186,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
         m_AttackerInfoUI.m_BoardData            = boardData;
 
         m_DefenderInfoUI                        = m_DefenderUIObj.AddComponent<BattleLogUserUI>();
-        m_DefenderInfoUI.m_AttackFlag           = (int)GLEnum.BattleAttackFlag.Defender;
+        m_DefenderInfoUI.m_AttackFlag           = (int)GLEnum.BattleAttackFlag.Defence;
         m_DefenderInfoUI.m_MasterHeroID         = m_BattleLogInfoData.DefenseMasterHeroID;
         m_DefenderInfoUI.m_MasterUserNickName   = m_BattleLogInfoData.DefenseNickName;
         m_DefenderInfoUI.m_BoardData            = boardData;
@@ -276,8 +276,8 @@ public class BattleLogPopupContentsUI : MonoBehaviour
                 localPostionPoolY += 40.0f;
 
                 BTLogSectionItemUI itemUI                   = seletItemObj.AddComponent<BTLogSectionItemUI>();
-                itemUI.m_MasterHeroID                       = (attackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? m_BattleLogInfoData.DefenseMasterHeroID : m_BattleLogInfoData.AttackMasterHeroID;
-                itemUI.m_MasterUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
+                itemUI.m_MasterHeroID                       = (attackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? m_BattleLogInfoData.DefenseMasterHeroID : m_BattleLogInfoData.AttackMasterHeroID;
+                itemUI.m_MasterUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
                 itemUI.m_ArmSectionType                     = armSectionType;
                 seletItemObj.SetActive(true);
 
@@ -304,7 +304,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
                     localPostionPoolY += 30.0f;
 
                     BTLogItemUI itemUI                          = seletItemObj.AddComponent<BTLogItemUI>();
-                    itemUI.m_AttackUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
+                    itemUI.m_AttackUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
                     // The target's owner is the opposite side of the attacker. An attack flag that
                     // is neither Attacker nor Defender falls back to attacker-named rows on both
                     // sides.
@@ -329,7 +329,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
                     localPostionPoolY += 30.0f;
 
                     BTSubLogItemUI itemUI                       = seletItemObj.AddComponent<BTSubLogItemUI>();
-                    itemUI.m_AttackUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
+                    itemUI.m_AttackUserNickName                 = (attackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
                     itemUI.m_DefenceUserNickName                = (attackFlag == (int)GLEnum.BattleAttackFlag.Attacker) ? m_BattleLogInfoData.DefenseNickName : m_BattleLogInfoData.AttackNickName;
                     itemUI.m_TurnAtkData                        = turnAtkData;
                     itemUI.m_AtkTargetData                      = atkTGData;
@@ -913,7 +913,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
         public long                                 m_UserID                = 0;
         public int                                  m_MasterHeroID          = 0;
         public string                               m_MasterUserNickName    = string.Empty;
-        public int                                  m_AttackFlag            = (int)GLEnum.BattleAttackFlag.Defender;
+        public int                                  m_AttackFlag            = (int)GLEnum.BattleAttackFlag.Defence;
         public BattleLogInfoData.BattleBoardData    m_BoardData             = null;
 
         private GameObject m_ProfileSpriteObj       = null;
@@ -967,7 +967,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
             m_UserID                                = -1;
             m_MasterHeroID                          = -1;
             m_MasterUserNickName                    = string.Empty;
-            m_AttackFlag                            = (int)GLEnum.BattleAttackFlag.Defender;
+            m_AttackFlag                            = (int)GLEnum.BattleAttackFlag.Defence;
         }
 
         /// <summary>
@@ -1051,7 +1051,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
                 m_NameLabel.text                    = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.BattleCommanderEmpty);
             }
 
-            m_TitleLabel.text                       = (m_AttackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.BattleDefenderArm) : GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.BattleAttackerArm);
+            m_TitleLabel.text                       = (m_AttackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.BattleDefenderArm) : GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.BattleAttackerArm);
             m_InfantryTitleLabel.text               = GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.MilitaryInfantry);
             m_ArcheryTitleLabel.text                = GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.MilitaryArchery);
             m_CavalryTitleLabel.text                = GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.MilitaryCavalry);
@@ -1080,7 +1080,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
             {
                 // The arm dictionary must contain all seven section keys, because the indexer
                 // throws on a missing one. Counts are capped by COUNT_MAX when formatted.
-                Dictionary<GLEnum.ArmSectionType, long> armdData    = (m_AttackFlag == (int)GLEnum.BattleAttackFlag.Defender) ? m_BoardData.DefenceArmData : m_BoardData.AttackArmData;
+                Dictionary<GLEnum.ArmSectionType, long> armdData    = (m_AttackFlag == (int)GLEnum.BattleAttackFlag.Defence) ? m_BoardData.DefenceArmData : m_BoardData.AttackArmData;
                 m_InfantryLabel.text                                = StringUtil.GetCountString(COUNT_MAX, armdData[GLEnum.ArmSectionType.Infantry]);
                 m_ArcheryeLabel.text                                = StringUtil.GetCountString(COUNT_MAX, armdData[GLEnum.ArmSectionType.Archery]);
                 m_CavalryLabel.text                                 = StringUtil.GetCountString(COUNT_MAX, armdData[GLEnum.ArmSectionType.Cavalry]);
@@ -1303,7 +1303,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
 
                 foreach (BattleLogInfoData.BattleLogHeroData heroDatas in m_BattleLogInfoData.BattleLogHeroList)
                 {
-                    if (heroDatas.AttackFlag == (int)GLEnum.BattleAttackFlag.Defender)
+                    if (heroDatas.AttackFlag == (int)GLEnum.BattleAttackFlag.Defence)
                     {
                         if (heroDatas.HeroID != m_BattleLogInfoData.DefenseMasterHeroID)
                         {
@@ -1323,7 +1323,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
             {
                 foreach (BattleLogInfoData.BattleLogPositionData positionListData in m_BattleLogInfoData.BattleLogPositionList)
                 {
-                    if (positionListData.AttackFlag == (int)GLEnum.BattleAttackFlag.Defender)
+                    if (positionListData.AttackFlag == (int)GLEnum.BattleAttackFlag.Defence)
                     {
                         heroData                        = DM.Inst.GetHeroUnitData(positionListData.HeroID);
 

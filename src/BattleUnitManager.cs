@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 
 public class BattleUnitManager : MonoBehaviour
 {
@@ -884,7 +884,7 @@ public class BattleUnitManager : MonoBehaviour
     private void DestroyRightSideUnitCallBack(BattleUnitProfileUI profileUI)
     {
         // 제일 앞에 있던 유닛이 파괴될때 외성을 파괴한다
-        if (profileUI.m_BattleUnitData.BattleUnitType == BattleUnitType.Wall)
+        if (profileUI.m_BattleUnitData.BattleUnitType == BattleUnitType.Building)
         {
             m_BattleBoardUI.ShowWall(false);
         }

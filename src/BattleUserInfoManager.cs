@@ -92,7 +92,7 @@ public class BattleUserInfoManager : MonoBehaviour
             
             // An attacker's strategy icon goes on the right (defender) panel, and a defender's
             // goes on the left.
-            if( _TurnATKStrategyData.AttackFlag == GLEnum.BattleAttackFlag.Attacker )
+            if( _TurnATKStrategyData.AttackFlag == (int)GLEnum.BattleAttackFlag.Attacker )
             {
                 m_RightUserInfoObj.AddStrategyIconData(_ArmSectionData.ATKCondASectionType1);
             }

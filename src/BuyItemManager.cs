@@ -1115,7 +1115,7 @@ public class BuyItemManager
         if (m_TerritoryData.IsShrine
             && !m_ShopGameItemData.IsShrinePurchase)
         {
-            GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.BuyItemFailShrineTitle, m_ShopGameItemData.PackageFlag ? GLEnum.MessageStringType.BuyItemFailShrinePackageMessage : GLEnum.MessageStringType.BuyItemFailShrineMessage);
+            GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.BuyItemFailShrineTitle, m_ShopGameItemData.PackageFlag ? GLEnum.MessageStringType.BuyItemFailShrinePkgMessage : GLEnum.MessageStringType.BuyItemFailShrineMessage);
             return;
         }	
         if (m_ShopGameItemData.ItemType == GLEnum.ShopItemType.PremiumQuest)

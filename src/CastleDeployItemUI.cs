@@ -1,5 +1,4 @@
-using GLEnum;
-using NetworkHyper;
+using static GLEnum;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

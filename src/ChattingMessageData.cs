@@ -206,7 +206,7 @@ public class ChattingMessageData : System.IComparable<ChattingMessageData>
         // The nickname starts with U+FEFF (zero-width no-break space) before the bracket.
         string userNickName = string.Format("\uFEFF[ {0} ]", new object[] { UserNickName });
         // Public messages show the time only, while other types show a short date and time.
-        string time = (MessageType == GLEnum.ChattingMessageType.Public) ? GL.Inst.TimeMgr.TimeString(CreatedTime) : GL.Inst.TimeMgr.DateTimeShortString(CreatedTime);
+        string time = (MessageType == GLEnum.ChattingMessageType.Common) ? GL.Inst.TimeMgr.TimeString(CreatedTime) : GL.Inst.TimeMgr.DateTimeShortString(CreatedTime);
 
         // Non-user messages, such as system ones, use the notice colour and drop the nickname. The
         // empty nickname then selects the branch without a name.
@@ -285,7 +285,7 @@ public class ChattingMessageData : System.IComparable<ChattingMessageData>
     public string GetMessageRawText()
     {
         string userNickName = string.Format("[ {0} ]", UserNickName);
-        string time = (MessageType == GLEnum.ChattingMessageType.Public) ? GL.Inst.TimeMgr.TimeString(CreatedTime) : GL.Inst.TimeMgr.DateTimeShortString(CreatedTime);
+        string time = (MessageType == GLEnum.ChattingMessageType.Common) ? GL.Inst.TimeMgr.TimeString(CreatedTime) : GL.Inst.TimeMgr.DateTimeShortString(CreatedTime);
 
         if (MessageClass != GLEnum.ChattingMessageClass.User)
         {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 
 [AddComponentMenu("Project/Popup/ChattingPopup/ChattingPopupContentsUI")]
 public class ChattingPopupContentsUI : MonoBehaviour

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using ExitGames.Client.Photon;
-using Exciting.HttpNet;
-using Exciting.NetUtil;
 
 /// <summary>
 /// Thank-you popup shown after the coffee package purchase.

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using ExitGames.Client.Photon;
-using Exciting.HttpNet;
-using Exciting.NetUtil;
 
 [AddComponentMenu("Project/Popup/CoffeeCompletePopup/CoffeeCompletePopupContentsUI")]
 public class CoffeeCompletePopupContentsUI : MonoBehaviour

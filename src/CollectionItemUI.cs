@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using ExitGames.Client.Photon;
-using Exciting.HttpNet;
-using Exciting.NetUtil;
 
 /// <summary>
 /// One hero-collection set row. It shows the heroes with their required level, a reached/total

@@ -397,7 +397,7 @@ public class ConfigData
 	{
 		get
 		{
-			return (GLEnum.ResBundleType)CPlayerPrefs.GetInt(RES_BUNDLE_TYPE, (int)(GLEnum.ResBundleType.Default));
+			return (GLEnum.ResBundleType)CPlayerPrefs.GetInt(RES_BUNDLE_TYPE, (int)(GLEnum.ResBundleType.IncludeBundle));
 		}
 		set { CPlayerPrefs.SetInt(RES_BUNDLE_TYPE, (int)value); }
 	}

@@ -290,7 +290,7 @@ public class DiplomacyFamilyItemUI : PopupCommonItemUIBase, IRecyclerView {
         if (GL.Inst.CheckNTCommonCBData(cbData)) {
             GL.Inst.HideLoadingPopup();
             FamilyBonusDiaReceiveCBData resData = cbData as FamilyBonusDiaReceiveCBData;
-            switch (resData.ReceiveResCode) {
+            switch ((GLEnum.APIResultCode)resData.ReceiveResCode) {
                 case GLEnum.APIResultCode.FamilyBonusDiaReceive_Success:
                     ShowDiaReceiveEffect(resData.BonusDiaCount);
                     break;
@@ -339,7 +339,7 @@ public class DiplomacyFamilyItemUI : PopupCommonItemUIBase, IRecyclerView {
     void KingdomAddrInfoCallBack(CommonCBData cbData) {
         if (GL.Inst.CheckNTCommonCBData(cbData)) {
             KingdomAddrInfoCBData resData = cbData as KingdomAddrInfoCBData;
-            switch (resData.AddrResCode) {
+            switch ((GLEnum.APIResultCode)resData.AddrResCode) {
                 case GLEnum.APIResultCode.KingdomAddrInfo_Success:
                     DM.Inst.UserInfoData.KingdomLandTargeted = true;
                     DM.Inst.UserInfoData.KingdomLandTarget = m_FamilyData.LandIndex;

@@ -81,7 +81,7 @@ public class DiplomacyPopup : TabbedFramePopupBase {
                 m_TabIndexDict.TryGetValue(m_ActivatedTab, out index);
                 m_CommonFrameUI.ActiveTab = index;
                 m_ContentsUI.ActiveTab = m_ActivatedTab;
-                if (m_ActivatedTab == GLEnum.DiplomacyType.Trade) {
+                if (m_ActivatedTab == GLEnum.DiplomacyType.TradeList) {
                     // The tip takes more space on the trade tab once all trade tech is complete:
                     // 330 against 120.
                     m_CommonFrameUI.TipSpace = m_TerritoryData.IsAllTradeTechComplete ? 330.0f : 120.0f;
@@ -112,7 +112,7 @@ public class DiplomacyPopup : TabbedFramePopupBase {
     /// 交易所品数更新
     /// </summary>
     public void UpdateTradeCountUI() {
-        if (m_ActivatedTab == GLEnum.DiplomacyType.Trade) {
+        if (m_ActivatedTab == GLEnum.DiplomacyType.TradeList) {
             m_ContentsUI.GoodsCountUpdated();
         }
     }

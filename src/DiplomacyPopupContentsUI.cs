@@ -813,7 +813,7 @@ public class DiplomacyPopupContentsUI : RecyclerView
         FamilyPopup popup = GL.Inst.PopupMgr.ShowPopup<FamilyPopup>();
         // Opens the family request tab when the configuration counts the last request time as new.
         // Otherwise it opens the family list.
-        popup.ActiveTab = (DM.Inst.ConfigData.IsNewFamily(m_TerritoryData.LastReqFamilyTime)) ? GLEnum.FamilyType.FamilyReq : GLEnum.FamilyType.Family;
+        popup.ActiveTab = (DM.Inst.ConfigData.IsNewFamily(m_TerritoryData.LastReqFamilyTime)) ? GLEnum.FamilyType.FamilyRegister : GLEnum.FamilyType.FamilyList;
         // After changes made in the family popup, the family list is reloaded from its first page.
         popup.DataChangeCallBack = new System.Action(FamilyReqReload);
     }

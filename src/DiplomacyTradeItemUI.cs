@@ -762,7 +762,7 @@ public class DiplomacyTradeItemUI : PopupCommonItemUIBase {
             GL.Inst.HideLoadingPopup();
             // 처리
             RequestTradeCBData convertCBData = cbData as RequestTradeCBData;
-            switch(convertCBData.TradeResCode) {
+            switch((GLEnum.NT_ResultCode)convertCBData.TradeResCode) {
                 case GLEnum.NT_ResultCode.SUCCESS:
                     // Greeting Message 표시
                     ShowGreetingMessage();
@@ -797,7 +797,7 @@ public class DiplomacyTradeItemUI : PopupCommonItemUIBase {
             GL.Inst.HideLoadingPopup();
             // 처리
             ReceiveTradeCBData convertCBData = cbData as ReceiveTradeCBData;
-            switch(convertCBData.TradeResCode) {
+            switch((GLEnum.NT_ResultCode)convertCBData.TradeResCode) {
                 case GLEnum.NT_ResultCode.SUCCESS:
                     // 변경된 선호도 갱신
                     SetPreferPoint(convertCBData.TradePreferPoint);
@@ -825,7 +825,7 @@ public class DiplomacyTradeItemUI : PopupCommonItemUIBase {
             GL.Inst.HideLoadingPopup();
             // 처리
             ImmediateTradeCBData convertCBData = cbData as ImmediateTradeCBData;
-            switch(convertCBData.TradeResCode) {
+            switch((GLEnum.NT_ResultCode)convertCBData.TradeResCode) {
                 case GLEnum.NT_ResultCode.SUCCESS:
                     // 대표 영지 이벤트는 User Data에서 Dia갱신 Message를 받고 발생
                     break;
@@ -851,7 +851,7 @@ public class DiplomacyTradeItemUI : PopupCommonItemUIBase {
             GL.Inst.HideLoadingPopup();
             // 처리
             CancelTradeCBData convertCBData = cbData as CancelTradeCBData;
-            switch(convertCBData.CancelResCode) {
+            switch((GLEnum.NT_ResultCode)convertCBData.CancelResCode) {
                 case GLEnum.NT_ResultCode.SUCCESS:
                     // 변경된 선호도 갱신
                     SetPreferPoint(convertCBData.TradePreferPoint);
@@ -877,7 +877,7 @@ public class DiplomacyTradeItemUI : PopupCommonItemUIBase {
             GL.Inst.HideLoadingPopup();
             // 처리
             QuickSaleTradeCBData convertCBData = cbData as QuickSaleTradeCBData;
-            switch(convertCBData.TradeResCode) {
+            switch((GLEnum.NT_ResultCode)convertCBData.TradeResCode) {
                 case GLEnum.NT_ResultCode.SUCCESS:
                     // 변경된 선호도 갱신
                     SetPreferPoint(convertCBData.TradePreferPoint);

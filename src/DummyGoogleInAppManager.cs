@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Prime31;
-using Debug = UnityDebug;
 
 [AddComponentMenu("Project/Global/Managers/GoogleInApp/DummyGoogleInAppManager")]
 public class DummyGoogleInAppManager : MonoBehaviour, IGoogleInAppManager

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using GLEnum;
+using static GLEnum;
 using JStruct;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// One Facebook invitation with a countdown measured from InvitationTime over DurationTime seconds.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// Family member and join-request lists plus per-light member counts, each rebuilt from server

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// Content area of the family popup. Shows one of two tabs, the member list or the pending request

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// Column header row of the request list. It fills the localized column titles once, when it wakes.

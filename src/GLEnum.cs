@@ -18,6 +18,15 @@ public class GLEnum
 		Commander,
 	}
 
+	public enum APIResultCode
+	{
+		FamilyBonusDiaReceive_Success = 0,
+		FamilyBonusDiaReceive_AlreadyBonusReceived,
+		KingdomAddrInfo_Success = 0,
+		KingdomAddrInfo_NotExist,
+		KingdomAddrInfo_BeginnerKingdom,
+	}
+
 	public enum AppType
 	{
 		Normal,
@@ -85,7 +94,8 @@ public class GLEnum
 		/// Count = 7 (Infantry 0 through Transport 6). This list's first seven values match
 		/// BattleStrategyType's Infantry..Transport.
 		/// </summary>
-		Count
+		Count,
+		TerrainEffect = 99,
 	}
 
 	public enum ArmUnitDeleteType
@@ -423,6 +433,13 @@ public class GLEnum
 
 
 		// End
+	}
+
+	public enum BuildingInfoTabType
+	{
+		None = -1,
+		Detail,
+		Upgrade,
 	}
 
 	public enum BuildState
@@ -1816,7 +1833,38 @@ public class GLEnum
 		GuildMemberContribution,
 		TrainingRefresh,
 		SpecialTraining,
-		CancelSpecialTraining
+		CancelSpecialTraining,
+		AreaMerge_ActionCancle,
+		Back,
+		CastleChange,
+		ShirneChange,
+		CastleMilitary,
+		CastleResearch,
+		ChangeShrineManager,
+		CityInfoHeroLabel009,
+		CityInfoHeroLabel016,
+		FormationAmbushAttack,
+		FormationAmbushDefence,
+		FormationHiddenAttack,
+		FormationHiddenDefence,
+		FormationTwinDragon,
+		FormationWildBeast,
+		FormationGrandMaster,
+		FormationGodOfWar,
+		GuildBuildingActivatedState,
+		GuildBuildingAbleActiveState,
+		KingdomAddOwner,
+		KingdomAddLord,
+		LordAppointment,
+		LordHiring,
+		LordActivated,
+		LordResource,
+		LordMilitary,
+		MsgSendTo,
+		StartExplore,
+		NeedExploreLeader,
+		VisitTerritoryInfo,
+		VisitTerritoryMain,
 	}
 
 	public enum CastleInfoType
@@ -1881,6 +1929,7 @@ public class GLEnum
 		/// to 99.
 		/// </summary>
 		ActionCheck = 100,
+		WorldMap,
 	}
 
 	public enum ChattingMessageState
@@ -2060,9 +2109,9 @@ public class GLEnum
 	// indices mean event periods in order of day of week
 	public enum EventSeasonType
 	{
+		None = -1,
 		/// <summary>
-		/// There is no None member, so the default value 0 is Spring. Bonus (4) comes after the
-		/// four seasons.
+		/// None is -1, so the default value 0 is Spring. Bonus (4) comes after the four seasons.
 		/// </summary>
 		Spring,
 		Summer,
@@ -2081,6 +2130,7 @@ public class GLEnum
 
 	public enum ExplorationStatus
 	{
+		None = -1,
 		Ready,
 		Exploring,
 		/// <summary>
@@ -2089,6 +2139,26 @@ public class GLEnum
 		/// </summary>
 		Compelte = 10,
 		Clear = 99,
+	}
+
+	public enum ExploreInviteResCode
+	{
+		InviteSuccess,
+		ShrineInspect,
+		BeginnerCannotInvite,
+		TargetIsBeginner,
+		AlreadyInvited,
+		ExploreStarted,
+		ExploreRestartCooltime,
+		AlreadyParticipation,
+		InviteCooltime,
+		FullMemeber,
+	}
+
+	public enum ExploreInviteTargetType
+	{
+		InviteAllFamily,
+		InviteSelectedFamily,
 	}
 
 	public enum FacebookShareType
@@ -2107,6 +2177,22 @@ public class GLEnum
 		None = -1,
 		FamilyReg,
 		Count
+	}
+
+	public enum FamilyRequestCancelResultCode
+	{
+		Success,
+		FamilyNoInfo,
+	}
+
+	public enum FamilyRequestResultCode
+	{
+		Success,
+		FamilyNoInfo,
+		FamilyFull,
+		FamilyAlreadyJoin,
+		FamilyAlreadyReq,
+		FamilyReqMySelf,
 	}
 
 	public enum FamilyState
@@ -2220,6 +2306,11 @@ public class GLEnum
 		Delete = 13,
 		MarkBuy = 14,
 		DonateInfo = 15,
+	}
+
+	public enum GuildAuthority
+	{
+		Normal = 0,
 	}
 
 	public enum GuildAuthorityType
@@ -2409,12 +2500,48 @@ public class GLEnum
 		Count,
 	}
 
+	public enum GuildErrorType
+	{
+		None,
+		NoGuild,
+		NoAuth,
+		LackResource,
+		LackConstCondition,
+		ExceedActiveCount,
+		ExceedActiveMaxCount,
+		ShrineCountExceed,
+		AlreadyStartConstrunction,
+		LackMaxLevel,
+		LackGuildPoint,
+		NoTarget,
+	}
+
 	public enum GuildInfoType
 	{
 		None = -1,
 		GuildInfo,				// 길드 정보
 		Diplomacy,				// 외교
 		Count,
+	}
+
+	public enum GuildInviteCancelResCode
+	{
+		Success,
+		DismissRequestedTeam,
+		DismissRequestedPlayer,
+	}
+
+	public enum GuildInviteMemberResCode
+	{
+		Success,
+		Error,
+		DismissRequestedGuildMaster,
+		ReqSent,
+		AlreadyJoin,
+		AlreadyMember,
+		MyBankruptcy,
+		TargetBankruptcy,
+		WrongTeam,
 	}
 
 	public enum GuildInviteType
@@ -2584,6 +2711,16 @@ public class GLEnum
 		Report,	// 신고
 	}
 
+	public enum HeroDrillPopupResCode
+	{
+		Success,
+		CantUnhireState,
+		NoHero,
+		LackGold,
+		LackHeroDrill,
+		NoTerritory,
+	}
+
 	public enum HeroFormation
 	{
 		None = -1,
@@ -2603,6 +2740,13 @@ public class GLEnum
 		/// </summary>
 		Count = 10,
 		Siege = 11,
+		RandomEnemy,
+	}
+
+	public enum HeroGradeType
+	{
+		Rare = 5,
+		Heroic = 7,
 	}
 
 	public enum HeroHealingType
@@ -2618,6 +2762,7 @@ public class GLEnum
 		Domestic,
 		Milittary,
 		Passive,
+		Common,
 	}
 
 	public enum HeroItemMovePopupType
@@ -2662,6 +2807,7 @@ public class GLEnum
 		None = -1,
 		NoArmCorp,
 		CorpsComdHero,
+		ArmUnit,
 	}
 
 	public enum HeroSkillCategory
@@ -2669,7 +2815,8 @@ public class GLEnum
 		None = -1,
 		Domestic,
 		Milittary,
-		Etc
+		Etc,
+		Resource,
 	}
 
 	public enum HeroSkillTransPopupType
@@ -2698,6 +2845,7 @@ public class GLEnum
 		/// The values 3 and 4 are unused. The building buff is pinned to 5.
 		/// </summary>
 		HeroBuildingDomesticBuff = 5,
+		PManagerialAbilityUp,
 	}
 
 	public enum HeroStatCoefType
@@ -2777,6 +2925,8 @@ public class GLEnum
 		Equipment,
 		Item,
 		Material,
+		Permanently,
+		Ring,
 	}
 
 	public enum ItemEnchantResourceType
@@ -2978,6 +3128,13 @@ public class GLEnum
 		ReAttack,
 
 		Count
+	}
+
+	public enum KingdomAddrRes
+	{
+		Success,
+		InvalidAddr,
+		InvalidAddrBeginner,
 	}
 
 	public enum KingdomInactiveFlag
@@ -5185,6 +5342,33 @@ public class GLEnum
 		NTMSG_ErrorBundleDataVersionWithPoint,
 		NTMSG_ErrorNotReadyFunction,
 		NTMSG_ErrorClientVersionConfirm,
+		BattleDefenderArm,
+		BattleAttackerArm,
+		CollectCompleteMessage,
+		DispatchActionMessage,
+		DispatchBackMessage,
+		DispatchActionCancelMessage,
+		GuildBuildingActiveMaxOn,
+		GuildBuildingActiveMaxOff,
+		GuildDiplomacyApproveSuccess,
+		GuildDiplomacyApproveRefuseSuccess,
+		GuildDiplomacyDoneMsg,
+		GuildDiplomacyFailMsg,
+		HeroAttrTransSelectTransY,
+		HeroAttrTransSelectTransN,
+		HeroAttrTransSelectTargetY,
+		HeroAttrTransSelectTargetN,
+		HeroDeployBuildingMessage,
+		HeroPatrolMessage,
+		HeroLordOfStatue,
+		HeroLordOfCastle,
+		ItemBreakResMessage,
+		ItemBreak2ResultMessage,
+		ItemBreak2ResMessage,
+		LoginRewardGifitemMessage,
+		LoginRewardGetItemMessage,
+		ValPlus,
+		ValMinus,
 	}
 
 	public enum MessageTarget
@@ -5240,6 +5424,17 @@ public class GLEnum
 	}
 
 	// reference: UserMessage structure
+	public enum MoveItemError
+	{
+		None,
+		NotFoundUnit,
+		NotFoundHero,
+		NotFoundItem,
+		NotFoundSlot,
+		NotMatchItemCount,
+		SamePosition,
+	}
+
 	public enum NormalMessageType
 	{
 		None = -1,
@@ -5247,6 +5442,17 @@ public class GLEnum
 		Notice = 1,
 		HeroAction = 2,
 		Diplomacy = 3
+	}
+
+	public enum NT_ResultCode
+	{
+		SUCCESS,
+		LANDDATA_INVALIDATE_ERROR,
+		NOT_FOUND_RELATION_DATA,
+		RELATION_DATA_INVALIDATE,
+		NOT_ENOUGH_TRADEGOODS,
+		NOT_ENOUGH_DIAMOND,
+		QUICKSALE_AVAILIABLE_OVER,
 	}
 
 	public enum PopButtonType
@@ -5333,6 +5539,8 @@ public class GLEnum
 		Light,// 빛
 		Wind, // 바람
 		Earth,// 땅
+		MiniArrow_Up,
+		MiniArrow_Down,
 	}
 
 	public enum PopupType
@@ -5821,6 +6029,12 @@ public class GLEnum
 		Download,
 	}
 
+	public enum ResultCode
+	{
+		SUCCESS,
+		INVALID_ARGUMENT,
+	}
+
 	public enum SceneType
 	{
 		None = -1,
@@ -6022,6 +6236,7 @@ public class GLEnum
 		None = -1,
 		Diamond,
 		Gold,
+		TotalPayTypeCount,
 	}
 
 	public enum SortOrderItem
@@ -6279,6 +6494,12 @@ public class GLEnum
 		Female
 	}
 
+	public enum UnitType
+	{
+		None = -1,
+		CastleGate,
+	}
+
 	public enum UserSymbolType
 	{
 		Mark,
@@ -6373,6 +6594,14 @@ public class GLEnum
 		MAP,
 	}
 
+	public enum VNSceneHeroShowEffectType
+	{
+		None = -1,
+		Default,
+		SlowShiver,
+		Shiver,
+	}
+
 	public enum VNSceneMode
 	{
 		None = -1,
@@ -6383,6 +6612,7 @@ public class GLEnum
 		InputTerritoryName,
 		InputUserSymbol,
 		HiddenReward,
+		Branch,
 	}
 
 	public enum VNSpriteFadeType

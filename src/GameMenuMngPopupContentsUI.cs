@@ -1,5 +1,5 @@
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GLEnum;
-using GuildData;
+using static GLEnum;
+using static GuildData;
 
 //=============================================================================
 // GuildActionPopupContentsUI

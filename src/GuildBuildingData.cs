@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GLEnum;
-using SimpleJSON;
+using static GLEnum;
 
 // 건물 데이터
 public class GuildBuildingData : System.IComparable<GuildBuildingData>

@@ -238,8 +238,8 @@ public class GuildBuildingPopupContentsUI : MonoBehaviour
             case GLEnum.GuildBuildingPopupType.Active:
                 //기여도 정보
                 m_ContributionTitleLabel.text = String.Format(GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.GuildBuildingContribute),
-                                                                StringUtil.GetCountString(COUNT_CONTRIBUTION_MAX, m_MyGuildData.UsableContribution),
-                                                                StringUtil.GetCountString(COUNT_CONTRIBUTION_MAX, m_MyGuildData.Contribution));
+                                                                StringUtil.GetCountString(COUNT_CONTRIBUTION_MAX, (long)m_MyGuildData.UsableContribution),
+                                                                StringUtil.GetCountString(COUNT_CONTRIBUTION_MAX, (long)m_MyGuildData.Contribution));
                 Vector3 contiLabelPos = m_ContributionTitleLabelObj.transform.localPosition;
                 contiLabelPos.x -= (m_ContributionTitleLabel.printedSize.x * m_ContributionTitleLabelObj.transform.localScale.x + 20);
                 m_ContributionIconSpriteObj.transform.localPosition = contiLabelPos;

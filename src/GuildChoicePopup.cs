@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// Guild choice popup. It reports m_IsOK through m_ResultCallBack when it is destroyed.

@@ -495,7 +495,7 @@ public class GuildDonatePopupContentsUI : MonoBehaviour
             case GLEnum.GuildResourceType.Gold:
                 // Gold is read from the territory data; every other type is read from the user
                 // data.
-                return m_TerritoryData.GoldCount; //Alliance 아님!!
+                return (long)m_TerritoryData.GoldCount; //Alliance 아님!!
             case GLEnum.GuildResourceType.Diamond:
                 return m_UserInfoData.DiamondCount;
             case GLEnum.GuildResourceType.Water:

@@ -251,8 +251,8 @@ public class GuildEmbassyListItemUI : PopupCommonItemUIBase
     {
         GL.Inst.SoundMgr.PlayGlobalSound(GLEnum.SoundPlayType.OneShot, GLEnum.GlobalSound.EFM_ButtonNormal);
 
-        GLEnum.MessageStringType title = GLEnum.MessageStringType.NONE;
-        GLEnum.MessageStringType msg = GLEnum.MessageStringType.NONE;
+        GLEnum.MessageStringType title = GLEnum.MessageStringType.None;
+        GLEnum.MessageStringType msg = GLEnum.MessageStringType.None;
 
         // Each status picks its own refuse title and message. An unknown status logs a warning and
         // shows no popup.

@@ -430,7 +430,7 @@ public class GuildInfoUI : MonoBehaviour
 			m_GuildAuthorityLabel.text = GL.Inst.LocalStringMgr.GetTitleValueString(GLEnum.ButtonStringType.GuildInfoAuthority, string.IsNullOrEmpty(m_MyGuildData.AuthorityName)
 				? GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.GuildActionTextEmpty) : m_MyGuildData.AuthorityName);
 			
-			m_GuildContributionLabel.text = GL.Inst.LocalStringMgr.GetTitleValueString(GLEnum.ButtonStringType.GuildInfoContribution, StringUtil.GetCountString(MAX_CONTRIBUTION, m_MyGuildData.Contribution));
+			m_GuildContributionLabel.text = GL.Inst.LocalStringMgr.GetTitleValueString(GLEnum.ButtonStringType.GuildInfoContribution, StringUtil.GetCountString(MAX_CONTRIBUTION, (long)m_MyGuildData.Contribution));
 			// The shrine count is formatted with the contribution cap as well.
 			m_GuildShrineLabel.text = GL.Inst.LocalStringMgr.GetTitleValueString(GLEnum.ButtonStringType.GuildInfoShrine, StringUtil.GetCountString(MAX_CONTRIBUTION, m_MyGuildData.ShrineCount));
 			

@@ -1,4 +1,3 @@
-using GLEnum = GlobalEnums;
 
 
 using UnityEngine;

@@ -1,4 +1,3 @@
-using GLEnum = GlobalEnums;
 
 using UnityEngine;
 
@@ -120,13 +119,13 @@ public class GuildMngItemUI : PopupCommonItemUIBase
 
 		case GLEnum.GuildManageType.Diplomacy: {
 			GuildDiplomacyPopup popup = GL.Inst.PopupMgr.ShowPopup<GuildDiplomacyPopup>();
-			popup.ActiveTab = GlobalEnums.GuildDiplomacyType.GuildList;
+			popup.ActiveTab = GLEnum.GuildDiplomacyType.GuildList;
 			}
 			break;
 
 		case GLEnum.GuildManageType.Building: {
 			GuildBuildingMngPopup popup = GL.Inst.PopupMgr.ShowPopup<GuildBuildingMngPopup>();
-			popup.ActiveTab = GlobalEnums.GuildBuildingMngType.State;
+			popup.ActiveTab = GLEnum.GuildBuildingMngType.State;
 			}
 			break;
 

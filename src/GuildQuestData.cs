@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameDataConstant;
-using GameServerProtocol;
 using System.Linq;
 
 /// <summary>

@@ -17,7 +17,7 @@ public class GuildShrineActivePopup : MiniFramePopupBase
     /// Must be set before the base class runs InitScripts and SetCommonFrameUIData, because both
     /// read it and the contents UI keeps its own copy.
     /// </summary>
-    public GLEnum.GuildBuildingActiveType m_ActiveType = GLEnum.GuildBuildingActiveType.Inactive;
+    public GLEnum.GuildBuildingActiveType m_ActiveType = GLEnum.GuildBuildingActiveType.Active;
 
     System.Action m_ActionBuySuccessCallBack = null;
 
@@ -91,9 +91,9 @@ public class GuildShrineActivePopup : MiniFramePopupBase
 
     protected override void SetCommonFrameUIData()
     {
-        // Inactive means the shrine is being activated. Any type other than the first two falls
+        // Active means the shrine is being activated. Any type other than the first two falls
         // through to the active-period title.
-        if (m_ActiveType == GLEnum.GuildBuildingActiveType.Inactive)
+        if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active)
         {
             m_CommonFrameUI.Title = GL.Inst.LocalStringMgr.GetPopupTitle(GLEnum.PopupType.GuildShrineActivePopup);
         }

@@ -197,7 +197,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 
 		m_ItemNameLabel.text = string.Format(GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.GuildShrineActiveName), m_GuildBuildingData.Name);
 
-		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			m_DiscountUIObj.SetActive(false);
 			m_ExtensionLabel.text = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.GuildShrineActiveExtension);
@@ -247,7 +247,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		double discount = 1;
 		int buyCnt = 0;
 
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active)
 		{
 			reqResouceData = m_GuildBuildingData.GetLevelData(1);
 			buyCnt = m_BuyCount;
@@ -313,7 +313,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		GuildBuildingData.IReqResource reqResouceData;
 		int buildCnt = 1;
 
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			reqResouceData = m_GuildBuildingData.GetLevelData(1);
 		}
@@ -372,7 +372,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 
 		// Only construction and count change show the selected total against the shrine limit.
 		// Period mode keeps the label set in SetUIData.
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			if (m_BuyCount > m_LimitShrine)
 			{
@@ -419,7 +419,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		string messageString;
 		string confirmMessage;
 
-		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Construction)
+		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Active)
 		{
 			titleString = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.GuildShrineActiveConfirmTitle);
 			messageString = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.GuildShrineActiveConfirmMessage);
@@ -505,7 +505,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		}
 
 		GL.Inst.ShowLoadingPopup();
-		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Construction)
+		if(m_ActiveType == GLEnum.GuildBuildingActiveType.Active)
 		{
 			// Every request sends m_BuyCount. For count change it is the new total, and for period
 			// mode it is the period count.
@@ -665,7 +665,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 	//! 구매 최대 수량 계산
 	void CalcMaxBuyCount()
 	{
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			m_MaxBuyCount = m_LimitShrine;
 		}
@@ -680,7 +680,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		GuildBuildingData.IReqResource reqResouceData;
 		int buildCnt = 1;
 
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			reqResouceData = m_GuildBuildingData.GetLevelData(1);
 		}
@@ -700,7 +700,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 			if (reqResouceData.ReqGold > 0)				{ cntCalc = CalcResoureMaxCnt(GLEnum.GuildResourceType.Gold, reqResouceData.ReqGold * buildCnt, cntCalc); }
 		}
 
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			m_MaxCanBuyCount = System.Math.Min(cntCalc, m_LimitShrine);
 		}
@@ -718,7 +718,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		long currentValue = m_MyGuildData == null ? 0 : m_MyGuildData.GetGuildResCount(type);
 		int resMax = 0;
 
-		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Construction || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
+		if (m_ActiveType == GLEnum.GuildBuildingActiveType.Active || m_ActiveType == GLEnum.GuildBuildingActiveType.ShrineCountChange)
 		{
 			// Integer division floors. For example, a stock of 250 at 100 each allows 2. Adding
 			// m_CurShrine turns the result into an allowed total rather than a number of extra

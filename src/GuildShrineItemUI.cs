@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// Row for one guild shrine building: shows its buff, the resources or shrine count it needs, the
@@ -655,12 +654,12 @@ public class GuildShrineItemUI : PopupCommonItemUIBase
         GuildShrineActivePopup popup = GL.Inst.PopupMgr.ShowPopup<GuildShrineActivePopup>();
         popup.m_GuildBuildingData = m_GuildBuildingData;
         popup.m_MyGuildData = m_MyGuildData;
-        // Time is sent when no level data exists, meaning a first start; Edit is sent once level
+        // Active is sent when no level data exists, meaning a first start; SetPeriod is sent once level
         // data exists, meaning a change to the period.
         popup.m_ActiveType = 
             m_LevelData == null ? 
-            GLEnum.GuildBuildingActiveType.Time : 
-            GLEnum.GuildBuildingActiveType.Edit;
+            GLEnum.GuildBuildingActiveType.Active : 
+            GLEnum.GuildBuildingActiveType.SetPeriod;
     }
 
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameDataConstant;
-using GameServerProtocol;
 
 /// <summary>
 /// One guild mission's state. Its timing properties need QuestData set and a mission ID it

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GLDefine;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GLDefine;
 using UnityEngine;
 
 [AddComponentMenu("Project/Popup/QuestListPopup/HellgateQuestItemUI")]

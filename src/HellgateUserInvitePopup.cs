@@ -1,4 +1,3 @@
-using GLDefine;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using GLEnum;
+using static GLEnum;
 using UnityEngine;
 
 [AddComponentMenu("Project/Popup/HeroActionPopup/HeroActionDispatchItemUI")]

@@ -1,6 +1,3 @@
-using Shared;
-using KingdomCommand;
-using Protocols;
 using UnityEngine;
 
 [AddComponentMenu("Project/Popup/HeroActionPopup/HeroActionHeroItemUI")]
@@ -774,23 +771,23 @@ public class HeroActionHeroItemUI : PopupCommonItemUIBase, IRecyclerView
             // a generic alert.
             switch (resData.DeleteResCode)
             {
-              case (int)Protocols.ResDeleteTerritoryHero.ResultCode.Success:
+              case 0:
                     {
                         string message = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.UnhireHeroSuccessMessage);
                         string format = string.Format(message, DM.Inst.GetHeroUnitName(m_SavedHeroUnitData, m_TerritoryData.UserInfoData.NickName));
                         GL.Inst.ShowInstantMessage(format);
                     }
                     break;
-                case (int)Protocols.ResDeleteTerritoryHero.ResultCode.Fail_LordHero:
+                case 1:
                     GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.CantUnhireLordHeroTitle, GLEnum.MessageStringType.CantunhireHeroInCorps);
                     break;
-                case (int)Protocols.ResDeleteTerritoryHero.ResultCode.Fail_DefaultHero:
+                case 2:
                     GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.CantUnhireDefaultHeroTitle, GLEnum.MessageStringType.CantUnhireDefaultHeroMessage);
                     break;
-                case (int)Protocols.ResDeleteTerritoryHero.ResultCode.InvalidTarget:
+                case 3:
                     GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.InvalidTargetTitle, GLEnum.MessageStringType.InvalidTargetMessage);
                     break;                
-                case (int)Protocols.ResDeleteTerritoryHero.ResultCode.HeroLocked:
+                case 4:
                     GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.CantLockHeroTitle, GLEnum.MessageStringType.CantLockHeroMessage);
                     break;                
                 default:

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using GLEnum;
+using static GLEnum;
 
 #region Hero Attribute Transfer Select Hero UI
 public class HeroAttrTransPopupSelectHeroUI : RecyclerView

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// Panel that shows two heroes side by side, the one giving up an attribute skill on top and the

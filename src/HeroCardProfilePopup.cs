@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GLEnum;
+using static GLEnum;
 
 /// <summary>
 /// Hero PC 프로파일 팝업 클래스

@@ -110,7 +110,7 @@ public class HeroItemActionPopupContentsUI : RecyclerView
 				selectedItemGainedData = m_TerritoryData.GetItemGainedData (termItemData.ItemGainedID);
 				// Only items whose category is not the enum default are counted as able to join an
 				// existing inventory entry.
-				if (selectedItemGainedData.HeroItemData.ItemCategory != default(GLEnum.HeroItemCatogory)) {
+				if (selectedItemGainedData.HeroItemData.ItemCategory != default(GLEnum.ItemCategory)) {
 					
 					// Each inventory entry with the same ItemID adds one, so a selected item can
 					// be counted more than once when the hero holds several copies.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelnoNia.Util.ColorConverter;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -234,7 +233,7 @@ public class HeroItemBreakPopupContentsUI : MonoBehaviour
             // this loop with a null dereference.
             enchantData = DM.Inst.GetItemEnchantData(itemGainedData.EnchantValue, heroItemData.ItemGrade);
 
-            if (heroItemData.ItemGrade >= GLEnum.HeroItemGrade.Rare)
+            if (heroItemData.ItemGrade >= GLEnum.ItemGrade.Rare)
             {
                 m_IsIncludeRareItem = true;
             }
@@ -281,7 +280,7 @@ public class HeroItemBreakPopupContentsUI : MonoBehaviour
         GLEnum.ItemEnchantResourceType resourceType;
         // Goes through the resource types in enum order so the rows always appear in the same
         // order. It relies on the types being contiguous values from Fire up to Max.
-        for (resourceType = GLEnum.ItemEnchantResourceType.Fire; resourceType < GLEnum.ItemEnchantResourceType.Max; resourceType++)
+        for (resourceType = GLEnum.ItemEnchantResourceType.Fire; resourceType < GLEnum.ItemEnchantResourceType.Count; resourceType++)
         {
             if (minReturnResourceDict.ContainsKey(resourceType))
             {
@@ -568,7 +567,7 @@ public class HeroItemBreakPopupContentsUI : MonoBehaviour
         int resCount = 0;
         if (m_ResResultDict != null)
         {
-            for (resourceType = GLEnum.ItemEnchantResourceType.Fire; resourceType < GLEnum.ItemEnchantResourceType.Max; resourceType++)
+            for (resourceType = GLEnum.ItemEnchantResourceType.Fire; resourceType < GLEnum.ItemEnchantResourceType.Count; resourceType++)
             {
                 // Types missing from the server dictionary get no row. Types present with 0 still
                 // get a row, unlike in the expected list.

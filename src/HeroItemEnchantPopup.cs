@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelnoNia.Util.ColorConverter;
 
 /// <summary>
 /// Mini-frame popup that loads the enchant prefab and passes the item, hero and user data to

@@ -635,7 +635,7 @@ public class HeroItemEnchantPopupContentsUI : MonoBehaviour
 			// Base chance plus the territory bonus. Special adds its own bonus. Both are capped at
 			// 1 for display. For example, 0.85 + 0.10 = 0.95 for normal, and + 0.10 = 1.05 for
 			// special, shown as 100%.
-			float rate					= m_ItemEnchantData.Probability + m_TerritoryData.GetHeroItemEnchantIncRate();
+			float rate					= (float)(m_ItemEnchantData.Probability + m_TerritoryData.GetHeroItemEnchantIncRate());
 		    float plusRate				= rate + m_ItemEnchantData.PlusProbability;
 
             if (rate > 1.0f)
@@ -709,7 +709,7 @@ public class HeroItemEnchantPopupContentsUI : MonoBehaviour
 		
 		if(m_EnchantType == EnchantType.Special)
 		{
-			float rate				= m_ItemEnchantData.Probability + m_TerritoryData.GetHeroItemEnchantIncRate();
+			float rate				= (float)(m_ItemEnchantData.Probability + m_TerritoryData.GetHeroItemEnchantIncRate());
 			
 			if(rate >= 1.0f)
 				return;

@@ -570,7 +570,7 @@ public class HeroItemProfilePopupContentsUI : MonoBehaviour
             curHiredID = m_TerritoryHeroData.HiredID;
         }
 
-        if (m_HeroItemData.ItemGrade >= GLEnum.ItemGradeType.GradeC)
+        if (m_HeroItemData.ItemGrade >= GLEnum.ItemGrade.Rare)
         {
             GL.Inst.ShowConfirmPopup(GLEnum.MessageStringType.ItemDeleteConfirmTitle, GLEnum.MessageStringType.ItemDeleteConfirmLastMessage, (isLastOK) =>
             {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 public class HeroSkillData
 {
 	private int							m_ID								= 0;
-	private GLEnum.HeroSkillCategory	m_SkillCategory						= GLEnum.HeroSkillCategory.H_SC_NONE;
-	private GLEnum.HeroSkillType		m_SkillType							= GLEnum.HeroSkillType.St_None;
+	private GLEnum.HeroSkillCategory	m_SkillCategory						= GLEnum.HeroSkillCategory.None;
+	private GLEnum.HeroSkillType		m_SkillType							= GLEnum.HeroSkillType.None;
 	private int							m_SkillTransType					= 0;
 	private GLEnum.BuildingType			m_DeployBuildingType				= GLEnum.BuildingType.None;
 	private long						m_NameFmID							= 0;
@@ -172,7 +172,7 @@ public class HeroSkillData
 
 	public class BuffEffectData
 	{
-		private GLEnum.BuffEffectType m_BuffEffectType	= GLEnum.BuffEffectType.BE_NONE;
+		private GLEnum.BuffEffectType m_BuffEffectType	= GLEnum.BuffEffectType.None;
 		private double		m_BuffEffectValue				= 0.0;
 		
 		public BuffEffectData(JStruct.HeroUnitCodeData.HeroSkillData.Effect effect)

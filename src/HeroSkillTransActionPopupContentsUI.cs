@@ -261,7 +261,7 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 				goldIconPos.x -= ((m_TextUIMainText.printedSize.x * m_TextUIMainText.transform.localScale.x) / 2) + 20f;
 				m_TextUIGoldIconObj.transform.localPosition = goldIconPos;
 				m_TextUIGoldIconObj.SetActive (true);
-			} else if (m_SelectedPaymentType == GLEnum.SkillTransPayType.Cash) {
+			} else if (m_SelectedPaymentType == GLEnum.SkillTransPayType.Diamond) {
 				m_SkillUIMainLabel.text = string.Format ("100{0}", StringUtil.GetPercentSimbol ());
 				m_TextUIMainText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransUseDiaMessage), StringUtil.GetCountString (9999999, m_SelectedPaymentData.DiamondCount));
 				m_TextUIResultText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransDiaMessage), DM.Inst.GetHeroUnitName (m_TransHeroData, m_TerritoryData.UserInfoData.NickName));
@@ -300,12 +300,12 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 			return;
 		}
 
-		if (m_TerritoryData.IsHeroCorpsData (m_TransHeroData.HiredID) == true && m_SelectedPaymentType != GLEnum.SkillTransPayType.Cash) {
+		if (m_TerritoryData.IsHeroCorpsData (m_TransHeroData.HiredID) == true && m_SelectedPaymentType != GLEnum.SkillTransPayType.Diamond) {
 			GL.Inst.ShowAlertPopup (GLEnum.MessageStringType.CorpsHeroTitle, GLEnum.MessageStringType.CorpsHeroSkillTransErrorMessage);
 			return;
 		}
 
-		if (m_TransHeroData.HaveItem && (m_SelectedPaymentType != GLEnum.SkillTransPayType.Cash)) {
+		if (m_TransHeroData.HaveItem && (m_SelectedPaymentType != GLEnum.SkillTransPayType.Diamond)) {
 			GL.Inst.ShowConfirmPopup (GLEnum.MessageStringType.ItemWarningTitle, GLEnum.MessageStringType.ItemWarningHeroItem, (isOK) => {
 				if (isOK) {
 					CallHeroSkillTrans ();
@@ -945,7 +945,7 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 			case 17:
 				// Code 17 chooses the diamond alert or the resources alert by the pay type the
 				// server echoed back, not by m_SelectedPaymentType.
-				if (cb.PayType == GLEnum.SkillTransPayType.Cash) {
+				if (cb.PayType == GLEnum.SkillTransPayType.Diamond) {
 					GL.Inst.ShowAlertPopup (GLEnum.MessageStringType.LackDiamondTitle, GLEnum.MessageStringType.LackDiamondMessage, HeroSkillTransErrorAlertCallBack);
 				} else {
 					GL.Inst.ShowAlertPopup (GLEnum.MessageStringType.LackResourcesTitle, GLEnum.MessageStringType.LackResourcesMessage, HeroSkillTransErrorAlertCallBack);

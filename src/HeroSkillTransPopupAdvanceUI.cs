@@ -1,7 +1,6 @@
 #region Header
 	using System;
 	using UnityEngine;
-	using SimpleJSON;
 #endregion Header
 
 public class HeroSkillTransPopupAdvanceUI : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JStruct.HeroUnitCodeData;
 
 //----------------------------------------------------------------------------//
 //9.영웅 필요 데이터
@@ -87,7 +86,7 @@ public class HeroUnitData : IComparable<HeroUnitData>, IEqualityComparer<HeroUni
 	protected int						m_DeploymentPointBasic;		//배치수치
 	
 	public HeroUnitData() 
-		: this(null)
+		: this((HeroUnitData)null)
 	{
 		
 	}

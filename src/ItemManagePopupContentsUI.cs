@@ -729,7 +729,7 @@ public class ItemManagePopupContentsUI : MonoBehaviour
     {
       m_CheckSpriteObj.SetActive(m_IsSelect);
       // In the break-down tab, items with a category other than None are shown blocked.
-      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.HeroItemCategory.None)
+      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.None)
       {
         m_BlockSpriteObj.SetActive(true);
       }
@@ -746,7 +746,7 @@ public class ItemManagePopupContentsUI : MonoBehaviour
     private void OnItemClick()
     {
       // Blocked items cannot be ticked, so they never reach the selection set.
-      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.HeroItemCategory.None)
+      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.None)
       {
         return;
       }

@@ -364,7 +364,7 @@ public class KingdomActionResUI : MonoBehaviour
         m_OKBtnObj.SetActive(true);
         // The lord section is shown only for settlement, or for occupation of a shrine, and only
         // when the master hero leads the corps.
-        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation && m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.Shrine) || m_ActionReqData.ActionType == GLEnum.KingdomActionType.Settlement)
+        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack && m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.Shrine) || m_ActionReqData.ActionType == GLEnum.KingdomActionType.Settlement)
         {
             if (m_ActionReqData.StartTerritory.IsHeroCorpsMaster(m_ActionReqData.MasterHero.HiredID) == true)
             {
@@ -574,7 +574,7 @@ public class KingdomActionResUI : MonoBehaviour
 
         // Occupation is refused while a dispatch to the same territory is running, either from
         // this start territory or from any of the user's actions.
-        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation)
+        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack)
         {
             if (m_ActionReqData.StartTerritory.HasDispatchingHero(m_ActionReqData.TargetLandData.TerritoryID) == true
                 || userInfoData.KingdomActionData.HasDispatchingAction(m_ActionReqData.TargetLandData.TerritoryID) == true)
@@ -595,7 +595,7 @@ public class KingdomActionResUI : MonoBehaviour
             }
         }
 
-        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation)
+        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack)
         {
             // Occupying a resource village is refused once the count reaches the maximum; equal
             // already blocks it.
@@ -611,7 +611,7 @@ public class KingdomActionResUI : MonoBehaviour
             }
         }
 
-        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation) && m_ActionReqData.TargetLandData.IsShrine)
+        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack) && m_ActionReqData.TargetLandData.IsShrine)
         {
             // As with settlement, a shrine progress below 1.0 means the cooldown is still running,
             // and the alert leads into the paid reset offer.
@@ -715,7 +715,7 @@ public class KingdomActionResUI : MonoBehaviour
 
         // Only occupation can carry a cross-kingdom attack penalty; other action types pass
         // straight through with ok = true.
-        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation))
+        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack))
         {
             if (m_ActionReqData.StartTerritory.IsKingdomAttackPenalty(m_ActionReqData.TargetLandData) == true)
             {
@@ -739,7 +739,7 @@ public class KingdomActionResUI : MonoBehaviour
             return;
         }
 
-        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation))
+        if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack))
         {
             if (m_ActionReqData.StartTerritory.IsShrineAttackPenalty(m_ActionReqData.TargetLandData) == true)
             {
@@ -762,7 +762,7 @@ public class KingdomActionResUI : MonoBehaviour
         // Exploration and occupation of a crack or big crack can yield items for the master hero,
         // so a full inventory asks for confirmation first.
         if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Exploration || 
-            (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation && m_ActionReqData.TargetLandData != null && (m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.Crack || m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.BigCrack)))
+            (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack && m_ActionReqData.TargetLandData != null && (m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.Crack || m_ActionReqData.TargetLandData.LandType == GLEnum.KingdomLandType.BigCrack)))
         {
             if (m_ActionReqData.MasterHero.IsInventoryFull == true)
             {
@@ -803,7 +803,7 @@ public class KingdomActionResUI : MonoBehaviour
         if (ok == false)
             return;
 
-        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation)
+        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack)
         {
             // Attacking a territory in the same kingdom asks for confirmation, except when the
             // corps starts from a shrine.
@@ -825,7 +825,7 @@ public class KingdomActionResUI : MonoBehaviour
         if (ok == false)
             return;
 
-        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation && m_ActionReqData.TargetLandData.IsShrine)
+        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack && m_ActionReqData.TargetLandData.IsShrine)
         {
             string titleString = 
             GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.ShrineIntervalConfirmTitle);
@@ -914,7 +914,7 @@ public class KingdomActionResUI : MonoBehaviour
             return;
 
         GuildData.MyGuildData myGuild = DM.Inst.GuildData.MyGuild;
-        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation &&
+        if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack &&
             myGuild != null && m_ActionReqData.TargetLandData.UserGuildID != -1)
         {
             switch (myGuild.GetGuildDiplomacy(m_ActionReqData.TargetLandData.UserGuildID))
@@ -1074,7 +1074,7 @@ public class KingdomActionResUI : MonoBehaviour
                 // Stamping the action time with server time restarts the local cooldown that
                 // ShrineActionProgressValue and SettlementActionProgressValue are measured
                 // against.
-                if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Occupation && m_ActionReqData.TargetLandData.IsShrine))
+                if ((m_ActionReqData.ActionType == GLEnum.KingdomActionType.Attack && m_ActionReqData.TargetLandData.IsShrine))
                     m_ActionReqData.StartTerritory.UserInfoData.ShrineActionTime = GL.Inst.TimeMgr.ServerTime;
                 if (m_ActionReqData.ActionType == GLEnum.KingdomActionType.Settlement)
                     m_ActionReqData.StartTerritory.UserInfoData.SettlementActionTime = GL.Inst.TimeMgr.ServerTime;

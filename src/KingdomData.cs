@@ -707,10 +707,10 @@ public class KingdomData
 
 		public bool IsResourceVil
 		{
-			// Relies on the enum order: every type from TradingVil through MagicStoneVil counts as
+			// Relies on the enum order: every type from TradingVil through FarmVil counts as
 			// a resource village. TradingVil2 is added separately. && binds tighter than ||, so
 			// the range check is evaluated as a whole first.
-			get { return m_LandType >= GLEnum.KingdomLandType.TradingVil && m_LandType <= GLEnum.KingdomLandType.MagicStoneVil || m_LandType == GLEnum.KingdomLandType.TradingVil2; }
+			get { return m_LandType >= GLEnum.KingdomLandType.TradingVil && m_LandType <= GLEnum.KingdomLandType.FarmVil || m_LandType == GLEnum.KingdomLandType.TradingVil2; }
 		}
 
 		public bool IsPrimaryTerritory
@@ -1175,18 +1175,18 @@ public class KingdomData
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				SendTradeStatus == GLEnum.BuildingStatus.Completed &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Progress) {
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building) {
 				return -1;
 			}
 
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				SendTradeStatus == GLEnum.BuildingStatus.Progress &&
+				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				other.SendTradeStatus == GLEnum.BuildingStatus.Completed) {
 				return 1;
 			}
 
-			if (RecvTradeStatus == GLEnum.BuildingStatus.Progress &&
+			if (RecvTradeStatus == GLEnum.BuildingStatus.Building &&
 				SendTradeStatus == GLEnum.BuildingStatus.None &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				other.SendTradeStatus == GLEnum.BuildingStatus.None) {
@@ -1195,7 +1195,7 @@ public class KingdomData
 
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				SendTradeStatus == GLEnum.BuildingStatus.None &&
-				other.RecvTradeStatus == GLEnum.BuildingStatus.Progress &&
+				other.RecvTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.SendTradeStatus == GLEnum.BuildingStatus.None) {
 				return 1;
 			}
@@ -1203,12 +1203,12 @@ public class KingdomData
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				SendTradeStatus == GLEnum.BuildingStatus.None &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Progress) {
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building) {
 				return -1;
 			}
 
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				SendTradeStatus == GLEnum.BuildingStatus.Progress &&
+				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				other.SendTradeStatus == GLEnum.BuildingStatus.None) {
 				return 1;
@@ -1217,33 +1217,33 @@ public class KingdomData
 			// When ProgressData is equal or lower, the next rule returns 1 from both sides of the
 			// pair.
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				SendTradeStatus == GLEnum.BuildingStatus.Progress &&
+				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Progress &&
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				ProgressData > other.ProgressData)
 			{
 				return -1;
 			}
 
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				SendTradeStatus == GLEnum.BuildingStatus.Progress &&
+				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Progress)
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building)
 			{
 				return 1;
 			}
 
-			if (RecvTradeStatus == GLEnum.BuildingStatus.Progress &&
+			if (RecvTradeStatus == GLEnum.BuildingStatus.Building &&
 				SendTradeStatus == GLEnum.BuildingStatus.None &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Progress)
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building)
 			{
 				return -1;
 			}
 
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				SendTradeStatus == GLEnum.BuildingStatus.Progress &&
-				other.RecvTradeStatus == GLEnum.BuildingStatus.Progress &&
+				SendTradeStatus == GLEnum.BuildingStatus.Building &&
+				other.RecvTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.SendTradeStatus == GLEnum.BuildingStatus.None)
 			{
 				return 1;

@@ -396,7 +396,7 @@ public class KingdomScene : FadableScene
         {
             GLEnum.KingdomLandIndex landIndex = DM.Inst.UserInfoData.KingdomLandTarget;
             // Excludes the NONE and Length sentinels, so only real land indexes are looked up.
-            if (landIndex > GLEnum.KingdomLandIndex.NONE && landIndex < GLEnum.KingdomLandIndex.Length)
+            if (landIndex > GLEnum.KingdomLandIndex.None && landIndex < GLEnum.KingdomLandIndex.Count)
             {
                 m_ShowLandData = DM.Inst.UserInfoData.CurrKingdomData.GetLandDataAtIndex(landIndex);
             }

@@ -97,7 +97,7 @@ public class KingdomUI : MonoBehaviour
         Dictionary<GLEnum.KingdomLandIndex, List<long>> actionDic = m_KingdomActionData.GetCurKingdomActionDataList(m_KingdomData.KingdomID);
         Dictionary<GLEnum.KingdomLandIndex, List<long>> enemyDic = m_KingdomActionData.GetCurKingdomEnemyDataList(m_KingdomData.KingdomID);
 
-        int realLandMaxCount = (int)GLEnum.KingdomLandIndex.Max;
+        int realLandMaxCount = (int)GLEnum.KingdomLandIndex.Count;
         for (int i = 0; i < realLandMaxCount; ++i)
         {
             GLEnum.KingdomLandIndex landIndex = (GLEnum.KingdomLandIndex)i;
@@ -168,7 +168,7 @@ public class KingdomUI : MonoBehaviour
             GLEnum.KingdomLandIndex _landIndex = DM.Inst.UserInfoData.KingdomLandTarget;
             // None and Max are excluded; any other index, such as a virtual one, goes to the else
             // branch and focusObj stays null.
-            if ((int)_landIndex > (int)GLEnum.KingdomLandIndex.None && (int)_landIndex < (int)GLEnum.KingdomLandIndex.Max)
+            if ((int)_landIndex > (int)GLEnum.KingdomLandIndex.None && (int)_landIndex < (int)GLEnum.KingdomLandIndex.Count)
             {
                 focusObj = m_KingdomLandObjs[(int)_landIndex];
                 KingdomData.LandData LandData = DM.Inst.UserInfoData.CurrKingdomData.GetLandDataAtIndex(_landIndex);
@@ -230,14 +230,14 @@ public class KingdomUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts only real plots of the given type that are in the Stand state.
+    /// Counts only real plots of the given type that are in the Normal state.
     /// </summary>
     public int ExistLandTypeCount(GLEnum.KingdomLandType landType)
     {
         int existCount = 0;
         for (int i = 0; i < m_KingdomLandObjs.Length; ++i)
         {
-            if (m_LandUIs[i].m_LandData != null && m_LandUIs[i].m_LandData.LandType == landType && m_LandUIs[i].m_LandData.LandState == GLEnum.KingdomLandState.Stand)
+            if (m_LandUIs[i].m_LandData != null && m_LandUIs[i].m_LandData.LandType == landType && m_LandUIs[i].m_LandData.LandState == GLEnum.KingdomLandState.Normal)
             {
                 existCount++;
             }
@@ -246,7 +246,7 @@ public class KingdomUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Cycles through Stand plots of the given type on each call, starting after the last one
+    /// Cycles through Normal plots of the given type on each call, starting after the last one
     /// focused, and wraps to the first match when none is left.
     /// </summary>
     public void FocusObjectWithLandType(GLEnum.KingdomLandType landType)
@@ -258,7 +258,7 @@ public class KingdomUI : MonoBehaviour
         for (int i = 0; i < m_KingdomLandObjs.Length; ++i)
         {
             if (m_LandUIs[i].m_LandData != null && m_LandUIs[i].m_LandData.LandType == landType 
-                && m_LandUIs[i].m_LandData.LandState == GLEnum.KingdomLandState.Stand)
+                && m_LandUIs[i].m_LandData.LandState == GLEnum.KingdomLandState.Normal)
             {
                 if (firstLandTypeObj == null)
                 {
@@ -335,7 +335,7 @@ public class KingdomUI : MonoBehaviour
     {
         // m_LandUIs holds the real plots first, then the virtual slots; m_KingdomLandObjs holds
         // only the real plots.
-        int realLandMaxCount = (int)GLEnum.KingdomLandIndex.Max;
+        int realLandMaxCount = (int)GLEnum.KingdomLandIndex.Count;
         Dictionary<GLEnum.KingdomLandIndex, List<long>> actionDic = m_KingdomActionData.GetCurKingdomActionDataList(m_KingdomData.KingdomID);
         Dictionary<GLEnum.KingdomLandIndex, List<long>> enemyDic = m_KingdomActionData.GetCurKingdomEnemyDataList(m_KingdomData.KingdomID);
 

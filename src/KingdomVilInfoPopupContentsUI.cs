@@ -1,7 +1,4 @@
-using GLEnum;
-using NTUtil;
-using SimpleJSON;
-using SN;
+using static GLEnum;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -796,7 +793,7 @@ public class KingdomVilInfoPopupContentsUI : MonoBehaviour
 
         GLEnum.KingdomActionType actionType = GLEnum.KingdomActionType.None;
 
-        for (int i = 0; i < (int)GLEnum.KingdomActionType.Max; ++i)
+        for (int i = 0; i < (int)GLEnum.KingdomActionType.Count; ++i)
         {
             if (actionBtnObj.name.Equals(((GLEnum.KingdomActionType)i).ToString()))
             {     

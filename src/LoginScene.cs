@@ -520,7 +520,7 @@ public class LoginScene : FadableScene
         DM.Inst.ConfigData.ServerID = serverData.ServerID;
 
         // 점검중 혹은 승인 필요.
-        if (serverData.ServerState >= ServerConfig.ServerState.Busy)
+        if (serverData.ServerState >= GLEnum.ServerState.Maintenance)
         {
             CommonCBData cbData = new CommonCBData();
             cbData.ResCode = 99;
@@ -1055,7 +1055,7 @@ public class LoginScene : FadableScene
 
 
 
-        if(DM.Inst.UserInfoData.KingdomType == GLEnum.TerritoryKingdomType.None)
+        if(DM.Inst.UserInfoData.KingdomType == GLEnum.KingdomType.None)
         {
             FirebaseGameLoadLog("CheckTerrKingdomType");
 

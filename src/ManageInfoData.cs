@@ -1482,7 +1482,7 @@ public class ManageInfoData
 
 	/// <summary>
 	/// Checked in order: empty land first, then own land, then anyone else's. Own land maps to
-	/// Capital only when it is the current territory. Otherwise it maps to Mine.
+	/// Curr only when it is the current territory. Otherwise it maps to Mine.
 	/// </summary>
 	public List<GLEnum.KingdomActionType> GetActionTypeList(KingdomData.LandData landData)
 	{
@@ -1494,7 +1494,7 @@ public class ManageInfoData
 		}
 		else if (landData.IsMine)
 		{
-			return GetActionTypeList(landType, landData.IsCurrentTerritory ? GLEnum.KingdomLandHoldingType.Capital : GLEnum.KingdomLandHoldingType.Mine);
+			return GetActionTypeList(landType, landData.IsCurrentTerritory ? GLEnum.KingdomLandHoldingType.Curr : GLEnum.KingdomLandHoldingType.Mine);
 		}
 		else
 		{

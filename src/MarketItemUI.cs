@@ -374,8 +374,8 @@ public class MarketItemUI : MonoBehaviour
 		itemCount = 0;
 		foreach(ShopItemData shopItemData in m_BuyingShopItemDataList)
 		{
-			payCount += shopItemData.PayCount;
-			itemCount += shopItemData.ItemCount;
+			payCount += (long)shopItemData.PayCount;
+			itemCount += (long)shopItemData.ItemCount;
 		}
 	}
 

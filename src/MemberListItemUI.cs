@@ -1,4 +1,3 @@
-using GLEnum = GlobalEnums;
 
 using UnityEngine;
 
@@ -116,7 +115,7 @@ public class MemberListItemUI : PopupCommonItemUIBase
 		m_NickNameLabel.text = m_GuildMemberData.NickName;
 		// A ranking of zero or below is treated as unranked and shows the no-info symbol.
 		m_RankLabel.text = m_GuildMemberData.Ranking > 0 ? StringUtil.GetCountString(m_GuildMemberData.Ranking) : StringUtil.GetNoInfoSimbol();
-		m_ContributionLabel.text = StringUtil.GetCountString(m_GuildMemberData.Contribution);
+		m_ContributionLabel.text = StringUtil.GetCountString((long)m_GuildMemberData.Contribution);
 		m_FamilyReqBtnLabel.text = GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.FamilyRegister);
 		m_FamilyWaitBtnLabel.text = GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.FamilyWait);
 
@@ -136,9 +135,9 @@ public class MemberListItemUI : PopupCommonItemUIBase
 	/// FamilyState, and none appears on the player's own row.
 	/// </summary>
 	private void UpdateUIData() {
-		m_FamilyIconSpriteObj.SetActive(m_GuildMemberData.FamilyState == GlobalEnums.FamilyState.Family && !m_GuildMemberData.IsMe);
-		m_FamilyReqBtnObj.SetActive(m_GuildMemberData.FamilyState == GlobalEnums.FamilyState.None && !m_GuildMemberData.IsMe);
-		m_FamilyWaitBtnObj.SetActive(m_GuildMemberData.FamilyState == GlobalEnums.FamilyState.Wait && !m_GuildMemberData.IsMe);
+		m_FamilyIconSpriteObj.SetActive(m_GuildMemberData.FamilyState == GLEnum.FamilyState.Family && !m_GuildMemberData.IsMe);
+		m_FamilyReqBtnObj.SetActive(m_GuildMemberData.FamilyState == GLEnum.FamilyState.None && !m_GuildMemberData.IsMe);
+		m_FamilyWaitBtnObj.SetActive(m_GuildMemberData.FamilyState == GLEnum.FamilyState.Wait && !m_GuildMemberData.IsMe);
 	}
 
 	private void OnMailBtnClick() {

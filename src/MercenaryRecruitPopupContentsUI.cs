@@ -51,13 +51,13 @@ public class MercenaryRecruitPopupContentsUI : MonoBehaviour
 	{
 		set
 		{
-			// Every tab change first destroys the old rows; tabs other than AccountStore leave the
+			// Every tab change first destroys the old rows; tabs other than Recruit leave the
 			// list empty and hidden.
 			ClearListItem();
 			
 	        switch (value)
 			{
-				case GLEnum.MercenaryRecruitType.AccountStore:
+				case GLEnum.MercenaryRecruitType.Recruit:
 				{
 					SetListItem();
 				}

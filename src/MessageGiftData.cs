@@ -1,6 +1,4 @@
 using System;
-using GameDataConstant;
-using GameServerProtocol;
 
 /// <summary>
 /// Inbox gift entry; adds only a claim state to the shared reward fields, so it sorts exactly like

@@ -690,7 +690,7 @@ public class MessageListPopupContentsUI : RecyclerView
 
 		// The keep flag tells the server whether the IDs come from the archive or from the normal
 		// lists.
-		GLEnum.MessageKeepFlag	keeping = (m_MessagePopup.ActiveTab == GLEnum.MessageListType.Keep) ? GLEnum.MessageKeepFlag.KeepOn : GLEnum.MessageKeepFlag.KeepOff;
+		GLEnum.MessageKeepFlag	keeping = (m_MessagePopup.ActiveTab == GLEnum.MessageListType.Keep) ? GLEnum.MessageKeepFlag.Keep : GLEnum.MessageKeepFlag.Normal;
 		GL.Inst.HttpNetMgr.MessageDelete(messageIDList, (int)keeping, MessageDeleteCallBack);
 	}
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GLEnum = GlobalEnum;
 
 [AddComponentMenu("Project/Popup/MilitaryCorpsPopup/MilitaryCorpsPopupContentsUI")]
 public class MilitaryCorpsPopupContentsUI : MonoBehaviour
@@ -718,17 +717,17 @@ public class MilitaryCorpsPopupContentsUI : MonoBehaviour
 			DeployHeroArmUnitListCBData data = cbData as DeployHeroArmUnitListCBData;
 			switch(data.DeployResCode)
 			{
-			case GLEnum.DeployResCode.Success:
+			case (0):
 				// On success the popup closes. Other codes keep it open with the pending edits
 				// still in place.
 				m_MilitaryCorpsPopup.ClosePopup();
 				GL.Inst.ShowInstantMessage(GLEnum.MessageStringType.DeployMilitaryCorpsSuccess);
 				break;
-			case GLEnum.DeployResCode.ArmunitNoHaveOMission:
-			case GLEnum.DeployResCode.ArmunitLimitOver:
+			case (1):
+			case (2):
 				GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.InvalidTargetTitle, GLEnum.MessageStringType.InvalidTargetMessage);
 				break;
-			case GLEnum.DeployResCode.HeroArmunitOnlyCommander:
+			case (3):
 				GL.Inst.ShowAlertPopup(GLEnum.MessageStringType.InvalidTargetTitle, GLEnum.MessageStringType.HeroCorpsArmunitOnlyCommander);
 				break;
 			default:

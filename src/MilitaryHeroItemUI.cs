@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// One hero slot of the military screen. An empty slot has no hero data and shows only a

@@ -372,7 +372,7 @@ public class MilitaryMovementPopupContentsUI : RecyclerView
 				// Normal moves are exploration, total exploration, or occupying a crack or big
 				// crack land.
 				if (actionData.ActionType == GLEnum.KingdomActionType.Exploration || actionData.ActionType == GLEnum.KingdomActionType.TotalExploration ||
-					(actionData.ActionType == GLEnum.KingdomActionType.Occupy &&
+					(actionData.ActionType == GLEnum.KingdomActionType.Attack &&
 					(actionData.TargetLandData.LandType == GLEnum.KingdomLandType.Crack || actionData.TargetLandData.LandType == GLEnum.KingdomLandType.BigCrack)
 					))
 				{
@@ -388,7 +388,7 @@ public class MilitaryMovementPopupContentsUI : RecyclerView
 			case GLEnum.MilitaryMovementType.SpecialMove:
 				// Special moves are exactly the player's movements that are not normal moves.
 				if (actionData.ActionType != GLEnum.KingdomActionType.Exploration && actionData.ActionType != GLEnum.KingdomActionType.TotalExploration &&
-					!(actionData.ActionType == GLEnum.KingdomActionType.Occupy &&
+					!(actionData.ActionType == GLEnum.KingdomActionType.Attack &&
 					(actionData.TargetLandData.LandType == GLEnum.KingdomLandType.Crack || actionData.TargetLandData.LandType == GLEnum.KingdomLandType.BigCrack)
 					))
 				{

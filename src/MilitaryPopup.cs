@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnum;
 
 /// <summary>
 /// Tabbed military popup. Its tab index follows the MilitaryType value cast to int, for the first

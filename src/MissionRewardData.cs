@@ -1,7 +1,4 @@
 using System;
-using GameDataConstant;
-using JStruct.QuestCodeData;
-using GameServerProtocol;
 
 /// <summary>
 /// Mission reward whose displayed count can be scaled by a bonus fraction.

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using GameDataConstant;
-using JStruct.QuestCodeData;
-using GameServerProtocol;
 
 /// <summary>
 /// Quest definition with its missions keyed by mission ID; it compares equal by quest ID only.

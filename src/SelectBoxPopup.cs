@@ -204,6 +204,10 @@ public class SelectBoxPopup : ScalablePopupBase
             m_IsCheck = false;
         }
         
+	    public CheckBoxItem(string iconName, GLEnum.ButtonStringType itemNameType) : this(iconName, itemNameType, false)
+	    {
+	    }
+	    
 	    public CheckBoxItem(string iconName, GLEnum.ButtonStringType itemNameType, bool check)
 	    {
 	        m_IconSpriteName = iconName;

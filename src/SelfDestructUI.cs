@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Extension;
 
 /// <summary>
 /// Destroys its own GameObject after a set number of seconds.

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using GLEnum;
+using static GLEnum;
 
 /*************************************************************
  * Popup/Server/ServerListPopup/ServerListPopupContentsUI.cs

@@ -1,5 +1,3 @@
-using GameDataModel;
-using GameMessage;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GameMessage;
 using System;
 using UnityEngine;
 
@@ -115,7 +114,7 @@ public class ShopItemData : IShopItemData, IComparable<ShopItemData>
 	public ShopItemCashData GetShopItemCashData {
 		// For IAP items, ItemVariable1 holds the cash item ID, truncated to int. For other pay
 		// types this returns null.
-		get { return PayType == GLEnum.ShopItemPayType.IAP ? DM.Inst.GetShopItemCashData((int)ItemVariable1) : null; }
+		get { return PayType == GLEnum.ShopItemPayType.Cash ? DM.Inst.GetShopItemCashData((int)ItemVariable1) : null; }
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine.Events;
-using Shared;
 
 /// <summary>
 /// Expedition settings for one hell gate building level, built from the building code table data.

@@ -110,7 +110,7 @@ public class ShrineExplorationInfoData
             int retValue = 0;
             // A waiting expedition with no heroes uses the building's current actual level.
             // Otherwise it uses the level stored with the expedition.
-            if (ExplorationStatus == GLEnum.ExplorationStatus.Wait && GetExploreHeroCount(true) == 0)
+            if (ExplorationStatus == GLEnum.ExplorationStatus.Ready && GetExploreHeroCount(true) == 0)
                 retValue = DM.Inst.UserInfoData.CurrTerritoryData.GetActualBuildingLevel(GLEnum.BuildingType.HellGate);
             else
                 retValue = HellgateBuildingLevel;

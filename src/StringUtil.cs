@@ -443,7 +443,7 @@ public class StringUtil
                 {
                     // Techs without a category fall back to the Military tab title, so the
                     // bracketed category prefix is always filled when showCategory is set.
-                    int category = (int)(data.Category == GLEnum.TechCategory.None ? GLEnum.TechCategory.Military : data.Category);
+                    int category = (int)(data.Category == GLEnum.TechCategory.None ? GLEnum.TechCategory.MilitaryTech : data.Category);
                     sb.AppendFormat("[{0}] ", GL.Inst.LocalStringMgr.GetPopupTabTitle(GLEnum.PopupType.LaboratoryPopup, category));
                 }
 
@@ -1240,7 +1240,7 @@ public class StringUtil
         return "%";
     }
 
-    public static string GetDelimiterSimbol(bool withSpace)
+    public static string GetDelimiterSimbol(bool withSpace = true)
     {
         return withSpace ? " : " : " :";
     }
@@ -1760,7 +1760,7 @@ public class StringUtil
     /// drops trailing zeros: 0.1 with 2 gives "10%" and 0.1234 gives "12.34%". With pointLength 0,
     /// the result is rounded to a whole number. The '+' is added only for strictly positive values.
     /// </summary>
-    public static string GetPercentString(double count, int pointLength, bool isFixedPoint, bool isPlusMark)
+    public static string GetPercentString(double count, int pointLength = 0, bool isFixedPoint = false, bool isPlusMark = false)
     {
         StringBuilder sb = new StringBuilder();
 
@@ -2145,7 +2145,7 @@ public class StringUtil
         {
             // A shrine entry with no status or no end time counts as ready to explore, not as
             // exploring.
-            if (shrineData.ExplorationStatus == GLEnum.ShrineExplorationStatus.None ||
+            if (shrineData.ExplorationStatus == GLEnum.ExplorationStatus.None ||
                 DateTime.Compare(shrineData.EndTime, DateTime.MinValue) == 0)
             {
                 return GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.HeroStateShrineExploreReady);
@@ -2227,7 +2227,7 @@ public class StringUtil
         HeroShrineExpData shrineData = territoryData.GetShirineExploreHero(heroData);
         if (shrineData != null)
         {
-            if (shrineData.ExplorationStatus == GLEnum.ShrineExplorationStatus.None ||
+            if (shrineData.ExplorationStatus == GLEnum.ExplorationStatus.None ||
                 DateTime.Compare(shrineData.EndTime, DateTime.MinValue) == 0)
             {
                 return GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.HeroStateShrineExploreReady);
@@ -2341,7 +2341,7 @@ public class StringUtil
         HeroShrineExpData shrineData = territoryData.GetShirineExploreHero(heroData);
         if (shrineData != null)
         {
-            if (shrineData.ExplorationStatus == GLEnum.ShrineExplorationStatus.None ||
+            if (shrineData.ExplorationStatus == GLEnum.ExplorationStatus.None ||
                 DateTime.Compare(shrineData.EndTime, DateTime.MinValue) == 0)
             {
                 return GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.HeroIsExploreReady);

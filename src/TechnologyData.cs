@@ -667,10 +667,10 @@ public class TechnologyData  : IComparable<TechnologyData>
         // 获取两个科技的研究状态
         var ltrd = td.GetResearchData(TechType);
         var rtrd = td.GetResearchData(other.TechType);
-        // A tech with no research record counts as Idle, so it sorts with idle techs instead of
+        // A tech with no research record counts as None, so it sorts with idle techs instead of
         // failing on null.
-        GLEnum.BuildingStatus lbs = ltrd == null ? GLEnum.BuildingStatus.Idle : ltrd.ResearchStatus;
-        GLEnum.BuildingStatus rbs = rtrd == null ? GLEnum.BuildingStatus.Idle : rtrd.ResearchStatus;
+        GLEnum.BuildingStatus lbs = ltrd == null ? GLEnum.BuildingStatus.None : ltrd.ResearchStatus;
+        GLEnum.BuildingStatus rbs = rtrd == null ? GLEnum.BuildingStatus.None : rtrd.ResearchStatus;
 
         if (lbs != rbs)
         {
@@ -697,7 +697,7 @@ public class TechnologyData  : IComparable<TechnologyData>
     }
 
     /// <summary>
-    /// Lower values sort first. Building is 0 and Completed is 1. Every other status, Idle
+    /// Lower values sort first. Building is 0 and Completed is 1. Every other status, None
     /// included, shares 99 and is then ordered by the later keys.
     /// </summary>
     private int ResearchStatusOrder(GLEnum.BuildingStatus status)

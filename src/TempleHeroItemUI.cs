@@ -724,7 +724,7 @@ public class TempleHeroItemUI : PopupCommonItemUIBase, IRecyclerView
 				popup.m_HeroUnitData = m_HeroUnitData;
 				popup.m_TerritoryData = m_TerritoryData;
 				// The popup type tells a hire from a collect.
-				popup.m_NewHeroType = isHire ? TempleNewHeroPopup.NewHeroType.HireNewHero : TempleNewHeroPopup.NewHeroType.CollectHero;
+				popup.m_NewHeroType = isHire ? TempleNewHeroPopup.NewHeroType.Hire : TempleNewHeroPopup.NewHeroType.Collect;
 			}
 		}
 		else
@@ -732,7 +732,7 @@ public class TempleHeroItemUI : PopupCommonItemUIBase, IRecyclerView
 			TempleNewHeroPopup popup = GL.Inst.PopupMgr.ShowPopup<TempleNewHeroPopup>();
 			popup.m_HeroUnitData = m_HeroUnitData;
 			popup.m_TerritoryData = m_TerritoryData;
-			popup.m_NewHeroType = isHire ? TempleNewHeroPopup.NewHeroType.HireNewHero : TempleNewHeroPopup.NewHeroType.CollectHero;
+			popup.m_NewHeroType = isHire ? TempleNewHeroPopup.NewHeroType.Hire : TempleNewHeroPopup.NewHeroType.Collect;
 		}
 	}
 

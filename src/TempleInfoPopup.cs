@@ -120,13 +120,13 @@ public class TempleInfoPopup : TabbedFramePopupBase
                 m_CommonFrameUI.ActiveTab = index;
                 m_ContentsUI.ActiveTab = m_ActivatedTab;
 
-                // Only the Main tab reserves 120 units of space for the tip, and only Main
+                // Only the State tab reserves 120 units of space for the tip, and only State
                 // refreshes the tip text below. Other tabs keep whatever tip text was last set.
-                m_CommonFrameUI.TipSpace = m_ActivatedTab == GLEnum.TempleInfoType.Main ? 120f : 0f;
+                m_CommonFrameUI.TipSpace = m_ActivatedTab == GLEnum.TempleInfoType.State ? 120f : 0f;
 
                 switch (m_ActivatedTab)
                 {
-                    case GLEnum.TempleInfoType.Main:
+                    case GLEnum.TempleInfoType.State:
                         {
                             m_CommonFrameUI.Tip = m_SelectedLandData.Building.Tip;
                         }

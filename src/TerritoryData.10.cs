@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using GLBDefine;
 
 public partial class TerritoryData : IArmCorpsData {
 	public partial class HeroSklllNotifyMgr {

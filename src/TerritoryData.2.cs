@@ -512,7 +512,7 @@ public partial class TerritoryData : IArmCorpsData
 
         foreach (LandData landData in m_LandDataDict.Values)
         {
-            if (landData.BuildingStatus == GLEnum.LandBuildingStatus.Build)
+            if (landData.BuildingStatus == GLEnum.BuildingStatus.Building)
             {
                 long iSec = landData.RemainingSeconds;
                 // Constructions with no time left are skipped, so an empty or all-finished set
@@ -588,7 +588,7 @@ public partial class TerritoryData : IArmCorpsData
                     // A building still under construction is counted at its previous level, so an
                     // upgrade from 3 to 4 keeps contributing level 3's prosperity until it
                     // completes, and a first build at level 1 looks up level 0.
-                    levelData = landData.Building.GetLevelData(landData.BuildingLevel - (landData.BuildingStatus == GLEnum.LandBuildingStatus.Build ? 1 : 0));
+                    levelData = landData.Building.GetLevelData(landData.BuildingLevel - (landData.BuildingStatus == GLEnum.BuildingStatus.Building ? 1 : 0));
                     if (levelData != null)
                     {
                         iTotalProsperity += levelData.Prosperity;

@@ -616,7 +616,7 @@ public partial class TerritoryData : IArmCorpsData
         }
         else
         {
-            if (oldDrillData.DrillStatus == ArmUnitDrillData.Status.Active)
+            if (oldDrillData.DrillStatus == GLEnum.BuildingStatus.Building)
             {
                 GL.Inst.DebugLogWarning(string.Format("TerritoryData::AddArmUnitDrillData({0}): key has already existed!", unitType));
                 return;
@@ -660,7 +660,7 @@ public partial class TerritoryData : IArmCorpsData
         }
         else
         {
-            if (oldResearchData.ResearchStatus == TechResearchData.Status.Active)
+            if (oldResearchData.ResearchStatus == GLEnum.BuildingStatus.Building)
             {
                 GL.Inst.DebugLogWarning(string.Format("TerritoryData::AddResearchData({0}): key has already existed!" + researchData.ResearchStatus, unitType));
                 return;
@@ -865,7 +865,7 @@ public partial class TerritoryData : IArmCorpsData
     /// <summary>
     /// 기간제, 횟수제 통합 수량 (삭제된 기간제 아이템은 무조건 포함, 만료 계산 중인 기간제 아이템은 옵션에 따라 포함) 가져오기.
     /// </summary>
-    public double GetItemUsingCount(GLEnum.ShopItemType itemType, bool isPermanentItemOnly)
+    public double GetItemUsingCount(GLEnum.ShopItemType itemType, bool isPermanentItemOnly = false)
     {
         double result = 0;
         foreach (ItemUsingData data in m_ItemUsingDataDict.Values)
@@ -1329,7 +1329,7 @@ public partial class TerritoryData : IArmCorpsData
     /// </summary>
     /// <param name="includeCorps"> 용병단 포함 여부 </param>
     /// <param name="isDeployed"> 배치되어 있는 영웅 제외 여부 </param>
-    public List<TerritoryHeroData> GetTerritoryMovableHeroDataList(TerritorySimpleData terrSimpleData, bool isMovingHero, bool includeCorps, bool isDeployed)
+    public List<TerritoryHeroData> GetTerritoryMovableHeroDataList(TerritorySimpleData terrSimpleData, bool isMovingHero = false, bool includeCorps = false, bool isDeployed = false)
     {
         List<TerritoryHeroData> resultList = new List<TerritoryHeroData>(GetTerritoryMovableHeroDataDict(terrSimpleData, isMovingHero, includeCorps, isDeployed).Values);
 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 public partial class TerritoryData : IArmCorpsData
 {
-	#region Property
-
-	int m_TradePossibleCount = 0;
-
-	#endregion Property
 
 	#region Hero Function
 	/// <summary>
@@ -660,7 +655,7 @@ public partial class TerritoryData : IArmCorpsData
 	{
 		foreach (ShrineExplorationInfoData data in m_ShrineExplorationDataList)
 		{
-			if (data.ExplorationStatus == GLEnum.ExplorationStatus.Done)
+			if (data.ExplorationStatus == GLEnum.ExplorationStatus.Compelte)
 			{
 				if (DateTime.Compare(DateTime.MinValue, data.StartTime) == 0)
 				{

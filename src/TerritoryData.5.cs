@@ -111,7 +111,7 @@ public partial class TerritoryData : IArmCorpsData
 
         foreach (LandData landData in this.m_LandDataDict.Values)
         {
-            if (landData.BuildingStatus == GLEnum.TerritoryLandStatus.Building)
+            if (landData.BuildingStatus == GLEnum.BuildingStatus.Building)
             {
                 list.Add(landData);
             }
@@ -129,7 +129,7 @@ public partial class TerritoryData : IArmCorpsData
         {
             if (landData.Building == null) continue;
 
-            if (landData.Building.BuildingType == buildingType && landData.BuildingStatus == GLEnum.TerritoryLandStatus.Building)
+            if (landData.Building.BuildingType == buildingType && landData.BuildingStatus == GLEnum.BuildingStatus.Building)
             {
                 return true;
             }
@@ -147,7 +147,7 @@ public partial class TerritoryData : IArmCorpsData
 
         foreach (ArmUnitDrillData drillData in this.m_ArmUnitDrillDict.Values)
         {
-            if (drillData.UnitData.DrillBuildingType == buildingType && drillData.DrillStatus == GLEnum.TerritoryLandStatus.Building)
+            if (drillData.UnitData.DrillBuildingType == buildingType && drillData.DrillStatus == GLEnum.BuildingStatus.Building)
             {
                 list.Add(drillData);
             }
@@ -162,7 +162,7 @@ public partial class TerritoryData : IArmCorpsData
 
         foreach (TechResearchData researchData in this.m_ResearchDataDict.Values)
         {
-            if (researchData.ResearchStatus == GLEnum.TerritoryLandStatus.Building)
+            if (researchData.ResearchStatus == GLEnum.BuildingStatus.Building)
             {
                 list.Add(researchData);
             }
@@ -358,7 +358,7 @@ public partial class TerritoryData : IArmCorpsData
     public int GetActualBuildingLevel(GLEnum.BuildingType reqBuildingType)
     {
         LandData landData = GetLandData(reqBuildingType);
-        return landData == null ? 0 : landData.BuildingLevel - (landData.BuildingStatus == GLEnum.TerritoryLandStatus.Building ? 1 : 0);
+        return landData == null ? 0 : landData.BuildingLevel - (landData.BuildingStatus == GLEnum.BuildingStatus.Building ? 1 : 0);
     }
 
     /// <summary>
@@ -395,7 +395,7 @@ public partial class TerritoryData : IArmCorpsData
     {
         int techLevel = GetTechnologyLevel(reqTechType);
         TechResearchData reasearchData = GetResearchData(reqTechType);
-        techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.TerritoryLandStatus.Building ? 1 : 0);
+        techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.BuildingStatus.Building ? 1 : 0);
         return techLevel;
     }
 
@@ -422,7 +422,7 @@ public partial class TerritoryData : IArmCorpsData
             techLevel = GetTechnologyLevel(reqTechType);
 
             reasearchData = GetResearchData(reqTechType);
-            techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.TerritoryLandStatus.Building ? 1 : 0);
+            techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.BuildingStatus.Building ? 1 : 0);
 
             if (techLevel >= reqLevel)
             {
@@ -456,7 +456,7 @@ public partial class TerritoryData : IArmCorpsData
             techLevel = GetTechnologyLevel(reqTechType);
 
             reasearchData = GetResearchData(reqTechType);
-            techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.TerritoryLandStatus.Building ? 1 : 0);
+            techLevel -= reasearchData == null ? 0 : (reasearchData.ResearchStatus == GLEnum.BuildingStatus.Building ? 1 : 0);
 
             if (techLevel >= reqLevel)
             {

@@ -916,7 +916,7 @@ public partial class TerritoryData : IArmCorpsData
 	{
 		// This walks the values with the struct enumerator directly, with no foreach and no
 		// boxing.
-		Dictionary<GLEnum.ShopItemType, ItemUsingData>.ValueCollection.Enumerator iter = m_ItemUsingDataDict.Values.GetEnumerator();
+		Dictionary<long, ItemUsingData>.ValueCollection.Enumerator iter = m_ItemUsingDataDict.Values.GetEnumerator();
 		while (iter.MoveNext() == true)
 		{
 			iter.Current.Update();

@@ -631,7 +631,7 @@ public partial class TerritoryData : IArmCorpsData
 	}
 
 	// 주둔지 창고
-	public List<ITerritoryHeroItemData> GetTerritoryStorageItemDataList(TerritoryHeroData heroData)
+	public List<ITerritoryHeroItemData> GetTerritoryStorageItemDataList(TerritoryHeroData heroData = null)
 	{
 		List<ITerritoryHeroItemData> dataList = new List<ITerritoryHeroItemData>();
 		ItemGainedData itemGainedData = null;
@@ -872,7 +872,7 @@ public partial class TerritoryData : IArmCorpsData
 		return GetTerritoryStorageItemDataList(heroData).Count < GetMaxStoageCount(false);
 	}
 
-	public int GetMaxStoageCount(bool maxCheck)
+	public int GetMaxStoageCount(bool maxCheck = false)
 	{
 		int maxStorageCount = 0;
 		// The storage capacity is the floored building, tech, lord-skill and primary-territory

@@ -418,7 +418,7 @@ public partial class TerritoryData : IArmCorpsData
 		// -1 means check every non-lord hero rather than a single one.
 		if (hiredID == -1)
 		{
-			foreach (TerritoryHeroData item in GetTerritoryHeroDataList(lordHero: false))
+			foreach (TerritoryHeroData item in GetTerritoryHeroDataList(isMovingHero: false))
 			{
 				foreach (TerritoryHeroData.InvenData invenItemData in item.GetInvenItemDataList())
 				{
@@ -614,7 +614,7 @@ public partial class TerritoryData : IArmCorpsData
 			else
 			{
 				HeroActionPopup heroActionPopup = GL.Inst.PopupMgr.ShowPopup<HeroActionPopup>();
-				heroActionPopup.ActiveTab = (IsDispatchingHero(heroData) ? GLEnum.HeroActionType.HeroList : GLEnum.HeroActionType.HeroInfo);
+				heroActionPopup.ActiveTab = (IsDispatchingHero(heroData) ? GLEnum.HeroActionType.Dispatching : GLEnum.HeroActionType.Management);
 				heroActionPopup.TargetHiredID = targetHeroHiredID;
 			}
 		}
@@ -830,7 +830,7 @@ public partial class TerritoryData : IArmCorpsData
 		return list;
 	}
 
-	public List<TerritoryHeroData> GetTerritoryCorpsCommanderableHeroDataList(TerritoryHeroData curHeroData, bool includeLord)
+	public List<TerritoryHeroData> GetTerritoryCorpsCommanderableHeroDataList(TerritoryHeroData curHeroData, bool includeLord = false)
 	{
 		List<TerritoryHeroData> movableHeroDataList = DM.Inst.UserInfoData.CurrTerritoryData.GetMovableHeroDataList(includeLord);
 		List<TerritoryHeroData> list = new List<TerritoryHeroData>();
@@ -916,7 +916,7 @@ public partial class TerritoryData : IArmCorpsData
 
 	public List<TerritoryHeroData> GetActionHeroDataList(bool includeLordHero)
 	{
-		List<TerritoryHeroData> list = new List<TerritoryHeroData>(GetTerritoryHeroDataDict(lordHero: false).Values);
+		List<TerritoryHeroData> list = new List<TerritoryHeroData>(GetTerritoryHeroDataDict(isMovingHero: false).Values);
 		List<TerritoryHeroData> list2 = new List<TerritoryHeroData>();
 		HeroCorpsData heroCorpsData = null;
 		foreach (TerritoryHeroData item in list)
@@ -942,7 +942,7 @@ public partial class TerritoryData : IArmCorpsData
 
 	public List<TerritoryHeroData> GetActionLordHeroDataList()
 	{
-		List<TerritoryHeroData> list = new List<TerritoryHeroData>(GetTerritoryHeroDataDict(lordHero: false).Values);
+		List<TerritoryHeroData> list = new List<TerritoryHeroData>(GetTerritoryHeroDataDict(isMovingHero: false).Values);
 		List<TerritoryHeroData> list2 = new List<TerritoryHeroData>();
 		HeroCorpsData heroCorpsData = null;
 		foreach (TerritoryHeroData item in list)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameEB.Core;
 
 public partial class TerritoryData : IArmCorpsData
 {
@@ -90,7 +89,7 @@ public partial class TerritoryData : IArmCorpsData
             {
                 // Any status other than Ing counts as fully done. Completed and idle lands
                 // therefore both report 1 and a RemainingSeconds of 0.
-                if (m_BuildingStatus != GLEnum.BuildingStatus.Ing)
+                if (m_BuildingStatus != GLEnum.BuildingStatus.Building)
                     return 1f;
 
                 return GL.Inst.TimeMgr.GetTimeProgressValue(m_BuildStartTime, m_BuildReqTime);
@@ -104,7 +103,7 @@ public partial class TerritoryData : IArmCorpsData
         public void Update()
         {
             // 건설중이고 완료 시간이 지난 경우 체크
-            if ((m_BuildingStatus == GLEnum.BuildingStatus.Ing) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
+            if ((m_BuildingStatus == GLEnum.BuildingStatus.Building) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
             {
                 // The flag is set before CheckComplete so that later frames don't start a second
                 // completion check while this one is being handled.
@@ -135,7 +134,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualComplete()
         {
-            if (m_BuildingStatus != GLEnum.BuildingStatus.Ing)
+            if (m_BuildingStatus != GLEnum.BuildingStatus.Building)
                 return;
 
             // The automatic path only completes once the timer has run out. Use
@@ -151,7 +150,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualImmediateComplete()
         {
-            if (m_BuildingStatus != GLEnum.BuildingStatus.Ing)
+            if (m_BuildingStatus != GLEnum.BuildingStatus.Building)
                 return;
 
             // This only flips the local status so the UI updates at once. The server's completion
@@ -380,7 +379,7 @@ public partial class TerritoryData : IArmCorpsData
         {
             get
             {
-                if (m_Status != GLEnum.BuildingStatus.Ing)
+                if (m_Status != GLEnum.BuildingStatus.Building)
                     return 1f;
 
                 return GL.Inst.TimeMgr.GetTimeProgressValue(m_StartTime, m_ReqTime);
@@ -394,7 +393,7 @@ public partial class TerritoryData : IArmCorpsData
         public void Update()
         {
             // 생성중이고 완료 시간이 지난 경우 체크
-            if ((m_Status == GLEnum.BuildingStatus.Ing) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
+            if ((m_Status == GLEnum.BuildingStatus.Building) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
             {
                 // This guard stops more server requests from being sent every frame while one is
                 // still outstanding. The callback clears it.
@@ -408,7 +407,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualComplete()
         {
-            if (m_Status != GLEnum.BuildingStatus.Ing)
+            if (m_Status != GLEnum.BuildingStatus.Building)
                 return;
 
             if (RemainingSeconds > 0)
@@ -422,7 +421,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualImmediateComplete()
         {
-            if (m_Status != GLEnum.BuildingStatus.Ing)
+            if (m_Status != GLEnum.BuildingStatus.Building)
                 return;
 
             // UI적으로 미리 업데이트
@@ -582,7 +581,7 @@ public partial class TerritoryData : IArmCorpsData
         {
             get
             {
-                if (m_Status != GLEnum.BuildingStatus.Ing)
+                if (m_Status != GLEnum.BuildingStatus.Building)
                     return 1f;
 
                 return GL.Inst.TimeMgr.GetTimeProgressValue(m_StartTime, m_ReqTime);
@@ -596,7 +595,7 @@ public partial class TerritoryData : IArmCorpsData
         public void Update()
         {
             // 연구중이고 완료 시간이 지난 경우 체크
-            if ((m_Status == GLEnum.BuildingStatus.Ing) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
+            if ((m_Status == GLEnum.BuildingStatus.Building) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
             {
                 // The flag is set before the check and cleared again inside CheckComplete, before
                 // DoResearchComplete runs.
@@ -610,7 +609,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualComplete()
         {
-            if (m_Status != GLEnum.BuildingStatus.Ing)
+            if (m_Status != GLEnum.BuildingStatus.Building)
                 return;
 
             if (RemainingSeconds > 0)
@@ -624,7 +623,7 @@ public partial class TerritoryData : IArmCorpsData
         /// </summary>
         public void DoManualImmediateComplete()
         {
-            if (m_Status != GLEnum.BuildingStatus.Ing)
+            if (m_Status != GLEnum.BuildingStatus.Building)
                 return;
 
             // UI적으로 미리 업데이트
@@ -806,7 +805,7 @@ public partial class TerritoryData : IArmCorpsData
         {
             get
             {
-                if (m_Status != GLEnum.BuildingStatus.Ing)
+                if (m_Status != GLEnum.BuildingStatus.Building)
                     return 1f;
 
                 return GL.Inst.TimeMgr.GetTimeProgressValue(m_StartTime, m_ReqTime);
@@ -820,7 +819,7 @@ public partial class TerritoryData : IArmCorpsData
         public void Update()
         {
             // 치료중이고 완료 시간이 지난 경우 체크
-            if ((m_Status == GLEnum.BuildingStatus.Ing) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
+            if ((m_Status == GLEnum.BuildingStatus.Building) && (RemainingSeconds <= 0) && (m_IsCheckingComplete == false))
             {
                 m_IsCheckingComplete = true;
                 CheckComplete();

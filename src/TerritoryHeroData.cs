@@ -1162,7 +1162,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 		foreach (var itemInfo in itemInfoDict.Values)
 		{
 			heroItemData = itemInfo.ItemGainedData.HeroItemData;
-			if (heroItemData.ItemCategory != GLEnum.ItemCategoryType.Equip)
+			if (heroItemData.ItemCategory != GLEnum.ItemCategory.Equipment)
 				continue;
 
 			itemEffectDataList = heroItemData.EffectList;
@@ -1210,7 +1210,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 		foreach (var itemInfo in itemInfoDict.Values)
 		{
 			heroItemData = itemInfo.ItemGainedData.HeroItemData;
-			if (heroItemData.ItemCategory != GLEnum.ItemCategoryType.Equip)
+			if (heroItemData.ItemCategory != GLEnum.ItemCategory.Equipment)
 				continue;
 
 			itemEffectDataList = heroItemData.EffectList;
@@ -1622,7 +1622,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 		HeroShrineExpData heroShrineExpData = m_TerritoryData.GetShirineExploreHero(this);
 		if (heroShrineExpData != null)
 		{
-			if (heroShrineExpData.ExplorationStatus == GLEnum.ExplorationStatusState.Ready ||
+			if (heroShrineExpData.ExplorationStatus == GLEnum.ExplorationStatus.Ready ||
 				heroShrineExpData.EndTime.CompareTo(System.DateTime.MinValue) == 0)
 			{
 				return GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.HeroStateShrineExploreReady);

@@ -76,7 +76,7 @@ public class TerritoryLandUI : MonoBehaviour
     {
         // The first Constructing frame builds the construction UI; later frames only push progress
         // and remaining time into it.
-        if(m_LandData.BuildingStatus == GLEnum.BuildingStatus.Constructing)
+        if(m_LandData.BuildingStatus == GLEnum.BuildingStatus.Building)
         {
             if(m_UnderConstUI == null) 
             {

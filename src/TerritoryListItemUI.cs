@@ -603,7 +603,7 @@ public class TerritoryListItemUI : PopupCommonItemUIBase, IRecyclerView
             m_TradeLabel.text       = GetTitleValueString (GLEnum.ButtonStringType.MainQuick_Trade,
                 m_TerritoryData.AutoTradeFlag ? m_KingdomLandData.TradePossibleCount : m_KingdomLandData.TradeCount);
             m_GoodsLabel.text       = GetTitleValueString (GLEnum.ButtonStringType.KingdomGoodsCount,
-                m_KingdomLandData.GoodsCount);
+                (long)m_KingdomLandData.GoodsCount);
             m_TerrHeroLabel.text    = GetTitleValueString (GLEnum.ButtonStringType.KingdomHeroCount,
                 m_TerritoryData.GetTerritoryHeroCount(m_KingdomLandData, false));
             m_DispatchingLabel.text = GetTitleValueString (GLEnum.ButtonStringType.MainQuick_DispatchingHero,
@@ -676,7 +676,7 @@ public class TerritoryListItemUI : PopupCommonItemUIBase, IRecyclerView
             if (actionData.TargetLandData.IsSameTerritory(m_KingdomLandData)) {
                 // An attack-type action shows the attack mark, but scanning continues. A later
                 // dispatch action still replaces it.
-                if (actionData.ActionType == GLEnum.KingdomActionType.Invasion || actionData.ActionType == GLEnum.KingdomActionType.CallHellArmUnit) {
+                if (actionData.ActionType == GLEnum.KingdomActionType.Attack || actionData.ActionType == GLEnum.KingdomActionType.CallHellArmUnit) {
                     m_AttackMarkObj.SetActive(true);
                     m_DispatchMarkObj.SetActive(false);
                 } else if (actionData.ActionType == GLEnum.KingdomActionType.Dispatch) {

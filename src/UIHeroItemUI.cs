@@ -52,7 +52,7 @@ public class UIHeroItemUI : UIDragDropItemExtend
         UIHeroItemContainer beforeContainer = NGUITools.FindInParents<UIHeroItemContainer>(m_BeforeParent);
 
         // Unity object truthiness is used here, so a destroyed container counts as absent.
-        if(null != m_TerritoryHeroData && true == beforeContainer && beforeContainer.ItemStoreType == GLEnum.ItemStoreType.Hero)
+        if(null != m_TerritoryHeroData && true == beforeContainer && beforeContainer.ItemStoreType == GLEnum.ItemStoreType.Equiped)
         {
             if (m_TerritoryHeroData.CurrTerritory.IsLordHero(m_TerritoryHeroData))
             {
@@ -328,7 +328,7 @@ public class UIHeroItemUI : UIDragDropItemExtend
 
         // A dummy container of a non-hero store stands for the whole inventory or storage, so the
         // server-side slot search decides the target.
-        if (container.IsDummy == true && container.ItemStoreType != GLEnum.ItemStoreType.Hero)
+        if (container.IsDummy == true && container.ItemStoreType != GLEnum.ItemStoreType.Equiped)
         {
             // Dropping into the store the item already sits in is a no-op.
             if (m_TerritoryHeroItemData.CurItemStoreType == container.ItemStoreType)
@@ -502,7 +502,7 @@ public class UIHeroItemUI : UIDragDropItemExtend
             // The hero checks repeat at release, against the hero data bound to this item whenever
             // the destination is a hero container.
             if (null != m_TerritoryHeroData && true == fromContainer && 
-                fromContainer.ItemStoreType == GLEnum.ItemStoreType.Hero)
+                fromContainer.ItemStoreType == GLEnum.ItemStoreType.Equiped)
             {
                 if (true == fromContainer  && true == m_TerritoryHeroData.CurrTerritory.IsLordHero(m_TerritoryHeroData))
                 {
@@ -614,7 +614,7 @@ public class UIHeroItemUI : UIDragDropItemExtend
             UIHeroItemContainer toContainer = m_BeforeParent.GetComponent<UIHeroItemContainer>();
 
             if (null != m_TerritoryHeroData && true == fromContainer &&
-                fromContainer.ItemStoreType == GLEnum.ItemStoreType.Hero)
+                fromContainer.ItemStoreType == GLEnum.ItemStoreType.Equiped)
             {
                 if (true == fromContainer && true == m_TerritoryHeroData.CurrTerritory.IsLordHero(m_TerritoryHeroData))
                 {

@@ -1415,7 +1415,7 @@ public class UserInfoData
     /// Reward, New and Ordered entries are collected per type. The final sort decides the display
     /// order, not the order in which they were added.
     /// </summary>
-    public List<UserQuestData> GetUserQuestValidList(GLEnum.QuestType[] questTypeArray)
+    public List<UserQuestData> GetUserQuestValidList(params GLEnum.QuestType[] questTypeArray)
     {
         List<UserQuestData> resultList = new List<UserQuestData>();
 
@@ -3576,7 +3576,7 @@ public class UserInfoData
         }
     }
 
-    public void CheckQuestEndCondition(GLEnum.QuestEndType[] endTypes)
+    public void CheckQuestEndCondition(params GLEnum.QuestEndType[] endTypes)
     {
         List<UserQuestData> orderedList = GetUserQuestList(GLEnum.QuestProgressType.Ordered, false);
 

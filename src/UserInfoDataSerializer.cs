@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GameRuleData;
-using GameRuleSensor;
 using UnityEngine;
 
 public class UserInfoDataSerializer

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameDataConstant;
-using GameServerProtocol;
 
 /// <summary>
 /// Inbox message model. Sorting puts the newest first; equality also compares selection state, so

@@ -141,7 +141,7 @@ public class VNSceneData
 	/// none. Enumeration order is not tied to Order values, so with several narrators the one
 	/// returned is not fixed.
 	/// </summary>
-	public VNSceneCharData Narrator { get { foreach(VNSceneCharData charData in m_CharDataDict.Values) { if(charData.CharacterType == GLEnum.VNCharType.Narrator) return charData; } return null; } }
+	public VNSceneCharData Narrator { get { foreach(VNSceneCharData charData in m_CharDataDict.Values) { if(charData.CharacterType == GLEnum.VNSceneCharType.Narrator) return charData; } return null; } }
 
 	public int HeroID { get { return m_HeroID; } }
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
-using GLEnum;
-using GameDataEnum;
+using static GLEnum;
 using System.Collections;
 using System.Collections.Generic;
 using System;

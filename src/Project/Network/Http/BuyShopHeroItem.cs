@@ -42,7 +42,7 @@ namespace Project.Network.Http
 			{
 				// shopData is dereferenced here without a null check, so m_ItemID must exist in
 				// the shop data.
-				if (shopData.PayType == GLEnum.ItemPayType.Gold)
+				if (shopData.PayType == GLEnum.ShopItemPayType.Gold)
 				{
 					DM.Inst.UserInfoData.CurrTerritoryData.RemoveUnprocItem(m_ItemID);
 				}

@@ -48,7 +48,7 @@ namespace Project.Network.Http
 
 				ShopItemData packageItem = DM.Inst.GetShopItemData(m_ItemID);
 				// packageItem is not null-checked, so m_ItemID must be a known shop item.
-				if (packageItem.PayType == GLEnum.ItemPayType.Gold)
+				if (packageItem.PayType == GLEnum.ShopItemPayType.Gold)
 				{
 					DM.Inst.UserInfoData.CurrTerritoryData.RemoveUnprocItem(m_ItemID);
 				}

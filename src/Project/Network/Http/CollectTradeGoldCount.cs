@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameBase;
-using ClientCommon;
 
 namespace Project.Network.Http {
     [AddComponentMenu("Project/Network/Http/Protocol/CollectTradeGoldCount")]

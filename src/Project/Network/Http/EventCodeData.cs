@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using GameBase;
-using ClientCommon;
 
 namespace Project.Network.Http {
     [AddComponentMenu("Project/Network/Http/Protocol/EventCodeData")]

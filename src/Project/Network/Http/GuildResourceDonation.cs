@@ -37,7 +37,7 @@ namespace Project.Network.Http
 
             foreach(GuildData.GuildResourceData resData in m_GuildResourceList)
             {
-                if(resData.GuildResourceType == GLEnum.GuildResourceType.Dia)
+                if(resData.GuildResourceType == GLEnum.GuildResourceType.Diamond)
                 {
                     // If the list holds more than one Dia entry, only the last one is counted.
                     m_DonateDiaCount = (int)resData.ResourceCount;

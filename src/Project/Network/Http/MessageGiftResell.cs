@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameBase;
 
 namespace Project.Network.Http
 {

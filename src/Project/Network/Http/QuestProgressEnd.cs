@@ -1,7 +1,6 @@
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using System.Collections.Generic;
-using GameBase;
 
 namespace Project.Network.Http
 {

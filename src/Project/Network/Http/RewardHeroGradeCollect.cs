@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boomlagoon.JSON;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Boomlagoon.JSON;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,13 @@
+/// <summary>
+/// Result codes of the guild authority dismiss (DismissResCode) reply, as GuildManagerPopupContentsUI switches on them.
+/// 0 is success, as the protocol classes test it.
+/// </summary>
+public static class GuildAuthorityDismissReq
+{
+	public static class ResultCode
+	{
+		public const int OK = 0;
+		public const int NO_DATA = 1;
+		public const int NOT_AUTHORITY_MEMBER = 2;
+	}
+}

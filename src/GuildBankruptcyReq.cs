@@ -1,0 +1,15 @@
+/// <summary>
+/// Result codes of the guild bankruptcy (BankruptcyResCode) reply, as GuildManagerPopupContentsUI switches on them.
+/// 0 is success, as the protocol classes test it.
+/// </summary>
+public static class GuildBankruptcyReq
+{
+	public static class ResultCode
+	{
+		public const int OK = 0;
+		public const int NO_DATA = 1;
+		public const int COOL_DOWN = 2;
+		public const int AREADY = 3;
+		public const int NOT_ENOUGH = 4;
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Result codes of the guild join option change (ChangeResCode) reply, as GuildManagerPopupContentsUI switches on them.
+/// 0 is success, as the protocol classes test it.
+/// </summary>
+public static class GuildChangeJoinReq
+{
+	public static class ResultCode
+	{
+		public const int OK = 0;
+		public const int NO_DATA = 1;
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Popup base that adds the shared mini2 frame (title and close button); subclasses set
+/// m_PopupWidth and m_PopupHeight in InitVariables after calling base, and must set
+/// m_PopupPanelObj before calling base.FindGameObjects.
+/// </summary>
+public class Mini2FramePopupBase : ScalablePopupBase
+{
+	protected GameObject				m_CommonFrameUIObj;
+	protected PopupCommonMini2FrameUI	m_CommonFrameUI;
+
+	protected float						m_PopupWidth;
+	protected float						m_PopupHeight;
+
+	private const float					DEFAULT_POPUP_WIDTH		= 720f;
+	private const float					DEFAULT_POPUP_HEIGHT	= 480f;
+
+	protected bool						m_LoadPopupComplete;
+
+	public Mini2FramePopupBase() : base()
+	{
+		m_LoadPopupComplete = false;
+	}
+
+	public override void LoadPopup()
+	{
+		base.LoadPopup();
+	}
+
+	public override void LateLoadPopup()
+	{
+		// The frame's Start has run by now, so its title can be set.
+		m_LoadPopupComplete = true;
+		SetCommonFrameUIData();
+		base.LateLoadPopup();
+	}
+
+	protected override void InitVariables()
+	{
+		base.InitVariables();
+
+		m_PopupWidth = DEFAULT_POPUP_WIDTH;
+		m_PopupHeight = DEFAULT_POPUP_HEIGHT;
+	}
+
+	protected override void FindGameObjects()
+	{
+		if (m_PopupPanelObj == null)
+		{
+			GL.Inst.DebugLogWarning("Mini2FramePopupBase::FindGameObjects() : m_PopupPanelObj is null!");
+			return;
+		}
+		m_CommonFrameUIObj = Instantiate(Resources.Load("Prefabs/Popup/Common/CommonMini2FrameUI")) as GameObject;
+		m_CommonFrameUIObj.transform.parent = m_PopupPanelObj.transform;
+		SetObjectZPos(m_CommonFrameUIObj, 0f);
+
+		base.FindGameObjects();
+	}
+
+	protected override void InitScripts()
+	{
+		m_CommonFrameUI = m_CommonFrameUIObj.AddComponent<PopupCommonMini2FrameUI>();
+		m_CommonFrameUI.m_CloseBtnClickCallBack = OnCloseBtnClick;
+		m_CommonFrameUI.m_PopupWidth = m_PopupWidth;
+		m_CommonFrameUI.m_PopupHeight = m_PopupHeight;
+
+		base.InitScripts();
+	}
+
+	protected virtual void SetCommonFrameUIData() { }
+
+	protected virtual void OnCloseBtnClick()
+	{
+		GL.Inst.SoundMgr.PlayGlobalSound(GLEnum.SoundPlayType.OneShot, GLEnum.GlobalSound.EFM_ButtonNormal);
+		HidePopup();
+	}
+}

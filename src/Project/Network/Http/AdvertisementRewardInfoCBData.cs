@@ -1,0 +1,3 @@
+public class AdvertisementRewardInfoCBData : CommonCBData {
+    public int RewardResCode;
+}

@@ -1,0 +1,3 @@
+public class AdvertisementRewardReceiveCBData : CommonCBData {
+    public int ReceiveResCode;
+}

@@ -1,0 +1,4 @@
+public class AllTradeInfoCBData : CommonCBData {
+    public int TerritoryTotalCount;
+    public int AllTradeCount;
+}

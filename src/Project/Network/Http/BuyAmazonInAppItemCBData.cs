@@ -1,0 +1,4 @@
+public class BuyAmazonInAppItemCBData : CommonCBData {
+    public int BuyItemResCode;
+    public AmazonIapData PurchaseData;
+}

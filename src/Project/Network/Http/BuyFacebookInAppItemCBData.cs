@@ -1,0 +1,4 @@
+public class BuyFacebookInAppItemCBData : CommonCBData {
+    public int BuyItemResCode;
+    public FBIapData.IPurchaseData PurchaseData;
+}

@@ -1,0 +1,4 @@
+public class BuyOneInAppItemCBData : CommonCBData {
+    public string ProductId;
+    public int BuyItemResCode;
+}

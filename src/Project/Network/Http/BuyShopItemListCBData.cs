@@ -1,0 +1,3 @@
+public class BuyShopItemListCBData : CommonCBData {
+    public int BuyItemResCode;
+}

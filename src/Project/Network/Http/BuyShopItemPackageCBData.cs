@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class BuyShopItemPackageCBData : CommonCBData {
+    public int BuyItemResCode;
+    public List<int> BuyItemList;
+}

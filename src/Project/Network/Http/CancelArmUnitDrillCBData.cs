@@ -1,0 +1,3 @@
+public class CancelArmUnitDrillCBData : CommonCBData {
+    public int CancelResCode;
+}

@@ -1,0 +1,3 @@
+public class CancelConstructionCBData : CommonCBData {
+    public int CancelResCode;
+}

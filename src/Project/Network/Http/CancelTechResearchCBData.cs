@@ -1,0 +1,3 @@
+public class CancelTechResearchCBData : CommonCBData {
+    public int CancelResCode;
+}

@@ -1,0 +1,4 @@
+public class CancelTradeCBData : CommonCBData {
+    public int CancelResCode;
+    public int TradePreferPoint;
+}

@@ -1,0 +1,3 @@
+public class ChangeGameIDInfoCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class ChangeLordHeroGreetingCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class ChangeTempleHeroCBData : CommonCBData {
+    public int ChangeResCode;
+}

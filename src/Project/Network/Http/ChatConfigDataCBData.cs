@@ -1,0 +1,2 @@
+public class ChatConfigDataCBData : CommonCBData {
+}

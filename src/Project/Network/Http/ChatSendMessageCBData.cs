@@ -1,0 +1,3 @@
+public class ChatSendMessageCBData : CommonCBData {
+    public int SendResCode;
+}

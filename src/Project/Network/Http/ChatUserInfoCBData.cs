@@ -1,0 +1,4 @@
+public class ChatUserInfoCBData : CommonCBData {
+    public int InfoResCode;
+    public ChattingUserData chattingUserData;
+}

@@ -1,0 +1,2 @@
+public class CheckSessionCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class CodeDataHashListCBData : CommonCBData {
+    public int CodeDataVersion;
+}

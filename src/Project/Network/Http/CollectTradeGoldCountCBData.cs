@@ -1,0 +1,4 @@
+public class CollectTradeGoldCountCBData : CommonCBData {
+    public int CollectResCode;
+    public long CollectGoldCount;
+}

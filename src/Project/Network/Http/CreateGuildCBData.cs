@@ -1,0 +1,3 @@
+public class CreateGuildCBData : CommonCBData {
+    public int CreateResCode;
+}

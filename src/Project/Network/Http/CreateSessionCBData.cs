@@ -1,0 +1,4 @@
+public class CreateSessionCBData : CommonCBData {
+    public string LastClientVersion;
+    public int LastNoticeID;
+}

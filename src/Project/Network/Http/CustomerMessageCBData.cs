@@ -1,0 +1,3 @@
+public class CustomerMessageCBData : CommonCBData {
+    public int SendResCode;
+}

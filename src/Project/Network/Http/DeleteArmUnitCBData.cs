@@ -1,0 +1,3 @@
+public class DeleteArmUnitCBData : CommonCBData {
+    public int DeleteResCode;
+}

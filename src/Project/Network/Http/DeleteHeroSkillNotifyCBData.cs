@@ -1,0 +1,2 @@
+public class DeleteHeroSkillNotifyCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class DeleteTerritoryHeroCBData : CommonCBData {
+    public int DeleteResCode;
+}

@@ -1,0 +1,2 @@
+public class DeleteUserCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class DeployHeroArmUnitListCBData : CommonCBData {
+    public int DeployResCode;
+}

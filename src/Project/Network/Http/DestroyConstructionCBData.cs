@@ -1,0 +1,3 @@
+public class DestroyConstructionCBData : CommonCBData {
+    public int ConstResCode;
+}

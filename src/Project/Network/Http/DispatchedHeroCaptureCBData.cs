@@ -1,0 +1,3 @@
+public class DispatchedHeroCaptureCBData : CommonCBData {
+    public int CaptureResCode;
+}

@@ -1,0 +1,5 @@
+public class DispatchedHeroCaptureInfoCBData : CommonCBData {
+    public int InfoResCode;
+    public long CapturePeriod;
+    public double CaptureProbability;
+}

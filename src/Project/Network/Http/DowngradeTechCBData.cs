@@ -1,0 +1,3 @@
+public class DowngradeTechCBData : CommonCBData {
+    public int DowngradeResCode;
+}

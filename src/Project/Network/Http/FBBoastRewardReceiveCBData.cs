@@ -1,0 +1,3 @@
+public class FBBoastRewardReceiveCBData : CommonCBData {
+    public int ReceiveResCode;
+}

@@ -1,0 +1,3 @@
+public class FBInviteFriendsCBData : CommonCBData {
+    public int InviteResCode;
+}

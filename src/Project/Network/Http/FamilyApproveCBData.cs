@@ -1,0 +1,3 @@
+public class FamilyApproveCBData : CommonCBData {
+    public int ApproveResCode;
+}

@@ -1,0 +1,4 @@
+public class FamilyBonusDiaReceiveCBData : CommonCBData {
+    public int BonusDiaCount;
+    public int ReceiveResCode;
+}

@@ -1,0 +1,3 @@
+public class FamilyDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

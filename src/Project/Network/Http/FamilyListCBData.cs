@@ -1,0 +1,4 @@
+public class FamilyListCBData : CommonCBData {
+    public int CountPerPage;
+    public long FamilyCount;
+}

@@ -1,0 +1,3 @@
+public class FamilyMessageSendCBData : CommonCBData {
+    public int SendResCode;
+}

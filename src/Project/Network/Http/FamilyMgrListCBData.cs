@@ -1,0 +1,4 @@
+public class FamilyMgrListCBData : CommonCBData {
+    public int CountPerPage;
+    public long FamilyCount;
+}

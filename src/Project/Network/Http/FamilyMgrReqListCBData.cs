@@ -1,0 +1,4 @@
+public class FamilyMgrReqListCBData : CommonCBData {
+    public int CountPerPage;
+    public long FamilyRequestCount;
+}

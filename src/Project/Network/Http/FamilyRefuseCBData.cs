@@ -1,0 +1,3 @@
+public class FamilyRefuseCBData : CommonCBData {
+    public int RefuseResCode;
+}

@@ -1,0 +1,3 @@
+public class FamilyRequestCBData : CommonCBData {
+    public int RequestResCode;
+}

@@ -1,0 +1,3 @@
+public class FamilyRequestCancelCBData : CommonCBData {
+    public int CancelResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildActiveBuildingResetCBData : CommonCBData {
+    public int ResetResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildAuthorityAppointCBData : CommonCBData {
+    public int AppointResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildAuthorityDismissCBData : CommonCBData {
+    public int DismissResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildAuthorityResignCBData : CommonCBData {
+    public int ResignResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildBankruptcyCBData : CommonCBData {
+    public int BankruptcyResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildBlockUserCBData : CommonCBData {
+    public int BlockResCode;
+    public string BlockNickName;
+}

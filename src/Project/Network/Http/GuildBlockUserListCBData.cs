@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public class GuildBlockUserListCBData : CommonCBData {
+    public List<GuildData.BlockUserData> BlockUserList;
+}

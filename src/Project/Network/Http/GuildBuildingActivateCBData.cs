@@ -1,0 +1,3 @@
+public class GuildBuildingActivateCBData : CommonCBData {
+    public int ActivateResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildBuyMarkCBData : CommonCBData {
+    public int BuyResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildCancelJoinCBData : CommonCBData {
+    public int CancelResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildChangeDescCBData : CommonCBData {
+    public int ChangeResCode;
+    public string Description;
+}

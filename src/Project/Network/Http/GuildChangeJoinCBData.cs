@@ -1,0 +1,3 @@
+public class GuildChangeJoinCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildChangeMarkCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildChangeNameCBData : CommonCBData {
+    public int ChangeResCode;
+}

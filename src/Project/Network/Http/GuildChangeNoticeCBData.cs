@@ -1,0 +1,3 @@
+public class GuildChangeNoticeCBData : CommonCBData {
+    public int ChangeResCode;
+}

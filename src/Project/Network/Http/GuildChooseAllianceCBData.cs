@@ -1,0 +1,3 @@
+public class GuildChooseAllianceCBData : CommonCBData {
+    public int ChooseResCode;
+}

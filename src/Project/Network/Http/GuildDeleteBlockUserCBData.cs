@@ -1,0 +1,4 @@
+public class GuildDeleteBlockUserCBData : CommonCBData {
+    public long DeleteUserID;
+    public int DeleteResCode;
+}

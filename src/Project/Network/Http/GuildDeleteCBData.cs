@@ -1,0 +1,3 @@
+public class GuildDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

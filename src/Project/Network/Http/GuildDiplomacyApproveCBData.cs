@@ -1,0 +1,4 @@
+public class GuildDiplomacyApproveCBData : CommonCBData {
+    public int ApproveResCode;
+    public bool ApproveFlag;
+}

@@ -1,0 +1,3 @@
+public class GuildDiplomacyDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

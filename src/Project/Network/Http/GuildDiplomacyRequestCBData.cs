@@ -1,0 +1,3 @@
+public class GuildDiplomacyRequestCBData : CommonCBData {
+    public int RequestResCode;
+}

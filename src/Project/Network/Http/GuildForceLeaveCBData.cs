@@ -1,0 +1,3 @@
+public class GuildForceLeaveCBData : CommonCBData {
+    public int ForceResCode;
+}

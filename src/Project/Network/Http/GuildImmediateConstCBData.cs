@@ -1,0 +1,3 @@
+public class GuildImmediateConstCBData : CommonCBData {
+    public int ConstResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildInvitationListCBData : CommonCBData {
+    public int CountPerPage;
+    public long GuildInvitationCount;
+}

@@ -1,0 +1,3 @@
+public class GuildInviteApproveCBData : CommonCBData {
+    public int ApproveResCode;
+}

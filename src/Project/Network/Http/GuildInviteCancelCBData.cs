@@ -1,0 +1,3 @@
+public class GuildInviteCancelCBData : CommonCBData {
+    public int CancelResCode;
+}

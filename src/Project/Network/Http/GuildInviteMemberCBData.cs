@@ -1,0 +1,3 @@
+public class GuildInviteMemberCBData : CommonCBData {
+    public int InviteResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildInviteRefuseCBData : CommonCBData {
+    public int RefuseResCode;
+}

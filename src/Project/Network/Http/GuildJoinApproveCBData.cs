@@ -1,0 +1,3 @@
+public class GuildJoinApproveCBData : CommonCBData {
+    public int ApproveResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildJoinRefuseCBData : CommonCBData {
+    public int RefuseResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildLeaveCBData : CommonCBData {
+    public int LeaveResCode;
+}

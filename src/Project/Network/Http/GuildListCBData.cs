@@ -1,0 +1,4 @@
+public class GuildListCBData : CommonCBData {
+    public int CountPerPage;
+    public long GuildCount;
+}

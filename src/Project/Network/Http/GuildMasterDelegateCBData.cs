@@ -1,0 +1,3 @@
+public class GuildMasterDelegateCBData : CommonCBData {
+    public int DelegateResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildMemberListCBData : CommonCBData {
+    public int CountPerPage;
+    public long MemberCount;
+}

@@ -1,0 +1,4 @@
+public class GuildMemberMgrListCBData : CommonCBData {
+    public int CountPerPage;
+    public long MemberCount;
+}

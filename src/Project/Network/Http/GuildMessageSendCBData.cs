@@ -1,0 +1,3 @@
+public class GuildMessageSendCBData : CommonCBData {
+    public int SendResCode;
+}

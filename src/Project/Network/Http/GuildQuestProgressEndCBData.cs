@@ -1,0 +1,3 @@
+public class GuildQuestProgressEndCBData : CommonCBData {
+    public int QuestResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildQuestProgressOrderCBData : CommonCBData {
+    public GLEnum.GuildQuestProgressType ProgressType;
+    public int QuestResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildQuestResetCBData : CommonCBData {
+    public int ResetResCode;
+}

@@ -1,0 +1,4 @@
+public class GuildReceiveTradeTaxCBData : CommonCBData {
+    public long TaxGoldCount;
+    public int ReceiveResCode;
+}

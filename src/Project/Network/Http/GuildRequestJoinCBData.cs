@@ -1,0 +1,3 @@
+public class GuildRequestJoinCBData : CommonCBData {
+    public int JoinResCode;
+}

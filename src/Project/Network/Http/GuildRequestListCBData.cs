@@ -1,0 +1,4 @@
+public class GuildRequestListCBData : CommonCBData {
+    public int CountPerPage;
+    public long GuildRequestCount;
+}

@@ -1,0 +1,3 @@
+public class GuildResourceDonationCBData : CommonCBData {
+    public int DonationResCode;
+}

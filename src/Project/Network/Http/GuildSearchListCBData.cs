@@ -1,0 +1,2 @@
+public class GuildSearchListCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class GuildShrineBuildingResetCBData : CommonCBData {
+    public int ResetResCode;
+}

@@ -1,0 +1,3 @@
+public class GuildShrineCountChangeCBData : CommonCBData {
+    public int ChangeResCode;
+}

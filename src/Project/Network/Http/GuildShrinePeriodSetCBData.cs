@@ -1,0 +1,3 @@
+public class GuildShrinePeriodSetCBData : CommonCBData {
+    public int ChangeResCode;
+}

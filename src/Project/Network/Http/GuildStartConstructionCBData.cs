@@ -1,0 +1,3 @@
+public class GuildStartConstructionCBData : CommonCBData {
+    public int ConstResCode;
+}

@@ -1,0 +1,2 @@
+public class GuildTradeTaxListCBData : CommonCBData {
+}

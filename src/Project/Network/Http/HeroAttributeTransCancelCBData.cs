@@ -1,0 +1,4 @@
+public class HeroAttributeTransCancelCBData : CommonCBData {
+    public int CancelResCode;
+    public HeroUnitData.UpdateStat UpdateStat;
+}

@@ -1,0 +1,3 @@
+public class HeroAttributeTransmissionCBData : CommonCBData {
+    public int TransResCode;
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class HeroBuildingDeployCBData : CommonCBData {
+    public int DeployResCode;
+    public DateTime DeployTime;
+}

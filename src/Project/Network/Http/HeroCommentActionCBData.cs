@@ -1,0 +1,3 @@
+public class HeroCommentActionCBData : CommonCBData {
+    public int ActionResCode;
+}

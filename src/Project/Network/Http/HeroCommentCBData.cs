@@ -1,0 +1,3 @@
+public class HeroCommentCBData : CommonCBData {
+    public int CommentResCode;
+}

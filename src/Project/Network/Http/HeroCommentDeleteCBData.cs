@@ -1,0 +1,3 @@
+public class HeroCommentDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

@@ -1,0 +1,4 @@
+public class HeroCommentListCBData : CommonCBData {
+    public long CommentCount;
+    public int CountPerPage;
+}

@@ -1,0 +1,3 @@
+public class HeroCorpsAssignCBData : CommonCBData {
+    public int AssignResCode;
+}

@@ -1,0 +1,3 @@
+public class HeroDrillCBData : CommonCBData {
+    public int DrillResCode;
+}

@@ -1,0 +1,3 @@
+public class HeroItemDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

@@ -1,0 +1,3 @@
+public class HeroItemEnchantCBData : CommonCBData {
+    public int EnchantResCode;
+}

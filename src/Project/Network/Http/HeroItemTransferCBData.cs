@@ -1,0 +1,3 @@
+public class HeroItemTransferCBData : CommonCBData {
+    public int TransResCode;
+}

@@ -1,0 +1,3 @@
+public class HeroLockCBData : CommonCBData {
+    public int LockResCode;
+}

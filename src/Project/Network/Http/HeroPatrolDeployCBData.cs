@@ -1,0 +1,3 @@
+public class HeroPatrolDeployCBData : CommonCBData {
+    public int DeployResCode;
+}

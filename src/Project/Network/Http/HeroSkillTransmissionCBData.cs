@@ -1,0 +1,4 @@
+public class HeroSkillTransmissionCBData : CommonCBData {
+    public GLEnum.SkillTransPayType PayType;
+    public int TransResCode;
+}

@@ -1,0 +1,3 @@
+public class HeroStatResetCBData : CommonCBData {
+    public int StatResetResCode;
+}

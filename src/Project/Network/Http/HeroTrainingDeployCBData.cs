@@ -1,0 +1,3 @@
+public class HeroTrainingDeployCBData : CommonCBData {
+    public int DeployResCode;
+}

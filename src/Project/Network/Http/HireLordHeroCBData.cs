@@ -1,0 +1,3 @@
+public class HireLordHeroCBData : CommonCBData {
+    public int HireLordResCode;
+}

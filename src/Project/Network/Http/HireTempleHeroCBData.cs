@@ -1,0 +1,4 @@
+public class HireTempleHeroCBData : CommonCBData {
+    public int HireResCode;
+    public long HiredLogID;
+}

@@ -1,0 +1,3 @@
+public class ImmediateConstructionCBData : CommonCBData {
+    public int ConstResCode;
+}

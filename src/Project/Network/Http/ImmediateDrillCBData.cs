@@ -1,0 +1,3 @@
+public class ImmediateDrillCBData : CommonCBData {
+    public int DrillResCode;
+}

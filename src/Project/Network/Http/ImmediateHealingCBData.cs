@@ -1,0 +1,3 @@
+public class ImmediateHealingCBData : CommonCBData {
+    public int HealingResCode;
+}

@@ -1,0 +1,3 @@
+public class ImmediateResearchCBData : CommonCBData {
+    public int ResearchResCode;
+}

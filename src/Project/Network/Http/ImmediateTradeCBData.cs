@@ -1,0 +1,3 @@
+public class ImmediateTradeCBData : CommonCBData {
+    public int TradeResCode;
+}

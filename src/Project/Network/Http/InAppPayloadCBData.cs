@@ -1,0 +1,5 @@
+public class InAppPayloadCBData : CommonCBData {
+    public int BuyDiamondCount;
+    public bool IsBuyItem;
+    public string Payload;
+}

@@ -1,0 +1,3 @@
+public class KingdomActionCancelCBData : CommonCBData {
+    public int ActionResCode;
+}

@@ -1,0 +1,3 @@
+public class KingdomActionInactivateCBData : CommonCBData {
+    public int InactivateResCode;
+}

@@ -1,0 +1,3 @@
+public class KingdomActionStartCBData : CommonCBData {
+    public int ActionResCode;
+}

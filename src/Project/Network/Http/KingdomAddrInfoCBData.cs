@@ -1,0 +1,3 @@
+public class KingdomAddrInfoCBData : CommonCBData {
+    public int AddrResCode;
+}

@@ -1,0 +1,4 @@
+public class KingdomLandVilInfoCBData : CommonCBData {
+    public int VilInfoResCode;
+    public TerritoryData VilTerritoryData;
+}

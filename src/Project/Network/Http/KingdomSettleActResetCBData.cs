@@ -1,0 +1,3 @@
+public class KingdomSettleActResetCBData : CommonCBData {
+    public int ResetResCode;
+}

@@ -1,0 +1,3 @@
+public class KingdomShrineActResetCBData : CommonCBData {
+    public int ResetResCode;
+}

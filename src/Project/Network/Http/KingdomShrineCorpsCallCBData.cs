@@ -1,0 +1,3 @@
+public class KingdomShrineCorpsCallCBData : CommonCBData {
+    public int CallResCode;
+}

@@ -1,0 +1,3 @@
+public class KingdomVilAbandonCBData : CommonCBData {
+    public int AbandonResCode;
+}

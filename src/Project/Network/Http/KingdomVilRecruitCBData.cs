@@ -1,0 +1,3 @@
+public class KingdomVilRecruitCBData : CommonCBData {
+    public int RecruitResCode;
+}

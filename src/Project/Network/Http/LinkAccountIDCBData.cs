@@ -1,0 +1,3 @@
+public class LinkAccountIDCBData : CommonCBData {
+    public int LinkResCode;
+}

@@ -1,0 +1,3 @@
+public class LoadImageDataCBData : CommonCBData {
+    public byte[] ImageData;
+}

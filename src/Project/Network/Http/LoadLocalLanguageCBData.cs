@@ -1,0 +1,3 @@
+public class LoadLocalLanguageCBData : CommonCBData {
+    public string LangText;
+}

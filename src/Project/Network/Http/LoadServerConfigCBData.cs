@@ -1,0 +1,4 @@
+public class LoadServerConfigCBData : CommonCBData {
+    public SupportLangData SupportLangData;
+    public string ServerDescUrl;
+}

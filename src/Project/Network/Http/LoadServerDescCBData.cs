@@ -1,0 +1,3 @@
+public class LoadServerDescCBData : CommonCBData {
+    public string XMLString;
+}

@@ -1,0 +1,4 @@
+public class LoginEventInfoCBData : CommonCBData {
+    public LoginEventData LoginEventData;
+    public int InfoResCode;
+}

@@ -1,0 +1,3 @@
+public class MessageDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

@@ -1,0 +1,2 @@
+public class MessageDetailInfoCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class MessageForwardingCBData : CommonCBData {
+    public int ForwardingResCode;
+}

@@ -1,0 +1,4 @@
+public class MessageGiftCBData : CommonCBData {
+    public int GiftResCode;
+    public long HiredLogID;
+}

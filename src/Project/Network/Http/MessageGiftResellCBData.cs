@@ -1,0 +1,3 @@
+public class MessageGiftResellCBData : CommonCBData {
+    public int ResellResCode;
+}

@@ -1,0 +1,3 @@
+public class MessageKeepCBData : CommonCBData {
+    public int KeepResCode;
+}

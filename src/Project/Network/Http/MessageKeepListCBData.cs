@@ -1,0 +1,2 @@
+public class MessageKeepListCBData : CommonCBData {
+}

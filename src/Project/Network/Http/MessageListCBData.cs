@@ -1,0 +1,4 @@
+public class MessageListCBData : CommonCBData {
+    public int CountPerPage;
+    public long TotalMessageCount;
+}

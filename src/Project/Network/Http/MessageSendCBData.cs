@@ -1,0 +1,3 @@
+public class MessageSendCBData : CommonCBData {
+    public int SendResCode;
+}

@@ -1,0 +1,2 @@
+public class QuestCountCBData : CommonCBData {
+}

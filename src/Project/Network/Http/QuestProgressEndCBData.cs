@@ -1,0 +1,4 @@
+public class QuestProgressEndCBData : CommonCBData {
+    public int QuestResCode;
+    public long HiredLogID;
+}

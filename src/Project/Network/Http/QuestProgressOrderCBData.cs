@@ -1,0 +1,4 @@
+public class QuestProgressOrderCBData : CommonCBData {
+    public int QuestResCode;
+    public GLEnum.QuestProgressType ProgressType;
+}

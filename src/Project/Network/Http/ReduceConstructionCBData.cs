@@ -1,0 +1,3 @@
+public class ReduceConstructionCBData : CommonCBData {
+    public int ReduceResCode;
+}

@@ -1,0 +1,3 @@
+public class ReduceDrillCBData : CommonCBData {
+    public int ReduceResCode;
+}

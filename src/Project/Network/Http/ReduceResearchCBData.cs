@@ -1,0 +1,3 @@
+public class ReduceResearchCBData : CommonCBData {
+    public int ReduceResCode;
+}

@@ -1,0 +1,3 @@
+public class ReleaseHeroArmUnitCBData : CommonCBData {
+    public int ReleaseResCode;
+}

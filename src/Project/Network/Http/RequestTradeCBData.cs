@@ -1,0 +1,4 @@
+public class RequestTradeCBData : CommonCBData {
+    public int TradeResCode;
+    public int TradePreferPoint;
+}

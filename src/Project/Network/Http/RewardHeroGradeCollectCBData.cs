@@ -1,0 +1,3 @@
+public class RewardHeroGradeCollectCBData : CommonCBData {
+    public int ReceiveResCode;
+}

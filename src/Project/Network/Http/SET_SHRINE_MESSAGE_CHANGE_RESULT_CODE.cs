@@ -1,0 +1,8 @@
+namespace Project.Network.Http {
+    /// <summary>
+    /// Result code of the reply's own ResCode field; 0 is success, as in every reply.
+    /// </summary>
+    public enum SET_SHRINE_MESSAGE_CHANGE_RESULT_CODE {
+        SUCCESS = 0,
+    }
+}

@@ -1,0 +1,3 @@
+public class SetShrineMessageCBData : CommonCBData {
+    public int ChangeResCode;
+}

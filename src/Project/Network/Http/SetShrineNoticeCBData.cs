@@ -1,0 +1,3 @@
+public class SetShrineNoticeCBData : CommonCBData {
+    public int ChangeResCode;
+}

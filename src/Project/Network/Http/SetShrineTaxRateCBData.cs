@@ -1,0 +1,3 @@
+public class SetShrineTaxRateCBData : CommonCBData {
+    public int ChangeResCode;
+}

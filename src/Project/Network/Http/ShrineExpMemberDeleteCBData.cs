@@ -1,0 +1,3 @@
+public class ShrineExpMemberDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

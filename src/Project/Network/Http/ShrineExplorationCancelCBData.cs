@@ -1,0 +1,3 @@
+public class ShrineExplorationCancelCBData : CommonCBData {
+    public int CancelResCode;
+}

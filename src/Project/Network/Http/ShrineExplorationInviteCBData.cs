@@ -1,0 +1,3 @@
+public class ShrineExplorationInviteCBData : CommonCBData {
+    public int InviteResCode;
+}

@@ -1,0 +1,3 @@
+public class ShrineExplorationRewardCBData : CommonCBData {
+    public int RewardResCode;
+}

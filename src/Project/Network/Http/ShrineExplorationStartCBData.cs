@@ -1,0 +1,6 @@
+using System;
+
+public class ShrineExplorationStartCBData : CommonCBData {
+    public int StartResCode;
+    public DateTime EndTime;
+}

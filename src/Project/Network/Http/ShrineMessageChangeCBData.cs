@@ -1,0 +1,3 @@
+public class ShrineMessageChangeCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class ShrineMessageDelayCBData : CommonCBData {
+    public int DelayResCode;
+}

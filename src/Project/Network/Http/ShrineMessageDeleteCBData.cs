@@ -1,0 +1,3 @@
+public class ShrineMessageDeleteCBData : CommonCBData {
+    public int DeleteResCode;
+}

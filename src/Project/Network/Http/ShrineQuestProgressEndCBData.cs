@@ -1,0 +1,4 @@
+public class ShrineQuestProgressEndCBData : CommonCBData {
+    public int QuestResCode;
+    public long HiredLogID;
+}

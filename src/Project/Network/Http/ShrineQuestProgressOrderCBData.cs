@@ -1,0 +1,3 @@
+public class ShrineQuestProgressOrderCBData : CommonCBData {
+    public int QuestResCode;
+}

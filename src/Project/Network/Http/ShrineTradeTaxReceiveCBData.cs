@@ -1,0 +1,4 @@
+public class ShrineTradeTaxReceiveCBData : CommonCBData {
+    public int ReceiveResCode;
+    public long TaxGoldCount;
+}

@@ -1,0 +1,3 @@
+public class StartArmUnitDrillCBData : CommonCBData {
+    public int DrillResCode;
+}

@@ -1,0 +1,4 @@
+public class StartArmUnitHealingCBData : CommonCBData {
+    public int HealingResCode;
+    public long HealingCount;
+}

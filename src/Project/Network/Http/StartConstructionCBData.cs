@@ -1,0 +1,3 @@
+public class StartConstructionCBData : CommonCBData {
+    public int ConstResCode;
+}

@@ -1,0 +1,3 @@
+public class StartHeroHealingCBData : CommonCBData {
+    public int HealingResCode;
+}

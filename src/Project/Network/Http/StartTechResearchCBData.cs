@@ -1,0 +1,4 @@
+public class StartTechResearchCBData : CommonCBData {
+    public int ResearchResCode;
+    public int KingdomSettleMaxCount;
+}

@@ -1,0 +1,3 @@
+public class TechInactivateCBData : CommonCBData {
+    public int InactivateResCode;
+}

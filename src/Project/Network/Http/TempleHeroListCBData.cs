@@ -1,0 +1,2 @@
+public class TempleHeroListCBData : CommonCBData {
+}

@@ -1,0 +1,3 @@
+public class TerrAllTradeCBData : CommonCBData {
+    public int AllTradeResCode;
+}

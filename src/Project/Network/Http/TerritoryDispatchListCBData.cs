@@ -1,0 +1,2 @@
+public class TerritoryDispatchListCBData : CommonCBData {
+}

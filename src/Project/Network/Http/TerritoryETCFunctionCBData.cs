@@ -1,0 +1,3 @@
+public class TerritoryETCFunctionCBData : CommonCBData {
+    public int FuncResCode;
+}

@@ -1,0 +1,3 @@
+public class TerritoryHeroListAllCBData : CommonCBData {
+    public TerritorySimpleData TerritorySimpleData;
+}

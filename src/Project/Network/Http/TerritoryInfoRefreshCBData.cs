@@ -1,0 +1,2 @@
+public class TerritoryInfoRefreshCBData : CommonCBData {
+}

@@ -1,0 +1,2 @@
+public class TerritoryListCBData : CommonCBData {
+}

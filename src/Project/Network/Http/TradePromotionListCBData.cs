@@ -1,0 +1,4 @@
+public class TradePromotionListCBData : CommonCBData {
+    public int CountPerPage;
+    public long TradePromotionCount;
+}

@@ -1,0 +1,3 @@
+public class UnionTerritoryHeroCBData : CommonCBData {
+    public int UnionResCode;
+}

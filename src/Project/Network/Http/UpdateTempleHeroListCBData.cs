@@ -1,0 +1,4 @@
+public class UpdateTempleHeroListCBData : CommonCBData {
+    public int UpdateListResCode;
+    public GLEnum.TempleUpdateType UpdateType;
+}

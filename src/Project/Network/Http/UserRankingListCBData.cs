@@ -1,0 +1,4 @@
+public class UserRankingListCBData : CommonCBData {
+    public int CountPerPage;
+    public long TotalRankingCount;
+}

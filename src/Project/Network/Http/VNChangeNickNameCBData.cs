@@ -1,0 +1,3 @@
+public class VNChangeNickNameCBData : CommonCBData {
+    public int ChangeResCode;
+}

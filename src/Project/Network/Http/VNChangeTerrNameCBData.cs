@@ -1,0 +1,3 @@
+public class VNChangeTerrNameCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,3 @@
+public class VNChangeUserSymbolCBData : CommonCBData {
+    public int ChangeResCode;
+}

@@ -1,0 +1,4 @@
+public class VisualNovelSceneLogCBData : CommonCBData {
+    public int SceneLogResCode;
+    public long HiredLogID;
+}

@@ -1,0 +1,3 @@
+public class WorldAddrKingdomListCBData : CommonCBData {
+    public int AddrResCode;
+}

@@ -1,0 +1,313 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene for a shrine territory (FadableScene picks it instead of TerritoryScene when the current
+/// territory is a shrine): its lands and buildings, the main UI, and the shrine building popups.
+/// </summary>
+public class ShrineScene : TerrShriScene
+{
+	const string SCENE_RES_PATH = "Prefabs/ShrineScene/";
+
+	private class MainButtonEventHandler : MainButtonHndrAdapter
+	{
+		protected ShrineScene m_ShrineScene;
+
+		public MainButtonEventHandler(ShrineScene shrineScene)
+		{
+			m_ShrineScene = shrineScene;
+		}
+
+		public override void OnBtnKingdomClick()
+		{
+			m_KingdomID = m_ShrineScene.m_TerritoryData.KingdomID;
+			base.OnBtnKingdomClick();
+		}
+
+		public override void OnBtnWorldClick()
+		{
+			m_WorldID = m_ShrineScene.m_TerritoryData.WorldID;
+			m_KingdomAddress = m_ShrineScene.m_TerritoryData.KingdomAddress;
+			base.OnBtnWorldClick();
+		}
+	}
+
+	//--Remove Scene Objects on Destroy
+	GameObject m_ShrineRootObj;
+	GameObject m_ShrineCamObj;
+	GameObject m_ShrineBGObj;
+	GameObject m_ShrineUIObj;
+
+	Camera m_ShrineCam;
+	UITexture m_ShrineBGTexture;
+
+	MainUIManager m_MainUIMgr;
+	ShrineUI m_ShrineUI;
+
+	TerritoryData m_TerritoryData;
+	KingdomActionData m_KingdomActionData;
+	GuildData m_GuildData;
+
+	bool m_DestroyMainUI;
+	float m_TargetCamSize;
+
+	//--Scene Part
+	public override void LoadScene()
+	{
+		base.LoadScene();
+
+		m_TerritoryData = DM.Inst.UserInfoData.CurrTerritoryData;
+		m_KingdomActionData = DM.Inst.UserInfoData.KingdomActionData;
+		m_GuildData = DM.Inst.GuildData;
+
+		m_DestroyMainUI = false;
+		m_TargetCamSize = CAMERA_ZOOM_DEF;
+
+		FindGameObjects();
+		LoadMainUI();
+
+		GL.Inst.AdjustCameraPixelRect(m_ShrineCam);
+
+		InitScripts();
+	}
+
+	public override void LateLoadScene()
+	{
+		m_MainUIMgr.SetSceneType(GLEnum.SceneType.ShrineScene);
+		m_MainUIMgr.CurrTerritoryData = m_TerritoryData;
+
+		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack += SetCashBarData;
+		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack += SetCashBarVIPData;
+		m_TerritoryData.ResCountUpdatedCallBack += SetResBarData;
+
+		SetCashBarData();
+		SetCashBarVIPData();
+		SetResBarData();
+		SetDecoData();
+
+		InstallResBarUpdateTimer();
+
+		GL.Inst.SoundMgr.PlaySceneSound(GLEnum.SoundPlayType.Loop, GLEnum.ShrineSceneSound.BGM_TerritoryScene);
+
+		GL.Inst.HideLoadingPopup();
+	}
+
+	public override void LateLoadSceneInterval()
+	{
+		switch (GL.Inst.SceneMgr.PrevSceneType)
+		{
+			case GLEnum.SceneType.KingdomScene:
+			case GLEnum.SceneType.WorldScene:
+				m_TargetCamSize = CameraMaxZoom;
+				break;
+
+			default:
+				m_TargetCamSize = CAMERA_ZOOM_DEF;
+				break;
+		}
+
+		DoFadeIn();
+	}
+
+	protected override void UpdateEffect(float alpha)
+	{
+		base.UpdateEffect(alpha);
+
+		m_ShrineCam.orthographicSize = Mathf.Lerp(CAMERA_ZOOM_DEF, m_TargetCamSize, alpha);
+	}
+
+	public override void DestroyScene()
+	{
+		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack -= SetCashBarData;
+		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack -= SetCashBarVIPData;
+		m_TerritoryData.ResCountUpdatedCallBack -= SetResBarData;
+
+		UnityEngine.Object.Destroy(m_ShrineRootObj);
+
+		if (m_DestroyMainUI)
+		{
+			m_MainUIMgr.Destroy();
+		}
+
+		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
+
+		base.DestroyScene();
+	}
+
+	public override void UpdateScene()
+	{
+		base.UpdateScene();
+
+		m_TerritoryData.Update();
+		m_KingdomActionData.Update();
+
+		if (m_GuildData != null)
+		{
+			m_GuildData.MyGuildUpdate();
+		}
+	}
+
+	public override void OnApplicationPause(bool pause)
+	{
+		if (pause)
+		{
+			GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
+		}
+		else if (!GL.Inst.IsExternalProcessing)
+		{
+			GL.Inst.TimeMgr.SyncServerData(true);
+		}
+	}
+
+	public override void OnApplicationQuit()
+	{
+		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
+	}
+
+	/// <summary>
+	/// The main UI survives moves between the map scenes; any other scene tears it down.
+	/// </summary>
+	public override void LaunchNextScene(GLEnum.SceneType nextSceneType, bool isReload)
+	{
+		switch (nextSceneType)
+		{
+			case GLEnum.SceneType.TerritoryScene:
+			case GLEnum.SceneType.ShrineScene:
+			case GLEnum.SceneType.KingdomScene:
+			case GLEnum.SceneType.WorldScene:
+				m_DestroyMainUI = false;
+				break;
+
+			default:
+				m_DestroyMainUI = true;
+				break;
+		}
+
+		base.LaunchNextScene(nextSceneType, isReload);
+	}
+
+	/// <summary>
+	/// Opens the info popup of the shrine building of that type on the page tabIndex (the
+	/// shrine's lord page is 1).
+	/// </summary>
+	public void ShowBuildingInfoPopup(GLEnum.BuildingType buildingType, int tabIndex)
+	{
+		TerritoryData.LandData landData = m_TerritoryData.GetLandData(buildingType);
+		if (landData == null)
+		{
+			return;
+		}
+
+		switch (buildingType)
+		{
+			case GLEnum.BuildingType.Shrine:
+				{
+					ShrineInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<ShrineInfoPopup>();
+					popup.SelectedLandData = landData;
+					popup.ActiveTab = (GLEnum.ShrineInfoType)tabIndex;
+				}
+				break;
+
+			case GLEnum.BuildingType.HellGate:
+				{
+					HellgateInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<HellgateInfoPopup>();
+					popup.SelectedLandData = landData;
+					popup.ActiveTab = (GLEnum.HellgateInfoType)tabIndex;
+				}
+				break;
+
+			case GLEnum.BuildingType.Delphi:
+				{
+					DelphiInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<DelphiInfoPopup>();
+					popup.SelectedLandData = landData;
+					popup.ActiveTab = (GLEnum.DelphiInfoType)tabIndex;
+				}
+				break;
+
+			case GLEnum.BuildingType.BarracksPrimary:
+			case GLEnum.BuildingType.BarracksSecondary:
+			case GLEnum.BuildingType.AngelHoly:
+				{
+					BarracksInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<BarracksInfoPopup>();
+					popup.SelectedLandData = landData;
+					popup.ActiveTab = (GLEnum.BarracksInfoType)tabIndex;
+				}
+				break;
+
+			case GLEnum.BuildingType.TaxOffice:
+				{
+					TaxOfficeInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<TaxOfficeInfoPopup>();
+					popup.SelectedLandData = landData;
+				}
+				break;
+
+			default:
+				{
+					ShrineBuildingInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<ShrineBuildingInfoPopup>();
+					popup.SelectedLandData = landData;
+				}
+				break;
+		}
+	}
+
+	private void FindGameObjects()
+	{
+		m_ShrineRootObj = UnityEngine.Object.Instantiate(Resources.Load(SCENE_RES_PATH + "ShrineRoot")) as GameObject;
+
+		m_ShrineCamObj = m_ShrineRootObj.transform.Find("ShrineCamera").gameObject;
+		m_ShrineBGObj = m_ShrineRootObj.transform.Find("ShrineBGPanel/ShrineBG").gameObject;
+		m_ShrineUIObj = m_ShrineRootObj.transform.Find("ShrinePanel/ShrineUI").gameObject;
+
+		m_ShrineBGTexture = m_ShrineBGObj.GetComponent<UITexture>();
+		m_ShrineBGTexture.mainTexture = GL.Inst.LoadResMgrInGameBGTexture("Shrine_BG");
+
+		m_ShrineCam = m_ShrineCamObj.GetComponent<Camera>();
+
+		m_Camera = m_ShrineCam;
+		m_BGTexture = m_ShrineBGTexture;
+	}
+
+	private void LoadMainUI()
+	{
+		m_MainUIMgr = MainUIManager.Inst;
+		m_MainUIMgr.MainBtnUI.ButtonEventHandler = new MainButtonEventHandler(this);
+	}
+
+	private void InitScripts()
+	{
+		m_ShrineUI = m_ShrineUIObj.AddComponent<ShrineUI>();
+		m_ShrineUI.m_ShrineScene = this;
+		m_ShrineUI.m_TerritoryData = m_TerritoryData;
+	}
+
+	private void SetCashBarData()
+	{
+		m_MainUIMgr.UserNameBarUI.DiamonCount = m_TerritoryData.UserInfoData.DiamondCount;
+	}
+
+	private void SetCashBarVIPData()
+	{
+		m_MainUIMgr.UserNameBarUI.VIPPoint = m_TerritoryData.UserInfoData.VIPPoint;
+	}
+
+	private void SetDecoData()
+	{
+		m_MainUIMgr.UserNameBarUI.EventSeasonType = DM.Inst.EventData.GetActiveWeeklyEventSeasonType();
+	}
+
+	private void SetResBarData()
+	{
+		m_MainUIMgr.ResBarUI.ResStorageCount = m_TerritoryData.UIResStorageCount;
+		m_MainUIMgr.ResBarUI.GoldCount = m_TerritoryData.UIGoldCount;
+		m_MainUIMgr.ResBarUI.FoodCount = m_TerritoryData.UIFoodCount;
+		m_MainUIMgr.ResBarUI.WoodCount = m_TerritoryData.UIWoodCount;
+		m_MainUIMgr.ResBarUI.IronCount = m_TerritoryData.UIIronCount;
+	}
+
+	private void InstallResBarUpdateTimer()
+	{
+		SimpleTimer resBarTimer = m_ShrineUIObj.AddComponent<SimpleTimer>();
+		resBarTimer.m_Interval = 1.0f;
+		resBarTimer.m_IgnoreTimeScale = false;
+		resBarTimer.m_CallBack = SetResBarData;
+	}
+}

@@ -1,0 +1,117 @@
+// Stand-in for NGUI's UICamera: the event state the game reads, its static event delegates, and a
+// stand-in-only Click that delivers a click as NGUI does.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public static List<UICamera> list = new List<UICamera>();
+	public static UICamera current;
+	public static MouseOrTouch currentTouch;
+	public static GameObject selectedObject;
+	public static Vector2 lastEventPosition = Vector2.zero;
+
+	public static VoidDelegate onClick;
+	public static BoolDelegate onPress;
+	public static VectorDelegate onDrag;
+
+	/// <summary>
+	/// The camera of the first enabled UICamera, else the main camera.
+	/// </summary>
+	public static Camera mainCamera
+	{
+		get
+		{
+			foreach (UICamera cam in list)
+			{
+				Camera c = cam != null ? cam.GetComponent<Camera>() : null;
+				if (c != null)
+				{
+					return c;
+				}
+			}
+			return Camera.main;
+		}
+	}
+
+	void OnEnable()
+	{
+		if (!list.Contains(this))
+		{
+			list.Add(this);
+		}
+	}
+
+	void OnDisable()
+	{
+		list.Remove(this);
+	}
+
+	/// <summary>
+	/// Sends funcName with obj to the scripts of an active object.
+	/// </summary>
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go != null && go.activeInHierarchy)
+		{
+			go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	/// <summary>
+	/// Stand-in only: a press and release on go, if it is active and has an enabled collider:
+	/// OnPress true/false, then UICamera.onClick, OnClick to its scripts, its UIEventListener.onClick
+	/// and its UIButton.onClick. Returns whether the click was delivered.
+	/// </summary>
+	public static bool Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy)
+		{
+			return false;
+		}
+		Collider col = go.GetComponent<Collider>();
+		if (col == null || !col.enabled)
+		{
+			return false;
+		}
+
+		current = list.Count > 0 ? list[0] : null;
+		lastEventPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		currentTouch = new MouseOrTouch();
+		currentTouch.pos = lastEventPosition;
+		currentTouch.current = go;
+		currentTouch.pressed = go;
+		currentTouch.last = go;
+		selectedObject = go;
+
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+
+		if (onPress != null) onPress(go, true);
+		Notify(go, "OnPress", true);
+		if (listener != null && listener.onPress != null) listener.onPress(go, true);
+
+		if (onPress != null) onPress(go, false);
+		Notify(go, "OnPress", false);
+		if (listener != null && listener.onPress != null) listener.onPress(go, false);
+
+		if (onClick != null) onClick(go);
+		Notify(go, "OnClick", null);
+		if (listener != null && listener.onClick != null) listener.onClick(go);
+
+		UIButton btn = go.GetComponent<UIButton>();
+		if (btn != null && btn.isEnabled)
+		{
+			UIButton.current = btn;
+			EventDelegate.Execute(btn.onClick);
+			UIButton.current = null;
+		}
+
+		currentTouch = null;
+		current = null;
+		return true;
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for NGUI's UISpriteData: one sprite of an atlas.
+[System.Serializable]
+public class UISpriteData
+{
+	public string name = string.Empty;
+	public int width;
+	public int height;
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Facebook SDK for Unity's IResult (Facebook.Unity): what every request answers.
+
+using System.Collections.Generic;
+
+namespace Facebook.Unity
+{
+	public interface IResult
+	{
+		string Error { get; }
+		IDictionary<string, object> ResultDictionary { get; }
+		string RawResult { get; }
+		bool Cancelled { get; }
+	}
+}
