@@ -66,6 +66,14 @@ public class DM
 		}
 	}
 
+	/// <summary>
+	/// Lets the next Inst start anew, as GL.ResetInstance does (tests start the game more than once).
+	/// </summary>
+	public static void ResetInstance()
+	{
+		m_Inst = null;
+	}
+
 	public DM()
 	{
 		m_UserInfoData = new UserInfoData();

@@ -20,20 +20,50 @@ namespace Game.Tests
 
 		public Player Player { get; }
 
-		/// <param name="dataDir">The server's data folder; the stand-in's own data when null.</param>
-		public GameHost(string dataDir = null)
+		/// <param name="editData">Changes a copy of the stand-in's data folder (its path is given) before the
+		/// server starts; the stand-in's own data is used when null.</param>
+		public GameHost(Action<string> editData = null)
 		{
+			string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
+			if (editData != null)
+			{
+				string copy = NewTempDir();
+				foreach (string file in Directory.GetFiles(dataDir, "*", SearchOption.AllDirectories))
+				{
+					string target = Path.Combine(copy, Path.GetRelativePath(dataDir, file));
+					Directory.CreateDirectory(Path.GetDirectoryName(target));
+					File.Copy(file, target);
+				}
+				editData(copy);
+				dataDir = copy;
+			}
+
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
 			listener.Stop();
 
-			m_Server = GameServer.Program.Build(new[] { "--urls", url, "--data", dataDir ?? Path.Combine(AppContext.BaseDirectory, "data") });
+			m_Server = GameServer.Program.Build(new[] { "--urls", url, "--data", dataDir });
 			m_Server.StartAsync().Wait();
 
-			string prefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(prefsDir);
-			Player = new Player(url, prefsDir);
+			GL.ResetInstance();
+			DM.ResetInstance();
+			Player = new Player(url, NewTempDir());
+		}
+
+		private static string NewTempDir()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		/// <summary>
+		/// Clicks the object at the path, as the screen prints it.
+		/// </summary>
+		public void Click(string path)
+		{
+			Player.Execute("click " + path);
 		}
 
 		public string Screen()
@@ -60,6 +90,8 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Player.Execute("quit");
+			// ConfigData caches the saved settings for the whole process: wipe them for the next game.
+			DM.Inst.ConfigData.Unregister();
 			m_Server.StopAsync().Wait();
 		}
 	}

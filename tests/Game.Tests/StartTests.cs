@@ -1,9 +1,15 @@
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class StartTests
 	{
+		private const string SERVER_LIST = "ServerItemUI(Clone)";
+		private const string SERVER_OK = "GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK";
+		private const string ALERT = "MsgLabel [UILabel";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
 		[Fact]
 		public void StartShowsTheLogoThenTheLoginScreen()
 		{
@@ -11,6 +17,55 @@ namespace Game.Tests
 
 			game.WaitForScreen("Logo_Brirevan");
 			game.WaitForScreen("LoginPanel");
+		}
+
+		[Fact]
+		public void ServerUnderMaintenanceIsRefused()
+		{
+			using GameHost game = new GameHost(data => Replace(Path.Combine(data, "files", "config.cfg"), "\"ServerState\": 0", "\"ServerState\": 1"));
+
+			game.WaitForScreen(SERVER_LIST);
+			game.Click(SERVER_OK);
+			string screen = game.WaitForScreen(ALERT);
+
+			Assert.DoesNotContain("ConnectServerMessage", screen);
+			game.Click(ALERT_OK);
+			game.WaitForScreen(SERVER_LIST);
+		}
+
+		[Fact]
+		public void FailedConfigLoadIsRetried()
+		{
+			string config = null;
+			using GameHost game = new GameHost(data =>
+			{
+				config = Path.Combine(data, "files", "config.cfg");
+				File.Move(config, config + ".away");
+			});
+
+			game.WaitForScreen(ALERT);
+			File.Move(config + ".away", config);
+			game.Click(ALERT_OK);
+			game.WaitForScreen(SERVER_LIST);
+		}
+
+		[Fact]
+		public void SessionErrorLeadsBackToTheServerChange()
+		{
+			using GameHost game = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "1000.json"), "{\"ResCode\": 1}"));
+
+			game.WaitForScreen(SERVER_LIST);
+			game.Click(SERVER_OK);
+			game.WaitForScreen(ALERT);
+			game.Click(ALERT_OK);
+			game.WaitForScreen(SERVER_LIST);
+		}
+
+		private static void Replace(string file, string text, string by)
+		{
+			string contents = File.ReadAllText(file);
+			Assert.Contains(text, contents);
+			File.WriteAllText(file, contents.Replace(text, by));
 		}
 	}
 }
