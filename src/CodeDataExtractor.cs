@@ -79,6 +79,11 @@ public class CodeDataExtractor
 	{
 		Dictionary<string, object> dataDict = JsonUtil.JsonDeserialize(jsonStr);
 		DM.Inst.ClearHeroUnitData();
+		// Section rows first: a new HeroUnitData reads its section coefficients (HitPointMax).
+		foreach (JStruct.HeroUnitCodeData.HeroSectionData row in ReadList<JStruct.HeroUnitCodeData.HeroSectionData>(dataDict, "HeroSectionDataList"))
+		{
+			DM.Inst.AddHeroSectionData(new HeroSectionData(row));
+		}
 		foreach (JStruct.HeroUnitCodeData.HeroUnitData row in ReadList<JStruct.HeroUnitCodeData.HeroUnitData>(dataDict, "HeroUnitDataList"))
 		{
 			DM.Inst.AddHeroUnitData(new HeroUnitData(row));
@@ -90,10 +95,6 @@ public class CodeDataExtractor
 		foreach (JStruct.HeroUnitCodeData.HeroSkillData row in ReadList<JStruct.HeroUnitCodeData.HeroSkillData>(dataDict, "HeroSkillDataList"))
 		{
 			DM.Inst.AddHeroSkillData(new HeroSkillData(row));
-		}
-		foreach (JStruct.HeroUnitCodeData.HeroSectionData row in ReadList<JStruct.HeroUnitCodeData.HeroSectionData>(dataDict, "HeroSectionDataList"))
-		{
-			DM.Inst.AddHeroSectionData(new HeroSectionData(row));
 		}
 		foreach (JStruct.HeroUnitCodeData.ItemEnchantData row in ReadList<JStruct.HeroUnitCodeData.ItemEnchantData>(dataDict, "ItemEnchantDataList"))
 		{

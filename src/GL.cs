@@ -384,14 +384,12 @@ public class GL
 			m_InstantMessageMgr = AddManager<InstantMessageManager>("InstantMessageManager");
 			m_InstantMessageMgr.Init();
 		}
-		// The screen effects and the feedback banner need their panels; without them they are
-		// left out.
-		if (m_ScreenEffectMgr == null && Resources.Load("Prefabs/Effect/ScreenEffectPanel") != null)
+		if (m_ScreenEffectMgr == null)
 		{
 			m_ScreenEffectMgr = AddManager<ScreenEffectScene>("ScreenEffectScene");
 			m_ScreenEffectMgr.Init();
 		}
-		if (m_FeedbackUI == null && Resources.Load("Prefabs/UI/FeedbackUI") != null)
+		if (m_FeedbackUI == null)
 		{
 			m_FeedbackUI = AddManager<FeedbackUI>("FeedbackUI");
 			m_FeedbackUI.Init();
@@ -1151,8 +1149,8 @@ public class GL
 	}
 
 	/// <summary>
-	/// Destroys every child; they leave the parent at once, so a grid can be rebuilt in the same
-	/// frame.
+	/// Destroys every active child; they leave the parent at once, so a grid can be rebuilt in the
+	/// same frame. Inactive children are the hidden templates that lists copy from, so they stay.
 	/// </summary>
 	public void DestroyChildren(Transform parent)
 	{
@@ -1160,7 +1158,8 @@ public class GL
 			return;
 		List<Transform> children = new List<Transform>();
 		for (int i = 0; i < parent.childCount; i++)
-			children.Add(parent.GetChild(i));
+			if (parent.GetChild(i).gameObject.activeSelf)
+				children.Add(parent.GetChild(i));
 		foreach (Transform child in children)
 		{
 			child.parent = null;

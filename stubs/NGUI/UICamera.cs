@@ -19,6 +19,19 @@ public class UICamera : MonoBehaviour
 	public static BoolDelegate onPress;
 	public static VectorDelegate onDrag;
 
+	static UICamera()
+	{
+		Engine.Resetting += () =>
+		{
+			onClick = null;
+			onPress = null;
+			onDrag = null;
+			current = null;
+			currentTouch = null;
+			selectedObject = null;
+		};
+	}
+
 	/// <summary>
 	/// The camera of the first enabled UICamera, else the main camera.
 	/// </summary>

@@ -142,9 +142,13 @@ namespace UnityEngine
 					CallMessage(mb, "OnApplicationPause", paused, true);
 		}
 
+		/// <summary>Raised by Reset, for the stand-ins that keep state of their own (a new game starts as in a new process).</summary>
+		public static event Action Resetting;
+
 		/// <summary>Destroys every scene object and clears the engine's state.</summary>
 		public static void Reset()
 		{
+			Resetting?.Invoke();
 			foreach (GameObject root in s_Roots.ToArray())
 				Run(() => DestroyNow(root));
 			s_Roots.Clear();

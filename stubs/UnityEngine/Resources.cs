@@ -55,8 +55,9 @@ namespace UnityEngine
 					}
 				}
 			}
-			// Art has no files: the art that the code loads untyped or as Texture is a texture.
-			if (type == typeof(Object) || type == typeof(Texture))
+			// Art has no files: the art that the code loads untyped (outside the prefabs' folder) or
+			// as Texture is a texture.
+			if ((type == typeof(Object) && !path.StartsWith("Prefabs/")) || type == typeof(Texture))
 				type = typeof(Texture2D);
 			if (type != typeof(Object) && type != typeof(GameObject) && type != typeof(TextAsset) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			{

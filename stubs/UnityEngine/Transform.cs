@@ -182,7 +182,8 @@ namespace UnityEngine
 		public Transform Find(string path)
 		{
 			Transform t = this;
-			foreach (string part in path.Split('/'))
+			// Empty segments (a trailing or doubled '/') are skipped, as the engine does.
+			foreach (string part in path.Split('/', System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				Transform next = null;
 				foreach (Transform child in t.m_Children)

@@ -20,6 +20,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GuestLoginShowsTheTerritory()
+		{
+			using GameHost game = new GameHost();
+
+			game.WaitForScreen(SERVER_LIST);
+			game.Click(SERVER_OK);
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
+			game.Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
+			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
+			game.Click(ALERT_OK);
+			string screen = game.WaitForScreen("TerritoryScene");
+
+			Assert.Contains("NameLabel [UILabel \"Ashford\"]", screen);
+			Assert.Contains("UserNameLabel [UILabel \"Guest\"]", screen);
+			Assert.Contains("CountLabel [UILabel \"5,000\"]", screen);
+			Assert.Contains("TerritoryRoot(Clone)", screen);
+		}
+
+		[Fact]
 		public void ServerUnderMaintenanceIsRefused()
 		{
 			using GameHost game = new GameHost(data => Replace(Path.Combine(data, "files", "config.cfg"), "\"ServerState\": 0", "\"ServerState\": 1"));
