@@ -72,6 +72,9 @@ public class DM
 	public static void ResetInstance()
 	{
 		m_Inst = null;
+		m_CodeDataExtractor = new CodeDataExtractor();
+		m_TerritoryDataExtractor = new TerritoryDataExtractor();
+		m_BattleLogDataExtractor = new BattleLogDataExtractor();
 	}
 
 	public DM()

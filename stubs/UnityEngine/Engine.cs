@@ -86,13 +86,20 @@ namespace UnityEngine
 				Run(action);
 
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
-			MonoBehaviour[] behaviours = s_Behaviours.ToArray();
-			foreach (MonoBehaviour mb in behaviours)
+			MonoBehaviour[] behaviours;
+			// Scripts added by a Start also start before any Update of this frame.
+			for (bool started = true; started; )
 			{
-				if (!mb.m_Started && !mb.m_Destroyed && mb.m_OnEnableSent)
+				started = false;
+				behaviours = s_Behaviours.ToArray();
+				foreach (MonoBehaviour mb in behaviours)
 				{
-					mb.m_Started = true;
-					CallMessage(mb, "Start", null, false);
+					if (!mb.m_Started && !mb.m_Destroyed && mb.m_OnEnableSent)
+					{
+						mb.m_Started = true;
+						started = true;
+						CallMessage(mb, "Start", null, false);
+					}
 				}
 			}
 			behaviours = s_Behaviours.ToArray();

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,12 +20,18 @@ namespace Game.Tests
 	public sealed class GameHost : IDisposable
 	{
 		private readonly WebApplication m_Server;
+		private readonly bool m_OwnPrefs;
 
 		public Player Player { get; }
 
+		/// <summary>The ProtocolIDs of the requests that the server received, in order.</summary>
+		public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
 		/// <param name="editData">Changes a copy of the stand-in's data folder (its path is given) before the
 		/// server starts; the stand-in's own data is used when null.</param>
-		public GameHost(Action<string> editData = null)
+		/// <param name="prefsDir">Where the game keeps its saved data, for a test that starts it twice on
+		/// the same; a folder of its own, wiped at the end, when null.</param>
+		public GameHost(Action<string> editData = null, string prefsDir = null)
 		{
 			string dataDir = Path.Combine(AppContext.BaseDirectory, "data");
 			if (editData != null)
@@ -44,14 +53,23 @@ namespace Game.Tests
 			listener.Stop();
 
 			m_Server = GameServer.Program.Build(new[] { "--urls", url, "--data", dataDir });
+			m_Server.Use(async (HttpContext context, Func<System.Threading.Tasks.Task> next) =>
+			{
+				context.Request.EnableBuffering();
+				JsonNode packet = await JsonNode.ParseAsync(context.Request.Body).ContinueWith(parse => parse.IsFaulted ? null : parse.Result);
+				context.Request.Body.Position = 0;
+				Requests.Enqueue(packet?["ProtocolID"]?.ToString() ?? context.Request.Path);
+				await next();
+			});
 			m_Server.StartAsync().Wait();
 
 			GL.ResetInstance();
 			DM.ResetInstance();
-			Player = new Player(url, NewTempDir());
+			m_OwnPrefs = prefsDir == null;
+			Player = new Player(url, prefsDir ?? NewTempDir());
 		}
 
-		private static string NewTempDir()
+		public static string NewTempDir()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
@@ -90,8 +108,11 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Player.Execute("quit");
-			// ConfigData caches the saved settings for the whole process: wipe them for the next game.
-			DM.Inst.ConfigData.Unregister();
+			if (m_OwnPrefs)
+			{
+				// ConfigData caches the saved settings for the whole process: wipe them for the next game.
+				DM.Inst.ConfigData.Unregister();
+			}
 			m_Server.StopAsync().Wait();
 		}
 	}

@@ -82,6 +82,39 @@ namespace Game.Tests
 			game.WaitForScreen(SERVER_LIST);
 		}
 
+		[Fact]
+		public void CodeTablesWithAnUnchangedHashAreNotDownloadedAgain()
+		{
+			string prefsDir = GameHost.NewTempDir();
+			using (GameHost first = new GameHost(prefsDir: prefsDir))
+			{
+				first.WaitForScreen(SERVER_LIST);
+				first.Click(SERVER_OK);
+				first.WaitForScreen("Login_Start");
+				Assert.Contains("1101", first.Requests);
+			}
+			using GameHost second = new GameHost(prefsDir: prefsDir);
+
+			second.WaitForScreen("Login_Start");
+
+			Assert.Contains("1100", second.Requests);
+			Assert.DoesNotContain("1101", second.Requests);
+			DM.Inst.ConfigData.Unregister();
+		}
+
+		[Fact]
+		public void TemporaryBanShowsItsPeriod()
+		{
+			using GameHost game = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "1000.json"),
+				"{\"ResCode\": 10, \"State\": 11, \"StateStartTime\": \"2025-01-01 10:00:00\", \"StateDurationTime\": 3600}"));
+
+			game.WaitForScreen(SERVER_LIST);
+			game.Click(SERVER_OK);
+			string screen = game.WaitForScreen(ALERT);
+
+			Assert.Contains("NTMSG_ErrorBannedUser_Temporary 2025-01-01 10:00:00 2025-01-01 11:00:00", screen);
+		}
+
 		private static void Replace(string file, string text, string by)
 		{
 			string contents = File.ReadAllText(file);
