@@ -5,8 +5,8 @@ using UnityEngine;
 /// State bar of a building info popup for m_SelectedLandData: while the land is under
 /// construction it shows the progress with the immediate (or reduce-time) and cancel buttons,
 /// otherwise the upgrade button (unless at max level) and the destroy button (only when
-/// m_DestroyBtnClickCallBack is set). The fields must be set before the object wakes; it follows
-/// the land's status by itself.
+/// m_DestroyBtnClickCallBack is set). Its callers set the fields right after AddComponent, so it
+/// reads them in Start; it follows the land's status by itself.
 /// </summary>
 [AddComponentMenu("Project/Popup/Common/PopupCommonBuildingStateUI")]
 public class PopupCommonBuildingStateUI : MonoBehaviour
@@ -42,7 +42,7 @@ public class PopupCommonBuildingStateUI : MonoBehaviour
 	private GLEnum.BuildingStatus	m_CurrBuildingStatus = GLEnum.BuildingStatus.None;
 	private bool			m_IsAwake;
 
-	void Awake()
+	void Start()
 	{
 		FindGameObject();
 		InitScripts();

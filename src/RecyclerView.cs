@@ -136,6 +136,8 @@ public class RecyclerView : MonoBehaviour
 	/// </summary>
 	protected void UpdateRecyclerView<T, U>(List<T> dataList, bool isForceUpdate = false) where U : MonoBehaviour, IRecyclerView
 	{
+		// A null list redraws the rows from the list they already show.
+		dataList = dataList ?? (List<T>)m_RecyclerDataList;
 		m_RecyclerDataList = dataList;
 		m_BindItemAction = delegate(MonoBehaviour itemUI, int dataIndex)
 		{

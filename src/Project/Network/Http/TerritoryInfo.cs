@@ -22,9 +22,11 @@ namespace Project.Network.Http {
             UserInfoData userInfoData = DM.Inst.UserInfoData;
             TerritoryData territoryData = userInfoData.CurrTerritoryData;
 
-            if (territoryData != null)
+            // A reload replaces the territory's lists instead of adding to them.
+            if (territoryData != null) {
+                territoryData.ClearData();
                 TerritoryDataSerializer.DoJsonDeserialize(territoryData, dataDict);
-            else
+            } else
                 userInfoData.AddTerritoryData(TerritoryDataSerializer.DoJsonDeserialize(dataDict));
 
             m_CallBack(cbData);

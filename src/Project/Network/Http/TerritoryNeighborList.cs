@@ -28,6 +28,11 @@ namespace Project.Network.Http {
 
             DM.TerritoryDataExtractor.ExtractNeighborTradeDataList(dataDict);
 
+            // The trade lists (diplomacy, trading post) rebuild their rows from this callback.
+            if (territoryData.NeighborDataUpdatedCallBack != null) {
+                territoryData.NeighborDataUpdatedCallBack();
+            }
+
             m_CallBack(cbData);
         }
     }
