@@ -63,6 +63,11 @@ namespace Game.Tests
 			});
 			m_Server.StartAsync().Wait();
 
+			// The main interface's manager outlives a game as GL does: the one of a game before holds its destroyed panel.
+			if (MainUIManager.IsInit)
+			{
+				MainUIManager.Inst.Destroy();
+			}
 			GL.ResetInstance();
 			DM.ResetInstance();
 			m_OwnPrefs = prefsDir == null;

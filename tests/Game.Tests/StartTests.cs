@@ -32,9 +32,9 @@ namespace Game.Tests
 			game.Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
 			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
 			game.Click(ALERT_OK);
-			string screen = game.WaitForScreen("TerritoryScene");
+			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
 
-			Assert.Contains("NameLabel [UILabel \"Ashford\"]", screen);
+			Assert.Contains("TerritoryScene", screen);
 			Assert.Contains("UserNameLabel [UILabel \"Guest\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"5,000\"]", screen);
 			Assert.Contains("TerritoryRoot(Clone)", screen);
