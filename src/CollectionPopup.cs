@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The hero collection popup, with a tab for each CollectionType (hero levels, collected
-/// grades). Tab titles and tips are looked up by CollectionType value.
+/// The hero collection popup, with a tab for each CollectionType (collections in progress,
+/// completed collections). Tab titles and tips are looked up by CollectionType value.
 /// </summary>
 public class CollectionPopup : TabbedFramePopupBase
 {
 	private GameObject				m_ContentsUIObj = null;
+	private CollectionPopupContentsUI	m_ContentsUI = null;
 
 	private GLEnum.CollectionType	m_ActivatedTab = GLEnum.CollectionType.None;
 
@@ -41,6 +42,7 @@ public class CollectionPopup : TabbedFramePopupBase
 			if (m_LoadPopupComplete && m_ActivatedTab != GLEnum.CollectionType.None)
 			{
 				m_CommonFrameUI.ActiveTab = (int)m_ActivatedTab;
+				m_ContentsUI.ActiveTab = m_ActivatedTab;
 				m_CommonFrameUI.Tip = GL.Inst.LocalStringMgr.GetPopupTipString(GLEnum.PopupType.CollectionPopup, (int)m_ActivatedTab);
 			}
 		}
@@ -56,6 +58,15 @@ public class CollectionPopup : TabbedFramePopupBase
 		m_ContentsUIObj = m_PopupPanelObj.transform.Find("ContentsUI").gameObject;
 
 		base.FindGameObjects();
+	}
+
+	protected override void InitScripts()
+	{
+		m_ContentsUI = m_ContentsUIObj.AddComponent<CollectionPopupContentsUI>();
+		m_ContentsUI.m_CollectionPopup = this;
+		m_ContentsUI.m_CollectionPopupPanel = m_PopupPanel;
+
+		base.InitScripts();
 	}
 
 	protected override void SetCommonFrameUIData()

@@ -82,6 +82,22 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// Chooses the server, logs in as a guest and waits for the territory screen's main interface.
+		/// </summary>
+		public void LogInAsGuest()
+		{
+			WaitForScreen("ServerItemUI(Clone)");
+			Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
+			Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
+			WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
+			Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+
+		/// <summary>
 		/// Clicks the object at the path, as the screen prints it.
 		/// </summary>
 		public void Click(string path)

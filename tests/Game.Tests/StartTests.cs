@@ -24,14 +24,7 @@ namespace Game.Tests
 		{
 			using GameHost game = new GameHost();
 
-			game.WaitForScreen(SERVER_LIST);
-			game.Click(SERVER_OK);
-			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
-			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
-			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
-			game.Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
-			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
-			game.Click(ALERT_OK);
+			game.LogInAsGuest();
 			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
 
 			Assert.Contains("TerritoryScene", screen);

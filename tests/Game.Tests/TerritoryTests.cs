@@ -15,15 +15,7 @@ namespace Game.Tests
 
 		public TerritoryGame()
 		{
-			Game.WaitForScreen("ServerItemUI(Clone)");
-			Game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
-			Game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
-			Game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
-			Game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
-			Game.Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
-			Game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
-			Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+			Game.LogInAsGuest();
 		}
 
 		public void Dispose()
@@ -171,6 +163,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void KingdomIsClosedToABeginner()
+		{
+			Open(BUTTONS + "Kingdom", "AlertPopup", @"TitleLabel \[UILabel ""BeginnerGoingWorldTitle""]");
+
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.Player.Wait(0.5f);
+			Assert.Contains("TerritoryScene", m_Game.Screen());
+		}
+
+		[Fact]
 		public void MilitaryListsTheUnits()
 		{
 			Open(BUTTONS + "Military", "MilitaryPopup", @"NameLabel \[UILabel ""Spearman""]\s+CountLabel \[UILabel ""120""]");
@@ -178,10 +180,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CollectionOpensOnTheHeroLevelTab()
+		public void CollectionListsTheCollectionsInProgressThenTheFinishedOnes()
 		{
-			Open(BUTTONS + "Collection", "CollectionPopup", @"Btn00\s+BGSprite \[UISprite ""TabBtnActive""]");
-			Open(Tab("CollectionPopup", "Btn01"), "CollectionPopup", @"Btn01\s+BGSprite \[UISprite ""TabBtnActive""]");
+			string popup = Open(BUTTONS + "Collection", "CollectionPopup", @"\[UILabel ""Lord's Road""]");
+
+			Assert.DoesNotContain("Valley Recruits", popup);
+			Open(Tab("CollectionPopup", "Btn01"), "CollectionPopup", @"\[UILabel ""Valley Recruits""]");
 			Close("CollectionPopup");
 		}
 
