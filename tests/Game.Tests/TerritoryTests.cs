@@ -28,27 +28,10 @@ namespace Game.Tests
 	/// The jobs reachable from the territory screen: each opens its popup as a user would and finds the
 	/// server stand-in's data in it.
 	/// </summary>
-	public class TerritoryTests : IClassFixture<TerritoryGame>
+	public class TerritoryTests : PopupTests, IClassFixture<TerritoryGame>
 	{
-		private const string MAIN = "GameMain/GameUIRoot/MainUIPanel(Clone)/";
-		private const string BUTTONS = MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/";
-		private const string EVENTS = MAIN + "Anchor_TL/EventButtonUI/";
-		private const string LANDS = "TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/";
-		private static readonly Regex OPEN_POPUP = new Regex(@"^  PopupManager\r?\n    \S", RegexOptions.Multiline);
-
-		private readonly GameHost m_Game;
-
-		public TerritoryTests(TerritoryGame territory)
+		public TerritoryTests(TerritoryGame territory) : base(territory.Game)
 		{
-			m_Game = territory.Game;
-			// A test that failed may have left popups open: the back key closes the top one.
-			for (int i = 0; i < 5 && OPEN_POPUP.IsMatch(m_Game.Screen()); i++)
-			{
-				m_Game.Player.Execute("key Escape");
-				m_Game.Player.Wait(0.2f);
-			}
-			Assert.DoesNotMatch(OPEN_POPUP, m_Game.Screen());
-			Engine.LastException = null;
 		}
 
 		[Fact]
@@ -188,14 +171,49 @@ namespace Game.Tests
 			Open(Tab("CollectionPopup", "Btn01"), "CollectionPopup", @"\[UILabel ""Valley Recruits""]");
 			Close("CollectionPopup");
 		}
+	}
+
+	/// <summary>
+	/// Opens, reads and closes popups on a game that shows the territory screen; a test starts with no popup open.
+	/// </summary>
+	public abstract class PopupTests
+	{
+		protected const string MAIN = "GameMain/GameUIRoot/MainUIPanel(Clone)/";
+		protected const string BUTTONS = MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/";
+		protected const string EVENTS = MAIN + "Anchor_TL/EventButtonUI/";
+		protected const string LANDS = "TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/";
+		private static readonly Regex OPEN_POPUP = new Regex(@"^  PopupManager\r?\n    \S", RegexOptions.Multiline);
+
+		protected readonly GameHost m_Game;
+
+		protected PopupTests(GameHost game)
+		{
+			m_Game = game;
+			// A test that failed may have left popups open: the back key closes the top one.
+			for (int i = 0; i < 5 && OPEN_POPUP.IsMatch(m_Game.Screen()); i++)
+			{
+				m_Game.Player.Execute("key Escape");
+				m_Game.Player.Wait(0.2f);
+			}
+			Assert.DoesNotMatch(OPEN_POPUP, m_Game.Screen());
+			Engine.LastException = null;
+		}
 
 		/// <summary>
 		/// Clicks the path and runs frames until the popup shows the pattern (a regular expression over
 		/// its lines of the screen); returns the popup's lines then.
 		/// </summary>
-		private string Open(string path, string popupName, string pattern)
+		protected string Open(string path, string popupName, string pattern)
 		{
 			m_Game.Click(path);
+			return WaitFor(popupName, pattern);
+		}
+
+		/// <summary>
+		/// Runs frames until the popup shows the pattern; returns the popup's lines then.
+		/// </summary>
+		protected string WaitFor(string popupName, string pattern)
+		{
 			Stopwatch watch = Stopwatch.StartNew();
 			string popup = Popup(popupName);
 			while (popup == null || !Regex.IsMatch(popup, pattern, RegexOptions.Singleline))
@@ -210,7 +228,7 @@ namespace Game.Tests
 			return popup;
 		}
 
-		private void Close(string popupName, bool miniFrame = false)
+		protected void Close(string popupName, bool miniFrame = false)
 		{
 			m_Game.Click("GameMain/GameUIRoot/" + popupName + (miniFrame ? "(Clone)/PopupPanel/CommonMiniFrameUI(Clone)/Anchor_MM/Offset/CloseBtn" : "(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TR/Offset/CloseBtn"));
 			for (int i = 0; i < 20 && Popup(popupName) != null; i++)
@@ -220,7 +238,7 @@ namespace Game.Tests
 			Assert.Null(Popup(popupName));
 		}
 
-		private static string Tab(string popupName, string button)
+		protected static string Tab(string popupName, string button)
 		{
 			return "GameMain/GameUIRoot/" + popupName + "(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/" + button;
 		}
