@@ -61,7 +61,8 @@ namespace GameServer
 			}
 			else
 			{
-				reply = (JsonObject)Fill(JsonNode.Parse(File.ReadAllText(file)), packet);
+				reply = (JsonObject)JsonNode.Parse(File.ReadAllText(file));
+				Fill(reply, packet);
 				if (!reply.ContainsKey("ResCode"))
 				{
 					reply["ResCode"] = 0;
@@ -73,27 +74,42 @@ namespace GameServer
 		/// <summary>
 		/// Replaces every string value "$Name" below the node by the request's field Name.
 		/// </summary>
-		private static JsonNode Fill(JsonNode node, JsonObject packet)
+		private static void Fill(JsonNode node, JsonObject packet)
 		{
 			if (node is JsonObject obj)
 			{
 				foreach (string key in obj.Select(pair => pair.Key).ToList())
 				{
-					obj[key] = Fill(obj[key], packet);
+					if (IsField(obj[key], out string name))
+					{
+						obj[key] = packet[name]?.DeepClone();
+					}
+					else
+					{
+						Fill(obj[key], packet);
+					}
 				}
 			}
 			else if (node is JsonArray array)
 			{
 				for (int i = 0; i < array.Count; ++i)
 				{
-					array[i] = Fill(array[i], packet);
+					if (IsField(array[i], out string name))
+					{
+						array[i] = packet[name]?.DeepClone();
+					}
+					else
+					{
+						Fill(array[i], packet);
+					}
 				}
 			}
-			else if (node is JsonValue value && value.TryGetValue(out string text) && text.StartsWith("$"))
-			{
-				return packet[text.Substring(1)]?.DeepClone();
-			}
-			return node?.Parent == null ? node : node.DeepClone();
+		}
+
+		private static bool IsField(JsonNode node, out string name)
+		{
+			name = node is JsonValue value && value.TryGetValue(out string text) && text.StartsWith("$") ? text.Substring(1) : null;
+			return name != null;
 		}
 	}
 }
