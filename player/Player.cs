@@ -2,6 +2,7 @@
 // frame loop) and carries out the player's commands.
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Threading;
 using UnityEngine;
 
@@ -60,11 +61,25 @@ public class Player
 				input.value = words[2];
 				input.Submit();
 				break;
+			case "drag":
+				// drag PATH TARGET, or drag PATH DX DY: a drag by that many pixels over the object itself.
+				string[] drag = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				GameObject dragged = FindObject(drag, 3);
+				if (drag.Length == 4 && float.TryParse(drag[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+					&& float.TryParse(drag[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+				{
+					UICamera.Drag(dragged, dragged, new Vector2(dx, dy));
+				}
+				else
+				{
+					UICamera.Drag(dragged, FindObject(drag, 3, 2), Vector2.zero);
+				}
+				break;
 			case "key":
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 				break;
 			case "wait":
-				Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+				Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 				return "";
 			case "quit":
 				Engine.Quit();
@@ -76,12 +91,12 @@ public class Player
 		return "";
 	}
 
-	private static GameObject FindObject(string[] words, int count)
+	private static GameObject FindObject(string[] words, int count, int index = 1)
 	{
-		GameObject found = words.Length >= count ? Engine.Find(words[1]) : null;
+		GameObject found = words.Length >= count ? Engine.Find(words[index]) : null;
 		if (found == null)
 		{
-			throw new ArgumentException("no active object at " + (words.Length > 1 ? words[1] : "(no path)"));
+			throw new ArgumentException("no active object at " + (words.Length > index ? words[index] : "(no path)"));
 		}
 		return found;
 	}

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UICamera: the event state the game reads, its static event delegates, and a
-// stand-in-only Click that delivers a click as NGUI does.
+// stand-in-only Click and Drag that deliver a click and a drag as NGUI does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -82,6 +82,77 @@ public class UICamera : MonoBehaviour
 	/// </summary>
 	public static bool Click(GameObject go)
 	{
+		return Deliver(go, () =>
+		{
+			Press(go, true);
+			Press(go, false);
+
+			if (onClick != null) onClick(go);
+			Notify(go, "OnClick", null);
+			UIEventListener listener = go.GetComponent<UIEventListener>();
+			if (listener != null && listener.onClick != null) listener.onClick(go);
+
+			UIButton btn = go.GetComponent<UIButton>();
+			if (btn != null && btn.isEnabled)
+			{
+				UIButton.current = btn;
+				EventDelegate.Execute(btn.onClick);
+				UIButton.current = null;
+			}
+		});
+	}
+
+	/// <summary>
+	/// Stand-in only: a press on go, if it is active and has an enabled collider, a drag by delta that ends
+	/// over target, and the release, as NGUI delivers them: OnPress true, OnDragStart, then to the dragged
+	/// object (a drag-and-drop item may hand the drag to its clone) UICamera.onDrag, OnDrag and its
+	/// UIEventListener.onDrag, OnDragEnd, OnPress false, and last OnDrop to target. Returns whether the drag
+	/// was delivered.
+	/// </summary>
+	public static bool Drag(GameObject go, GameObject target, Vector2 delta)
+	{
+		if (target == null || !target.activeInHierarchy)
+		{
+			return false;
+		}
+		return Deliver(go, () =>
+		{
+			Press(go, true);
+			currentTouch.dragged = go;
+			Notify(go, "OnDragStart", null);
+
+			GameObject dragged = currentTouch.dragged;
+			currentTouch.delta = delta;
+			currentTouch.pos += delta;
+			lastEventPosition = currentTouch.pos;
+			if (onDrag != null) onDrag(dragged, delta);
+			Notify(dragged, "OnDrag", delta);
+			UIEventListener listener = dragged.GetComponent<UIEventListener>();
+			if (listener != null && listener.onDrag != null) listener.onDrag(dragged, delta);
+
+			currentTouch.current = target;
+			currentTouch.last = target;
+			Notify(dragged, "OnDragEnd", null);
+			Press(currentTouch.pressed, false);
+			Notify(target, "OnDrop", dragged);
+		});
+	}
+
+	static void Press(GameObject go, bool isPressed)
+	{
+		if (onPress != null) onPress(go, isPressed);
+		Notify(go, "OnPress", isPressed);
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener != null && listener.onPress != null) listener.onPress(go, isPressed);
+	}
+
+	/// <summary>
+	/// Makes go's touch the current one for the events, if go is active and has an enabled collider. An
+	/// exception thrown by a handler is logged and ends the touch's events, as in the engine, where they are
+	/// sent from UICamera's Update.
+	/// </summary>
+	static bool Deliver(GameObject go, System.Action events)
+	{
 		if (go == null || !go.activeInHierarchy)
 		{
 			return false;
@@ -100,29 +171,18 @@ public class UICamera : MonoBehaviour
 		currentTouch.pressed = go;
 		currentTouch.last = go;
 		selectedObject = go;
-
-		UIEventListener listener = go.GetComponent<UIEventListener>();
-
-		if (onPress != null) onPress(go, true);
-		Notify(go, "OnPress", true);
-		if (listener != null && listener.onPress != null) listener.onPress(go, true);
-
-		if (onPress != null) onPress(go, false);
-		Notify(go, "OnPress", false);
-		if (listener != null && listener.onPress != null) listener.onPress(go, false);
-
-		if (onClick != null) onClick(go);
-		Notify(go, "OnClick", null);
-		if (listener != null && listener.onClick != null) listener.onClick(go);
-
-		UIButton btn = go.GetComponent<UIButton>();
-		if (btn != null && btn.isEnabled)
+		try
 		{
-			UIButton.current = btn;
-			EventDelegate.Execute(btn.onClick);
-			UIButton.current = null;
+			events();
 		}
-
+		catch (System.Reflection.TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException ?? e);
+		}
+		catch (System.Exception e)
+		{
+			Debug.LogException(e);
+		}
 		currentTouch = null;
 		current = null;
 		return true;

@@ -94,6 +94,15 @@ public class UIDragDropItem : MonoBehaviour
 			clone.transform.localRotation = mTrans.localRotation;
 			clone.transform.localScale = mTrans.localScale;
 
+			// The clone takes over the touch, so that the drag's later events reach it.
+			if (mTouch != null && mTouch.pressed == gameObject)
+			{
+				mTouch.current = clone;
+				mTouch.pressed = clone;
+				mTouch.dragged = clone;
+				mTouch.last = clone;
+			}
+
 			UIDragDropItem item = clone.GetComponent<UIDragDropItem>();
 			item.mTouch = mTouch;
 			item.mPressed = true;

@@ -7,7 +7,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -227,26 +229,31 @@ namespace UnityEngine
 		/// <summary>Finds an active scene GameObject by its '/' path from the scene root, as DumpScreen prints it.</summary>
 		public static GameObject Find(string path)
 		{
-			string[] parts = path.Trim('/').Split('/');
-			foreach (GameObject root in s_Roots.ToArray())
-			{
-				GameObject found = FindActive(root, parts, 0);
-				if (found != null)
-					return found;
-			}
-			return null;
+			return FindActive(s_Roots.ToArray(), path.Trim('/').Split('/'), 0);
 		}
 
-		static GameObject FindActive(GameObject go, string[] parts, int index)
+		/// <summary>
+		/// The first active object among the candidates that is named as the path's part at index and holds the
+		/// rest of the path; a part "Name[N]" takes only the N-th active object of that name (N from 1).
+		/// </summary>
+		static GameObject FindActive(IEnumerable<GameObject> candidates, string[] parts, int index)
 		{
-			if (!go.m_ActiveSelf || go.m_Name != parts[index])
-				return null;
-			if (index == parts.Length - 1)
-				return go;
-			foreach (Transform child in go.m_Transform.m_Children)
+			string name = parts[index];
+			int nth = 0;
+			Match numbered = Regex.Match(name, @"^(.*)\[(\d+)\]$");
+			if (numbered.Success)
 			{
-				GameObject found = FindActive(child.m_GameObject, parts, index + 1);
-				if (found != null)
+				name = numbered.Groups[1].Value;
+				nth = int.Parse(numbered.Groups[2].Value);
+			}
+			int count = 0;
+			foreach (GameObject go in candidates)
+			{
+				if (!go.m_ActiveSelf || go.m_Name != name || (nth > 0 && ++count != nth))
+					continue;
+				GameObject found = index == parts.Length - 1 ? go
+					: FindActive(go.m_Transform.m_Children.Select(child => child.m_GameObject), parts, index + 1);
+				if (found != null || nth > 0)
 					return found;
 			}
 			return null;

@@ -105,6 +105,14 @@ namespace Game.Tests
 			Player.Execute("click " + path);
 		}
 
+		/// <summary>
+		/// Drags the object at the path onto the target (a path), or by "DX DY" pixels over itself.
+		/// </summary>
+		public void Drag(string path, string target)
+		{
+			Player.Execute("drag " + path + " " + target);
+		}
+
 		public string Screen()
 		{
 			return Player.Execute("screen");
