@@ -18,6 +18,7 @@ public class LoginServerPopup : MiniFramePopupBase
 	private Action<int>					m_ServerListEndingCallBack;
 
 	private GameObject					m_ContentsUIObj	= null;
+	private LoginServerPopupContentsUI	m_ContentsUI	= null;
 
 	public LoginServerPopup() : base()
 	{
@@ -67,6 +68,15 @@ public class LoginServerPopup : MiniFramePopupBase
 		m_ContentsUIObj = m_PopupPanelObj.transform.Find("ContentsUI").gameObject;
 
 		base.FindGameObjects();
+	}
+
+	protected override void InitScripts()
+	{
+		m_ContentsUI = m_ContentsUIObj.AddComponent<LoginServerPopupContentsUI>();
+		m_ContentsUI.m_LoginServerPopup = this;
+		m_ContentsUI.m_LoginServerPopupPanel = m_PopupPanel;
+
+		base.InitScripts();
 	}
 
 	protected override void SetCommonFrameUIData()

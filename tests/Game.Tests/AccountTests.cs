@@ -1,0 +1,61 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The start and account jobs that need answers of their own: each test starts its own game.
+	/// </summary>
+	public class AccountTests
+	{
+		private const string UI = "GameMain/GameUIRoot/";
+		private const string ALERT_OK = UI + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string SERVERS = UI + "LoginServerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+		private const string TERRITORY = "BtnLabel [UILabel \"MainEvent_Event\"]";
+
+		[Fact]
+		public void AccountWithSeveralServersLogsInOnThePickedOne()
+		{
+			string login = null;
+			using GameHost game = new GameHost(data =>
+			{
+				login = Path.Combine(data, "protocols", "1001.json");
+				File.WriteAllText(login, "{\"LoginResCode\": 100, \"LoginServerList\": [{\"ServerType\": 1, \"NickName\": \"Guest\", \"LastLoginTime\": \"2025-01-01 08:00:00\"}, "
+					+ "{\"ServerType\": 2, \"NickName\": \"Ranger\", \"LastLoginTime\": \"2024-12-30 20:15:00\"}]}");
+			});
+
+			ConfirmGuestLogin(game);
+			string screen = game.WaitForScreen("NickNameLabel [UILabel \"Ranger\"]");
+			Assert.Contains("NameLabel [UILabel \"Northwatch\"]\n                        NickNameLabel [UILabel \"Guest\"]\n                        LastLoginLabel [UILabel \"2025.01.01 08:00\"]", screen.Replace("\r", ""));
+
+			// OK before a pick is refused.
+			game.Click(SERVERS + "ButtonUI/OK");
+			game.WaitForScreen("MsgLabel [UILabel \"ServerSelectionMessage\"]");
+			game.Click(ALERT_OK);
+			game.Click(SERVERS + "ServerListUI/ItemPanel/ServerItemUI(Clone)[2]/BGSprite");
+			Assert.Contains("CheckSprite", game.WaitForScreen("CheckSprite"));
+			File.WriteAllText(login, "{\"LoginResCode\": 0, \"LoginServer\": \"$ServerType\", \"LoginTypeList\": [\"$LoginType\"]}");
+			game.Click(SERVERS + "ButtonUI/OK");
+			game.WaitForScreen(TERRITORY);
+
+			Assert.Equal(2, DM.Inst.ConfigData.LoginServer);
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>
+		/// Chooses the server, starts, and confirms the guest login.
+		/// </summary>
+		private static void ConfirmGuestLogin(GameHost game)
+		{
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click(UI + "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click(UI + "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
+			game.Click(UI + "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
+			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
+			game.Click(ALERT_OK);
+		}
+	}
+}
