@@ -210,8 +210,13 @@ public class CodeDataExtractor
 
 	public void ExtractManageInfoData(string jsonStr)
 	{
-		DM.Inst.ManageData = new ManageInfoData(Read<JStruct.ManageInfoCodeData>(jsonStr));
+		DM.Inst.ManageData = ReadManageInfoData(jsonStr);
 		m_IsManageInfoDataLoad = true;
+	}
+
+	public ManageInfoData ReadManageInfoData(string jsonStr)
+	{
+		return new ManageInfoData(Read<JStruct.ManageInfoCodeData>(jsonStr));
 	}
 
 	public void ExtractVIPInfoData(string jsonStr)

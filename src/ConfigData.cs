@@ -149,7 +149,7 @@ public class ConfigData
 
 	public void SetNewVerCheck(string ver)
 	{
-		CPlayerPrefs.SetString(NEW_VERSION_CHECK_DATE_KEY, GL.Inst.TimeMgr.DateTimeString(GL.Inst.TimeMgr.ServerTime));
+		CPlayerPrefs.SetString(NEW_VERSION_CHECK_DATE_KEY, GL.Inst.TimeMgr.DateTimeBaseString(GL.Inst.TimeMgr.ServerTime));
 		CPlayerPrefs.SetString(NEW_VERSION_CHECK_VER_KEY, ver);
 	}
 

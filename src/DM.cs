@@ -98,8 +98,23 @@ public class DM
 	public VisualNovelDataMgr VNDataMgr { get { return m_VNDataMgr; } }
 	public BattleLogInfoData BattleLogInfoData { get { return m_BattleLogInfoData; } set { m_BattleLogInfoData = value; } }
 	public HeroCommentData HeroCommentData { get { return m_HeroCommentData; } }
-	/// <summary>Null until the ManageInfo table is loaded.</summary>
-	public ManageInfoData ManageData { get { return m_ManageData; } set { m_ManageData = value; } }
+	/// <summary>
+	/// Until the ManageInfo table loads (CreateSession's version check reads it before), the table
+	/// kept from the last start, else an empty one.
+	/// </summary>
+	public ManageInfoData ManageData
+	{
+		get
+		{
+			if (m_ManageData == null)
+			{
+				byte[] kept = ReadManageInfoCodeData();
+				m_ManageData = m_CodeDataExtractor.ReadManageInfoData(kept != null ? System.Text.Encoding.UTF8.GetString(kept) : "{}");
+			}
+			return m_ManageData;
+		}
+		set { m_ManageData = value; }
+	}
 	public GuildData.GuildCodeData GuildCodeData { get { return m_GuildCodeData; } set { m_GuildCodeData = value; } }
 	public EventData EventData { get { return m_EventData; } set { m_EventData = value; } }
 	#endregion

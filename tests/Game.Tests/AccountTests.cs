@@ -10,6 +10,7 @@ namespace Game.Tests
 	public class AccountTests
 	{
 		private const string UI = "GameMain/GameUIRoot/";
+		private const string SERVER_OK = UI + "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK";
 		private const string ALERT_OK = UI + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private const string SERVERS = UI + "LoginServerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 		private const string TERRITORY = "BtnLabel [UILabel \"MainEvent_Event\"]";
@@ -25,6 +26,8 @@ namespace Game.Tests
 					+ "{\"ServerType\": 2, \"NickName\": \"Ranger\", \"LastLoginTime\": \"2024-12-30 20:15:00\"}]}");
 			});
 
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click(SERVER_OK);
 			ConfirmGuestLogin(game);
 			string screen = game.WaitForScreen("NickNameLabel [UILabel \"Ranger\"]");
 			Assert.Contains("NameLabel [UILabel \"Northwatch\"]\n                        NickNameLabel [UILabel \"Guest\"]\n                        LastLoginLabel [UILabel \"2025.01.01 08:00\"]", screen.Replace("\r", ""));
@@ -43,13 +46,32 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 
+		[Fact]
+		public void NewVersionPutOffGoesOnToTheTerritory()
+		{
+			string prefsDir = GameHost.NewTempDir();
+			using (GameHost first = new GameHost(prefsDir: prefsDir))
+			{
+				first.WaitForScreen("ServerItemUI(Clone)");
+				first.Click(SERVER_OK);
+				first.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			}
+			using GameHost game = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "1000.json"), "{\"NoticeID\": -1, \"LastClientVersion\": \"9.9.9\"}"), prefsDir);
+
+			game.WaitForScreen("MsgLabel [UILabel \"NewVersionCheckMessage\"]");
+			game.Click(UI + "AlertPopup(Clone)/PopupPanel/ContentsUI/CancelBtn");
+			ConfirmGuestLogin(game);
+			game.WaitForScreen(TERRITORY);
+
+			Assert.Null(Engine.LastException);
+			DM.Inst.ConfigData.Unregister();
+		}
+
 		/// <summary>
-		/// Chooses the server, starts, and confirms the guest login.
+		/// Starts from the login screen and confirms the guest login.
 		/// </summary>
 		private static void ConfirmGuestLogin(GameHost game)
 		{
-			game.WaitForScreen("ServerItemUI(Clone)");
-			game.Click(UI + "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
 			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
 			game.Click(UI + "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
 			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
