@@ -638,7 +638,7 @@ public class GL
 
 	/// <summary>
 	/// True when the reply succeeded (ResCode 0). Otherwise hides the loading popup and shows the
-	/// error alert, whose closing runs callBack.
+	/// error alert, whose closing runs callBack (a server lock shows CrackInfoPopup instead).
 	/// </summary>
 	public bool CheckNTCommonCBData(CommonCBData cbData, Action<bool> callBack = null)
 	{
@@ -646,7 +646,8 @@ public class GL
 			return true;
 
 		HideLoadingPopup();
-		ShowNTErrorAlertPopup(cbData, callBack);
+		if (ShowCrackInfoPopup(cbData) == false)
+			ShowNTErrorAlertPopup(cbData, callBack);
 		return false;
 	}
 
@@ -656,8 +657,22 @@ public class GL
 			return true;
 
 		HideLoadingPopup();
-		ShowNTErrorAlertPopup(cbData, callBackDict);
+		if (ShowCrackInfoPopup(cbData) == false)
+			ShowNTErrorAlertPopup(cbData, callBackDict);
 		return false;
+	}
+
+	/// <summary>
+	/// A server lock (maintenance, earthquake) is waited out in CrackInfoPopup, which counts down
+	/// from the reply's StartTime and DurationTime; false for any other reply.
+	/// </summary>
+	private bool ShowCrackInfoPopup(CommonCBData cbData)
+	{
+		if (cbData == null || cbData.ResCode != (int)Project.Network.Http.ServerAPIResCode.Maintenance)
+			return false;
+
+		m_PopupMgr.ShowPopup<CrackInfoPopup>().m_CommonCBData = cbData;
+		return true;
 	}
 
 	public void ShowInstantMessage(string message)
