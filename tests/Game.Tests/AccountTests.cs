@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,9 @@ namespace Game.Tests
 		private const string ALERT_OK = UI + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private const string SERVERS = UI + "LoginServerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 		private const string TERRITORY = "BtnLabel [UILabel \"MainEvent_Event\"]";
+		private const string OPTION = UI + "MainUIPanel(Clone)/Anchor_TR/MainButtonUI/ButtonPanel/Option";
+		private const string OPTION_TABS = UI + "GameOptionPopup(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/";
+		private const string PROFILE = UI + "GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/";
 
 		[Fact]
 		public void AccountWithSeveralServersLogsInOnThePickedOne()
@@ -65,6 +69,85 @@ namespace Game.Tests
 
 			Assert.Null(Engine.LastException);
 			DM.Inst.ConfigData.Unregister();
+		}
+
+		[Fact]
+		public void LeavingTheGameTakesThePhraseThenDeletesTheUser()
+		{
+			const string INPUT = UI + "InputWithTipPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+			using GameHost game = new GameHost();
+			game.LogInAsGuest();
+			OpenProfile(game);
+
+			game.Click(PROFILE + "GameID/Buttons/Leave");
+			game.WaitForScreen("MsgLabel [UILabel \"LeaveGameConfirmMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("MessageLabel [UILabel \"LeaveValidateMessage LeaveValidate\"]");
+			game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite leave");
+			game.Click(INPUT + "ButtonUI/OK");
+			game.WaitForScreen("MsgLabel [UILabel \"LeaveValidateFailMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("InputWithTipPopup(Clone)");
+			game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite LeaveValidate");
+			game.Click(INPUT + "ButtonUI/OK");
+			game.WaitForScreen("MsgLabel [UILabel \"LeaveGameLastConfirmMessage\"]");
+			Assert.DoesNotContain("1010", game.Requests);
+			game.Click(ALERT_OK);
+			game.WaitForScreen("MsgLabel [UILabel \"LeaveGameSuccessMessage\"]");
+			game.Click(ALERT_OK);
+
+			Assert.Contains("1010", game.Requests);
+			Assert.True(Engine.QuitRequested);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void ServerLockCountsDownThenRestartsFromTheLogo()
+		{
+			string session = null;
+			string reply = null;
+			using GameHost game = new GameHost(data =>
+			{
+				session = Path.Combine(data, "protocols", "1000.json");
+				reply = File.ReadAllText(session);
+				File.WriteAllText(session, "{\"ResCode\": 4, \"State\": 1, \"StateStartTime\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"StateDurationTime\": 1}");
+			});
+
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click(SERVER_OK);
+			// The wait is the lock's second and up to 29 more that each client draws.
+			game.WaitForScreen("TimeLabel [UILabel \"CrackWaitTime  ");
+			File.WriteAllText(session, reply);
+			game.WaitForScreen("Logo_Brirevan", 45f);
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void CrackLogListsTheTerritoriesThatMoved()
+		{
+			using GameHost game = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "1210.json"),
+				"{\"TerritoryCrackList\": [{\"TerritoryNameValue\": \"Ashford\", \"CrackCount\": 2}, {\"TerritoryNameValue\": \"Brookfield\", \"CrackCount\": -1}, "
+				+ "{\"TerritoryNameValue\": \"Dunmore\", \"CrackCount\": 0}]}"));
+
+			game.LogInAsGuest();
+			game.WaitForScreen("LogLabel [UILabel \"CrackLogContents Ashford MoveWest 2\\nCrackLogContents Brookfield MoveEast 1\\n\"]");
+			game.Click(UI + "CrackLogPopup(Clone)/PopupPanel/Anchor_MM/Offset/ContentsUI/ButtonUI");
+			game.Player.Wait(0.5f);
+
+			Assert.DoesNotContain("CrackLogPopup(Clone)", game.Screen());
+			Assert.Null(Engine.LastException);
+		}
+
+		private static void OpenProfile(GameHost game)
+		{
+			game.Click(OPTION);
+			game.WaitForScreen("GameOptionPopup(Clone)");
+			// The frame's tabs are set a frame after the popup shows.
+			game.Player.Wait(0.2f);
+			game.Click(OPTION_TABS + "Btn01");
+			game.WaitForScreen("ProfileOptionUI");
 		}
 
 		/// <summary>
