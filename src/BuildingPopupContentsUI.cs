@@ -102,8 +102,8 @@ public class BuildingPopupContentsUI : MonoBehaviour
 	private void
 	SetListItem(GLEnum.TerritoryLandType tabType)
 	{
-		// No land object means empty land, which selects which building list DM returns.
-		bool isEmptyLandSelected = (m_BuildingPopup.SelectedLandObject == null);
+		// A land object is the empty land that was tapped, which selects which building list DM returns.
+		bool isEmptyLandSelected = (m_BuildingPopup.SelectedLandObject != null);
 		List<BuildingData> dataList = DM.Inst.GetBuildingList(tabType, isEmptyLandSelected);
 		
 		// set data

@@ -388,15 +388,15 @@ public class DM
 	}
 
 	/// <summary>
-	/// The buildings that go on the given kind of land, in table order. The list is the same
-	/// whether the land is empty or already built.
+	/// The buildings that go on the given kind of land, in table order. For an empty land, the ones
+	/// that stand in the current territory already are left out.
 	/// </summary>
 	public List<BuildingData> GetBuildingList(GLEnum.TerritoryLandType landType, bool isEmptyLand)
 	{
 		List<BuildingData> list = new List<BuildingData>();
 		foreach (BuildingData data in m_BuildingDataDict.Values)
 		{
-			if (data.LandType == landType)
+			if (data.LandType == landType && !(isEmptyLand && UserInfoData.CurrTerritoryData.GetLandData(data.BuildingType) != null))
 			{
 				list.Add(data);
 			}

@@ -101,9 +101,9 @@ public class LaboratoryInfoPopup : TabbedFramePopupBase
         int index = 0; m_TabIndexDict.TryGetValue(m_ActivatedTab, out index);
         m_CommonFrameUI.ActiveTab  = index;
         m_ContentsUI.ActiveTab     = m_ActivatedTab;
-        // The basic tech tab shows the building state panel and uses the narrower tip space; the
+        // The State tab shows the building state panel and uses the narrower tip space; the
         // other tabs use 320.
-        m_CommonFrameUI.TipSpace   = m_ActivatedTab == GLEnum.LaboratoryInfoType.BasicTech ? 130.0f : 320.0f;
+        m_CommonFrameUI.TipSpace   = m_ActivatedTab == GLEnum.LaboratoryInfoType.State ? 130.0f : 320.0f;
       }
     }
   }

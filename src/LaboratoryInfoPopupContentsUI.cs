@@ -86,15 +86,15 @@ public class LaboratoryInfoPopupContentsUI : RecyclerView
   {
     set
     {
-      // Every tab switch starts from an empty list with the buttons hidden. The basic tech tab
-      // shows the building state panel and does not change the current tech type.
+      // Every tab switch starts from an empty list with the buttons hidden. The State tab shows
+      // the building state panel and does not change the current tech type.
       ClearListItem();
       m_StateTabObj.SetActive(false);
       m_ButtonUIObj.SetActive(false);
 
       switch (value)
       {
-        case GLEnum.LaboratoryInfoType.BasicTech:
+        case GLEnum.LaboratoryInfoType.State:
           m_StateTabObj.SetActive(true); break;
         default:
           {

@@ -230,7 +230,8 @@ public class TerritoryDataExtractor
 	}
 
 	/// <summary>
-	/// The land stays (the territory screen holds it) but becomes empty.
+	/// The land stays (the territory screen holds it) but becomes empty; the Destroy status has its
+	/// land UI take the building down.
 	/// </summary>
 	public void RemoveLandData(GLEnum.TerritoryLandIndex landID)
 	{
@@ -243,7 +244,7 @@ public class TerritoryDataExtractor
 
 		landData.Building = null;
 		landData.BuildingLevel = 0;
-		landData.BuildingStatus = GLEnum.BuildingStatus.None;
+		landData.BuildingStatus = GLEnum.BuildingStatus.Destroy;
 		landData.BuildStartTime = DateTime.MinValue;
 		landData.BuildReqTime = 0;
 		territoryData.RemoveHeroLandData(landID);

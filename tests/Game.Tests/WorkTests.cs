@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -7,6 +9,9 @@ namespace Game.Tests
 	/// </summary>
 	public class WorkTests : PopupTests, IClassFixture<TerritoryGame>
 	{
+		internal const string BUILD_FIRST = "GameMain/GameUIRoot/BuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingItemPanel/BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building";
+		internal const string STATE = "(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/StateTab/CommonBuildingStateUI/";
+
 		public WorkTests(TerritoryGame territory) : base(territory.Game)
 		{
 		}
@@ -14,11 +19,30 @@ namespace Game.Tests
 		[Fact]
 		public void BuildingOnAnEmptyLandStartsTheConstruction()
 		{
-			Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
-			m_Game.Click("GameMain/GameUIRoot/BuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingItemPanel/BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
+			string popup = Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
+			m_Game.Click(BUILD_FIRST);
 			string screen = m_Game.WaitForScreen("UnderConstructionUI(Clone)");
 
-			Assert.Contains("BuildingSprite [UISprite \"BLDG_BarracksPrimary_1\"]", screen);
+			// The buildings that stand already (the Barracks, the Castle) are not offered again.
+			Assert.DoesNotContain("Profile_BLDG_BarracksPrimary", popup);
+			Assert.DoesNotContain("Profile_BLDG_Castle", popup);
+			Assert.Matches(@"Land06\s+DecoSprite \S+ \S+\s+BarracksSecondary\(Clone\)\s+BuildingSprite \[UISprite ""BLDG_BarracksSecondary_1""]", screen);
+		}
+
+		[Fact]
+		public void DemolishingABuildingEmptiesItsLand()
+		{
+			m_Game.Click(LANDS + "Land04");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/UpgradeBtn", "WarehouseInfoPopup", "DestroyBtn");
+			m_Game.Click("GameMain/GameUIRoot/WarehouseInfoPopup" + STATE + "CompleteUI/DestroyBtn");
+			m_Game.WaitForScreen("DestroyBuildingMessage");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			string screen = m_Game.WaitForScreen("DestroyBuildUI(Clone)");
+
+			Assert.Matches(@"Land04\s+DecoSprite \[UISprite ""LandDeco_Land04_0""]\s+DestroyBuildUI\(Clone\)", screen);
+			Assert.DoesNotContain("WarehouseInfoPopup(Clone)", screen);
+			Open(LANDS + "Land04", "BuildingPopup", @"NameLabel \[UILabel ""Warehouse""]");
+			Close("BuildingPopup");
 		}
 
 		[Fact]
@@ -27,7 +51,8 @@ namespace Game.Tests
 			const string TECH = "GameMain/GameUIRoot/LaboratoryInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TechItemPanel/TechItemUI(Clone)/Anchor_R/Offset/";
 
 			m_Game.Click(LANDS + "Land05");
-			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "LaboratoryInfoPopup", "DestroyBuild");
+			// The detail opens on the basic techs.
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "LaboratoryInfoPopup", @"NameLabel \[UILabel ""Agriculture""]");
 			Open(Tab("LaboratoryInfoPopup", "Btn02"), "LaboratoryInfoPopup", @"BtnLabel \[UILabel ""CanResearch""]");
 			Open(TECH + "ButtonUI/Research", "LaboratoryInfoPopup", @"InfoLabel \[UILabel ""UnderResearchingInfoWithTitle""]");
 			Close("LaboratoryInfoPopup");
@@ -44,6 +69,116 @@ namespace Game.Tests
 			m_Game.Click(DRILL);
 			WaitFor("BarracksInfoPopup", @"InfoLabel \[UILabel ""UnderDrillingInfo""]");
 			Close("BarracksInfoPopup");
+		}
+	}
+
+	/// <summary>
+	/// The jobs that change a construction, each on a game of its own (started and logged in by the test),
+	/// since one game holds the engine and the data while it runs.
+	/// </summary>
+	public class ConstructionTests
+	{
+		private const string BUILD_FIRST = WorkTests.BUILD_FIRST;
+		private const string STATE = WorkTests.STATE;
+		private const string LANDS = Popups.LANDS_PATH;
+		private const string MAIN = Popups.MAIN_PATH;
+		private static readonly Func<string, string, string> Tab = Popups.TabPath;
+
+		[Fact]
+		public void UpgradeOnTheStateTabStartsTheNextLevel()
+		{
+			using GameHost game = StartGame(data => Reply(data, "1211", "\"BuildingLevel\": 1", "\"BuildingLevel\": 2"));
+			Popups popups = new Popups(game);
+			game.Click(LANDS + "Land05");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/UpgradeBtn", "LaboratoryInfoPopup", @"StateTab\s+CommonBuildingStateUI\s+CompleteUI\s+BuildBtn");
+			game.Click("GameMain/GameUIRoot/LaboratoryInfoPopup" + STATE + "CompleteUI/BuildBtn");
+			string screen = game.WaitForScreen("UnderConstructionUI(Clone)");
+
+			Assert.Matches(@"NameLabel \[UILabel ""Laboratory  \[FFD94C\]2\[-\]""]\s+EmptySprite\s+(PopInfoUI\s+)?UnderConstructionUI", screen);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
+		public void FinishingAConstructionAtOnceCompletesIt()
+		{
+			// A construction of less than a minute costs one diamond: its Immediate button shows.
+			using GameHost game = StartGame(data => Reply(data, "1211", "\"BuildReqTime\": 600", "\"BuildReqTime\": 30"));
+			Popups popups = OpenStateOfANewConstruction(game);
+			popups.Open("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/ImmediateBtn", "BarracksInfoPopup", @"CompleteUI\s+BuildBtn");
+
+			Assert.Contains("1215", game.Requests);
+		}
+
+		[Fact]
+		public void CancellingANewConstructionEmptiesTheLand()
+		{
+			using GameHost game = StartGame(null);
+			OpenStateOfANewConstruction(game);
+			game.Click("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/CancelBtn");
+			string screen = game.WaitForScreen("MessageLabel [UILabel \"BuildingCancelComplete Stables\"]");
+
+			Assert.Matches(@"Land06\s+DecoSprite \[UISprite ""LandDeco_Land06_0""]\s+DestroyBuildUI\(Clone\)", screen);
+			Assert.DoesNotContain("BarracksInfoPopup(Clone)", screen);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
+		public void ShorteningAConstructionHalvesItsTime()
+		{
+			using GameHost game = StartGame(null);
+			Popups popups = OpenStateOfANewConstruction(game);
+			popups.Open("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/ReduceBtn", "BarracksInfoPopup", @"TimeLabel \[UILabel ""00:04:[45]\d""]");
+		}
+
+		/// <summary>A game of the test's own, on the territory screen.</summary>
+		internal static GameHost StartGame(Action<string> editData)
+		{
+			GameHost game = new GameHost(editData);
+			game.LogInAsGuest();
+			return game;
+		}
+
+		/// <summary>Changes a text in the reply file of the protocol.</summary>
+		internal static void Reply(string data, string protocolID, string text, string by)
+		{
+			string file = Path.Combine(data, "protocols", protocolID + ".json");
+			File.WriteAllText(file, File.ReadAllText(file).Replace(text, by));
+		}
+
+		/// <summary>
+		/// Builds the first building offered on the empty Land06 and opens the State tab of its info popup.
+		/// </summary>
+		private static Popups OpenStateOfANewConstruction(GameHost game)
+		{
+			Popups popups = new Popups(game);
+			popups.Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
+			game.Click(BUILD_FIRST);
+			game.WaitForScreen("UnderConstructionUI(Clone)");
+			game.Click(LANDS + "Land06");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "BarracksInfoPopup", "CommonTabbedFrameUI");
+			popups.Open(Tab("BarracksInfoPopup", "Btn00"), "BarracksInfoPopup", @"UnderConstUI\s+ProgressBar");
+			return popups;
+		}
+
+		/// <summary>The popup helpers on a game of the test's own.</summary>
+		internal sealed class Popups : PopupTests
+		{
+			public Popups(GameHost game) : base(game)
+			{
+			}
+
+			public const string LANDS_PATH = LANDS;
+			public const string MAIN_PATH = MAIN;
+
+			public static string TabPath(string popupName, string button)
+			{
+				return Tab(popupName, button);
+			}
+
+			public new string Open(string path, string popupName, string pattern)
+			{
+				return base.Open(path, popupName, pattern);
+			}
 		}
 	}
 }
