@@ -34,6 +34,7 @@ public class HeroCardProfilePopupMainUI : MonoBehaviour
 		m_HeroProfileUI.m_TerritoryData = m_TerritoryData;
 		m_HeroProfileUI.m_HeroUnitData = m_UnitData;
 		m_HeroProfileUI.m_HeroLevel = m_UnitData.Level;
+		m_HeroProfileUI.m_UserNickName = m_TerritoryData.UserInfoData.NickName;
 		m_HeroProfileUI.m_IsStarSpace = true;
 		profileUIObj.SetActive(true);
 

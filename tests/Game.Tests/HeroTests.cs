@@ -72,6 +72,34 @@ namespace Game.Tests
 			return Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", popupName, pattern);
 		}
 
+		private const string HEROES = "GameMain/GameUIRoot/HeroActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HeroItemUI(Clone)";
+		private const string CARD_TABS = "GameMain/GameUIRoot/HeroCardProfilePopup(Clone)/PopupPanel/CommonTwinTabFrameUI(Clone)/Anchor_MM/Offset/";
+
+		/// <summary>Opens the hero list and the card of its row (1: Edda, 2: Bram, 3: the lord, 4: Mira).</summary>
+		private string OpenCard(int row, string pattern)
+		{
+			Open(BUTTONS + "Hero", "HeroActionPopup", "HeroItemUI");
+			return Open(HEROES + "[" + row + "]/BGSprite", "HeroCardProfilePopup", pattern);
+		}
+
+		private void CloseCard()
+		{
+			m_Game.Click(CARD_TABS + "RightTab/CloseBtn");
+			WaitFor("HeroActionPopup", "HeroItemUI");
+			Close("HeroActionPopup");
+		}
+
+		[Fact]
+		public void HeroCardNamesTheLordAndDetailsAHeroOfAnotherSection()
+		{
+			OpenCard(3, @"ProfileUI.*NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(CARD_TABS + "RightTab/CloseBtn");
+			Open(HEROES + "[2]/BGSprite", "HeroCardProfilePopup", @"NameLabel \[UILabel ""Bram""]");
+
+			Open(CARD_TABS + "RightTab/TabUI/TabButtons/Btn02", "HeroCardProfilePopup", @"CountLabel \[UILabel ""HeroAtk 25""]");
+			CloseCard();
+		}
+
 		[Fact]
 		public void TempleHiresTheOfferedHero()
 		{
