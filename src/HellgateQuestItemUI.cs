@@ -356,7 +356,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 		}
 	}
 	//------------------------------------------------------------------
-	private void RequestQuestProgressOrder()
+	protected virtual void RequestQuestProgressOrder()
 	{
 		GL.Inst.ShowLoadingPopup();
 		GL.Inst.HttpNetMgr.ShrineQuestProgressOrder(m_UserQuestData.OrderedID, ShrineQuestProgressOrderCallBack);
@@ -376,7 +376,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 		}
 	}
 	//------------------------------------------------------------------
-	private void RequestQuestProgressEnd(bool ok)
+	protected virtual void RequestQuestProgressEnd(bool ok)
 	{
 		if (ok)
 		{
@@ -401,7 +401,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 		}
 	}
 	//------------------------------------------------------------------
-	private void ShrineQuestProgressOrderCallBack(CommonCBData cbData)
+	protected void ShrineQuestProgressOrderCallBack(CommonCBData cbData)
 	{
 		if (GL.Inst.CheckNTCommonCBData(cbData))
 		{
@@ -436,7 +436,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 		}
 	}
 	//------------------------------------------------------------------
-	private void ShrineQuestProgressEndCallBack(CommonCBData cbData)
+	protected void ShrineQuestProgressEndCallBack(CommonCBData cbData)
 	{
 		if (GL.Inst.CheckNTCommonCBData(cbData))
 		{
@@ -578,12 +578,12 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 		RequestQuestList(true);
 	}
 	//------------------------------------------------------------------
-	private void RequestQuestList(bool ok)
+	protected virtual void RequestQuestList(bool ok)
 	{
 		GL.Inst.HttpNetMgr.ShrineQuestList(QuestListCallBack);
 	}
 	//------------------------------------------------------------------
-	private void QuestListCallBack(CommonCBData cbData)
+	protected void QuestListCallBack(CommonCBData cbData)
 	{
 		if (GL.Inst.CheckNTCommonCBData(cbData))
 		{

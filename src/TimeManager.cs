@@ -102,12 +102,11 @@ public class TimeManager
 	}
 
 	/// <summary>
-	/// Time left until endTime; zero once it has passed.
+	/// Time left until endTime; below zero once it has passed.
 	/// </summary>
 	public TimeSpan GetRemainTime(DateTime endTime)
 	{
-		TimeSpan remain = endTime - ServerTime;
-		return remain.Ticks > 0 ? remain : TimeSpan.Zero;
+		return endTime - ServerTime;
 	}
 
 	public TimeSpan GetProgressTime(DateTime startTime)

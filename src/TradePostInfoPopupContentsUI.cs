@@ -87,8 +87,9 @@ public class TradePostInfoPopupContentsUI : MonoBehaviour
                     m_StateTabObj.SetActive(true);
                     break;
                 case GLEnum.TradePostInfoType.TradeManage:
-                    m_ManageTabObj.SetActive(true);
+                    // The row's Awake reads the territory data, so the tab shows only after it is set.
                     ShowTradeManageItem();
+                    m_ManageTabObj.SetActive(true);
                     break;
                 case GLEnum.TradePostInfoType.TradeList:
                     {

@@ -1,4 +1,2 @@
-public class QuestProgressEndCBData : CommonCBData {
-    public int QuestResCode;
-    public long HiredLogID;
+public class QuestProgressEndCBData : ShrineQuestProgressEndCBData {
 }

@@ -1,4 +1,3 @@
-public class QuestProgressOrderCBData : CommonCBData {
-    public int QuestResCode;
+public class QuestProgressOrderCBData : ShrineQuestProgressOrderCBData {
     public GLEnum.QuestProgressType ProgressType;
 }
