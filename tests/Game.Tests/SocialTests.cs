@@ -70,7 +70,7 @@ namespace Game.Tests
 		{
 			OpenFamily();
 			Open(Tab("FamilyPopup", "Btn01"), "FamilyPopup", @"LordNameLabel \[UILabel ""Ilse""]");
-			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
+			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
 			WaitForRequest(before, "2311");
@@ -108,6 +108,31 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageListPopup");
 			CloseFamily();
+		}
+
+		[Fact]
+		public void TradeIsSentToTheNeighbour()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", @"BtnLabel \[UILabel ""TradeQuickSale""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)/Anchor_R/Offset/ButtonUI/Send");
+			WaitFor("DiplomacyPopup", @"BtnLabel \[UILabel ""IsTrading""]");
+
+			Assert.Contains("1290", m_Game.Requests.Skip(before));
+			Close("DiplomacyPopup");
+		}
+
+		[Fact]
+		public void TradePastItsQuickSaleTimeIsSoldQuickly()
+		{
+			string popup = Open(BUTTONS + "Trade", "DiplomacyPopup", @"DescLabel \[UILabel ""KingdomTradeCanQuickSale""]");
+			Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)/Anchor_R/Offset/ButtonUI/QuickSale", "AlertPopup", "TradeQuickSaleTitle");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(OK);
+			popup = WaitFor("DiplomacyPopup", @"^(?!.*TradeQuickSale)");
+
+			Assert.Contains("1289", m_Game.Requests.Skip(before));
+			Close("DiplomacyPopup");
 		}
 	}
 }
