@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A game whose territory has a trading post on its seventh land.
+	/// </summary>
+	public sealed class TradePostGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data =>
+		{
+			string territory = Path.Combine(data, "protocols", "1201.json");
+			JsonNode info = JsonNode.Parse(File.ReadAllText(territory));
+			JsonNode land = info["LandList"][7];
+			land["BuildingType"] = 9;
+			land["BuildingLevel"] = 1;
+			land["BuildingStatus"] = 1;
+			File.WriteAllText(territory, info.ToJsonString());
+		});
+
+		public TradePostGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The trading post's tabs: its trade management, the neighbours to trade with and their trade status.
+	/// </summary>
+	public class TradePostTests : PopupTests, IClassFixture<TradePostGame>
+	{
+		public TradePostTests(TradePostGame tradePost) : base(tradePost.Game)
+		{
+		}
+
+		[Fact]
+		public void TradingPostShowsItsGoodsItsTradesAndTheirStatus()
+		{
+			m_Game.Click(LANDS + "Land07");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "TradePostInfoPopup", "StateTab");
+			Open(Tab("TradePostInfoPopup", "Btn01"), "TradePostInfoPopup", @"CountLabel \[UILabel ""5/10""]");
+			Open(Tab("TradePostInfoPopup", "Btn02"), "TradePostInfoPopup", @"TextLabel \[UILabel ""Millbrook .*BtnLabel \[UILabel ""TradeQuickSale""]");
+			Open(Tab("TradePostInfoPopup", "Btn03"), "TradePostInfoPopup", @"UserLabel \[UILabel ""TradeLordName Corin"".*TradeGoldLabel \[UILabel ""LastTradeGoldCount 120""]");
+			Close("TradePostInfoPopup");
+		}
+	}
+}
