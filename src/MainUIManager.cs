@@ -438,6 +438,7 @@ public class MainUIManager
             m_HeroProfileUI.ResetHeroProfileUI();
 
             m_CurrTerritoryData.UserInfoData.UserInfoDataUpdatedCallBack += m_HeroProfileUI.UpdateProfileUI;
+            m_CurrTerritoryData.UserInfoData.UserInfoDataUpdatedCallBack += m_UserNameBarUI.UpdateNameData;
             m_CurrTerritoryData.LordHeroUpdatedCallBack += m_HeroProfileUI.ResetHeroProfileUI;
 
             // BuildingCompleteCallBack also has a quick button handler; both are removed in
@@ -494,6 +495,7 @@ public class MainUIManager
 			m_CurrTerritoryData.ItemUsingDataUpdatedCallBack -= m_EventButtonUI.UpdateEventButton;
             
             m_CurrTerritoryData.UserInfoData.UserInfoDataUpdatedCallBack -= m_HeroProfileUI.UpdateProfileUI;
+            m_CurrTerritoryData.UserInfoData.UserInfoDataUpdatedCallBack -= m_UserNameBarUI.UpdateNameData;
             m_CurrTerritoryData.LordHeroUpdatedCallBack -= m_HeroProfileUI.ResetHeroProfileUI;
 
             m_CurrTerritoryData.BuildingCompleteCallBack -= m_BuildingMenuUI.UpdateBuildState;

@@ -12,6 +12,7 @@ public class ShopItemInfoPopup : ScalablePopupBase
 
 	private bool			m_IsOK;
 	private GameObject		m_ContentsUIObj;
+	private ShopItemInfoPopupContentsUI	m_ContentsUI;
 
 	public ShopItemInfoPopup()
 	{
@@ -58,5 +59,14 @@ public class ShopItemInfoPopup : ScalablePopupBase
 		m_ContentsUIObj = m_PopupPanelObj.transform.Find("ContentsUI").gameObject;
 
 		base.FindGameObjects();
+	}
+
+	protected override void InitScripts()
+	{
+		m_ContentsUI = m_ContentsUIObj.AddComponent<ShopItemInfoPopupContentsUI>();
+		m_ContentsUI.m_ShopItemInfoPopup = this;
+		m_ContentsUI.m_ShopItemData = m_ShopItemData;
+
+		base.InitScripts();
 	}
 }

@@ -79,7 +79,7 @@ public class UserNameBarUI : MonoBehaviour
 		m_VIPLabel			= transform.Find("VIP/LabelOffset/VIPLabel").GetComponent<UILabel>();
 	}
 
-	private void UpdateNameData()
+	public void UpdateNameData()
 	{
 		UserInfoData userInfoData = DM.Inst.UserInfoData;
 		TerritoryData territoryData = userInfoData.CurrTerritoryData;
