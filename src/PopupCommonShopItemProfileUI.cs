@@ -28,6 +28,20 @@ public class PopupCommonShopItemProfileUI : MonoBehaviour
 	private UILabel  m_TypeLabel;								// 이벤트 종류 표시 리본 라벨
 
 	/// <summary>
+	/// Adds the profile script to a loaded profile object for the item. The object is kept inactive
+	/// while the data is set, so that its Awake sees it.
+	/// </summary>
+	public static PopupCommonShopItemProfileUI Attach(GameObject profileUIObj, IShopItemData shopItemData)
+	{
+		profileUIObj.SetActive(false);
+		PopupCommonShopItemProfileUI profileUI = profileUIObj.AddComponent<PopupCommonShopItemProfileUI>();
+		profileUI.m_ShopItemData = shopItemData;
+		profileUI.m_TitleLabelLocalScale = 1f;
+		profileUIObj.SetActive(true);
+		return profileUI;
+	}
+
+	/// <summary>
 	/// 이벤트 타입 갱신
 	/// </summary>
 	/// <param name="ribbonString">Ribbon string</param>

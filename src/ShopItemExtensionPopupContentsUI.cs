@@ -53,12 +53,7 @@ public class ShopItemExtensionPopupContentsUI : MonoBehaviour
 
 	void InitScripts()
 	{
-		// Kept inactive while its data is set, so its Awake sees it.
-		m_ProfileUIObj.SetActive(false);
-		PopupCommonShopItemProfileUI profileUI = m_ProfileUIObj.AddComponent<PopupCommonShopItemProfileUI>();
-		profileUI.m_ShopItemData = m_ShopItemData;
-		profileUI.m_ProfileClickCallBack = null;
-		m_ProfileUIObj.SetActive(true);
+		PopupCommonShopItemProfileUI.Attach(m_ProfileUIObj, m_ShopItemData);
 
 		GL.Inst.InstallButtonMsg(m_MinusBtnObj, gameObject, "OnMinusBtnClick");
 		GL.Inst.InstallButtonMsg(m_PlusBtnObj, gameObject, "OnPlusBtnClick");
