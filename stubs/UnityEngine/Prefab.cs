@@ -243,8 +243,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Converts a prefab value: numbers, bools, enums ("A|B" for flags), strings (quoted or not), vectors, rects and
-		/// colours as space-separated numbers (a colour also as #RRGGBB[AA]), lists as ';'-separated items, and objects: a path in
-		/// this prefab (for a GameObject or Component), else a Resources path.</summary>
+		/// colours as space-separated numbers (a colour also as #RRGGBB[AA]), lists as ';'-separated items, objects: a path in
+		/// this prefab (for a GameObject or Component), else a Resources path, and plain serialized objects by their name.</summary>
 		internal static object Convert(string text, Type type, GameObject root)
 		{
 			if (type == typeof(string))
@@ -313,6 +313,13 @@ namespace UnityEngine
 					foreach (string item in Split(text, ';'))
 						list.Add(Convert(item.Trim(), type.GetGenericArguments()[0], root));
 				return list;
+			}
+			if (type.IsClass && type.IsSerializable && type.GetField("name") != null)
+			{
+				// A plain serialized object (an atlas's sprite) by its name.
+				object item = Activator.CreateInstance(type);
+				type.GetField("name").SetValue(item, Unquote(text));
+				return item;
 			}
 			throw new NotSupportedException("no conversion to " + type.Name);
 		}
