@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -106,8 +107,7 @@ namespace Game.Tests
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"NameLabel \[UILabel ""Ashford""].*NameLabel \[UILabel ""Brookfield""].*TGAddrLabel \[UILabel ""1, 1, 13""]");
 			Open(ACTION + "ResUI(Clone)/ButtonUI/OkBtn", "AlertPopup", "ActionAttackNeighborConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			m_Game.WaitForScreen("KingdomRoot(Clone)");
-			Assert.Contains("1406", m_Game.Requests);
+			WaitForRequest("1406");
 			Assert.Null(Engine.LastException);
 		}
 
@@ -115,7 +115,9 @@ namespace Game.Tests
 		public void VillageRecruitsSellswords()
 		{
 			EnterTheKingdom();
-			m_Game.Click(KLANDS + "Land14");
+			Open(KLANDS + "Land14", "KingdomVilInfoPopup", "Recruiting");
+			// Recruiting waits for the village's troops (1413).
+			m_Game.Player.Wait(1f);
 			Open("GameMain/GameUIRoot/KingdomVilInfoPopup" + ACTIONS + "Recruiting", "MercenaryRecruitPopup", @"TitleLabel \[UILabel ""Sellsword""]");
 			Open("GameMain/GameUIRoot/MercenaryRecruitPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/MercenaryItemPanel/MercenaryItemUI(Clone)/Anchor_R/Offset/ButtonUI/Recruit", "ArmUnitDrillPopup", @"DrillCountInput \[UIInput ""1""]");
 			m_Game.Click("GameMain/GameUIRoot/ArmUnitDrillPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/DrillOK");
@@ -123,6 +125,16 @@ namespace Game.Tests
 			Assert.Contains("1414", m_Game.Requests);
 			Close("MercenaryRecruitPopup");
 			Close("KingdomVilInfoPopup", true);
+		}
+
+		private void WaitForRequest(string protocolID)
+		{
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.Contains(protocolID, m_Game.Requests);
+			m_Game.Player.Wait(0.2f);
 		}
 
 		private void EnterTheKingdom()
