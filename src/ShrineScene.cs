@@ -237,6 +237,7 @@ public class ShrineScene : TerrShriScene
 				{
 					TaxOfficeInfoPopup popup = GL.Inst.PopupMgr.ShowPopup<TaxOfficeInfoPopup>();
 					popup.SelectedLandData = landData;
+					popup.ActiveTab = (GLEnum.TaxOfficeInfoType)tabIndex;
 				}
 				break;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -17,6 +18,7 @@ namespace Game.Tests
 			string protocols = Path.Combine(data, "protocols");
 			JsonNode territory = Read(protocols, "1201");
 			territory["KingdomLandType"] = 1;
+			territory["KingdomTaxRate"] = 0.05;
 			foreach (JsonNode land in territory["LandList"].AsArray())
 			{
 				int id = (int)land["LandID"];
@@ -80,6 +82,8 @@ namespace Game.Tests
 	public class ShrineTests : PopupTests, IClassFixture<ShrineGame>
 	{
 		private const string SHRINE_LANDS = "ShrineRoot(Clone)/ShrinePanel/ShrineUI/LandUI/";
+		private const string TAX = "GameMain/GameUIRoot/TaxOfficeInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string DELPHI = "GameMain/GameUIRoot/DelphiInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string LORDS = "GameMain/GameUIRoot/ShrineInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/LordManagerUI/PanelUI/ItemPanel/";
 
 		public ShrineTests(ShrineGame shrine) : base(shrine.Game)
@@ -116,6 +120,52 @@ namespace Game.Tests
 
 			Assert.Contains("1253", m_Game.Requests);
 			Close("ShrineInfoPopup");
+		}
+
+		[Fact]
+		public void TaxRateIsSetAtTheTaxOffice()
+		{
+			OpenBuilding("Land02", "TaxOfficeInfoPopup", @"CurrentRateLabel \[UILabel ""ShrineTaxRateCurrent 5%""]\s+SelectRateLabel \[UILabel ""0%""]");
+			// The rate's bounds come from buffs the shrine has none of: the slider gives 0.
+			m_Game.Click(TAX + "InfoTab/TaxRateUI/Anchor_R/Offset/SetBtn");
+			WaitFor("TaxOfficeInfoPopup", @"CurrentRateLabel \[UILabel ""ShrineTaxRateCurrent 0%""]");
+
+			Assert.Contains("1701", m_Game.Requests);
+			Close("TaxOfficeInfoPopup");
+		}
+
+		[Fact]
+		public void TradeTaxIsCollectedFromANeighbour()
+		{
+			OpenBuilding("Land02", "TaxOfficeInfoPopup", "ShrineTaxRateCurrent");
+			Open(Tab("TaxOfficeInfoPopup", "Btn01"), "TaxOfficeInfoPopup", @"TextLabel \[UILabel ""Brookfield \(1, 1, 13\)"".*TextLabel \[UILabel ""Millbrook \(1, 1, 14\)""]\s+TaxCount\s+LabelOffset\s+CountLabel \[UILabel ""120""]");
+			m_Game.Click(TAX + "ItemPanel/TaxItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Receive");
+			// The gold taken changes the resources, which lists the taxes anew.
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("1731"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+			WaitFor("TaxOfficeInfoPopup", @"CountLabel \[UILabel ""120""]");
+
+			Assert.Contains("1731", m_Game.Requests);
+			Close("TaxOfficeInfoPopup");
+		}
+
+		[Fact]
+		public void DelphiPostsTheNoticeAndShowsThePromotion()
+		{
+			OpenBuilding("Land03", "DelphiInfoPopup", @"DescLabel \[UILabel ""Delphi of the shrine.""]");
+			m_Game.Click(DELPHI + "InfoTab/NoticeUI/ButtonUI/Edit");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"ShrineNoticeConfirmMessage 1\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.WaitForScreen("InputPopup(Clone)");
+			m_Game.Player.Execute("type GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InputUI/Input/InputBGSprite Toll is due at noon");
+			m_Game.Click("GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			WaitFor("DelphiInfoPopup", @"NoticeLabel \[UILabel ""Toll is due at noon""]");
+			Open(Tab("DelphiInfoPopup", "Btn01"), "DelphiInfoPopup", @"NoticeLabel \[UILabel ""Grain wanted at the shrine"".*EmptyTerrtoryLabel \[UILabel ""KingdomInfoEmpty 2""].*SettleUserLabel \[UILabel ""KingdomInfoSettleUser 4""]");
+
+			Assert.Contains("1700", m_Game.Requests);
+			Close("DelphiInfoPopup");
 		}
 	}
 }
