@@ -167,5 +167,19 @@ namespace Game.Tests
 			Assert.Contains("1700", m_Game.Requests);
 			Close("DelphiInfoPopup");
 		}
+
+		[Fact]
+		public void HellgateQuestIsAccepted()
+		{
+			const string QUEST = "GameMain/GameUIRoot/HellgateInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/QuestItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/";
+
+			OpenBuilding("Land01", "HellgateInfoPopup", @"DescLabel \[UILabel ""Hellgate of the shrine.""]");
+			Open(Tab("HellgateInfoPopup", "Btn01"), "HellgateInfoPopup", @"NameLabel \[UILabel ""A New Territory"".*NameLabel \[UILabel ""Daily Supplies"".*BtnLabel \[UILabel ""Accept""]");
+			m_Game.Click(QUEST + "Accept");
+			WaitFor("HellgateInfoPopup", @"NameLabel \[UILabel ""Daily Supplies"".*Progress\s+LabelOffset\s+BtnLabel");
+
+			Assert.Contains("1721", m_Game.Requests);
+			Close("HellgateInfoPopup");
+		}
 	}
 }
