@@ -36,11 +36,18 @@ public class GuildListPopup : TabbedFramePopupBase
 
 	public override void LateLoadPopup()
 	{
+		// Removed again in DestroyPopup, or the guild data would keep calling a destroyed UI.
+		m_GuildData.MyGuildDataUpdateCallBack += m_ContentsUI.UpdateGuildInfoUI;
+		m_GuildData.MyGuildNoticeUpdateCallBack += m_ContentsUI.UpdateGuildNoticeUI;
+
 		base.LateLoadPopup();
 	}
 
 	public override void DestroyPopup()
 	{
+		m_GuildData.MyGuildDataUpdateCallBack -= m_ContentsUI.UpdateGuildInfoUI;
+		m_GuildData.MyGuildNoticeUpdateCallBack -= m_ContentsUI.UpdateGuildNoticeUI;
+
 		base.DestroyPopup();
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -36,6 +37,16 @@ namespace Game.Tests
 		public GuildlessGame() : base(null)
 		{
 		}
+	}
+
+	/// <summary>A user who masters the guild North, with every authority (15), a notice and two members.</summary>
+	public sealed class GuildMasterGame : GuildGame
+	{
+		public GuildMasterGame() : base(data => File.WriteAllText(Path.Combine(data, "protocols", "2201.json"), MY_GUILD))
+		{
+		}
+
+		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": []}";
 	}
 
 	/// <summary>
@@ -100,6 +111,57 @@ namespace Game.Tests
 			WaitFor("GuildListPopup", @"^(?!.*""West"").*TitleLabel \[UILabel ""East""]");
 
 			Assert.Contains("2232", m_Game.Requests);
+			Close("GuildListPopup");
+		}
+	}
+
+	/// <summary>
+	/// The guild jobs of its master: the guild's info, members, donations, management, buildings, diplomacy and quests.
+	/// </summary>
+	public class GuildMasterTests : PopupTests, IClassFixture<GuildMasterGame>
+	{
+		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string INFO = LIST + "GuildInfoUI/CommonGuildInfoUI/";
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public GuildMasterTests(GuildMasterGame master) : base(master.Game)
+		{
+		}
+
+		[Fact]
+		public void MasterEditsTheNoticeAndListsTheMembers()
+		{
+			const string INPUT = "GameMain/GameUIRoot/InputContentsPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", @"GuildNameLabel \[UILabel ""North""].*TextLabel \[UILabel ""GuildInfoMember 2 / 30""].*ContentsLabel \[UILabel ""Muster at dawn""]");
+			m_Game.Click(INFO + "NoticeUI/EditBtn");
+			m_Game.WaitForScreen("InputContentsPopup(Clone)");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/InputBGSprite Muster at noon");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			WaitFor("GuildListPopup", @"ContentsLabel \[UILabel ""Muster at noon""]");
+			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"NickNameLabel \[UILabel ""Guest"".*MemberItemUI\(Clone\).*NickNameLabel \[UILabel ""Brenna""]\s+RankLabel \[UILabel ""1""]\s+ContributionLabel \[UILabel ""300""]");
+
+			Assert.Contains("2219", m_Game.Requests);
+			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void DonatingGoldAsksThenThanks()
+		{
+			const string DONATE = "GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ContentsUI/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoDonate");
+			Open(INFO + "GuildInfoUI/Contents/AppendInfo/DonateBtn", "GuildDonatePopup", @"DonateItemUI\(Clone\).*DonateItemUI\(Clone\).*CountInput");
+			m_Game.Player.Execute("type " + DONATE + "PropertiesUI/PropertiesPanel/Anchor_L/Offset/DonateItemUI(Clone)[2]/CountInput 500");
+			m_Game.Click(DONATE + "DonateBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildDonateWithResConfirm");
+			m_Game.Click(OK);
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildDonateSuccess\"]");
+			m_Game.Click(OK);
+
+			Assert.Contains("2221", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Click("GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/CloseBtn");
 			Close("GuildListPopup");
 		}
 	}
