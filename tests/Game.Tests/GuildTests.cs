@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -163,6 +164,56 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 			m_Game.Click("GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/CloseBtn");
 			Close("GuildListPopup");
+		}
+
+		/// <summary>Opens the guild popup on its tab (Btn02 status, Btn03 management) and clicks the row's button.</summary>
+		private void OpenRow(string tab, string row, string popupName, string pattern)
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", tab), "GuildListPopup", "GuildMenuOpen");
+			Open(LIST + row + "/Anchor_R/Offset/ButtonUI/Move", popupName, pattern);
+		}
+
+		[Fact]
+		public void MasterApprovesAJoinRequest()
+		{
+			const string REQUESTS = "GameMain/GameUIRoot/GuildManagerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/RequestListUI/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[4]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildJoinReq""]");
+			Open("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[2]", "GuildManagerListPopup",
+				@"LordNameLabel \[UILabel ""Iris"".*BtnLabel \[UILabel ""GuildInviteCancel"".*LordNameLabel \[UILabel ""Hale"".*BtnLabel \[UILabel ""GuildJoinApprove""]");
+			m_Game.Click(REQUESTS + "MemberItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildJoinApproveConfirm\"]");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2213"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2213", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Execute("key Escape");
+		}
+
+		[Fact]
+		public void MasterUnblocksAUser()
+		{
+			const string BLOCKS = "GameMain/GameUIRoot/GuildBlockUserListPopup(Clone)/PopupPanel/ContentsUI/Anchor_";
+
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[5]", "GuildBlockUserListPopup", @"NickNameLabel \[UILabel ""Fenn"".*NickNameLabel \[UILabel ""Garrick""]\s+GuildNameLabel \[UILabel ""South""]");
+			m_Game.Click(BLOCKS + "TL/Offset/ItemPanel/GuildBlockUserItemUI(Clone)[2]/BGSprite");
+			m_Game.Click(BLOCKS + "TR/Offset/ButtonUI/Delete");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBlockUserDelete");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2235"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2235", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Player.Execute("key Escape");
 		}
 	}
 }
