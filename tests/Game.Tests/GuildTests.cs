@@ -215,5 +215,34 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 			m_Game.Player.Execute("key Escape");
 		}
+
+		[Fact]
+		public void MasterRenouncesAnAlliance()
+		{
+			const string SELECT = "GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/SelectUI/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[5]", "GuildDiplomacyPopup", @"StatusLabel \[UILabel ""GuildStatusMyGuild""]\s+TitleLabel \[UILabel ""North"".*StatusLabel \[UILabel ""GuildStatusAlliance""]\s+TitleLabel \[UILabel ""South""]");
+			Open("GameMain/GameUIRoot/GuildDiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/ActionBtn", "GuildManagerPopup", @"TextLabel \[UILabel ""GuildRenounceAnAlliance""]");
+			// The only choice shows checked but counts once it is clicked again.
+			m_Game.Click(SELECT + "CheckUI/CheckItem(Clone)/BGSprite");
+			m_Game.Click(SELECT + "CheckUI/CheckItem(Clone)/BGSprite");
+			Open(SELECT + "ButtonUI/AppointBtn", "GuildActionPopup", @"MsgLabel \[UILabel ""GuildRenounceAnAllianceMsg""]");
+			m_Game.Click("GameMain/GameUIRoot/GuildActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2241"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2241", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void DiplomacyStateListsTheAlly()
+		{
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[3]", "GuildDiplomacyStatePopup", @"TitleLabel \[UILabel ""GuildStatusAlliance""]\s+ListLabel \[UILabel ""South""]");
+			m_Game.Player.Execute("key Escape");
+		}
 	}
 }
+
