@@ -243,6 +243,24 @@ namespace Game.Tests
 			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[3]", "GuildDiplomacyStatePopup", @"TitleLabel \[UILabel ""GuildStatusAlliance""]\s+ListLabel \[UILabel ""South""]");
 			m_Game.Player.Execute("key Escape");
 		}
+
+		[Fact]
+		public void TradeTaxIsReceivedFromADependentGuild()
+		{
+			const string DEPENDENTS = "GameMain/GameUIRoot/GuildDiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/DependencyListUI/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[5]", "GuildDiplomacyPopup", @"TitleLabel \[UILabel ""South""]");
+			Open(Tab("GuildDiplomacyPopup", "Btn03"), "GuildDiplomacyPopup", @"NickNameLabel \[UILabel ""Dara"".*NickNameLabel \[UILabel ""Edric""]\s+RankLabel \[UILabel ""4""]\s+TaxCountLabel \[UILabel ""90""]");
+			m_Game.Click(DEPENDENTS + "DependencyItemUI(Clone)[2]/Anchor_L/Offset/ActionBtn");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2264"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2264", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("GuildDiplomacyPopup");
+		}
 	}
 }
 
