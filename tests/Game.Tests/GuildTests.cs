@@ -90,6 +90,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CreatingAGuildTakesItsNameAndMark()
+		{
+			const string CREATE = "GameMain/GameUIRoot/GuildCreatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			const string CONFIRM = "GameMain/GameUIRoot/GuildCreateConfirmPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", @"BtnLabel \[UILabel ""GuildCreate""]");
+			Open(LIST + "Anchor_TR/Offset/GuildListButtonUI/Create", "GuildCreatePopup", "Next");
+			m_Game.Player.Execute("type " + CREATE + "ContentsUI/Name/BGSprite Ravens");
+			Open(CREATE + "ButtonUI/Next", "GuildCreatePopup", @"GuildMarkItem\(Clone\).*MarkSprite \[UISprite ""GuildMark_2""]");
+			m_Game.Click(CREATE + "GuildMarkUI/Contents/ContentsPanel/GuildMarkItem(Clone)[2]/MarkBGSprite");
+			m_Game.Click(CREATE + "ButtonUI/Create");
+			m_Game.WaitForScreen("GuildCreateConfirmPopup(Clone)");
+			m_Game.Click(CONFIRM + "ButtonUI/BtnOK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2210"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2210", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
 		public void AGuildOnHoldTakesNoRequest()
 		{
 			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""South""]");
