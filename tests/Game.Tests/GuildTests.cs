@@ -47,7 +47,7 @@ namespace Game.Tests
 		{
 		}
 
-		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": []}";
+		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": [], ""GuildResourceList"": [{""ResourceType"": 0, ""ResourceCount"": 40}, {""ResourceType"": 1, ""ResourceCount"": 3000}]}";
 	}
 
 	/// <summary>
@@ -283,6 +283,25 @@ namespace Game.Tests
 			Assert.Contains("2264", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 			Close("GuildDiplomacyPopup");
+		}
+
+		[Fact]
+		public void MasterRenamesTheGuild()
+		{
+			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[2]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildNameChange""].*TextLabel \[UILabel ""GuildActionTextGuildName North""]");
+			m_Game.Click("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[4]");
+			m_Game.WaitForScreen("InputPopup(Clone)");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Ravens");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2225"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2225", m_Game.Requests);
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
