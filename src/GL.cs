@@ -13,10 +13,11 @@ using UnityEngine;
 /// Start builds everything anew each time, so a test can start the game again after
 /// UnityEngine.Engine.Reset().
 ///
-/// Choices by platform and market (this build is the desktop player): the Dummy* managers, guest
-/// login by device id, no Kakao, no Facebook Gameroom, no Google Play, no video. ClientMarket is
-/// AppleStore: the market value whose code paths need no Android service (GooglePlay would put
-/// the Google Play logo first and ask the Google store; OneStore and Amazon are Android stores).
+/// Choices by platform and market (this build is the game's Google Play build, run on a desktop by
+/// the player): ClientMarket is GooglePlay and Google Play is supported, so the store is
+/// AndroidGoogleInAppManager, the ads CommonGoogleADManager and the notifications
+/// IOSNotificationManager, the one notification manager that the code has; the other stores keep
+/// their Dummy* managers. No Kakao, no Facebook Gameroom, no video; the platform is the desktop's.
 /// </summary>
 public class GL
 {
@@ -49,6 +50,7 @@ public class GL
 	#region fields
 	private const string			CLIENT_VERSION		= "1.0.0";
 	private const float				UI_SCREEN_HEIGHT	= 720f;
+	private const string			GOOGLE_LICENSE_KEY	= "YOUR_GOOGLE_PLAY_LICENSE_KEY";
 
 	private GameObject				m_RootObj;
 	private GameObject				m_GameUIRootObj;
@@ -128,10 +130,10 @@ public class GL
 	public bool IsInitManager { get { return m_IsInitManager; } }
 
 	public RuntimePlatform Platform { get { return Application.platform; } }
-	public GLEnum.MarketType ClientMarket { get { return GLEnum.MarketType.AppleStore; } }
+	public GLEnum.MarketType ClientMarket { get { return GLEnum.MarketType.GooglePlay; } }
 	public bool IsKakao { get { return false; } }
 	public bool IsFBGameroom { get { return false; } }
-	public bool IsGooglePlaySupport { get { return false; } }
+	public bool IsGooglePlaySupport { get { return true; } }
 	public bool IsVideoPlaySupport { get { return false; } }
 	public bool IsAndroidReqPermission { get { return false; } }
 	public bool IsDebugMode { get { return Debug.isDebugBuild; } }
@@ -250,7 +252,7 @@ public class GL
 		m_EffectMgr = AddManager<EffectManager>("EffectManager");
 		m_EffectMgr.Init();
 
-		DummyGoogleADManager googleADMgr = AddManager<DummyGoogleADManager>("GoogleADManager");
+		CommonGoogleADManager googleADMgr = AddManager<CommonGoogleADManager>("GoogleADManager");
 		googleADMgr.Init();
 		m_GoogleADMgr = googleADMgr;
 
@@ -322,7 +324,7 @@ public class GL
 		InitResourceManager();
 		if (m_NotifyMgr == null)
 		{
-			DummyNotificationManager notifyMgr = AddManager<DummyNotificationManager>("NotificationManager");
+			IOSNotificationManager notifyMgr = AddManager<IOSNotificationManager>("NotificationManager");
 			notifyMgr.Init();
 			m_NotifyMgr = notifyMgr;
 		}
@@ -332,7 +334,8 @@ public class GL
 			appleInAppMgr.Init();
 			m_AppleInAppMgr = appleInAppMgr;
 
-			DummyGoogleInAppManager googleInAppMgr = AddManager<DummyGoogleInAppManager>("GoogleInAppManager");
+			AndroidGoogleInAppManager googleInAppMgr = AddManager<AndroidGoogleInAppManager>("GoogleInAppManager");
+			googleInAppMgr.InitLicenseKey(GOOGLE_LICENSE_KEY);
 			googleInAppMgr.Init();
 			m_GoogleInAppMgr = googleInAppMgr;
 

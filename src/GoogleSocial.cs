@@ -1,10 +1,22 @@
+using GooglePlayGames;
+
 /// <summary>
-/// Social manager for a Google Play login.
+/// Social manager for a Google Play login: the achievements and leaderboards are Play Games'.
 /// </summary>
 public class GoogleSocial : SocialBase
 {
 	public GoogleSocial() : base()
 	{
+	}
+
+	public override void ShowAchievements()
+	{
+		PlayGamesPlatform.Instance.ShowAchievementsUI();
+	}
+
+	public override void ShowLeaderboard()
+	{
+		PlayGamesPlatform.Instance.ShowLeaderboardUI();
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Social and UnityEngine.SocialPlatforms. The local user never authenticates.
+// Stands in for the Unity engine: Social and UnityEngine.SocialPlatforms. The engine's own local user
+// never authenticates; a plugin that makes itself the active platform (Play Games) answers instead.
 using System;
 
 namespace UnityEngine
@@ -7,7 +8,10 @@ namespace UnityEngine
 	{
 		static readonly SocialPlatforms.ILocalUser s_LocalUser = new SocialPlatforms.LocalUser();
 
-		public static SocialPlatforms.ILocalUser localUser { get { return s_LocalUser; } }
+		/// <summary>The active social platform's; the engine's own local user while none is set.</summary>
+		public static SocialPlatforms.ISocialPlatform Active { get; set; }
+
+		public static SocialPlatforms.ILocalUser localUser { get { return Active != null ? Active.localUser : s_LocalUser; } }
 	}
 }
 
@@ -27,6 +31,11 @@ namespace UnityEngine.SocialPlatforms
 		bool authenticated { get; }
 		bool underage { get; }
 		IUserProfile[] friends { get; }
+	}
+
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
 	}
 
 	public interface IAchievement

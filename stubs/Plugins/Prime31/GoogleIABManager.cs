@@ -9,9 +9,9 @@ namespace Prime31
 	public static class GoogleIABManager
 	{
 		/// <summary>
-		/// Response code of a purchase that fails because there is no billing service.
+		/// Response code of a purchase that the user cancelled.
 		/// </summary>
-		internal const int BILLING_UNAVAILABLE = 3;
+		internal const int BILLING_USER_CANCELED = 1;
 
 		public static event Action billingSupportedEvent;
 		public static event Action<string> billingNotSupportedEvent;
@@ -23,19 +23,27 @@ namespace Prime31
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
 
-		internal static void RaiseBillingNotSupported(string error)
+		internal static void RaiseBillingSupported()
 		{
-			if (billingNotSupportedEvent != null)
+			if (billingSupportedEvent != null)
 			{
-				billingNotSupportedEvent(error);
+				billingSupportedEvent();
 			}
 		}
 
-		internal static void RaiseQueryInventorySucceeded()
+		internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 		{
 			if (queryInventorySucceededEvent != null)
 			{
-				queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
+				queryInventorySucceededEvent(purchases, skus);
+			}
+		}
+
+		internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
+		{
+			if (purchaseSucceededEvent != null)
+			{
+				purchaseSucceededEvent(purchase);
 			}
 		}
 
@@ -44,6 +52,14 @@ namespace Prime31
 			if (purchaseFailedEvent != null)
 			{
 				purchaseFailedEvent(error, response);
+			}
+		}
+
+		internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
+		{
+			if (consumePurchaseSucceededEvent != null)
+			{
+				consumePurchaseSucceededEvent(purchase);
 			}
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for Prime31's GooglePurchase (Google Play In-App Billing plugin): one purchase as the
-// store reports it. The billing stand-in never makes one.
+// store reports it.
 
 using System;
 

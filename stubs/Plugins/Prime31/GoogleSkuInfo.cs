@@ -1,5 +1,5 @@
 // Stand-in for Prime31's GoogleSkuInfo (Google Play In-App Billing plugin): a product's store
-// listing. The project reads none of its members.
+// listing, its id and price.
 
 using System;
 
@@ -8,5 +8,7 @@ namespace Prime31
 	[Serializable]
 	public class GoogleSkuInfo
 	{
+		public string productId { get; set; }
+		public string price { get; set; }
 	}
 }
