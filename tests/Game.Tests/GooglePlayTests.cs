@@ -1,0 +1,165 @@
+using System;
+using System.IO;
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One game, logged in as a guest with the chat on, shared by the store and ad tests.
+	/// </summary>
+	public sealed class GooglePlayGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data => GooglePlayTests.Replace(Path.Combine(data, "protocols", "2550.json"), "\"ChatServerState\": 0", "\"ChatServerState\": 1"));
+
+		public GooglePlayGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The Google Play build's jobs: the store, the rewarded video, the sign-ins and the notifications,
+	/// each run by the game's own managers over the stand-ins.
+	/// </summary>
+	public class GooglePlayTests : PopupTests, IClassFixture<GooglePlayGame>
+	{
+		private const string SHOP_BUY = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy";
+		private const string DIAMONDS = "Diamond\r?\n\\s+LabelOffset\r?\n\\s+CountLabel \\[UILabel \"";
+		private const string ACCOUNT = "GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public GooglePlayTests(GooglePlayGame game) : base(game.Game)
+		{
+		}
+
+		public static void Replace(string file, string from, string to)
+		{
+			string text = File.ReadAllText(file);
+			Assert.Contains(from, text);
+			File.WriteAllText(file, text.Replace(from, to));
+		}
+
+		/// <summary>
+		/// Runs the action with the game's log kept, and returns the log.
+		/// </summary>
+		private static string Log(Action action)
+		{
+			TextWriter console = Engine.LogWriter;
+			StringWriter log = new StringWriter();
+			Engine.LogWriter = log;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Engine.LogWriter = console;
+			}
+			return log.ToString();
+		}
+
+		/// <summary>
+		/// Chooses the server and logs in with the account popup's button (Google, Facebook).
+		/// </summary>
+		private static void LogInWith(GameHost game, string button)
+		{
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_" + button + "\"]");
+			game.Click(ACCOUNT + button);
+			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+
+		[Fact]
+		public void GoogleLoginReachesTheTerritoryWithTheGoogleButtonsThatShowPlayGames()
+		{
+			using GameHost game = new GameHost();
+
+			LogInWith(game, "Google");
+			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+			Assert.Contains("GoogleButtonUI", screen);
+			string log = Log(() =>
+			{
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/LeaderBoard");
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/Achievements");
+			});
+
+			Assert.Contains("1001", game.Requests);
+			Assert.Contains("PlayGamesPlatform::ShowLeaderboardUI()", log);
+			Assert.Contains("PlayGamesPlatform::ShowAchievementsUI()", log);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void GuestLinksToGoogle()
+		{
+			using GameHost game = new GameHost();
+			game.LogInAsGuest();
+
+			game.Click(BUTTONS + "Option");
+			game.WaitForScreen("GameOptionPopup(Clone)");
+			game.Click(Tab("GameOptionPopup", "Btn01"));
+			game.WaitForScreen("BtnLabel [UILabel \"OptChangeGameID\"]");
+			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/GameID/Buttons/Create");
+			game.WaitForScreen("BtnLabel [UILabel \"Link_Google\"]");
+			game.Click(ACCOUNT + "Google");
+			game.WaitForScreen("MsgLabel [UILabel \"AccountLinkSuccessMessage\"]");
+
+			Assert.Contains("1020", game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void CashPurchaseEndsUnpaidUntilTheStorePaysThenTheVerifyAddsTheDiamonds()
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
+			Open(Tab("ShopItemListPopup", "Btn00"), "ShopItemListPopup", @"ShopItem_401.*ShopItem_402");
+
+			m_Game.Click(SHOP_BUY);
+			string screen = m_Game.WaitForScreen("MessageLabel [UILabel \"BuyCashItemCanceledMessage User canceled.\"]");
+			Assert.DoesNotContain("LoadingPopup", screen);
+			Assert.DoesNotContain("1811", m_Game.Requests);
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				m_Game.Click(SHOP_BUY);
+				screen = m_Game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
+			Assert.Matches(DIAMONDS + "160\"]", screen);
+			Assert.Contains("1811", m_Game.Requests);
+			Assert.DoesNotContain("LoadingPopup", screen);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void RewardedVideoGivesItsReward()
+		{
+			m_Game.Click(MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite");
+			WaitFor("ChattingPopup", "ADRewardRecv");
+			m_Game.Click("GameMain/GameUIRoot/ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/RecvBtn");
+			m_Game.WaitForScreen("DetailLabel [UILabel \"ShowADVideoMessage  5\"]");
+			m_Game.Click(ALERT_OK);
+			string screen = m_Game.WaitForScreen("CountLabel [UILabel \"55\"]");
+
+			Assert.Contains("1981", m_Game.Requests);
+			Assert.Matches(DIAMONDS + "55\"]", screen);
+			Assert.Null(Engine.LastException);
+			Close("ChattingPopup");
+		}
+	}
+}
