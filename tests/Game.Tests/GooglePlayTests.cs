@@ -33,7 +33,6 @@ namespace Game.Tests
 	{
 		private const string SHOP_BUY = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy";
 		private const string DIAMONDS = "Diamond\r?\n\\s+LabelOffset\r?\n\\s+CountLabel \\[UILabel \"";
-		private const string ACCOUNT = "GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/";
 		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 
 		public GooglePlayTests(GooglePlayGame game) : base(game.Game)
@@ -50,7 +49,7 @@ namespace Game.Tests
 		/// <summary>
 		/// Runs the action with the game's log kept, and returns the log.
 		/// </summary>
-		private static string Log(Action action)
+		public static string Log(Action action)
 		{
 			TextWriter console = Engine.LogWriter;
 			StringWriter log = new StringWriter();
@@ -64,59 +63,6 @@ namespace Game.Tests
 				Engine.LogWriter = console;
 			}
 			return log.ToString();
-		}
-
-		/// <summary>
-		/// Chooses the server and logs in with the account popup's button (Google, Facebook).
-		/// </summary>
-		private static void LogInWith(GameHost game, string button)
-		{
-			game.WaitForScreen("ServerItemUI(Clone)");
-			game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
-			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
-			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
-			game.WaitForScreen("BtnLabel [UILabel \"Login_" + button + "\"]");
-			game.Click(ACCOUNT + button);
-			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
-		}
-
-		[Fact]
-		public void GoogleLoginReachesTheTerritoryWithTheGoogleButtonsThatShowPlayGames()
-		{
-			using GameHost game = new GameHost();
-
-			LogInWith(game, "Google");
-			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
-			Assert.Contains("GoogleButtonUI", screen);
-			string log = Log(() =>
-			{
-				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/LeaderBoard");
-				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/Achievements");
-			});
-
-			Assert.Contains("1001", game.Requests);
-			Assert.Contains("PlayGamesPlatform::ShowLeaderboardUI()", log);
-			Assert.Contains("PlayGamesPlatform::ShowAchievementsUI()", log);
-			Assert.Null(Engine.LastException);
-		}
-
-		[Fact]
-		public void GuestLinksToGoogle()
-		{
-			using GameHost game = new GameHost();
-			game.LogInAsGuest();
-
-			game.Click(BUTTONS + "Option");
-			game.WaitForScreen("GameOptionPopup(Clone)");
-			game.Click(Tab("GameOptionPopup", "Btn01"));
-			game.WaitForScreen("BtnLabel [UILabel \"OptChangeGameID\"]");
-			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/GameID/Buttons/Create");
-			game.WaitForScreen("BtnLabel [UILabel \"Link_Google\"]");
-			game.Click(ACCOUNT + "Google");
-			game.WaitForScreen("MsgLabel [UILabel \"AccountLinkSuccessMessage\"]");
-
-			Assert.Contains("1020", game.Requests);
-			Assert.Null(Engine.LastException);
 		}
 
 		[Fact]
@@ -160,6 +106,69 @@ namespace Game.Tests
 			Assert.Matches(DIAMONDS + "55\"]", screen);
 			Assert.Null(Engine.LastException);
 			Close("ChattingPopup");
+		}
+	}
+
+	/// <summary>
+	/// The Google Play build's jobs that start a game of their own: the sign-ins and the account link.
+	/// </summary>
+	public class GooglePlayLoginTests
+	{
+		private const string MAIN = "GameMain/GameUIRoot/MainUIPanel(Clone)/";
+		private const string ACCOUNT = "GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/";
+
+		/// <summary>
+		/// Chooses the server and logs in with the account popup's button (Google, Facebook).
+		/// </summary>
+		private static void LogInWith(GameHost game, string button)
+		{
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_" + button + "\"]");
+			game.Click(ACCOUNT + button);
+			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+
+		[Fact]
+		public void GoogleLoginReachesTheTerritoryWithTheGoogleButtonsThatShowPlayGames()
+		{
+			using GameHost game = new GameHost();
+
+			LogInWith(game, "Google");
+			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+			Assert.Contains("GoogleButtonUI", screen);
+			string log = GooglePlayTests.Log(() =>
+			{
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/LeaderBoard");
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/Achievements");
+			});
+
+			Assert.Contains("1001", game.Requests);
+			Assert.Contains("PlayGamesPlatform::ShowLeaderboardUI()", log);
+			Assert.Contains("PlayGamesPlatform::ShowAchievementsUI()", log);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void GuestLinksToGoogle()
+		{
+			using GameHost game = new GameHost();
+			game.LogInAsGuest();
+
+			game.Click(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Option");
+			game.WaitForScreen("TitleLabel [UILabel \"GameOptionPopup\"]");
+			game.Player.Wait(0.2f);
+			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/Btn01");
+			game.WaitForScreen("BtnLabel [UILabel \"OptChangeGameID\"]");
+			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/GameID/Buttons/Create");
+			game.WaitForScreen("BtnLabel [UILabel \"Link_Google\"]");
+			game.Click(ACCOUNT + "Google");
+			game.WaitForScreen("MsgLabel [UILabel \"AccountLinkSuccessMessage\"]");
+
+			Assert.Contains("1020", game.Requests);
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
