@@ -1328,7 +1328,8 @@ public class ConfigData
 			/// <summary>
 			/// Allowed types are arrays of allowed elements, primitives, enums and a few value
 			/// types, plus generics from System.Collections.Generic whose type arguments are all
-			/// allowed. Types from this class's own assembly are also allowed. Delegates are always
+			/// allowed. Types from this class's own assembly, and from the store plugins' assembly
+			/// (the purchases that SavePurchaseData keeps), are also allowed. Delegates are always
 			/// refused.
 			/// </summary>
 			private static bool IsAllowed(Type type)
@@ -1355,8 +1356,8 @@ public class ConfigData
 				}
 
 				// Generic types outside System.Collections.Generic also land here. They pass only
-				// if they are defined in this assembly.
-				return type.Assembly == typeof(ConfigData).Assembly;
+				// if they are defined in this assembly or the store plugins'.
+				return type.Assembly == typeof(ConfigData).Assembly || type.Assembly == typeof(Prime31.GooglePurchase).Assembly;
 			}
 		}
 

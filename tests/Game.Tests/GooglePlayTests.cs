@@ -89,6 +89,7 @@ namespace Game.Tests
 			Assert.Matches(DIAMONDS + "160\"]", screen);
 			Assert.Contains("1811", m_Game.Requests);
 			Assert.DoesNotContain("LoadingPopup", screen);
+			Assert.Null(Engine.LastException);
 			Close("ShopItemListPopup");
 		}
 
@@ -110,12 +111,15 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The Google Play build's jobs that start a game of their own: the sign-ins and the account link.
+	/// The Google Play build's jobs that start a game of their own: the sign-ins, the account link, a
+	/// purchase resent, the bundle download.
 	/// </summary>
-	public class GooglePlayLoginTests
+	public class GooglePlayOwnGameTests
 	{
 		private const string MAIN = "GameMain/GameUIRoot/MainUIPanel(Clone)/";
 		private const string ACCOUNT = "GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/";
+		private const string SHOP = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 
 		/// <summary>
 		/// Chooses the server and logs in with the account popup's button (Google, Facebook).
@@ -169,6 +173,57 @@ namespace Game.Tests
 
 			Assert.Contains("1020", game.Requests);
 			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>
+		/// Opens the shop on its Cash tab.
+		/// </summary>
+		private static void OpenCashTab(GameHost game)
+		{
+			game.Click(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Shop");
+			game.WaitForScreen("TitleLabel [UILabel \"ShopItemListPopup\"]");
+			game.Player.Wait(0.2f);
+			game.Click(SHOP + "CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/Btn00");
+		}
+
+		[Fact]
+		public void PaidPurchaseWhoseVerifyFailedIsSentAgainWhenTheCashTabOpens()
+		{
+			string verify = null;
+			using GameHost game = new GameHost(data =>
+			{
+				verify = Path.Combine(data, "protocols", "1811.json");
+				File.Move(verify, verify + ".ok");
+				File.WriteAllText(verify, "{\"ResCode\": 5}");
+			});
+			game.LogInAsGuest();
+			OpenCashTab(game);
+			game.WaitForScreen("ShopItem_402");
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				game.Click(SHOP + "ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy");
+				game.WaitForScreen("TitleLabel [UILabel \"NTMSG_ErrorTitle\"]");
+				game.Click(ALERT_OK);
+				game.WaitForScreen("MsgLabel [UILabel \"BuyCashItemNTErrorMessage\"]");
+				game.Click(ALERT_OK);
+				game.Click(SHOP + "CommonTabbedFrameUI(Clone)/Anchor_TR/Offset/CloseBtn");
+				File.Move(verify + ".ok", verify, true);
+
+				OpenCashTab(game);
+				game.WaitForScreen("MsgLabel [UILabel \"BuyItemAlreadyBoughtMessage\"]");
+				game.Click(ALERT_OK);
+				string screen = game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+
+				Assert.Equal(2, game.Requests.Count(id => id == "1811"));
+				Assert.Contains("CountLabel [UILabel \"160\"]", screen);
+				Assert.Null(Engine.LastException);
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
 		}
 	}
 }
