@@ -71,10 +71,11 @@ namespace Game.Tests
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
 			Open(Tab("ShopItemListPopup", "Btn00"), "ShopItemListPopup", @"ShopItem_401.*ShopItem_402");
 
+			int verifies = m_Game.Requests.Count(id => id == "1811");
 			m_Game.Click(SHOP_BUY);
 			string screen = m_Game.WaitForScreen("MessageLabel [UILabel \"BuyCashItemCanceledMessage User canceled.\"]");
 			Assert.DoesNotContain("LoadingPopup", screen);
-			Assert.DoesNotContain("1811", m_Game.Requests);
+			Assert.Equal(verifies, m_Game.Requests.Count(id => id == "1811"));
 
 			GoogleIAB.PayForTests(true);
 			try
@@ -87,8 +88,29 @@ namespace Game.Tests
 				GoogleIAB.PayForTests(false);
 			}
 			Assert.Matches(DIAMONDS + "160\"]", screen);
-			Assert.Contains("1811", m_Game.Requests);
+			Assert.Equal(verifies + 1, m_Game.Requests.Count(id => id == "1811"));
 			Assert.DoesNotContain("LoadingPopup", screen);
+			Assert.Null(Engine.LastException);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void HeroBoughtWithCashReachesItsPurchaseOnceTheStorePays()
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
+			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"ShopItem_410.*NameLabel \[UILabel ""Aldric""]");
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				m_Game.Click("GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)/Anchor_R/Offset/ButtonUI/Buy");
+				m_Game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
+			Assert.Contains("1803", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 			Close("ShopItemListPopup");
 		}
