@@ -1,0 +1,251 @@
+using System;
+using System.IO;
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One game, logged in as a guest with the chat on, shared by the store and ad tests.
+	/// </summary>
+	public sealed class GooglePlayGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data => GooglePlayTests.Replace(Path.Combine(data, "protocols", "2550.json"), "\"ChatServerState\": 0", "\"ChatServerState\": 1"));
+
+		public GooglePlayGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The Google Play build's jobs: the store, the rewarded video, the sign-ins and the notifications,
+	/// each run by the game's own managers over the stand-ins.
+	/// </summary>
+	public class GooglePlayTests : PopupTests, IClassFixture<GooglePlayGame>
+	{
+		private const string SHOP_BUY = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy";
+		private const string DIAMONDS = "Diamond\r?\n\\s+LabelOffset\r?\n\\s+CountLabel \\[UILabel \"";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public GooglePlayTests(GooglePlayGame game) : base(game.Game)
+		{
+		}
+
+		public static void Replace(string file, string from, string to)
+		{
+			string text = File.ReadAllText(file);
+			Assert.Contains(from, text);
+			File.WriteAllText(file, text.Replace(from, to));
+		}
+
+		/// <summary>
+		/// Runs the action with the game's log kept, and returns the log.
+		/// </summary>
+		public static string Log(Action action)
+		{
+			TextWriter console = Engine.LogWriter;
+			StringWriter log = new StringWriter();
+			Engine.LogWriter = log;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Engine.LogWriter = console;
+			}
+			return log.ToString();
+		}
+
+		[Fact]
+		public void CashPurchaseEndsUnpaidUntilTheStorePaysThenTheVerifyAddsTheDiamonds()
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
+			Open(Tab("ShopItemListPopup", "Btn00"), "ShopItemListPopup", @"ShopItem_401.*ShopItem_402");
+
+			int verifies = m_Game.Requests.Count(id => id == "1811");
+			m_Game.Click(SHOP_BUY);
+			string screen = m_Game.WaitForScreen("MessageLabel [UILabel \"BuyCashItemCanceledMessage User canceled.\"]");
+			Assert.DoesNotContain("LoadingPopup", screen);
+			Assert.Equal(verifies, m_Game.Requests.Count(id => id == "1811"));
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				m_Game.Click(SHOP_BUY);
+				screen = m_Game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
+			Assert.Matches(DIAMONDS + "160\"]", screen);
+			Assert.Equal(verifies + 1, m_Game.Requests.Count(id => id == "1811"));
+			Assert.DoesNotContain("LoadingPopup", screen);
+			Assert.Null(Engine.LastException);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void HeroBoughtWithCashReachesItsPurchaseOnceTheStorePays()
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
+			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"ShopItem_410.*NameLabel \[UILabel ""Aldric""]");
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				m_Game.Click("GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)/Anchor_R/Offset/ButtonUI/Buy");
+				m_Game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
+			Assert.Contains("1803", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void RewardedVideoGivesItsReward()
+		{
+			m_Game.Click(MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite");
+			WaitFor("ChattingPopup", "ADRewardRecv");
+			m_Game.Click("GameMain/GameUIRoot/ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/RecvBtn");
+			m_Game.WaitForScreen("DetailLabel [UILabel \"ShowADVideoMessage  5\"]");
+			m_Game.Click(ALERT_OK);
+			string screen = m_Game.WaitForScreen("CountLabel [UILabel \"55\"]");
+
+			Assert.Contains("1981", m_Game.Requests);
+			Assert.Matches(DIAMONDS + "55\"]", screen);
+			Assert.Null(Engine.LastException);
+			Close("ChattingPopup");
+		}
+	}
+
+	/// <summary>
+	/// The Google Play build's jobs that start a game of their own: the sign-ins, the account link, a
+	/// purchase resent, the bundle download.
+	/// </summary>
+	public class GooglePlayOwnGameTests
+	{
+		private const string MAIN = "GameMain/GameUIRoot/MainUIPanel(Clone)/";
+		private const string ACCOUNT = "GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/";
+		private const string SHOP = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		/// <summary>
+		/// Chooses the server and logs in with the account popup's button (Google, Facebook).
+		/// </summary>
+		private static void LogInWith(GameHost game, string button)
+		{
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_" + button + "\"]");
+			game.Click(ACCOUNT + button);
+			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+
+		[Fact]
+		public void GoogleLoginReachesTheTerritoryWithTheGoogleButtonsThatShowPlayGames()
+		{
+			using GameHost game = new GameHost();
+
+			LogInWith(game, "Google");
+			string screen = game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+			Assert.Contains("GoogleButtonUI", screen);
+			string log = GooglePlayTests.Log(() =>
+			{
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/LeaderBoard");
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/Achievements");
+			});
+
+			Assert.Contains("1001", game.Requests);
+			Assert.Contains("PlayGamesPlatform::ShowLeaderboardUI()", log);
+			Assert.Contains("PlayGamesPlatform::ShowAchievementsUI()", log);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void GuestLinksToGoogle()
+		{
+			using GameHost game = new GameHost();
+			game.LogInAsGuest();
+
+			game.Click(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Option");
+			game.WaitForScreen("TitleLabel [UILabel \"GameOptionPopup\"]");
+			game.Player.Wait(0.2f);
+			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/Btn01");
+			game.WaitForScreen("BtnLabel [UILabel \"OptChangeGameID\"]");
+			game.Click("GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/GameID/Buttons/Create");
+			game.WaitForScreen("BtnLabel [UILabel \"Link_Google\"]");
+			game.Click(ACCOUNT + "Google");
+			game.WaitForScreen("MsgLabel [UILabel \"AccountLinkSuccessMessage\"]");
+
+			Assert.Contains("1020", game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>
+		/// Opens the shop on its Cash tab.
+		/// </summary>
+		private static void OpenCashTab(GameHost game)
+		{
+			game.Click(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Shop");
+			game.WaitForScreen("TitleLabel [UILabel \"ShopItemListPopup\"]");
+			game.Player.Wait(0.2f);
+			game.Click(SHOP + "CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/Btn00");
+		}
+
+		[Fact]
+		public void PaidPurchaseWhoseVerifyFailedIsSentAgainWhenTheCashTabOpens()
+		{
+			string verify = null;
+			using GameHost game = new GameHost(data =>
+			{
+				verify = Path.Combine(data, "protocols", "1811.json");
+				File.Move(verify, verify + ".ok");
+				File.WriteAllText(verify, "{\"ResCode\": 5}");
+			});
+			game.LogInAsGuest();
+			OpenCashTab(game);
+			game.WaitForScreen("ShopItem_402");
+
+			GoogleIAB.PayForTests(true);
+			try
+			{
+				game.Click(SHOP + "ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy");
+				game.WaitForScreen("TitleLabel [UILabel \"NTMSG_ErrorTitle\"]");
+				game.Click(ALERT_OK);
+				game.WaitForScreen("MsgLabel [UILabel \"BuyCashItemNTErrorMessage\"]");
+				game.Click(ALERT_OK);
+				game.Click(SHOP + "CommonTabbedFrameUI(Clone)/Anchor_TR/Offset/CloseBtn");
+				File.Move(verify + ".ok", verify, true);
+
+				OpenCashTab(game);
+				game.WaitForScreen("MsgLabel [UILabel \"BuyItemAlreadyBoughtMessage\"]");
+				game.Click(ALERT_OK);
+				string screen = game.WaitForScreen("MessageLabel [UILabel \"BuyItemSucceedMessage\"]");
+
+				Assert.Equal(2, game.Requests.Count(id => id == "1811"));
+				Assert.Contains("CountLabel [UILabel \"160\"]", screen);
+				Assert.Null(Engine.LastException);
+			}
+			finally
+			{
+				GoogleIAB.PayForTests(false);
+			}
+		}
+	}
+}
