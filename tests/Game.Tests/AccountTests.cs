@@ -18,6 +18,117 @@ namespace Game.Tests
 		private const string OPTION = UI + "MainUIPanel(Clone)/Anchor_TR/MainButtonUI/ButtonPanel/Option";
 		private const string OPTION_TABS = UI + "GameOptionPopup(Clone)/PopupPanel/CommonTabbedFrameUI(Clone)/Anchor_TL/Offset/TabUI/TabButtons/";
 		private const string PROFILE = UI + "GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ProfileOptionUI/";
+		private const string LOGIN_START = "BtnLabel [UILabel \"Login_Start\"]";
+		private const string START = UI + "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart";
+
+		[Fact]
+		public void ServerPickedFromTheListIsTheOneConnected()
+		{
+			using GameHost game = new GameHost(data => EditConfig(data, "\"ServerList\": [", "\"ServerList\": [{\"Active\": 1, \"ServerID\": 2, \"ServerName\": \"Southreach\", "
+				+ "\"ServerNames\": [{\"English\": \"Southreach\"}], \"ServerOrder\": 2, \"ServerUrl\": \"http://game.example/south\", \"SupportLoginType\": 1, \"ServerState\": 0},"));
+
+			game.WaitForScreen("NameLabel [UILabel \"Southreach\"]");
+			// OK before a pick is refused.
+			game.Click(SERVER_OK);
+			game.WaitForScreen("MsgLabel [UILabel \"ServerSelectionMessage\"]");
+			game.Click(ALERT_OK);
+			game.Click(UI + "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ServerListUI/ItemPanel/ServerItemUI(Clone)[2]/BGSprite");
+			game.Click(SERVER_OK);
+			string screen = game.WaitForScreen(LOGIN_START);
+
+			Assert.Contains("ServerLabel [UILabel \"Southreach\"]", screen);
+			Assert.Equal(2, DM.Inst.ConfigData.ServerID);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void NewTermsAreAgreedToBeforeTheLogin()
+		{
+			const string TERMS = UI + "ProvisionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			using GameHost game = new GameHost(data =>
+			{
+				string manage = Path.Combine(data, "protocols", "1109.json");
+				File.WriteAllText(manage, File.ReadAllText(manage).Replace("\"PolicyVersion\": 0", "\"PolicyVersion\": 2"));
+			});
+
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click(SERVER_OK);
+			game.WaitForScreen("ProvisionPopup(Clone)");
+			game.Click(TERMS + "PolicyUI/CheckBtn/BGSprite");
+			Assert.Contains("ProvisionPopup(Clone)", game.Screen());
+			game.Click(TERMS + "PrivacyUI/CheckBtn/BGSprite");
+			game.WaitForScreen(LOGIN_START);
+
+			Assert.False(DM.Inst.ConfigData.ShowProvision(2));
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void PublisherIDLoginShowsTheTerritory()
+		{
+			using GameHost game = new GameHost(OfferPublisherID);
+
+			LogInWithID(game);
+			OpenProfile(game);
+
+			Assert.Contains("ContentsLabel [UILabel \"rowan\"]", game.Screen());
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void LogoutReturnsToTheLoginScreen()
+		{
+			using GameHost game = new GameHost(OfferPublisherID);
+			LogInWithID(game);
+			OpenProfile(game);
+
+			game.Click(PROFILE + "GameID/Buttons/Logout");
+			game.WaitForScreen("MsgLabel [UILabel \"LogoutConfirmMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen(LOGIN_START);
+
+			Assert.Equal(GLEnum.LoginType.None, DM.Inst.ConfigData.LoginType);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void ServerChangeFromTheOptionsShowsTheServerList()
+		{
+			using GameHost game = new GameHost();
+			game.LogInAsGuest();
+			OpenProfile(game);
+
+			game.Click(PROFILE + "GameServer/Buttons/Change");
+			game.WaitForScreen("MsgLabel [UILabel \"ChangeServerConfirmMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("ServerListPopup(Clone)");
+
+			Assert.Equal(-1, DM.Inst.ConfigData.ServerID);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void LanguageChangeReloadsTheGameInTheChosenLanguage()
+		{
+			using GameHost game = new GameHost(data =>
+			{
+				EditConfig(data, "\"LangList\": [", "\"LangList\": [\"French\", ");
+				File.Copy(Path.Combine(data, "files", "Lang_English.txt"), Path.Combine(data, "files", "Lang_French.txt"));
+			});
+			game.LogInAsGuest();
+			OpenProfile(game);
+
+			game.Click(PROFILE + "GameServer/Buttons/Language");
+			game.WaitForScreen("BtnLabel [UILabel \"French\"]");
+			game.Click(UI + "LanguageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/LangGrid/LangItem00");
+			// The game starts again from the login scene, logs in by itself and loads the French texts.
+			game.WaitForScreen("LoginScene");
+			game.WaitForScreen(TERRITORY);
+
+			Assert.Equal(SystemLanguage.French, DM.Inst.ConfigData.LanguageCode);
+			Assert.Contains(game.Requests, path => path.EndsWith("Lang_French.txt"));
+			Assert.Null(Engine.LastException);
+		}
 
 		[Fact]
 		public void AccountWithSeveralServersLogsInOnThePickedOne()
@@ -58,7 +169,7 @@ namespace Game.Tests
 			{
 				first.WaitForScreen("ServerItemUI(Clone)");
 				first.Click(SERVER_OK);
-				first.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+				first.WaitForScreen(LOGIN_START);
 			}
 			using GameHost game = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "1000.json"), "{\"NoticeID\": -1, \"LastClientVersion\": \"9.9.9\"}"), prefsDir);
 
@@ -119,7 +230,7 @@ namespace Game.Tests
 			game.WaitForScreen("TimeLabel [UILabel \"CrackWaitTime  ");
 			File.WriteAllText(session, reply);
 			game.WaitForScreen("Logo_Brirevan", 45f);
-			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.WaitForScreen(LOGIN_START);
 
 			Assert.Null(Engine.LastException);
 		}
@@ -140,6 +251,34 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 
+		private static void EditConfig(string data, string text, string by)
+		{
+			string config = Path.Combine(data, "files", "config.cfg");
+			File.WriteAllText(config, File.ReadAllText(config).Replace(text, by));
+		}
+
+		// The server offers the publisher's ID login besides the guest login.
+		private static void OfferPublisherID(string data)
+		{
+			EditConfig(data, "\"SupportLoginType\": 1", "\"SupportLoginType\": 3");
+		}
+
+		private static void LogInWithID(GameHost game)
+		{
+			const string ID_LOGIN = UI + "LoginPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click(SERVER_OK);
+			game.WaitForScreen(LOGIN_START);
+			game.Click(START);
+			game.WaitForScreen("AccountPopup(Clone)");
+			game.Click(UI + "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Brirevan");
+			game.WaitForScreen("LoginPopup(Clone)");
+			game.Player.Execute("type " + ID_LOGIN + "IDInput/InputBGSprite rowan");
+			game.Player.Execute("type " + ID_LOGIN + "PWInput/InputBGSprite secret");
+			game.Click(ID_LOGIN + "LoginBtn");
+			game.WaitForScreen(TERRITORY);
+		}
+
 		private static void OpenProfile(GameHost game)
 		{
 			game.Click(OPTION);
@@ -155,8 +294,8 @@ namespace Game.Tests
 		/// </summary>
 		private static void ConfirmGuestLogin(GameHost game)
 		{
-			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
-			game.Click(UI + "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen(LOGIN_START);
+			game.Click(START);
 			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
 			game.Click(UI + "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
 			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
