@@ -302,4 +302,88 @@ namespace Game.Tests
 			game.Click(ALERT_OK);
 		}
 	}
+
+	/// <summary>
+	/// The options jobs on the shared territory game: each leaves the settings as it found them.
+	/// </summary>
+	public class OptionTests : PopupTests, IClassFixture<TerritoryGame>
+	{
+		private const string OPTION = "GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public OptionTests(TerritoryGame territory) : base(territory.Game)
+		{
+		}
+
+		[Fact]
+		public void MusicSwitchedOffAndOnAgain()
+		{
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptSoundBGM");
+			Open(OPTION + "GameOptionUI/ItemPanel/Sound/BGM/BGSprite", "GameOptionPopup", @"BGM\s+BGSprite\s+Check\s+LabelOffset");
+			Assert.False(DM.Inst.ConfigData.BGMOn);
+
+			Open(OPTION + "GameOptionUI/ItemPanel/Sound/BGM/BGSprite", "GameOptionPopup", @"BGM\s+BGSprite\s+Check\s+FGSprite");
+			Assert.True(DM.Inst.ConfigData.BGMOn);
+			Close("GameOptionPopup");
+		}
+
+		[Fact]
+		public void MenuOrderSavedMovesTheMainButtons()
+		{
+			const string MENU = "GameMain/GameUIRoot/GameMenuMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptSoundBGM");
+			Open(Tab("GameOptionPopup", "Btn02"), "GameMenuMngPopup", "Btn_Main_Territory");
+
+			m_Game.Click(MENU + "MenuUI/ItemPanel/ItemSrc(Clone)[1]");
+			Open(MENU + "MenuUI/ItemPanel/ItemSrc(Clone)[2]", "GameMenuMngPopup", @"ItemSrc\(Clone\) \[UISprite ""Btn_Main_Kingdom""].*ItemSrc\(Clone\) \[UISprite ""Btn_Main_Territory""]");
+			m_Game.Click(MENU + "ButtonUI/OKBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GameMenuSaveMessage\"]");
+			m_Game.Click(ALERT_OK);
+			m_Game.Player.Wait(0.2f);
+			Assert.Matches(@"ButtonPanel\s+Kingdom \[UISprite ""Btn_Main_Kingdom""]\s+LabelOffset\s+BtnLabel \[UILabel ""Main_Kingdom""]\s+Territory ", m_Game.Screen());
+
+			// The reset brings back the order of the code.
+			m_Game.Click(MENU + "ButtonUI/ResetBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GameMenuResetMessage\"]");
+			m_Game.Click(ALERT_OK);
+			WaitFor("GameMenuMngPopup", @"ItemSrc\(Clone\) \[UISprite ""Btn_Main_Territory""].*ItemSrc\(Clone\) \[UISprite ""Btn_Main_Kingdom""]");
+			Close("GameMenuMngPopup");
+			Close("GameOptionPopup");
+		}
+
+		[Fact]
+		public void CustomerMessageIsSent()
+		{
+			const string FORM = "GameMain/GameUIRoot/CustomerMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptSoundBGM");
+			Open(Tab("GameOptionPopup", "Btn03"), "CustomerMessagePopup", @"BGSprite \[UIInput ""Guest""]");
+
+			// An empty message is refused.
+			m_Game.Click(FORM + "ButtonUI/Send");
+			m_Game.WaitForScreen("MessageLabel [UILabel \"InvalidInputMessage\"]");
+			m_Game.Player.Execute("type " + FORM + "ContentsUI/Email/BGSprite guest@example.org");
+			m_Game.Player.Execute("type " + FORM + "ContentsUI/Title/BGSprite Lost hero");
+			m_Game.Player.Execute("type " + FORM + "ContentsUI/Contents/BGSprite Aldric left the castle.");
+			m_Game.Click(FORM + "ButtonUI/Send");
+			string screen = m_Game.WaitForScreen("MessageLabel [UILabel \"MessageSendSucceededMessage\"]");
+
+			Assert.DoesNotContain("CustomerMessagePopup(Clone)", screen);
+			Assert.Contains("11050", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("GameOptionPopup");
+		}
+
+		[Fact]
+		public void CreditsOpenFromTheProfile()
+		{
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptSoundBGM");
+			Open(Tab("GameOptionPopup", "Btn01"), "GameOptionPopup", "OptShowThanks");
+			Open(OPTION + "ProfileOptionUI/Thanks/ShowBtn", "ThanksPopup", "CloseBtn");
+
+			m_Game.Click("GameMain/GameUIRoot/ThanksPopup(Clone)/PopupPanel/Anchor_MM/Offset/CloseBtn");
+			m_Game.Player.Wait(0.5f);
+			Assert.DoesNotContain("ThanksPopup(Clone)", m_Game.Screen());
+			Close("GameOptionPopup");
+		}
+	}
 }
