@@ -66,10 +66,7 @@ namespace Game.Tests
 		[Fact]
 		public void PublisherIDLoginShowsTheTerritory()
 		{
-			using GameHost game = new GameHost(OfferPublisherID);
-
-			LogInWithID(game);
-			OpenProfile(game);
+			using GameHost game = ProfileAfterIDLogin();
 
 			Assert.Contains("ContentsLabel [UILabel \"rowan\"]", game.Screen());
 			Assert.Null(Engine.LastException);
@@ -78,13 +75,9 @@ namespace Game.Tests
 		[Fact]
 		public void LogoutReturnsToTheLoginScreen()
 		{
-			using GameHost game = new GameHost(OfferPublisherID);
-			LogInWithID(game);
-			OpenProfile(game);
+			using GameHost game = ProfileAfterIDLogin();
 
-			game.Click(PROFILE + "GameID/Buttons/Logout");
-			game.WaitForScreen("MsgLabel [UILabel \"LogoutConfirmMessage\"]");
-			game.Click(ALERT_OK);
+			ConfirmProfileButton(game, "GameID/Buttons/Logout", "LogoutConfirmMessage");
 			game.WaitForScreen(LOGIN_START);
 
 			Assert.Equal(GLEnum.LoginType.None, DM.Inst.ConfigData.LoginType);
@@ -98,9 +91,7 @@ namespace Game.Tests
 			game.LogInAsGuest();
 			OpenProfile(game);
 
-			game.Click(PROFILE + "GameServer/Buttons/Change");
-			game.WaitForScreen("MsgLabel [UILabel \"ChangeServerConfirmMessage\"]");
-			game.Click(ALERT_OK);
+			ConfirmProfileButton(game, "GameServer/Buttons/Change", "ChangeServerConfirmMessage");
 			game.WaitForScreen("ServerListPopup(Clone)");
 
 			Assert.Equal(-1, DM.Inst.ConfigData.ServerID);
@@ -190,9 +181,7 @@ namespace Game.Tests
 			game.LogInAsGuest();
 			OpenProfile(game);
 
-			game.Click(PROFILE + "GameID/Buttons/Leave");
-			game.WaitForScreen("MsgLabel [UILabel \"LeaveGameConfirmMessage\"]");
-			game.Click(ALERT_OK);
+			ConfirmProfileButton(game, "GameID/Buttons/Leave", "LeaveGameConfirmMessage");
 			game.WaitForScreen("MessageLabel [UILabel \"LeaveValidateMessage LeaveValidate\"]");
 			game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite leave");
 			game.Click(INPUT + "ButtonUI/OK");
@@ -257,15 +246,14 @@ namespace Game.Tests
 			File.WriteAllText(config, File.ReadAllText(config).Replace(text, by));
 		}
 
-		// The server offers the publisher's ID login besides the guest login.
-		private static void OfferPublisherID(string data)
-		{
-			EditConfig(data, "\"SupportLoginType\": 1", "\"SupportLoginType\": 3");
-		}
-
-		private static void LogInWithID(GameHost game)
+		/// <summary>
+		/// A game whose server offers the publisher's ID login besides the guest login, logged in with an
+		/// ID and showing the options' profile.
+		/// </summary>
+		private static GameHost ProfileAfterIDLogin()
 		{
 			const string ID_LOGIN = UI + "LoginPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+			GameHost game = new GameHost(data => EditConfig(data, "\"SupportLoginType\": 1", "\"SupportLoginType\": 3"));
 			game.WaitForScreen("ServerItemUI(Clone)");
 			game.Click(SERVER_OK);
 			game.WaitForScreen(LOGIN_START);
@@ -277,6 +265,15 @@ namespace Game.Tests
 			game.Player.Execute("type " + ID_LOGIN + "PWInput/InputBGSprite secret");
 			game.Click(ID_LOGIN + "LoginBtn");
 			game.WaitForScreen(TERRITORY);
+			OpenProfile(game);
+			return game;
+		}
+
+		private static void ConfirmProfileButton(GameHost game, string button, string message)
+		{
+			game.Click(PROFILE + button);
+			game.WaitForScreen("MsgLabel [UILabel \"" + message + "\"]");
+			game.Click(ALERT_OK);
 		}
 
 		private static void OpenProfile(GameHost game)
