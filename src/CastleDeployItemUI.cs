@@ -277,17 +277,17 @@ public class CastleDeployItemUI : PopupCommonItemUIBase, IRecyclerView
 		else if (this.m_DeployBuildingData.BuildingData.BuildingType == GLEnum.BuildingType.Patrol)
 		{
 			this.m_PatrolUIObj.SetActive(true);
-			// Release and change buttons show only when a hero is assigned, since there is nothing
-			// to release or replace otherwise.
+			// Release shows only when a hero is assigned, since there is nothing to release
+			// otherwise; change opens the hero picker, which also places the first hero.
 			this.m_PatrolReleaseBtnObj.SetActive(this.m_BuildingHeroProfile.IsHero());
-			this.m_PatrolChangeBtnObj.SetActive(this.m_BuildingHeroProfile.IsHero());
+			this.m_PatrolChangeBtnObj.SetActive(true);
 			this.SetPatrolHeroUIData();
 		}
 		else
 		{
 			this.m_DeployUIObj.SetActive(true);
 			this.m_DeployReleaseBtnObj.SetActive(this.m_BuildingHeroProfile.IsHero());
-			this.m_DeployChangeBtnObj.SetActive(this.m_BuildingHeroProfile.IsHero());
+			this.m_DeployChangeBtnObj.SetActive(true);
 			this.SetDeployUIData();
 		}
 		// The timer is set last so it reads the building type and item list that were just built.

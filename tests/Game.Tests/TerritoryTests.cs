@@ -80,6 +80,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MarketExchangesGoldForFood()
+		{
+			const string ROW = "GameMain/GameUIRoot/MarketInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/MarketTab/MarketItemUI(Clone)/";
+
+			m_Game.Click(LANDS + "Land08");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy"".*TitleLabel \[UILabel ""ResWoodResBuy""]");
+			// Nothing chosen: Buy does nothing.
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			Open(ROW + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", "MarketInfoPopup", @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"BuyResourceConfirmMessage ResGold 500 ResFood 1,000\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.WaitForScreen("BuyResourceSucceedMessage");
+
+			Assert.Contains("1801", m_Game.Requests);
+			Open(Tab("MarketInfoPopup", "Btn02"), "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResCell""]");
+			Close("MarketInfoPopup");
+		}
+
+		[Fact]
+		public void CastleLordInfoShowsTheLordAndTheTerritory()
+		{
+			m_Game.Click(LANDS + "Land00");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "CastleInfoPopup", "DeployItemUI");
+			string popup = Open(Tab("CastleInfoPopup", "Btn02"), "CastleInfoPopup", @"TextLabel \[UILabel ""LordInfoLordName Guest""]");
+
+			Assert.Contains("TextLabel [UILabel \"LordInfoTerritoryName Ashford\"]", popup);
+			Assert.Contains("TextLabel [UILabel \"LordInfoArmUnitInfantry 120\"]", popup);
+			Close("CastleInfoPopup");
+		}
+
+		[Fact]
 		public void TradeListsTheNeighbour()
 		{
 			string popup = Open(BUTTONS + "Trade", "DiplomacyPopup", @"TextLabel \[UILabel ""Brookfield \[c0c0c0\]\(1, 1, 13\)\[-\]""]");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -73,10 +74,10 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The jobs that change a construction, each on a game of its own (started and logged in by the test),
-	/// since one game holds the engine and the data while it runs.
+	/// The jobs that need a territory of their own or change what the other tests read, each on a game of
+	/// its own (started and logged in by the test), since one game holds the engine and the data while it runs.
 	/// </summary>
-	public class ConstructionTests
+	public class OwnGameTests
 	{
 		private const string BUILD_FIRST = WorkTests.BUILD_FIRST;
 		private const string STATE = WorkTests.STATE;
@@ -130,6 +131,35 @@ namespace Game.Tests
 			popups.Open("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/ReduceBtn", "BarracksInfoPopup", @"TimeLabel \[UILabel ""00:04:[45]\d""]");
 		}
 
+		[Fact]
+		public void HeroGoesOnABuildingThatHasNone()
+		{
+			const string BARRACKS = "GameMain/GameUIRoot/CastleInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/LordManagerUI/PanelUI/ItemPanel/DeployItemUI(Clone)[3]/";
+
+			// A second hero, standing by, in every hero list of the territory.
+			using GameHost game = StartGame(data =>
+			{
+				foreach (string protocolID in new[] { "1201", "1244", "1246" })
+				{
+					EditReply(data, protocolID, reply =>
+					{
+						JsonNode hero = reply["HeroList"][0].DeepClone();
+						hero["HiredID"] = 9002;
+						hero["HeroID"] = 102;
+						reply["HeroList"].AsArray().Add(hero);
+					});
+				}
+			});
+			Popups popups = new Popups(game);
+			game.Click(LANDS + "Land00");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "CastleInfoPopup", @"NameLabel \[UILabel ""Barracks""].*MessageLabel \[UILabel ""HeroDeployBuildingMessage""]");
+			popups.Open(BARRACKS + "Anchor_M/Offset/DeployUI/ButtonUI/ChangeBtn", "HeroSelectPopup", @"NameLabel \[UILabel ""Mira""]");
+			game.Click("GameMain/GameUIRoot/HeroSelectPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HeroItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/SelectBtn");
+			popups.WaitFor("CastleInfoPopup", @"NameLabel \[UILabel ""Barracks""]((?!DeployItemUI).)*ReleaseBtn((?!DeployItemUI).)*NameLabel \[UILabel ""Mira""]");
+
+			Assert.Contains("3020", game.Requests);
+		}
+
 		/// <summary>A game of the test's own, on the territory screen.</summary>
 		internal static GameHost StartGame(Action<string> editData)
 		{
@@ -143,6 +173,15 @@ namespace Game.Tests
 		{
 			string file = Path.Combine(data, "protocols", protocolID + ".json");
 			File.WriteAllText(file, File.ReadAllText(file).Replace(text, by));
+		}
+
+		/// <summary>Changes the reply of the protocol, read as JSON.</summary>
+		internal static void EditReply(string data, string protocolID, Action<JsonObject> edit)
+		{
+			string file = Path.Combine(data, "protocols", protocolID + ".json");
+			JsonObject reply = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+			edit(reply);
+			File.WriteAllText(file, reply.ToJsonString());
 		}
 
 		/// <summary>
@@ -178,6 +217,11 @@ namespace Game.Tests
 			public new string Open(string path, string popupName, string pattern)
 			{
 				return base.Open(path, popupName, pattern);
+			}
+
+			public new string WaitFor(string popupName, string pattern)
+			{
+				return base.WaitFor(popupName, pattern);
 			}
 		}
 	}
