@@ -83,6 +83,7 @@ namespace Game.Tests
 		private const string STATE = WorkTests.STATE;
 		private const string LANDS = Popups.LANDS_PATH;
 		private const string MAIN = Popups.MAIN_PATH;
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private static readonly Func<string, string, string> Tab = Popups.TabPath;
 
 		[Fact]
@@ -158,6 +159,71 @@ namespace Game.Tests
 			popups.WaitFor("CastleInfoPopup", @"NameLabel \[UILabel ""Barracks""]((?!DeployItemUI).)*ReleaseBtn((?!DeployItemUI).)*NameLabel \[UILabel ""Mira""]");
 
 			Assert.Contains("3020", game.Requests);
+		}
+
+		[Fact]
+		public void TerritoryListRenamesAndShieldsTheTerritory()
+		{
+			const string ITEM = "GameMain/GameUIRoot/TerritoryListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TerritoryItemUI(Clone)/Anchor_M/Offset/PropertiesUI/";
+
+			using GameHost game = StartGame(null);
+			Popups popups = new Popups(game);
+			popups.Open(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Territory", "TerritoryListPopup", @"TextLabel \[UILabel ""Ashford ");
+			// The third page of the row holds the territory's functions.
+			game.Click(ITEM + "BGSprite");
+			popups.Open(ITEM + "BGSprite", "TerritoryListPopup", @"FuncUI\s+Abandon");
+			game.Click(ITEM + "FuncUI/Rename");
+			game.WaitForScreen("BuyItemConfirmTitle");
+			game.Click(OK);
+			game.WaitForScreen("InputPopup(Clone)");
+			game.Player.Execute("type GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InputUI/Input/InputBGSprite Eastmarch");
+			game.Click("GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			popups.WaitFor("TerritoryListPopup", @"TextLabel \[UILabel ""Eastmarch ");
+			game.Click(ITEM + "FuncUI/Shield/ButtonUI");
+			game.WaitForScreen("BuyItemConfirmTitle");
+			game.Click(OK);
+			popups.WaitFor("TerritoryListPopup", @"ShieldProgress");
+
+			Assert.Equal(2, System.Linq.Enumerable.Count(game.Requests, id => id == "1800"));
+		}
+
+		[Fact]
+		public void ResearchIsShortenedThenCancelled()
+		{
+			const string TECH = "GameMain/GameUIRoot/LaboratoryInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TechItemPanel/TechItemUI(Clone)/";
+
+			using GameHost game = StartGame(null);
+			Popups popups = new Popups(game);
+			game.Click(LANDS + "Land05");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "LaboratoryInfoPopup", @"BtnLabel \[UILabel ""CanResearch""]");
+			popups.Open(TECH + "Anchor_R/Offset/ButtonUI/Research", "LaboratoryInfoPopup", @"TimeLabel \[UILabel ""00:(10|09):\d\d""]");
+			game.Click(TECH + "Anchor_R/Offset/ButtonUI/Reduce");
+			game.WaitForScreen("MsgLabel [UILabel \"ReduceResearchMessage 1 50%\"]");
+			popups.Open(OK, "LaboratoryInfoPopup", @"TimeLabel \[UILabel ""00:0[45]:\d\d""]");
+			game.Click(TECH + "Anchor_M/Offset/CancelUI/Cancel");
+			game.WaitForScreen("CancelTechResearchTitle");
+			game.Click(OK);
+			string screen = game.WaitForScreen("MessageLabel [UILabel \"ResearchCancelComplete Commerce\"]");
+
+			Assert.Matches(@"NameLabel \[UILabel ""Commerce""]\s+Anchor_M\s+Offset\s+BuffInfoUI", screen);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
+		public void VillageReportShowsItsCounts()
+		{
+			using GameHost game = StartGame(data => EditReply(data, "1284", reply =>
+			{
+				reply["DeployReportCount"] = 2;
+				reply["PatrolReportCount"] = 1;
+				reply["PresentCount"] = 3;
+			}));
+			string screen = game.WaitForScreen("CountLabel [UILabel \"FeedReportCntFormat 2\"]");
+
+			Assert.Contains("CountLabel [UILabel \"FeedReportCntFormat 1\"]", screen);
+			Assert.Contains("CountLabel [UILabel \"FeedReportCntFormat2 3\"]", screen);
+			Assert.Contains("1284", game.Requests);
+			Assert.Null(UnityEngine.Engine.LastException);
 		}
 
 		/// <summary>A game of the test's own, on the territory screen.</summary>
