@@ -80,6 +80,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ResourcesShowTheCountsAndLeadToTheMarket()
+		{
+			string popup = Open(MAIN + "Anchor_TR/ResourceBarUI/BGSprite", "ResourceInfoPopup", @"NameLabel \[UILabel ""ResWood""]\s+ResLabel \[UILabel ""3,000""]\s+WareLabel \[UILabel ""10,000""]");
+
+			Assert.Contains("ResLabel [UILabel \"2,000\"]", popup);
+			Open("GameMain/GameUIRoot/ResourceInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InfoUI/GoldUI/UpBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy""]");
+			Close("MarketInfoPopup");
+			Close("ResourceInfoPopup", true);
+		}
+
+		[Fact]
 		public void MarketExchangesGoldForFood()
 		{
 			const string ROW = "GameMain/GameUIRoot/MarketInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/MarketTab/MarketItemUI(Clone)/";

@@ -226,6 +226,18 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Engine.LastException);
 		}
 
+		[Fact]
+		public void RunningTasksListTheConstruction()
+		{
+			using GameHost game = StartGame(null);
+			StartNewConstruction(game);
+			game.Click(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn01_Building");
+			string screen = game.WaitForScreen("QuickButtonTaskUI");
+
+			Assert.Matches(@"TaskItemUI\(Clone\)\s+BGSprite\s+LabelOffset\s+TitleLabel \[UILabel ""Stables""]\s+DescLabel \[UILabel ""UnderConstructionInfo""]\s+TimeLabel \[UILabel ""00:(10|09):\d\d""]", screen);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
 		/// <summary>A game of the test's own, on the territory screen.</summary>
 		internal static GameHost StartGame(Action<string> editData)
 		{
@@ -255,13 +267,20 @@ namespace Game.Tests
 		/// </summary>
 		private static Popups OpenStateOfANewConstruction(GameHost game)
 		{
+			Popups popups = StartNewConstruction(game);
+			game.Click(LANDS + "Land06");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "BarracksInfoPopup", "CommonTabbedFrameUI");
+			popups.Open(Tab("BarracksInfoPopup", "Btn00"), "BarracksInfoPopup", @"UnderConstUI\s+ProgressBar");
+			return popups;
+		}
+
+		/// <summary>Builds the first building offered on the empty Land06.</summary>
+		private static Popups StartNewConstruction(GameHost game)
+		{
 			Popups popups = new Popups(game);
 			popups.Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
 			game.Click(BUILD_FIRST);
 			game.WaitForScreen("UnderConstructionUI(Clone)");
-			game.Click(LANDS + "Land06");
-			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "BarracksInfoPopup", "CommonTabbedFrameUI");
-			popups.Open(Tab("BarracksInfoPopup", "Btn00"), "BarracksInfoPopup", @"UnderConstUI\s+ProgressBar");
 			return popups;
 		}
 
