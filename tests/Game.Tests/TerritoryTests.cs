@@ -66,7 +66,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData("Land00", "CastleInfoPopup", @"LevelLabel \[UILabel ""2""]\s+NameLabel \[UILabel ""Lumber Camp""]")]
 		[InlineData("Land03", "BarracksInfoPopup", @"NameLabel \[UILabel ""Archer""]\s+CountLabel \[UILabel ""40""]")]
-		[InlineData("Land04", "WarehouseInfoPopup", "ResEarth", "Btn03", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""0""]")]
+		[InlineData("Land04", "WarehouseInfoPopup", "ResEarth", "Btn03", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""0""]\s+UnprotectLabel \[UILabel ""ResInfoUnprotectFormat 3,000""]")]
 		[InlineData("Land05", "LaboratoryInfoPopup", "DestroyBuild", "Btn02", @"LevelLabel \[UILabel ""0""]\s+NameLabel \[UILabel ""Farming Methods""]")]
 		public void BuildingInfoShowsTheTerritorysData(string land, string popupName, string shows, string tab = null, string tabShows = null)
 		{
@@ -77,6 +77,49 @@ namespace Game.Tests
 				Open(Tab(popupName, tab), popupName, tabShows);
 			}
 			Close(popupName);
+		}
+
+		[Fact]
+		public void ResourcesShowTheCountsAndLeadToTheMarket()
+		{
+			string popup = Open(MAIN + "Anchor_TR/ResourceBarUI/BGSprite", "ResourceInfoPopup", @"NameLabel \[UILabel ""ResWood""]\s+ResLabel \[UILabel ""3,000""]\s+WareLabel \[UILabel ""10,000""]");
+
+			Assert.Contains("ResLabel [UILabel \"2,000\"]", popup);
+			Open("GameMain/GameUIRoot/ResourceInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InfoUI/GoldUI/UpBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy""]");
+			Close("MarketInfoPopup");
+			Close("ResourceInfoPopup", true);
+		}
+
+		[Fact]
+		public void MarketExchangesGoldForFood()
+		{
+			const string ROW = "GameMain/GameUIRoot/MarketInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/MarketTab/MarketItemUI(Clone)/";
+
+			m_Game.Click(LANDS + "Land08");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy"".*TitleLabel \[UILabel ""ResWoodResBuy""]");
+			// Nothing chosen: Buy does nothing.
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			Open(ROW + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", "MarketInfoPopup", @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"BuyResourceConfirmMessage ResGold 500 ResFood 1,000\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.WaitForScreen("BuyResourceSucceedMessage");
+
+			Assert.Contains("1801", m_Game.Requests);
+			Open(Tab("MarketInfoPopup", "Btn02"), "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResCell""]");
+			Close("MarketInfoPopup");
+		}
+
+		[Fact]
+		public void CastleLordInfoShowsTheLordAndTheTerritory()
+		{
+			m_Game.Click(LANDS + "Land00");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "CastleInfoPopup", "DeployItemUI");
+			string popup = Open(Tab("CastleInfoPopup", "Btn02"), "CastleInfoPopup", @"TextLabel \[UILabel ""LordInfoLordName Guest""]");
+
+			Assert.Contains("TextLabel [UILabel \"LordInfoTerritoryName Ashford\"]", popup);
+			Assert.Contains("TextLabel [UILabel \"LordInfoArmUnitInfantry 120\"]", popup);
+			Close("CastleInfoPopup");
 		}
 
 		[Fact]
