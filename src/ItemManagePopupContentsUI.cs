@@ -728,8 +728,8 @@ public class ItemManagePopupContentsUI : MonoBehaviour
     private void SetUIData()
     {
       m_CheckSpriteObj.SetActive(m_IsSelect);
-      // In the break-down tab, items with a category other than None are shown blocked.
-      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.None)
+      // In the break-down tab, items other than equipment are shown blocked.
+      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.Equipment)
       {
         m_BlockSpriteObj.SetActive(true);
       }
@@ -746,7 +746,7 @@ public class ItemManagePopupContentsUI : MonoBehaviour
     private void OnItemClick()
     {
       // Blocked items cannot be ticked, so they never reach the selection set.
-      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.None)
+      if (m_ContentsUI.ActiveTab == GLEnum.ItemManagePopupType.Decompose && m_TerritoryHeroItemData.ItemGainedData.HeroItemData.ItemCategory != GLEnum.ItemCategory.Equipment)
       {
         return;
       }

@@ -100,6 +100,52 @@ namespace Game.Tests
 			CloseCard();
 		}
 
+		private const string STORAGE = "GameMain/GameUIRoot/ItemManagePopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemUI/";
+
+		/// <summary>Opens the warehouse's items, the manage popup of its button and selects the stored item (1: the sword, 2: the helmet).</summary>
+		private void SelectStoredItem(string button, int item)
+		{
+			OpenBuilding("Land04", "WarehouseInfoPopup", "ResEarth");
+			Open(Tab("WarehouseInfoPopup", "Btn02"), "WarehouseInfoPopup", "ItemSelectDrop");
+			Open("GameMain/GameUIRoot/WarehouseInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemTab/ButtonUI/" + button, "ItemManagePopup", "Item_Helmet");
+			m_Game.Click(STORAGE + "StorageUI/ScrollUI/ScrollView/List/Item(Clone)[" + item + "]/Profile");
+			WaitFor("ItemManagePopup", "CheckSprite");
+			m_Game.Click(STORAGE + "ButtonUI/" + button.Replace("SendHero", "SelectHero"));
+		}
+
+		private void ConfirmAlert()
+		{
+			m_Game.WaitForScreen("AlertPopup(Clone)");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+		}
+
+		[Fact]
+		public void StoredEquipmentBreaksDownIntoEssences()
+		{
+			SelectStoredItem("DecomposeBtn", 1);
+			WaitFor("HeroItemBreakPopup", @"ItemBreakResFormat ResDiamond 0 4");
+			m_Game.Click("GameMain/GameUIRoot/HeroItemBreakPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/OKBtn");
+			ConfirmAlert();
+
+			string result = WaitFor("HeroItemBreakPopup", @"ItemBreakEndMessage");
+			Assert.Contains("InfoLabel [UILabel \"ItemBreakResResultFormat ResFire 2\"]", result);
+			Assert.Contains("3004", m_Game.Requests);
+			m_Game.Click("GameMain/GameUIRoot/HeroItemBreakPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/OKBtn");
+			Close("WarehouseInfoPopup");
+		}
+
+		[Fact]
+		public void StoredItemIsDiscarded()
+		{
+			SelectStoredItem("DropBtn", 2);
+			ConfirmAlert();
+
+			WaitFor("WarehouseInfoPopup", "ItemSelectDrop");
+			Assert.Contains("3001", m_Game.Requests);
+			Assert.DoesNotContain("ItemManagePopup(Clone)", m_Game.Screen());
+			Close("WarehouseInfoPopup");
+		}
+
 		[Fact]
 		public void TempleHiresTheOfferedHero()
 		{
