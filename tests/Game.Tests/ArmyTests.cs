@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One game on the territory screen whose territory has two heroes besides its lord and a tech that allows
+	/// one corps.
+	/// </summary>
+	public sealed class ArmyGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data =>
+		{
+			foreach (string heroList in new[] { "1201", "1246" })
+			{
+				Edit(data, heroList, reply =>
+				{
+					JsonArray heroes = reply["HeroList"].AsArray();
+					foreach (int hiredID in new[] { 9002, 9003 })
+					{
+						JsonNode hero = heroes[0].DeepClone();
+						hero["HiredID"] = hiredID;
+						hero["HeroID"] = 102;
+						hero["Level"] = 3;
+						heroes.Add(hero);
+					}
+				});
+			}
+			Edit(data, "1104", techs => techs["TechDataList"][0]["EffectList"] = JsonNode.Parse("[{\"EffectType\": \"PlusCreateCorpsPoint\", \"EffectValue\": 1}]"));
+		});
+
+		public static void Edit(string data, string protocolID, Action<JsonNode> edit)
+		{
+			string file = Path.Combine(data, "protocols", protocolID + ".json");
+			JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+			edit(reply);
+			File.WriteAllText(file, reply.ToJsonString());
+		}
+
+		public ArmyGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The army jobs: corps, units, healing and troops.
+	/// </summary>
+	public class ArmyTests : PopupTests, IClassFixture<ArmyGame>
+	{
+		private const string POPUPS = "GameMain/GameUIRoot/";
+		private const string CORPS = POPUPS + "MilitaryCorpsPopup(Clone)/PopupPanel/ContentsUI/";
+		private const string CREATE = POPUPS + "CorpsCreatePopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+
+		public ArmyTests(ArmyGame army) : base(army.Game)
+		{
+		}
+
+		[Fact]
+		public void CorpsFormsUnderTheChosenCommander()
+		{
+			OpenTheLordsTroops();
+			Open(CORPS + "Anchor_TR/Offset/ButtonUI/Create", "CorpsCreatePopup", @"NameLabel \[UILabel ""No Formation""]");
+			Open(CREATE + "CorpUI/CommanderUI/CommanderBtn", "HeroSelectPopup", @"HeroCorpItemUI\(Clone\).*NameLabel \[UILabel ""Mira""].*HeroCorpItemUI\(Clone\)");
+			m_Game.Click(POPUPS + "HeroSelectPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HeroCorpItemUI(Clone)/Anchor_R/Offset/ButtonUI/SelectBtn");
+			WaitFor("CorpsCreatePopup", @"FormationSprite \[UISprite ""Formation_1""].*FormationSprite \[UISprite ""Formation_9""]");
+			Open(CREATE + "CorpUI/CommanderUI/FormationUI/BatchBtn", "CorpsCreatePopup", @"Slot9\s+EmptyUI\s+ArmMarkSprite \[UISprite ""Mark_Arm_Archery""]\s+LabelOffset\s+PositionLabel \[UILabel ""Back""]");
+			Open(CREATE + "HeroUI/SummaryUI/CreateBtn", "AlertPopup", "HeroCorpsConfirm");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("MilitaryCorpsPopup", "OKArmUnit");
+			Assert.Contains("3010", m_Game.Requests);
+			Assert.DoesNotContain("CorpsCreatePopup(Clone)", m_Game.Screen());
+			Close("MilitaryCorpsPopup", true);
+			Close("HeroActionPopup");
+		}
+
+		private void OpenTheLordsTroops()
+		{
+			Open(BUTTONS + "Hero", "HeroActionPopup", "MilitaryCorps");
+			Open(POPUPS + "HeroActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HeroItemUI(Clone)/Anchor_R/Offset/InfoUI/Deploy/ArmUnitBtn", "MilitaryCorpsPopup", "OKArmUnit");
+		}
+	}
+}
