@@ -8,8 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// One game on the territory screen whose territory has two heroes besides its lord and a tech that allows
-	/// one corps.
+	/// One game on the territory screen whose territory has two heroes besides its lord, injured units and a tech
+	/// that allows one corps.
 	/// </summary>
 	public sealed class ArmyGame : IDisposable
 	{
@@ -30,6 +30,9 @@ namespace Game.Tests
 					}
 				});
 			}
+			// Injured spearmen and archers; healing the archers leaves the spearmen.
+			Edit(data, "1201", territory => territory["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}, {\"UnitType\": 3, \"UnitCount\": 10}]"));
+			Edit(data, "1232", healing => healing["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}]"));
 			Edit(data, "1104", techs => techs["TechDataList"][0]["EffectList"] = JsonNode.Parse("[{\"EffectType\": \"PlusCreateCorpsPoint\", \"EffectValue\": 1}]"));
 		});
 
@@ -59,6 +62,7 @@ namespace Game.Tests
 	{
 		private const string POPUPS = "GameMain/GameUIRoot/";
 		private const string CORPS = POPUPS + "MilitaryCorpsPopup(Clone)/PopupPanel/ContentsUI/";
+		private const string HEALING = POPUPS + "ArmHealingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
 		private const string CREATE = POPUPS + "CorpsCreatePopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 
 		public ArmyTests(ArmyGame army) : base(army.Game)
@@ -81,6 +85,36 @@ namespace Game.Tests
 			Assert.DoesNotContain("CorpsCreatePopup(Clone)", m_Game.Screen());
 			Close("MilitaryCorpsPopup", true);
 			Close("HeroActionPopup");
+		}
+
+		[Fact]
+		public void InjuredArchersAreHealed()
+		{
+			OpenTheInjured();
+			m_Game.Click(HEALING + "ArmHealingItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Healing");
+			WaitFor("ArmHealingPopup", @"^(?!.*Archer).*NameLabel \[UILabel ""Spearman""]");
+			Assert.Contains("1232", m_Game.Requests);
+			Close("ArmHealingPopup");
+		}
+
+		[Fact]
+		public void InjuredUnitsAreDismissed()
+		{
+			const string PROFILE = POPUPS + "ArmUnitProfilePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_L/";
+			OpenTheInjured();
+			Open(HEALING + "ArmHealingItemUI(Clone)/Anchor_L/Offset/ProfileUI/CommonArmUnitProfileUI/ProfileSprite", "ArmUnitProfilePopup", @"ConditionLabel \[UILabel "".*ReqBuilding");
+			Open(PROFILE + "ButtonUI/DeleteArmBtn", "ArmUnitProfilePopup", @"CountInput \[UIInput ""0""]\s+CountSlider \[UISlider 0]");
+			m_Game.Player.Execute("type " + PROFILE + "DeleteArmUI/Contents/CountInput 12");
+			Open(PROFILE + "DeleteArmUI/DeleteArmBtn", "AlertPopup", "ArmUnitDeleteMessage");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("ArmHealingPopup", @"NameLabel \[UILabel ""Spearman""]\s+CountLabel \[UILabel ""18""]");
+			Assert.Contains("1233", m_Game.Requests);
+			Close("ArmHealingPopup");
+		}
+
+		private void OpenTheInjured()
+		{
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn01_InjuredUnit", "ArmHealingPopup", @"CountInput \[UIInput ""30""]");
 		}
 
 		private void OpenTheLordsTroops()
