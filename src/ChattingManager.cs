@@ -705,7 +705,9 @@ public class ChattingManager : MonoBehaviour
                 if (m_ChattingBlockDict.ContainsKey(data.UserNickName))
                     continue;
 
-                chattingMessageList.Add(new ChattingMessageData(data));
+                ChattingMessageData messageData = new ChattingMessageData(data);
+                messageData.MessageType = messageType;
+                chattingMessageList.Add(messageData);
             }
         }
 

@@ -11,6 +11,7 @@ namespace Game.Tests
 		private const string ROOT = "GameMain/GameUIRoot/";
 		private const string FAMILY = ROOT + "FamilyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string OK = ROOT + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string CHAT = MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite";
 
 		public SocialTests(TerritoryGame territory) : base(territory.Game)
 		{
@@ -70,7 +71,7 @@ namespace Game.Tests
 		{
 			OpenFamily();
 			Open(Tab("FamilyPopup", "Btn01"), "FamilyPopup", @"LordNameLabel \[UILabel ""Ilse""]");
-			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
+			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
 			WaitForRequest(before, "2311");
@@ -83,7 +84,7 @@ namespace Game.Tests
 		public void FamilyMemberIsRemovedAfterTheConfirm()
 		{
 			OpenFamily();
-			m_Game.Click(FAMILY + "ItemPanel/FamilyListItemUI(Clone)/BGSprite");
+			m_Game.Click(FAMILY + "ItemPanel/FamilyListItemUI(Clone)[2]/BGSprite");
 			Open(FAMILY + "ButtonUI/FamilyDelete", "AlertPopup", "FamilyDeleteMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
@@ -126,13 +127,39 @@ namespace Game.Tests
 		public void TradePastItsQuickSaleTimeIsSoldQuickly()
 		{
 			string popup = Open(BUTTONS + "Trade", "DiplomacyPopup", @"DescLabel \[UILabel ""KingdomTradeCanQuickSale""]");
-			Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)/Anchor_R/Offset/ButtonUI/QuickSale", "AlertPopup", "TradeQuickSaleTitle");
+			Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/QuickSale", "AlertPopup", "TradeQuickSaleTitle");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
 			popup = WaitFor("DiplomacyPopup", @"^(?!.*TradeQuickSale)");
 
 			Assert.Contains("1289", m_Game.Requests.Skip(before));
 			Close("DiplomacyPopup");
+		}
+			[Fact]
+		public void ChatShowsTheLinesOfEachChannelAndSendsOne()
+		{
+			const string INPUT = ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/InputUI/";
+
+			Open(CHAT, "ChattingPopup", @"MessageLabel \[UILabel ""\uFEFF\[ Brenna ] ChatMessageFormat \[FFFFFF]Grain for iron, anyone\?\[-] \[999999]18:00\[-]""]");
+			Open(Tab("ChattingPopup", "Btn01"), "ChattingPopup", @"\[ Neighbour ] ChatMessageKingdomFormat \[FFFFFF]Welcome to Greenvale.\[-]");
+			m_Game.Player.Execute("type " + INPUT + "InputLabelUI/ContentsInput Iron for grain");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(INPUT + "SendBtn");
+			WaitFor("ChattingPopup", @"\[ Guest ] ChatMessageKingdomFormat \[\w+]Iron for grain\[-]");
+
+			Assert.Contains("12510", m_Game.Requests.Skip(before));
+			Close("ChattingPopup");
+		}
+
+		[Fact]
+		public void ChatLineOpensItsUsersActions()
+		{
+			Open(CHAT, "ChattingPopup", "MessageLabel");
+			Open(Tab("ChattingPopup", "Btn00"), "ChattingPopup", "Grain for iron");
+			int before = m_Game.Requests.Count;
+			Open(ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel(Clone)/ChattingItemUI(Clone)[2]/BGSprite", "ChattingUserMngPopup", "Brenna");
+
+			Assert.Contains("2520", m_Game.Requests.Skip(before));
 		}
 	}
 }
