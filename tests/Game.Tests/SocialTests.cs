@@ -11,6 +11,7 @@ namespace Game.Tests
 		private const string ROOT = "GameMain/GameUIRoot/";
 		private const string FAMILY = ROOT + "FamilyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string OK = ROOT + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string MAIL = ROOT + "MessageListPopup(Clone)/PopupPanel/ContentsUI/";
 		private const string CHAT = MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite";
 
 		public SocialTests(TerritoryGame territory) : base(territory.Game)
@@ -160,6 +161,79 @@ namespace Game.Tests
 			Open(ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel(Clone)/ChattingItemUI(Clone)[2]/BGSprite", "ChattingUserMngPopup", "Brenna");
 
 			Assert.Contains("2520", m_Game.Requests.Skip(before));
+		}
+			/// <summary>Opens the mailbox and the second message's detail.</summary>
+		private void OpenSecondMessage()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", @"TitleLabel \[UILabel ""Welcome to Ashford""]");
+			Open(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite", "MessageDetailPopup", @"ContentsLabel \[UILabel ""The granary is full; trade what you can spare.""]");
+		}
+
+		[Fact]
+		public void MailDetailShowsTheSecondMessage()
+		{
+			OpenSecondMessage();
+
+			Assert.Contains("ContentsLabel [UILabel \"Brenna\"]", m_Game.Screen());
+			Close("MessageDetailPopup", true);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsWrittenToAPlayer()
+		{
+			const string WRITE = MAIL + "Anchor_TM/Offset/WriteUI/";
+
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			Open(Tab("MessageListPopup", "Btn00"), "MessageListPopup", "WriteUI");
+			m_Game.Player.Execute("type " + WRITE + "Receiver/BGSprite Brenna");
+			m_Game.Player.Execute("type " + WRITE + "Title/BGSprite Iron");
+			m_Game.Player.Execute("type " + WRITE + "Contents/BGSprite Two carts of iron");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(MAIL + "Anchor_TR/Offset/WriteButtonUI/Send");
+			WaitForRequest(before, "2010");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsKeptFromItsDetail()
+		{
+			OpenSecondMessage();
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Keep");
+			WaitForRequest(before, "2021");
+			Assert.Null(UnityEngine.Engine.LastException);
+			m_Game.Player.Wait(0.3f);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailGiftIsClaimedFromTheList()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)/Anchor_R/Offset/ButtonUI/Gift");
+			WaitForRequest(before, "2003");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsForwardedToAPlayer()
+		{
+			const string FORWARD = ROOT + "ForwardInputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			OpenSecondMessage();
+			Open(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/TopButtonUI/Forward", "ForwardInputPopup", "InputBGSprite");
+			m_Game.Player.Execute("type " + FORWARD + "InputUI/Input/InputBGSprite Corin");
+			Open(FORWARD + "ButtonUI/OK", "AlertPopup", @"MsgLabel \[UILabel ""MessageForwardConfirm Corin""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(OK);
+			WaitForRequest(before, "2030");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageDetailPopup", true);
+			Close("MessageListPopup");
 		}
 	}
 }
