@@ -43,6 +43,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FamilyBonusDiamondsAreCollected()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			Open(Tab("DiplomacyPopup", "Btn02"), "DiplomacyPopup", @"CountLabel \[UILabel ""\+5""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/FamilyItemUI(Clone)/Anchor_R/Offset/ButtonUI/Receive");
+			WaitForRequest(before, "2314");
+			m_Game.WaitForScreen("Diamond\n            LabelOffset\n              CountLabel [UILabel \"55\"]");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("DiplomacyPopup");
+		}
+
+		[Fact]
 		public void FamilyPopupListsTheMembersUnderTheirTitles()
 		{
 			string popup = OpenFamily();
@@ -234,6 +247,40 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageDetailPopup", true);
 			Close("MessageListPopup");
+		}
+	}
+}
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A visit to a family member's territory, by a user who has left the beginners' kingdom.
+	/// </summary>
+	public class FamilyVisitTests : PopupTests, IClassFixture<KingdomGame>
+	{
+		public FamilyVisitTests(KingdomGame kingdom) : base(kingdom.Game)
+		{
+		}
+
+		private static float Distance(UnityEngine.Vector3 camera, string land)
+		{
+			UnityEngine.Vector3 position = UnityEngine.Engine.Find("KingdomRoot(Clone)/KingdomPanel/KingdomUI/LandUI/" + land).transform.position;
+			return System.Math.Abs(position.x - camera.x) + System.Math.Abs(position.y - camera.y);
+		}
+
+		[Fact]
+		public void VisitingAFamilyMemberFocusesTheKingdomMapOnTheirLand()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			Open(Tab("DiplomacyPopup", "Btn02"), "DiplomacyPopup", @"BtnLabel \[UILabel ""KingdomActionVisit""]");
+			m_Game.Click("GameMain/GameUIRoot/DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/FamilyItemUI(Clone)/Anchor_R/Offset/ButtonUI/Move");
+			m_Game.WaitForScreen("KingdomRoot(Clone)");
+			m_Game.Player.Wait(2f);
+
+			// The camera stands nearer to Kin's land (15) than to the user's own (12), where it would stand otherwise.
+			UnityEngine.Vector3 camera = UnityEngine.Engine.Find("KingdomRoot(Clone)/KingdomCamera").transform.position;
+			Assert.True(Distance(camera, "Land15") < Distance(camera, "Land12"));
+			Assert.Null(UnityEngine.Engine.LastException);
 		}
 	}
 }
