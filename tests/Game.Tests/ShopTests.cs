@@ -24,6 +24,7 @@ namespace Game.Tests
 				territory["ItemUnprocessedList"] = JsonNode.Parse("[501]");
 			});
 			File.WriteAllText(Path.Combine(protocols, "1800.json"), "{\"BuyItemResCode\": 0, \"DiamondCount\": 50}");
+			File.Copy(Path.Combine(protocols, "1800.json"), Path.Combine(protocols, "1802.json"), true);
 			File.WriteAllText(Path.Combine(protocols, "1803.json"), "{\"BuyItemResCode\": 0, \"KeyGroupList\": [\"ShopItem\"], \"ItemUsingList\": [], \"ItemUnprocessedList\": []}");
 		});
 
@@ -47,15 +48,54 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// Purchases from the shop: the coffee package, a name change, the extension of a running buff.
+	/// Purchases from the shop (the diamonds stay 50): an item, a package, the coffee package, a name
+	/// change, the extension of a running buff.
 	/// </summary>
 	public class ShopTests : PopupTests, IClassFixture<ShopGame>
 	{
 		private const string ROW_BUTTONS = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)/Anchor_R/Offset/ButtonUI/";
+		private const string CONFIRM_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private const string EXTENSION = "GameMain/GameUIRoot/ShopItemExtensionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
 		public ShopTests(ShopGame shop) : base(shop.Game)
 		{
+		}
+
+		[Fact]
+		public void ItemBoughtWithDiamondsIsSentToTheServer()
+		{
+			OpenTheSpecialItem("Scout's Horn");
+			m_Game.Click(CONFIRM_OK);
+			m_Game.WaitForScreen("BuyItemSucceedMessage");
+
+			Assert.Contains("1800", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void ItemDearerThanTheDiamondsSaysTheyLack()
+		{
+			OpenTheSpecialItem("Temple Summons");
+			Open(CONFIRM_OK, "AlertPopup", @"MsgLabel \[UILabel ""BuyItemLackDiamondMessage""]");
+			m_Game.Click(CONFIRM_OK);
+			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.0""]");
+
+			Assert.Null(Engine.LastException);
+			Close("ShopItemListPopup");
+		}
+
+		[Fact]
+		public void EventPackageBoughtWithDiamondsLeadsToTheBuffTab()
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
+			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"NameLabel \[UILabel ""Battle Pack""].*CountLabel \[UILabel ""40""]");
+			Open(ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Battle Pack""]");
+			m_Game.Click(CONFIRM_OK);
+			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.1""]");
+
+			Assert.Contains("1802", m_Game.Requests);
+			Close("ShopItemListPopup");
 		}
 
 		[Fact]
@@ -77,10 +117,8 @@ namespace Game.Tests
 		{
 			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
-			Open(Tab("ShopItemListPopup", "Btn02"), "ShopItemListPopup", @"NameLabel \[UILabel ""Name Change""]");
-			Open(ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Name Change""]");
-			Open("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn", "InputPopup", @"InputBGSprite \[UIInput ""Guest""]");
+			OpenTheSpecialItem("Name Change");
+			Open(CONFIRM_OK, "InputPopup", @"InputBGSprite \[UIInput ""Guest""]");
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Rowan");
 			m_Game.Click(INPUT + "ButtonUI/OK");
 			m_Game.WaitForScreen("UserNameLabel [UILabel \"Rowan\"]");
@@ -114,6 +152,15 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/CancelBtn");
 			Close("ShopItemExtensionPopup", true);
 			Close("ShopItemListPopup");
+		}
+
+		/// <summary>Opens the Special tab and the purchase confirm of its row that shows the name.</summary>
+		private void OpenTheSpecialItem(string name)
+		{
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
+			string popup = Open(Tab("ShopItemListPopup", "Btn02"), "ShopItemListPopup", @"NameLabel \[UILabel """ + name + @"""]");
+			int row = Array.FindIndex(popup.Split("CommonShopItemUI(Clone)"), part => part.Contains(name));
+			Open(ROW_BUTTONS.Replace("ShopItemUI(Clone)/", "ShopItemUI(Clone)[" + row + "]/") + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage " + name + @"""]");
 		}
 
 		private void OpenTheBuffExtension()
