@@ -6,8 +6,9 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The main story: a user whose main quest's mission needs the rider story logs in and plays it,
-	/// choosing at the gate and giving a name; at its end the quest goes on and the territory shows.
+	/// The main story: a user whose main quest's mission needs the rider story (not played yet) logs in
+	/// and plays it, choosing at the gate and giving a name; at its end the quest goes on and the
+	/// territory shows.
 	/// </summary>
 	public class StoryTests
 	{
@@ -22,7 +23,7 @@ namespace Game.Tests
 			{
 				string protocols = Path.Combine(data, "protocols");
 				ShopGame.Edit(protocols, "1600.json", quests => quests["QuestList"][0]["ProgressType"] = 0);
-				ShopGame.Edit(protocols, "1106.json", quests => quests["QuestDataList"][0]["MissionDataList"][0]["VisualNovelID"] = 1);
+				File.WriteAllText(Path.Combine(protocols, "1650.json"), "{\"SceneLogList\": []}");
 				File.WriteAllText(Path.Combine(protocols, "1610.json"), "{\"QuestResCode\": 0, \"QuestID\": 1, \"MissionID\": 1, \"ProgressType\": 1, \"QuestCreatedTime\": \"2025-01-01 09:00:00\", \"MissionStartTime\": \"2025-01-01 09:00:00\", \"MissionEndTime\": \"\"}");
 			});
 			foreach (string[] step in new[]
@@ -65,6 +66,79 @@ namespace Game.Tests
 			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
 
 			Assert.Equal(new[] { "1651", "1650", "1660", "1670", "1660", "1660", "1610" }, Array.FindAll(game.Requests.ToArray(), id => id.StartsWith("16") && id != "1600" && id != "1602"));
+			Assert.Null(Engine.LastException);
+		}
+	}
+	/// <summary>
+	/// The rider story, cleared by the default user, replayed from the quest list's replay cards.
+	/// </summary>
+	public sealed class ReplayGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "11050.json"), "{\"SendResCode\": 0}"));
+
+		public ReplayGame()
+		{
+			Game.LogInAsGuest();
+			Game.Click("GameMain/GameUIRoot/MainUIPanel(Clone)/Anchor_TL/EventButtonUI/Btn00_Quest");
+			Game.WaitForScreen("ReplayBtn");
+			Game.Click("GameMain/GameUIRoot/QuestListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/ReplayBtn");
+			Game.WaitForScreen("NameLabel [UILabel \"Arrive at the territory\"]");
+			Game.Click("GameMain/GameUIRoot/VNReplayListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ItemPanel/ItemGrid/Card000/ProfileSprite");
+			Game.WaitForScreen("Content01 [UILabel \"A rider waits at the gate.\"]");
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// A replayed story: the choice made before, and a comment sent from it.
+	/// </summary>
+	public class ReplayTests : IClassFixture<ReplayGame>
+	{
+		private const string UI = "VisualNovelRoot(Clone)/VisualNovelPanel/VisualNovelUI/";
+		private const string COMMENT = "GameMain/GameUIRoot/CustomerMessageSimplePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+		private readonly GameHost m_Game;
+
+		public ReplayTests(ReplayGame replay)
+		{
+			m_Game = replay.Game;
+			Engine.LastException = null;
+		}
+
+		[Fact]
+		public void ReplayMarksTheChoiceMadeBefore()
+		{
+			m_Game.Player.Wait(1f);
+			m_Game.Click(UI + "Anchor_MM/Contents/ContentsBG");
+			string screen = m_Game.WaitForScreen("ContentLabel [UILabel \"Send him away\"]");
+
+			Assert.Matches(@"SelectSprite\s+LabelOffset\s+ContentLabel \[UILabel ""Open the gate""]\s+NodeSrc\(Clone\)\s+BGSprite\s+LabelOffset", screen);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void CommentFromTheStoryIsSentOnceWritten()
+		{
+			m_Game.Click(UI + "Anchor_TR/CommentBtn");
+			m_Game.WaitForScreen("BGSprite [UIInput \"A rider waits at the gate.\\n\"]");
+			// The scene's text as it stands is no comment: nothing is sent.
+			m_Game.Click(COMMENT + "ButtonUI/Send");
+			m_Game.Player.Wait(0.5f);
+			Assert.DoesNotContain("11050", m_Game.Requests);
+
+			m_Game.Player.Execute("type " + COMMENT + "ContentsUI/Contents/BGSprite Lovely");
+			m_Game.Click(COMMENT + "ButtonUI/Send");
+			for (int i = 0; i < 50 && m_Game.Screen().Contains("CustomerMessageSimplePopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+
+			Assert.Contains("11050", m_Game.Requests);
+			Assert.DoesNotContain("CustomerMessageSimplePopup(Clone)", m_Game.Screen());
 			Assert.Null(Engine.LastException);
 		}
 	}
