@@ -98,8 +98,23 @@ public class DM
 	public VisualNovelDataMgr VNDataMgr { get { return m_VNDataMgr; } }
 	public BattleLogInfoData BattleLogInfoData { get { return m_BattleLogInfoData; } set { m_BattleLogInfoData = value; } }
 	public HeroCommentData HeroCommentData { get { return m_HeroCommentData; } }
-	/// <summary>Null until the ManageInfo table is loaded.</summary>
-	public ManageInfoData ManageData { get { return m_ManageData; } set { m_ManageData = value; } }
+	/// <summary>
+	/// Until the ManageInfo table loads (CreateSession's version check reads it before), the table
+	/// kept from the last start, else an empty one.
+	/// </summary>
+	public ManageInfoData ManageData
+	{
+		get
+		{
+			if (m_ManageData == null)
+			{
+				byte[] kept = ReadManageInfoCodeData();
+				m_ManageData = m_CodeDataExtractor.ReadManageInfoData(kept != null ? System.Text.Encoding.UTF8.GetString(kept) : "{}");
+			}
+			return m_ManageData;
+		}
+		set { m_ManageData = value; }
+	}
 	public GuildData.GuildCodeData GuildCodeData { get { return m_GuildCodeData; } set { m_GuildCodeData = value; } }
 	public EventData EventData { get { return m_EventData; } set { m_EventData = value; } }
 	#endregion
@@ -388,15 +403,15 @@ public class DM
 	}
 
 	/// <summary>
-	/// The buildings that go on the given kind of land, in table order. The list is the same
-	/// whether the land is empty or already built.
+	/// The buildings that go on the given kind of land, in table order. For an empty land, the ones
+	/// that stand in the current territory already are left out.
 	/// </summary>
 	public List<BuildingData> GetBuildingList(GLEnum.TerritoryLandType landType, bool isEmptyLand)
 	{
 		List<BuildingData> list = new List<BuildingData>();
 		foreach (BuildingData data in m_BuildingDataDict.Values)
 		{
-			if (data.LandType == landType)
+			if (data.LandType == landType && !(isEmptyLand && UserInfoData.CurrTerritoryData.GetLandData(data.BuildingType) != null))
 			{
 				list.Add(data);
 			}
