@@ -143,6 +143,8 @@ namespace Game.Tests
 				DM.Inst.ConfigData.Unregister();
 			}
 			m_Server.StopAsync().Wait();
+			// Disposing the server also ends its configuration's file watchers, of which a machine has few.
+			m_Server.DisposeAsync().AsTask().Wait();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class GooglePlayGame : IDisposable
 	{
-		public GameHost Game { get; } = new GameHost(data => GooglePlayTests.Replace(Path.Combine(data, "protocols", "2550.json"), "\"ChatServerState\": 0", "\"ChatServerState\": 1"));
+		public GameHost Game { get; } = new GameHost();
 
 		public GooglePlayGame()
 		{

@@ -54,6 +54,7 @@ namespace Game.Tests
 	public class ShopTests : PopupTests, IClassFixture<ShopGame>
 	{
 		private const string ROW_BUTTONS = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)/Anchor_R/Offset/ButtonUI/";
+		private const string SECOND_ROW_BUTTONS = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/";
 		private const string CONFIRM_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private const string EXTENSION = "GameMain/GameUIRoot/ShopItemExtensionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
@@ -90,7 +91,7 @@ namespace Game.Tests
 		{
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
 			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"NameLabel \[UILabel ""Battle Pack""].*CountLabel \[UILabel ""40""]");
-			Open(ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Battle Pack""]");
+			Open(SECOND_ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Battle Pack""]");
 			m_Game.Click(CONFIRM_OK);
 			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.1""]");
 
