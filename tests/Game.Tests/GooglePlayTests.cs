@@ -116,6 +116,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AlarmOptionSwitchesAndAStartedConstructionSchedulesItsFinishNotification()
+		{
+			const string ALARM = "GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GameOptionUI/ItemPanel/Notify/Alarm/BGSprite";
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptNotifySound");
+			m_Game.Click(ALARM);
+			Assert.DoesNotContain("OptNotifySound", WaitFor("GameOptionPopup", "OptNotifyAlarm"));
+			Close("GameOptionPopup");
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptNotifyAlarm");
+			int queries = m_Game.Requests.Count(id => id == "1206");
+			m_Game.Click(ALARM);
+			WaitFor("GameOptionPopup", "OptNotifySound");
+			Close("GameOptionPopup");
+			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "1206") < queries + 3; i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.Equal(queries + 3, m_Game.Requests.Count(id => id == "1206"));
+
+			string log = Log(() =>
+			{
+				Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
+				m_Game.Click("GameMain/GameUIRoot/BuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingItemPanel/BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
+				m_Game.WaitForScreen("UnderConstructionUI(Clone)");
+			});
+			Assert.Matches(@"IOSLocalNotification::SendNotification\(\d+\) .*NotifyBuildingMessage Ashford \w+", log);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
 		public void RewardedVideoGivesItsReward()
 		{
 			m_Game.Click(MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite");

@@ -32,6 +32,11 @@ namespace Project.Network.Http {
             if (cbData.ConstResCode == 0) {
                 DM.TerritoryDataExtractor.ExtractHiringHeroLineData(dataDict);
                 DM.TerritoryDataExtractor.TerritoryBuildingStatusChanged();
+
+                // The finish notification of the started construction.
+                TerritoryData territoryData = DM.Inst.UserInfoData.CurrTerritoryData;
+                TerritoryData.LandData landData = territoryData.GetLandData(m_LandID);
+                GL.Inst.NotifyMgr.SetActionTime(GLEnum.CompleteType.Building, (int)m_BuildingType, territoryData.Name, landData.BuildStartTime, landData.BuildReqTime);
             }
 
             m_CallBack(cbData);
