@@ -18,6 +18,7 @@ public class Player
 	{
 		Engine.Reset();
 		BestHTTP.HTTPManager.ProxyAddress = proxy;
+		WWW.ProxyAddress = proxy;
 		if (prefsDir != null)
 		{
 			Engine.PersistentDataPath = prefsDir;

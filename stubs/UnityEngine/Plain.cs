@@ -1,6 +1,5 @@
 // Stands in for the Unity engine: the components and assets that need a device (camera, renderers, particles, audio, animation),
-// colliders, and the download classes (WWW, AssetBundle, Caching). They keep their settings and draw, play or download nothing:
-// no bundle is ever cached or loaded.
+// and colliders. They keep their settings and draw or play nothing. The download classes are in Download.cs.
 using System;
 
 namespace UnityEngine
@@ -273,53 +272,6 @@ namespace UnityEngine
 		Repeat,
 		Clamp,
 	}
-
-	#region Downloads
-	/// <summary>Fails at once: this build downloads no web image or bundle.</summary>
-	public class WWW : IDisposable
-	{
-		public WWW(string url) { this.url = url; }
-
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public string error { get { return "WWW is not available in this build: " + url; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public Texture2D texture { get { return null; } }
-		public AssetBundle assetBundle { get { return null; } }
-
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-		public void Dispose() { }
-	}
-
-	public class AssetBundle : Object
-	{
-		public Object LoadAsset(string name) { return null; }
-		public Object LoadAsset(string name, Type type) { return null; }
-		public T LoadAsset<T>(string name) where T : Object { return null; }
-		public string[] GetAllAssetNames() { return new string[0]; }
-		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
-
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(); }
-		public static AssetBundle LoadFromMemory(byte[] binary) { return null; }
-	}
-
-	public class AssetBundleCreateRequest : AsyncOperation
-	{
-		public AssetBundle assetBundle { get { return null; } }
-	}
-
-	public static class Caching
-	{
-		public static long maximumAvailableDiskSpace { get; set; }
-		public static bool IsVersionCached(string url, int version) { return false; }
-		public static bool MarkAsUsed(string url, int version) { return false; }
-		public static bool ClearCache() { return true; }
-	}
-	#endregion
 
 	#region Attributes
 	[AttributeUsage(AttributeTargets.Class)]

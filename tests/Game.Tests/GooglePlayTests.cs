@@ -276,5 +276,54 @@ namespace Game.Tests
 				GoogleIAB.PayForTests(false);
 			}
 		}
+
+		/// <summary>
+		/// From the login screen's start button, logs in as a guest and waits for the territory screen.
+		/// </summary>
+		private static void StartAsGuest(GameHost game)
+		{
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
+			game.Click(ACCOUNT + "Guest");
+			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+		}
+
+		[Fact]
+		public void AcceptedBundleDownloadReachesTheTerritoryAndTheNextStartDownloadsNothing()
+		{
+			const string BUNDLE = "/files/bundle/VNMap_Windows.unity3d";
+			Action<string> bundles = data =>
+			{
+				File.WriteAllText(Path.Combine(data, "protocols", "1108.json"), "{\"BundleDataList\": [{\"BundleType\": \"VNMap\", \"BundleFileSize\": 3072, \"BundleVersion\": 3, \"MultiLangFlag\": 0}, {\"BundleType\": \"GuildBuildingProfile\", \"BundleFileSize\": 1024, \"BundleVersion\": 2, \"MultiLangFlag\": 0}]}");
+				File.WriteAllText(Path.Combine(data, "files", "VNMap_Windows.unity3d"), new string('m', 3072));
+				File.WriteAllText(Path.Combine(data, "files", "GuildBuildingProfile_Windows.unity3d"), new string('g', 1024));
+			};
+			string prefs = GameHost.NewTempDir();
+			using (GameHost first = new GameHost(bundles, prefs))
+			{
+				first.WaitForScreen("ServerItemUI(Clone)");
+				first.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+				first.WaitForScreen("MsgLabel [UILabel \"BundleDownReqMessage\"]");
+				first.Click(ALERT_OK);
+				first.WaitForScreen("MsgLabel [UILabel \"DownloadBundleDataMessage 4\"]");
+				first.Click(ALERT_OK);
+				StartAsGuest(first);
+
+				Assert.Contains(BUNDLE, first.Requests);
+				Assert.Null(Engine.LastException);
+			}
+			using (GameHost second = new GameHost(bundles, prefs))
+			{
+				// The saved guest logs in by itself.
+				second.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+
+				Assert.DoesNotContain(BUNDLE, second.Requests);
+				Assert.Null(Engine.LastException);
+				DM.Inst.ConfigData.Unregister();
+			}
+		}
 	}
 }
