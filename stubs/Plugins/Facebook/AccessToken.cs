@@ -1,5 +1,5 @@
-// Stand-in for the Facebook SDK for Unity's AccessToken (Facebook.Unity): as nobody signs in, there
-// is no current token (CurrentAccessToken is null).
+// Stand-in for the Facebook SDK for Unity's AccessToken (Facebook.Unity): the local player's token
+// while signed in (CurrentAccessToken is null otherwise).
 
 using System.Collections.Generic;
 
@@ -12,5 +12,15 @@ namespace Facebook.Unity
 		public string TokenString { get; private set; }
 		public string UserId { get; private set; }
 		public IEnumerable<string> Permissions { get; private set; }
+
+		internal static void LogIn(IEnumerable<string> permissions)
+		{
+			CurrentAccessToken = new AccessToken { TokenString = "local-facebook-token", UserId = "fb0000000000001", Permissions = new List<string>(permissions) };
+		}
+
+		internal static void LogOut()
+		{
+			CurrentAccessToken = null;
+		}
 	}
 }

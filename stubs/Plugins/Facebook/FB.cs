@@ -1,7 +1,10 @@
 // Stand-in for the Facebook SDK for Unity's FB (Facebook.Unity): there is no Facebook here. Init
-// completes, but nobody ever signs in: a login ends with an error (cancelled), Graph API calls end
-// with an error, a Canvas payment is cancelled. Callbacks run on the main thread in the next frame.
+// completes; a login signs in one local player (a fixed local user id and token) until LogOut; a
+// shared link is not posted anywhere: the share logs what it would show and answers posted. Graph
+// API calls end with an error, a Canvas payment is cancelled. Callbacks run on the main thread in
+// the next frame.
 
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,7 +18,7 @@ namespace Facebook.Unity
 
 		public static bool IsLoggedIn
 		{
-			get { return false; }
+			get { return AccessToken.CurrentAccessToken != null; }
 		}
 
 		public static void Init(InitDelegate onInitComplete)
@@ -36,11 +39,19 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
-			Answer(callback, new FacebookResult(NO_FACEBOOK, "{}"));
+			AccessToken.LogIn(permissions);
+			Answer(callback, new FacebookResult(null, "{}"));
 		}
 
 		public static void LogOut()
 		{
+			AccessToken.LogOut();
+		}
+
+		public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
+		{
+			Debug.Log("FB::ShareLink() : would share \"" + contentTitle + "\" (" + contentDescription + ") " + contentURL);
+			Answer(callback, new FacebookResult(null, "{\"postId\":\"local-post\"}"));
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)

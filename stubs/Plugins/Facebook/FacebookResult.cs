@@ -1,18 +1,18 @@
-// Stand-in for the Facebook SDK for Unity's result classes (Facebook.Unity): the failed or
-// cancelled answer that the stand-in FB gives to every request.
+// Stand-in for the Facebook SDK for Unity's result classes (Facebook.Unity): the answer that the
+// stand-in FB gives; with an error it is cancelled.
 
 using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
-	internal class FacebookResult : ILoginResult, IGraphResult, IPayResult
+	internal class FacebookResult : ILoginResult, IGraphResult, IPayResult, IShareResult
 	{
 		public FacebookResult(string error, string rawResult)
 		{
 			Error = error;
 			RawResult = rawResult;
 			ResultDictionary = new Dictionary<string, object>();
-			Cancelled = true;
+			Cancelled = error != null;
 		}
 
 		public string Error { get; private set; }
