@@ -325,5 +325,32 @@ namespace Game.Tests
 				DM.Inst.ConfigData.Unregister();
 			}
 		}
+
+		[Fact]
+		public void FacebookShareOfAHiredHeroAsksForItsReward()
+		{
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => GooglePlayTests.Replace(Path.Combine(protocols, "1109.json"), "\"FaceBookBoastList\": []",
+				"\"FaceBookBoastList\": [{\"FBBoastID\": 7, \"ImageURL\": \"http://game.example/files/boast.png\", \"ConditionType\": \"HireHero\", \"Condition1\": 5, \"Condition2\": 0, \"Condition3\": 0, \"RewardType\": 1, \"RewardCount\": 10, \"RewardTarget\": 0, \"ReplaceTarget\": 0}]")));
+			LogInWith(game, "Facebook");
+			game.Click("TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/Land06");
+			game.Click(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn");
+			game.WaitForScreen("BtnLabel [UILabel \"CanHire\"]");
+			game.Player.Wait(0.2f);
+			game.Click("GameMain/GameUIRoot/TempleInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroItemPanel/HeroItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Hire");
+			game.WaitForScreen("FacebookSharePopup(Clone)");
+			string log = GooglePlayTests.Log(() =>
+			{
+				game.Click("GameMain/GameUIRoot/FacebookSharePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ShareBtn");
+				for (int i = 0; i < 50 && game.Screen().Contains("FacebookSharePopup(Clone)"); i++)
+				{
+					game.Player.Wait(0.1f);
+				}
+			});
+
+			Assert.Contains("FB::ShareLink()", log);
+			Assert.Contains("1963", game.Requests);
+			Assert.DoesNotContain("FacebookSharePopup(Clone)", game.Screen());
+			Assert.Null(Engine.LastException);
+		}
 	}
 }
