@@ -116,6 +116,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AlarmOptionSwitchesAndAStartedConstructionSchedulesItsFinishNotification()
+		{
+			const string ALARM = "GameMain/GameUIRoot/GameOptionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GameOptionUI/ItemPanel/Notify/Alarm/BGSprite";
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptNotifySound");
+			m_Game.Click(ALARM);
+			Assert.DoesNotContain("OptNotifySound", WaitFor("GameOptionPopup", "OptNotifyAlarm"));
+			Close("GameOptionPopup");
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptNotifyAlarm");
+			int queries = m_Game.Requests.Count(id => id == "1206");
+			m_Game.Click(ALARM);
+			WaitFor("GameOptionPopup", "OptNotifySound");
+			Close("GameOptionPopup");
+			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "1206") < queries + 3; i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.Equal(queries + 3, m_Game.Requests.Count(id => id == "1206"));
+
+			string log = Log(() =>
+			{
+				Open(LANDS + "Land06", "BuildingPopup", @"BtnLabel \[UILabel ""CanBuild""]");
+				m_Game.Click("GameMain/GameUIRoot/BuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingItemPanel/BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
+				m_Game.WaitForScreen("UnderConstructionUI(Clone)");
+			});
+			Assert.Matches(@"IOSLocalNotification::SendNotification\(\d+\) .*NotifyBuildingMessage Ashford \w+", log);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
 		public void RewardedVideoGivesItsReward()
 		{
 			m_Game.Click(MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite");
@@ -246,6 +275,82 @@ namespace Game.Tests
 			{
 				GoogleIAB.PayForTests(false);
 			}
+		}
+
+		/// <summary>
+		/// From the login screen's start button, logs in as a guest and waits for the territory screen.
+		/// </summary>
+		private static void StartAsGuest(GameHost game)
+		{
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Start\"]");
+			game.Click("GameMain/GameUIRoot/LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart");
+			game.WaitForScreen("BtnLabel [UILabel \"Login_Guest\"]");
+			game.Click(ACCOUNT + "Guest");
+			game.WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+		}
+
+		[Fact]
+		public void AcceptedBundleDownloadReachesTheTerritoryAndTheNextStartDownloadsNothing()
+		{
+			const string BUNDLE = "/files/bundle/VNMap_Windows.unity3d";
+			Action<string> bundles = data =>
+			{
+				File.WriteAllText(Path.Combine(data, "protocols", "1108.json"), "{\"BundleDataList\": [{\"BundleType\": \"VNMap\", \"BundleFileSize\": 3072, \"BundleVersion\": 3, \"MultiLangFlag\": 0}, {\"BundleType\": \"GuildBuildingProfile\", \"BundleFileSize\": 1024, \"BundleVersion\": 2, \"MultiLangFlag\": 0}]}");
+				File.WriteAllText(Path.Combine(data, "files", "VNMap_Windows.unity3d"), new string('m', 3072));
+				File.WriteAllText(Path.Combine(data, "files", "GuildBuildingProfile_Windows.unity3d"), new string('g', 1024));
+			};
+			string prefs = GameHost.NewTempDir();
+			using (GameHost first = new GameHost(bundles, prefs))
+			{
+				first.WaitForScreen("ServerItemUI(Clone)");
+				first.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+				first.WaitForScreen("MsgLabel [UILabel \"BundleDownReqMessage\"]");
+				first.Click(ALERT_OK);
+				first.WaitForScreen("MsgLabel [UILabel \"DownloadBundleDataMessage 4\"]");
+				first.Click(ALERT_OK);
+				StartAsGuest(first);
+
+				Assert.Contains(BUNDLE, first.Requests);
+				Assert.Null(Engine.LastException);
+			}
+			using (GameHost second = new GameHost(bundles, prefs))
+			{
+				// The saved guest logs in by itself.
+				second.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
+
+				Assert.DoesNotContain(BUNDLE, second.Requests);
+				Assert.Null(Engine.LastException);
+				DM.Inst.ConfigData.Unregister();
+			}
+		}
+
+		[Fact]
+		public void FacebookShareOfAHiredHeroAsksForItsReward()
+		{
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => GooglePlayTests.Replace(Path.Combine(protocols, "1109.json"), "\"FaceBookBoastList\": []",
+				"\"FaceBookBoastList\": [{\"FBBoastID\": 7, \"ImageURL\": \"http://game.example/files/boast.png\", \"ConditionType\": \"HireHero\", \"Condition1\": 5, \"Condition2\": 0, \"Condition3\": 0, \"RewardType\": 1, \"RewardCount\": 10, \"RewardTarget\": 0, \"ReplaceTarget\": 0}]")));
+			LogInWith(game, "Facebook");
+			game.Click("TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/Land06");
+			game.Click(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn");
+			game.WaitForScreen("BtnLabel [UILabel \"CanHire\"]");
+			game.Player.Wait(0.2f);
+			game.Click("GameMain/GameUIRoot/TempleInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroItemPanel/HeroItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Hire");
+			game.WaitForScreen("FacebookSharePopup(Clone)");
+			string log = GooglePlayTests.Log(() =>
+			{
+				game.Click("GameMain/GameUIRoot/FacebookSharePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ShareBtn");
+				for (int i = 0; i < 50 && game.Screen().Contains("FacebookSharePopup(Clone)"); i++)
+				{
+					game.Player.Wait(0.1f);
+				}
+			});
+
+			Assert.Contains("FB::ShareLink()", log);
+			Assert.Contains("1963", game.Requests);
+			Assert.DoesNotContain("FacebookSharePopup(Clone)", game.Screen());
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
