@@ -66,7 +66,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData("Land00", "CastleInfoPopup", @"LevelLabel \[UILabel ""2""]\s+NameLabel \[UILabel ""Lumber Camp""]")]
 		[InlineData("Land03", "BarracksInfoPopup", @"NameLabel \[UILabel ""Archer""]\s+CountLabel \[UILabel ""40""]")]
-		[InlineData("Land04", "WarehouseInfoPopup", "ResEarth", "Btn03", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""0""]\s+UnprotectLabel \[UILabel ""ResInfoUnprotectFormat 3,000""]")]
+		[InlineData("Land04", "WarehouseInfoPopup", "ResEarth", "Btn03", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""0""]")]
 		[InlineData("Land05", "LaboratoryInfoPopup", "DestroyBuild", "Btn02", @"LevelLabel \[UILabel ""0""]\s+NameLabel \[UILabel ""Farming Methods""]")]
 		public void BuildingInfoShowsTheTerritorysData(string land, string popupName, string shows, string tab = null, string tabShows = null)
 		{

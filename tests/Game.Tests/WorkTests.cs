@@ -89,7 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradeOnTheStateTabStartsTheNextLevel()
 		{
-			using GameHost game = StartGame(data => Reply(data, "1211", "\"BuildingLevel\": 1", "\"BuildingLevel\": 2"));
+			using GameHost game = StartGame(data => EditReply(data, "1211", reply => reply["BuildingLevel"] = 2));
 			Popups popups = new Popups(game);
 			game.Click(LANDS + "Land05");
 			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/UpgradeBtn", "LaboratoryInfoPopup", @"StateTab\s+CommonBuildingStateUI\s+CompleteUI\s+BuildBtn");
@@ -104,7 +104,7 @@ namespace Game.Tests
 		public void FinishingAConstructionAtOnceCompletesIt()
 		{
 			// A construction of less than a minute costs one diamond: its Immediate button shows.
-			using GameHost game = StartGame(data => Reply(data, "1211", "\"BuildReqTime\": 600", "\"BuildReqTime\": 30"));
+			using GameHost game = StartGame(data => EditReply(data, "1211", reply => reply["BuildReqTime"] = 30));
 			Popups popups = OpenStateOfANewConstruction(game);
 			popups.Open("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/ImmediateBtn", "BarracksInfoPopup", @"CompleteUI\s+BuildBtn");
 
@@ -238,19 +238,67 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Engine.LastException);
 		}
 
+		[Fact]
+		public void VisitingASecondTerritoryShowsIt()
+		{
+			string data = null;
+			using GameHost game = StartGame(copy =>
+			{
+				data = copy;
+				EditReply(copy, "1200", reply =>
+				{
+					JsonNode territory = reply["TerritoryList"][0].DeepClone();
+					territory["TerritoryID"] = 5002;
+					foreach (string name in new[] { "NameValue", "TerritoryNameValue", "LandNameValue" })
+					{
+						territory[name] = "\"Brookmere\"";
+					}
+					territory["LandID"] = 13;
+					territory["AddrX"] = 5;
+					reply["TerritoryList"].AsArray().Add(territory);
+				});
+			});
+			// The server answers the territory's information with the second territory from now on.
+			EditReply(data, "1201", reply =>
+			{
+				reply["TerritoryID"] = 5002;
+				reply["NameValue"] = "\"Brookmere\"";
+			});
+			Popups popups = new Popups(game);
+			popups.Open(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Territory", "TerritoryListPopup", @"TextLabel \[UILabel ""Ashford .*TextLabel \[UILabel ""Brookmere ");
+			game.Click("GameMain/GameUIRoot/TerritoryListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TerritoryItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Visit");
+			game.WaitForScreen("NameLabel [UILabel \"Brookmere\"]\n");
+
+			Assert.Contains("1204", game.Requests);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
+		public void WarehouseShowsTheProtectedAmounts()
+		{
+			// The warehouse's first level protects 1,000 of each resource.
+			using GameHost game = StartGame(data => EditReply(data, "1101", reply =>
+			{
+				foreach (JsonNode building in reply["BuildingDataList"].AsArray())
+				{
+					if ((string)building["BuildingType"] == "Warehouse")
+					{
+						building["LevelDataList"][0]["EffectList"] = JsonNode.Parse(@"[{""EffectType"": ""ResSecretStorageCount"", ""EffectValue"": 1000.0, ""DescriptionFmID"": 0}]");
+					}
+				}
+			}));
+			Popups popups = new Popups(game);
+			game.Click(LANDS + "Land04");
+			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "WarehouseInfoPopup", "ResEarth");
+			popups.Open(Tab("WarehouseInfoPopup", "Btn03"), "WarehouseInfoPopup", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""ResInfoProtectFormat 1,000""]\s+UnprotectLabel \[UILabel ""ResInfoUnprotectFormat 2,000""]");
+		}
+
 		/// <summary>A game of the test's own, on the territory screen.</summary>
 		internal static GameHost StartGame(Action<string> editData)
 		{
 			GameHost game = new GameHost(editData);
 			game.LogInAsGuest();
 			return game;
-		}
-
-		/// <summary>Changes a text in the reply file of the protocol.</summary>
-		internal static void Reply(string data, string protocolID, string text, string by)
-		{
-			string file = Path.Combine(data, "protocols", protocolID + ".json");
-			File.WriteAllText(file, File.ReadAllText(file).Replace(text, by));
 		}
 
 		/// <summary>Changes the reply of the protocol, read as JSON.</summary>
