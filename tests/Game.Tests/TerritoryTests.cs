@@ -143,7 +143,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShopTabListsItsItemWithItsPrice()
 		{
-			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage");
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "CommonTabbedFrameUI");
 			Open(Tab("ShopItemListPopup", "Btn01"), "ShopItemListPopup", @"NameLabel \[UILabel ""Harvest Blessing""].*BtnLabel \[UILabel ""Buy""]\s+CountLabel \[UILabel ""50""]");
 			Close("ShopItemListPopup");
 		}
