@@ -77,11 +77,14 @@ public class HeroCardProfilePopupMainUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The popup is closing: popups opened from the item part go with it.
+	/// The popup is closing: popups opened from the item part go with it, and the item moves made
+	/// on the card are sent.
 	/// </summary>
 	public void CloseThisPopup()
 	{
 		if (m_ItemUI != null)
 			m_ItemUI.CloseParentPopup();
+		if (m_UnitData is TerritoryHeroData)
+			m_TerritoryData.CheckHeroItemTransData((m_UnitData as TerritoryHeroData).HiredID);
 	}
 }

@@ -464,7 +464,7 @@ public class HeroItemProfilePopupContentsUI : MonoBehaviour
 
     private void OnButtonCallBack(GLEnum.ItemButtonType m_BtnType)
     {
-        if (m_ItemButtonOption == GLEnum.ItemButtonOption.None)
+        if (m_ItemButtonOption == GLEnum.ItemButtonOption.WareHouse)
         {
             switch (m_BtnType)
             {

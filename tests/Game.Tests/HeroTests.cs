@@ -146,6 +146,59 @@ namespace Game.Tests
 			Close("WarehouseInfoPopup");
 		}
 
+		private const string CARD_ITEMS = "GameMain/GameUIRoot/HeroCardProfilePopup(Clone)/PopupPanel/MainUI/ItemUI/ItemPanel/";
+		private const string ITEM_BUTTONS = "GameMain/GameUIRoot/HeroItemProfilePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ButtonItemUI(Clone)";
+
+		/// <summary>Opens Mira's card on its items: a sword equipped, a helmet and two scrolls carried.</summary>
+		private string OpenMirasItems()
+		{
+			OpenCard(4, @"NameLabel \[UILabel ""Mira""]");
+			return Open(CARD_TABS + "LeftTab/TabUI/TabButtons/Btn01", "HeroCardProfilePopup", "InventoryUI");
+		}
+
+		[Fact]
+		public void HeroEquipsByTheItemsButtonAndUnequipsByADrag()
+		{
+			OpenMirasItems();
+			Open(CARD_ITEMS + "InventoryUI/Slot0/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemEquip""]");
+			m_Game.Click(ITEM_BUTTONS + "[4]");
+			WaitFor("HeroCardProfilePopup", @"EquipUI.*Slot1\s+CommonItemUI\(Clone\)\s+IconSprite \[UISprite ""Item_Helmet""]");
+
+			m_Game.Drag(CARD_ITEMS + "EquipUI/Slot0/CommonItemUI(Clone)", CARD_ITEMS + "InventoryUI/Slot2");
+			WaitFor("HeroCardProfilePopup", @"InventoryUI.*Slot2\s+CommonItemUI\(Clone\)\s+IconSprite \[UISprite ""Item_Sword""]");
+			Assert.Contains("3000", m_Game.Requests);
+			CloseCard();
+		}
+
+		[Fact]
+		public void HeroUsesACarriedScroll()
+		{
+			OpenMirasItems();
+			Open(CARD_ITEMS + "InventoryUI/Slot1/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemUse""]");
+			m_Game.Click(ITEM_BUTTONS + "[3]");
+
+			WaitFor("HeroCardProfilePopup", @"ItemProfileSprite \[UISprite ""Item_ExpScroll""]\s+ItemGradeSprite \[UISprite ""ItemGrade_Normal""]\s+EnchantLabel\s+CountLabel \[UILabel ""1""]");
+			Assert.Contains("3002", m_Game.Requests);
+			CloseCard();
+		}
+
+		[Fact]
+		public void StoredEquipmentIsEnchanted()
+		{
+			OpenBuilding("Land04", "WarehouseInfoPopup", "ResEarth");
+			Open(Tab("WarehouseInfoPopup", "Btn02"), "WarehouseInfoPopup", "Item_Sword");
+			Open("GameMain/GameUIRoot/WarehouseInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemTab/StorageUI/ScrollUI/ScrollView/Slot0/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemEnchant""]");
+			Open(ITEM_BUTTONS + "[3]", "HeroItemEnchantPopup", @"BtnLabel \[UILabel ""ItemEnchantNormal""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroItemEnchantPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/NormalBtn");
+			ConfirmAlert();
+
+			WaitFor("HeroItemEnchantPopup", @"ItemNameLabel \[UILabel ""ItemEnchantFormat 1 Iron Sword""]");
+			Assert.Contains("3003", m_Game.Requests);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Execute("key Escape");
+			Close("WarehouseInfoPopup");
+		}
+
 		[Fact]
 		public void TempleHiresTheOfferedHero()
 		{
