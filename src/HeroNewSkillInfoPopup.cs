@@ -16,6 +16,7 @@ public class HeroNewSkillInfoPopup : ScalablePopupBase
 	private Action							m_ClickNextCheckCallBack;
 
 	private GameObject						m_ContentsUIObj;
+	private HeroNewSkillInfoPopupContentsUI	m_ContentsUI;
 
 	public TerritoryData CurrTerritoryData
 	{
@@ -56,8 +57,18 @@ public class HeroNewSkillInfoPopup : ScalablePopupBase
 		m_PopupRootObj.transform.parent = GL.Inst.GameUIRootObj.transform;
 
 		m_PopupPanelObj = m_PopupRootObj.transform.Find("PopupPanel").gameObject;
-		m_ContentsUIObj = m_PopupPanelObj.transform.Find("ContentsUI").gameObject;
+		m_ContentsUIObj = m_PopupPanelObj.transform.Find("ContentsUI/Anchor_MM/Offset").gameObject;
 
 		base.FindGameObjects();
+	}
+
+	protected override void InitScripts()
+	{
+		m_ContentsUI = m_ContentsUIObj.AddComponent<HeroNewSkillInfoPopupContentsUI>();
+		m_ContentsUI.m_HeroNewSkillInfoPopup = this;
+		m_ContentsUI.m_TerritoryData = m_CurrTerritoryData;
+		m_ContentsUI.m_HeroNewSkillData = m_HeroNewSkillData;
+
+		base.InitScripts();
 	}
 }

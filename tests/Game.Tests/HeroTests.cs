@@ -56,6 +56,36 @@ namespace Game.Tests
 	}
 
 	/// <summary>
+	/// The jobs that a game shows as it enters the territory, each on a game of its own.
+	/// </summary>
+	public class HeroEntryTests
+	{
+		[Fact]
+		public void NewSkillsOfTwoHeroesShowPageByPage()
+		{
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => HeroGame.Merge(Path.Combine(protocols, "1201.json"), new JsonObject
+			{
+				["HeroSkillNotifyList"] = JsonNode.Parse(@"[{""SkillNotifyID"": 1, ""HeroID"": 103, ""HeroLevel"": 3}, {""SkillNotifyID"": 2, ""HeroID"": 102, ""HeroLevel"": 3}]"),
+			})));
+			const string PAGE = "GameMain/GameUIRoot/HeroNewSkillInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+
+			UnityEngine.Engine.LastException = null;
+			game.LogInAsGuest();
+			game.WaitForScreen("HeroNewSkillMessage Bram");
+			Assert.Contains("BtnLabel [UILabel \"HeroNewSkillAllClose\"]", game.Screen());
+			game.Click(PAGE + "ButtonUI/OKBtn");
+
+			string screen = game.WaitForScreen("HeroNewSkillMessage Mira");
+			Assert.DoesNotContain("HeroNewSkillAllClose", screen);
+			game.Click(PAGE + "ButtonUI/OKBtn");
+			game.Player.Wait(0.5f);
+			Assert.DoesNotContain("HeroNewSkillInfoPopup(Clone)", game.Screen());
+			Assert.Contains("1276", game.Requests);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+	}
+
+	/// <summary>
 	/// The hero and item jobs: the temple, healing, the hero card, items, training, transfers.
 	/// </summary>
 	public class HeroTests : PopupTests, IClassFixture<HeroGame>
@@ -197,6 +227,22 @@ namespace Game.Tests
 			m_Game.Player.Execute("key Escape");
 			m_Game.Player.Execute("key Escape");
 			Close("WarehouseInfoPopup");
+		}
+
+		private const string NEW_SKILL = "GameMain/GameUIRoot/HeroNewSkillInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+
+		[Fact]
+		public void TrainingRaisesAHeroAndShowsItsNewSkill()
+		{
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open("GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)[1]/ButtonUI/Select", "HeroTrainingPopup", @"BtnLabel \[UILabel ""HeroDrillStart""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroTrainingPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/DrillOK");
+
+			WaitFor("HeroNewSkillInfoPopup", @"MsgLabel \[UILabel ""HeroNewSkillMessage Edda""]\s+SkillItemUI\(Clone\)\s+IconSprite \[UISprite ""Skill_802""]\s+NameLabel \[UILabel ""Good Harvest""]");
+			Assert.Contains("1275", m_Game.Requests);
+			m_Game.Click(NEW_SKILL + "ButtonUI/OKBtn");
+			m_Game.Player.Execute("key Escape");
+			Close("TrainingHeroInfoPopup");
 		}
 
 		[Fact]
