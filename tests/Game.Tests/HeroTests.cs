@@ -245,6 +245,62 @@ namespace Game.Tests
 			Close("TrainingHeroInfoPopup");
 		}
 
+		private const string TRAINING_HEROES = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)";
+		private const string TRANSFER = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TransTab/";
+
+		/// <summary>Opens the training ground's transfer tab and selects the target row, then the source row (1: Edda, 2: Bram, 3: Mira).</summary>
+		private void SelectTransferHeroes(int target, int source)
+		{
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
+			Open(TRAINING_HEROES + "[" + target + "]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
+			m_Game.Click(TRAINING_HEROES + "[" + source + "]/ButtonUI/Select");
+		}
+
+		[Fact]
+		public void UnionMergesAHeroIntoAnother()
+		{
+			SelectTransferHeroes(3, 2);
+			Open(TRANSFER + "ExpUI/ButtonUI/ExpTrans", "HeroUnionPopup", @"NameLabel \[UILabel ""Bram""].*NameLabel \[UILabel ""Mira""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroUnionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
+
+			WaitFor("HeroUnionPopup", @"InfoLabel \[UILabel ""HeroUnionSucccessMessage""]");
+			Assert.Contains("11263", m_Game.Requests);
+			m_Game.Player.Execute("key Escape");
+			Close("TrainingHeroInfoPopup");
+		}
+
+		[Fact]
+		public void SkillTransferCarriesASkillToAnotherHero()
+		{
+			const string SKILL_TRANS = "GameMain/GameUIRoot/HeroSkillTransPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			const string ACTION = "GameMain/GameUIRoot/HeroSkillTransActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/";
+
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
+			m_Game.Click(TRANSFER + "SubTabUI/Skill");
+			Open(TRAINING_HEROES + "[3]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
+			m_Game.Click(TRAINING_HEROES + "[1]/ButtonUI/Select");
+			Open(TRANSFER + "SkillUI/ButtonUI/SkillTrans", "HeroSkillTransPopup", @"NameLabel \[UILabel ""Edda""]");
+			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TransHeroUI/SkillUI/Slot01");
+			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TargetHeroUI/SkillUI/Slot01");
+			Open(SKILL_TRANS + "BaseUI(Clone)/ButtonUI/OK", "HeroSkillTransConfirmPopup", @"NameLabel \[UILabel ""Good Harvest""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroSkillTransConfirmPopup(Clone)/PopupPanel/ContentsUI/ButtonUI/OK");
+			WaitFor("HeroSkillTransPopup", @"Gold\s+LabelOffset\s+CountLabel \[UILabel ""400""]");
+			Open(SKILL_TRANS + "AdvanceUI(Clone)/ButtonUI/Gold", "HeroSkillTransActionPopup", @"MainLabel \[UILabel ""HeroSkillTransUseGoldMessage""]");
+			m_Game.Click(ACTION + "OKBtn");
+
+			WaitFor("HeroSkillTransActionPopup", @"MainLabel \[UILabel ""HeroSkillTransPerfectMessage""]");
+			Assert.Contains("1271", m_Game.Requests);
+			m_Game.Click(ACTION + "EndBtn");
+			for (int i = 0; i < 3 && m_Game.Screen().Contains("HeroSkillTransPopup(Clone)"); i++)
+			{
+				m_Game.Player.Execute("key Escape");
+				m_Game.Player.Wait(0.3f);
+			}
+			Close("TrainingHeroInfoPopup");
+		}
+
 		[Fact]
 		public void TempleHiresTheOfferedHero()
 		{
