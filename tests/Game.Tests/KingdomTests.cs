@@ -20,7 +20,49 @@ namespace Game.Tests
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's and the check's lists).
+			JsonObject marches = new JsonObject
+			{
+				["ActionIDList"] = new JsonArray(8001),
+				["EnemyActionIDList"] = new JsonArray(8002),
+				["ActionList"] = new JsonArray(March(8001, ASHFORD, BROOKFIELD)),
+				["ActionEnemyList"] = new JsonArray(March(8002, BROOKFIELD, ASHFORD)),
+			};
+			foreach (string protocolID in new[] { "1400", "1405", "1410" })
+			{
+				string file = Path.Combine(data, "protocols", protocolID + ".json");
+				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+				foreach (var list in marches)
+				{
+					reply[list.Key] = list.Value.DeepClone();
+				}
+				File.WriteAllText(file, reply.ToJsonString());
+			}
 		});
+
+		private static readonly object[] ASHFORD = { 12, 1001, "Guest", 5001, "Ashford" };
+		private static readonly object[] BROOKFIELD = { 13, 1002, "Neighbour", 5002, "Brookfield" };
+
+		/// <summary>An attack under way from one territory of the kingdom to another, ten hours long.</summary>
+		private static JsonObject March(long actionID, object[] from, object[] to)
+		{
+			JsonObject march = new JsonObject { ["ActionID"] = actionID, ["ActionType"] = 0, ["ActionFlag"] = 1, ["SubActionID"] = -1, ["StartTime"] = "2025-01-01 09:00:00", ["ReqTime"] = 36000, ["HeroMasterID"] = 102, ["CorpsHeroList"] = new JsonArray() };
+			foreach ((string side, object[] land) in new[] { ("S_", from), ("T_", to) })
+			{
+				march[side + "WorldID"] = 1;
+				march[side + "WorldAddress"] = 1;
+				march[side + "KingdomID"] = 301;
+				march[side + "KingdomAddress"] = 1;
+				march[side + "KingdomLandID"] = (int)land[0];
+				march[side + "UserID"] = (int)land[1];
+				march[side + "UserNickName"] = (string)land[2];
+				march[side + "TerritoryID"] = (int)land[3];
+				march[side + "TerritoryNameValue"] = "\"" + land[4] + "\"";
+				march[side + "LordHeroID"] = 101;
+				march[side + "GuildID"] = -1;
+			}
+			return march;
+		}
 
 		/// <summary>Offers the actions on a land type held so (the manage table's KingdomActionTypeList).</summary>
 		public static void AddActions(string data, string landType, string holding, params string[] actions)
@@ -68,6 +110,10 @@ namespace Game.Tests
 
 			Assert.Contains("NameLabel [UILabel \"Ashford\"]", screen);
 			Assert.Contains("NameLabel [UILabel \"Brookfield\"]", screen);
+			// The marching armies: the user's from Ashford at Brookfield, the neighbour's at Ashford.
+			Assert.Matches(@"Land12\s+(\S.*\s+)*?AttackUI\(Clone\)\s+ArrowSprite\s+ActionUnit\s+ArmUnitSprite\s+FlagSprite \[UISprite ""Flag_0""]", screen);
+			Assert.Matches(@"Land13\s+(\S.*\s+)*?AttackUI\(Clone\)\s+ArrowSprite\s+ActionUnit\s+ArmUnitSprite\s+FlagSprite \[UISprite ""Flag_2""]", screen);
+			Assert.Null(Engine.LastException);
 			GoBackToTheTerritory();
 		}
 
@@ -105,7 +151,10 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"NameLabel \[UILabel ""Ashford""].*NameLabel \[UILabel ""Brookfield""].*TGAddrLabel \[UILabel ""1, 1, 13""]");
-			Open(ACTION + "ResUI(Clone)/ButtonUI/OkBtn", "AlertPopup", "ActionAttackNeighborConfirmTitle");
+			// The user's army already marches on Brookfield: a second one is confirmed, then the attack on a neighbour.
+			Open(ACTION + "ResUI(Clone)/ButtonUI/OkBtn", "AlertPopup", "ActionAlreadyConfirmTitle");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("AlertPopup", "ActionAttackNeighborConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			WaitForRequest("1406");
 			Assert.Null(Engine.LastException);
@@ -125,6 +174,18 @@ namespace Game.Tests
 			Assert.Contains("1414", m_Game.Requests);
 			Close("MercenaryRecruitPopup");
 			Close("KingdomVilInfoPopup", true);
+		}
+
+		[Fact]
+		public void EnemyMarchOnTheTerritoryIsIntercepted()
+		{
+			EnterTheKingdom();
+			Open(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
+			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Brookfield""]");
+			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
+			WaitForRequest("1406");
+			Assert.Null(Engine.LastException);
 		}
 
 		private void WaitForRequest(string protocolID)
