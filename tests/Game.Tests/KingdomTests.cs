@@ -13,7 +13,10 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class KingdomGame : IDisposable
 	{
-		public GameHost Game { get; } = new GameHost(data =>
+		public GameHost Game { get; } = new GameHost(KingdomData);
+
+		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, the actions offered, two marches.</summary>
+		public static void KingdomData(string data)
 		{
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
@@ -38,13 +41,13 @@ namespace Game.Tests
 				}
 				File.WriteAllText(file, reply.ToJsonString());
 			}
-		});
+		}
 
-		private static readonly object[] ASHFORD = { 12, 1001, "Guest", 5001, "Ashford" };
-		private static readonly object[] BROOKFIELD = { 13, 1002, "Neighbour", 5002, "Brookfield" };
+		public static readonly object[] ASHFORD = { 12, 1001, "Guest", 5001, "Ashford" };
+		public static readonly object[] BROOKFIELD = { 13, 1002, "Neighbour", 5002, "Brookfield" };
 
 		/// <summary>An attack under way from one territory of the kingdom to another, ten hours long.</summary>
-		private static JsonObject March(long actionID, object[] from, object[] to)
+		public static JsonObject March(long actionID, object[] from, object[] to)
 		{
 			JsonObject march = new JsonObject { ["ActionID"] = actionID, ["ActionType"] = 0, ["ActionFlag"] = 1, ["SubActionID"] = -1, ["StartTime"] = "2025-01-01 09:00:00", ["ReqTime"] = 36000, ["HeroMasterID"] = 102, ["CorpsHeroList"] = new JsonArray() };
 			foreach ((string side, object[] land) in new[] { ("S_", from), ("T_", to) })
@@ -216,6 +219,59 @@ namespace Game.Tests
 			m_Game.Click(VISIT);
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			m_Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+	}
+}
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone.
+	/// </summary>
+	public sealed class MarchGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data =>
+		{
+			KingdomGame.KingdomData(data);
+			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
+			{
+				["ActionIDList"] = new JsonArray(),
+				["EnemyActionIDList"] = new JsonArray(8002),
+				["ActionList"] = new JsonArray(),
+				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD)),
+			}.ToJsonString());
+		});
+
+		public MarchGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The troop movements: the user's march and the neighbour's, and the user's recalled.
+	/// </summary>
+	public class MovementTests : PopupTests, IClassFixture<MarchGame>
+	{
+		public MovementTests(MarchGame march) : base(march.Game)
+		{
+		}
+
+		[Fact]
+		public void MarchIsRecalled()
+		{
+			const string ITEMS = "GameMain/GameUIRoot/MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"NameLabel \[UILabel ""Brookfield""].*NameLabel \[UILabel ""Ashford""].*MovementItemUI\(Clone\).*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
+			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("MilitaryMovementPopup", @"^(?!.*MovementItemUI\(Clone\).*MovementItemUI\(Clone\)).*NameLabel \[UILabel ""Brookfield""]");
+			Assert.Contains("1402", m_Game.Requests);
+			Close("MilitaryMovementPopup");
 		}
 	}
 }
