@@ -212,6 +212,17 @@ namespace Game.Tests
 			m_Game.WaitForScreen("NameLabel [UILabel \"Millbrook\"]");
 		}
 
+		[Fact]
+		public void WorldLandLeadsIntoItsKingdom()
+		{
+			m_Game.Click(BUTTONS + "World");
+			m_Game.WaitForScreen("WorldLabel [UILabel \"KingdomAddress Old Continent 2\"]");
+			m_Game.Click("WorldRoot(Clone)/WorldPanel/WorldUI/LandUI/Land02");
+			m_Game.WaitForScreen("KingdomRoot(Clone)");
+			m_Game.WaitForScreen("NameLabel [UILabel \"Millbrook\"]");
+			Assert.Null(Engine.LastException);
+		}
+
 		private void GoBackToTheTerritory()
 		{
 			m_Game.Click(BUTTONS + "Territory");
