@@ -31,6 +31,9 @@ namespace Game.Tests
 				["ActionList"] = new JsonArray(March(8001, ASHFORD, BROOKFIELD)),
 				["ActionEnemyList"] = new JsonArray(March(8002, BROOKFIELD, ASHFORD)),
 			};
+			// The kingdom to the right has an Eastmarch where Brookfield is.
+			string next = Path.Combine(data, "protocols", "1412.json");
+			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
 			foreach (string protocolID in new[] { "1400", "1405", "1410" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
@@ -221,6 +224,44 @@ namespace Game.Tests
 			m_Game.WaitForScreen("KingdomRoot(Clone)");
 			m_Game.WaitForScreen("NameLabel [UILabel \"Millbrook\"]");
 			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void KingdomMapPagesToTheNextKingdomAtItsEdge()
+		{
+			const string RIGHT = MAIN + "Anchor_TR/RArrowButtonUI/ArrowBtn";
+			EnterTheKingdom();
+			Assert.DoesNotContain("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn", m_Game.Screen());
+			// The map takes drags once its camera has settled on the territory.
+			m_Game.Player.Wait(2f);
+			m_Game.Drag("KingdomRoot(Clone)/KingdomBGPanel/KingdomBG", "-3000 0");
+			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(RIGHT);
+			m_Game.WaitForScreen("NameLabel [UILabel \"Eastmarch\"]");
+			Assert.Contains("1412", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			GoBackToTheTerritory();
+		}
+
+		[Fact]
+		public void WorldMapPagesAtItsEdges()
+		{
+			const string ARROWS = MAIN + "Anchor_TR/";
+			m_Game.Click(BUTTONS + "World");
+			m_Game.WaitForScreen("NoticeLabel [UILabel \"Trade welcome\"]");
+			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
+			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
+			WaitForRequest("1500");
+			// The page fades out and in again before the map takes drags.
+			m_Game.Player.Wait(2f);
+			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "0 -4000");
+			m_Game.WaitForScreen("TArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(MAIN + "Anchor_MM/TArrowButtonUI/ArrowBtn");
+			m_Game.WaitForScreen("NameLabel [UILabel \"Isolde\"]");
+			Assert.Contains("1501", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			GoBackToTheTerritory();
 		}
 
 		private void GoBackToTheTerritory()
