@@ -13,14 +13,62 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class KingdomGame : IDisposable
 	{
-		public GameHost Game { get; } = new GameHost(data =>
+		public GameHost Game { get; } = new GameHost(KingdomData);
+
+		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, the actions offered, two marches.</summary>
+		public static void KingdomData(string data)
 		{
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-		});
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's and the check's lists).
+			JsonObject marches = new JsonObject
+			{
+				["ActionIDList"] = new JsonArray(8001),
+				["EnemyActionIDList"] = new JsonArray(8002),
+				["ActionList"] = new JsonArray(March(8001, ASHFORD, BROOKFIELD)),
+				["ActionEnemyList"] = new JsonArray(March(8002, BROOKFIELD, ASHFORD)),
+			};
+			// The kingdom to the right has an Eastmarch where Brookfield is.
+			string next = Path.Combine(data, "protocols", "1412.json");
+			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
+			foreach (string protocolID in new[] { "1400", "1405", "1410" })
+			{
+				string file = Path.Combine(data, "protocols", protocolID + ".json");
+				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+				foreach (var list in marches)
+				{
+					reply[list.Key] = list.Value.DeepClone();
+				}
+				File.WriteAllText(file, reply.ToJsonString());
+			}
+		}
+
+		public static readonly object[] ASHFORD = { 12, 1001, "Guest", 5001, "Ashford" };
+		public static readonly object[] BROOKFIELD = { 13, 1002, "Neighbour", 5002, "Brookfield" };
+
+		/// <summary>An attack under way from one territory of the kingdom to another, ten hours long.</summary>
+		public static JsonObject March(long actionID, object[] from, object[] to)
+		{
+			JsonObject march = new JsonObject { ["ActionID"] = actionID, ["ActionType"] = 0, ["ActionFlag"] = 1, ["SubActionID"] = -1, ["StartTime"] = "2025-01-01 09:00:00", ["ReqTime"] = 36000, ["HeroMasterID"] = 102, ["CorpsHeroList"] = new JsonArray() };
+			foreach ((string side, object[] land) in new[] { ("S_", from), ("T_", to) })
+			{
+				march[side + "WorldID"] = 1;
+				march[side + "WorldAddress"] = 1;
+				march[side + "KingdomID"] = 301;
+				march[side + "KingdomAddress"] = 1;
+				march[side + "KingdomLandID"] = (int)land[0];
+				march[side + "UserID"] = (int)land[1];
+				march[side + "UserNickName"] = (string)land[2];
+				march[side + "TerritoryID"] = (int)land[3];
+				march[side + "TerritoryNameValue"] = "\"" + land[4] + "\"";
+				march[side + "LordHeroID"] = 101;
+				march[side + "GuildID"] = -1;
+			}
+			return march;
+		}
 
 		/// <summary>Offers the actions on a land type held so (the manage table's KingdomActionTypeList).</summary>
 		public static void AddActions(string data, string landType, string holding, params string[] actions)
@@ -68,6 +116,10 @@ namespace Game.Tests
 
 			Assert.Contains("NameLabel [UILabel \"Ashford\"]", screen);
 			Assert.Contains("NameLabel [UILabel \"Brookfield\"]", screen);
+			// The marching armies: the user's from Ashford at Brookfield, the neighbour's at Ashford.
+			Assert.Matches(@"Land12\s+(\S.*\s+)*?AttackUI\(Clone\)\s+ArrowSprite\s+ActionUnit\s+ArmUnitSprite\s+FlagSprite \[UISprite ""Flag_0""]", screen);
+			Assert.Matches(@"Land13\s+(\S.*\s+)*?AttackUI\(Clone\)\s+ArrowSprite\s+ActionUnit\s+ArmUnitSprite\s+FlagSprite \[UISprite ""Flag_2""]", screen);
+			Assert.Null(Engine.LastException);
 			GoBackToTheTerritory();
 		}
 
@@ -105,7 +157,10 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"NameLabel \[UILabel ""Ashford""].*NameLabel \[UILabel ""Brookfield""].*TGAddrLabel \[UILabel ""1, 1, 13""]");
-			Open(ACTION + "ResUI(Clone)/ButtonUI/OkBtn", "AlertPopup", "ActionAttackNeighborConfirmTitle");
+			// The user's army already marches on Brookfield: a second one is confirmed, then the attack on a neighbour.
+			Open(ACTION + "ResUI(Clone)/ButtonUI/OkBtn", "AlertPopup", "ActionAlreadyConfirmTitle");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("AlertPopup", "ActionAttackNeighborConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			WaitForRequest("1406");
 			Assert.Null(Engine.LastException);
@@ -125,6 +180,18 @@ namespace Game.Tests
 			Assert.Contains("1414", m_Game.Requests);
 			Close("MercenaryRecruitPopup");
 			Close("KingdomVilInfoPopup", true);
+		}
+
+		[Fact]
+		public void EnemyMarchOnTheTerritoryIsIntercepted()
+		{
+			EnterTheKingdom();
+			Open(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
+			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Brookfield""]");
+			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
+			WaitForRequest("1406");
+			Assert.Null(Engine.LastException);
 		}
 
 		private void WaitForRequest(string protocolID)
@@ -148,6 +215,55 @@ namespace Game.Tests
 			m_Game.WaitForScreen("NameLabel [UILabel \"Millbrook\"]");
 		}
 
+		[Fact]
+		public void WorldLandLeadsIntoItsKingdom()
+		{
+			m_Game.Click(BUTTONS + "World");
+			m_Game.WaitForScreen("WorldLabel [UILabel \"KingdomAddress Old Continent 2\"]");
+			m_Game.Click("WorldRoot(Clone)/WorldPanel/WorldUI/LandUI/Land02");
+			m_Game.WaitForScreen("KingdomRoot(Clone)");
+			m_Game.WaitForScreen("NameLabel [UILabel \"Millbrook\"]");
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void KingdomMapPagesToTheNextKingdomAtItsEdge()
+		{
+			const string RIGHT = MAIN + "Anchor_TR/RArrowButtonUI/ArrowBtn";
+			EnterTheKingdom();
+			Assert.DoesNotContain("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn", m_Game.Screen());
+			// The map takes drags once its camera has settled on the territory.
+			m_Game.Player.Wait(2f);
+			m_Game.Drag("KingdomRoot(Clone)/KingdomBGPanel/KingdomBG", "-3000 0");
+			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(RIGHT);
+			m_Game.WaitForScreen("NameLabel [UILabel \"Eastmarch\"]");
+			Assert.Contains("1412", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			GoBackToTheTerritory();
+		}
+
+		[Fact]
+		public void WorldMapPagesAtItsEdges()
+		{
+			const string ARROWS = MAIN + "Anchor_TR/";
+			m_Game.Click(BUTTONS + "World");
+			m_Game.WaitForScreen("NoticeLabel [UILabel \"Trade welcome\"]");
+			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
+			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
+			WaitForRequest("1500");
+			// The page fades out and in again before the map takes drags.
+			m_Game.Player.Wait(2f);
+			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "0 -4000");
+			m_Game.WaitForScreen("TArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
+			m_Game.Click(MAIN + "Anchor_MM/TArrowButtonUI/ArrowBtn");
+			m_Game.WaitForScreen("NameLabel [UILabel \"Isolde\"]");
+			Assert.Contains("1501", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			GoBackToTheTerritory();
+		}
+
 		private void GoBackToTheTerritory()
 		{
 			m_Game.Click(BUTTONS + "Territory");
@@ -155,6 +271,59 @@ namespace Game.Tests
 			m_Game.Click(VISIT);
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			m_Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+		}
+	}
+}
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone.
+	/// </summary>
+	public sealed class MarchGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data =>
+		{
+			KingdomGame.KingdomData(data);
+			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
+			{
+				["ActionIDList"] = new JsonArray(),
+				["EnemyActionIDList"] = new JsonArray(8002),
+				["ActionList"] = new JsonArray(),
+				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD)),
+			}.ToJsonString());
+		});
+
+		public MarchGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The troop movements: the user's march and the neighbour's, and the user's recalled.
+	/// </summary>
+	public class MovementTests : PopupTests, IClassFixture<MarchGame>
+	{
+		public MovementTests(MarchGame march) : base(march.Game)
+		{
+		}
+
+		[Fact]
+		public void MarchIsRecalled()
+		{
+			const string ITEMS = "GameMain/GameUIRoot/MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"NameLabel \[UILabel ""Brookfield""].*NameLabel \[UILabel ""Ashford""].*MovementItemUI\(Clone\).*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
+			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("MilitaryMovementPopup", @"^(?!.*MovementItemUI\(Clone\).*MovementItemUI\(Clone\)).*NameLabel \[UILabel ""Brookfield""]");
+			Assert.Contains("1402", m_Game.Requests);
+			Close("MilitaryMovementPopup");
 		}
 	}
 }
