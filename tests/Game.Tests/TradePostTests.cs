@@ -1,12 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game whose territory has a trading post on its seventh land.
+	/// A game whose territory has a trading post on its seventh land and the tech for all-territory trade.
 	/// </summary>
 	public sealed class TradePostGame : IDisposable
 	{
@@ -18,6 +19,8 @@ namespace Game.Tests
 			land["BuildingType"] = 9;
 			land["BuildingLevel"] = 1;
 			land["BuildingStatus"] = 1;
+			// The commerce tech that all-territory trade needs.
+			info["TechLevelList"].AsArray().Add(JsonNode.Parse("{\"TechType\": 2002, \"TechLevel\": 1, \"InactiveFlag\": 0}"));
 			File.WriteAllText(territory, info.ToJsonString());
 		});
 
@@ -50,6 +53,23 @@ namespace Game.Tests
 			Open(Tab("TradePostInfoPopup", "Btn02"), "TradePostInfoPopup", @"TextLabel \[UILabel ""Millbrook .*BtnLabel \[UILabel ""TradeQuickSale""]");
 			Open(Tab("TradePostInfoPopup", "Btn03"), "TradePostInfoPopup", @"UserLabel \[UILabel ""TradeLordName Corin"".*TradeGoldLabel \[UILabel ""LastTradeGoldCount 120""]");
 			Close("TradePostInfoPopup");
+		}
+			[Fact]
+		public void AllTerritoryTradeShowsItsCountsAndTrades()
+		{
+			const string ALL = "GameMain/GameUIRoot/AllTradePopup(Clone)/PopupPanel/Anchor_MM/Offset/";
+
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			m_Game.Click("GameMain/GameUIRoot/DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/AllTrade");
+			string screen = m_Game.WaitForScreen("TradeLabel [UILabel \"AllTradeEnableTradeCount 2\"]");
+
+			Assert.Contains("TerrLabel [UILabel \"AllTradeTerritory 1\"]", screen);
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ALL + "ButtonUI/OKBtn");
+			m_Game.Player.Wait(0.5f);
+			Assert.Contains("1282", m_Game.Requests.Skip(before));
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("DiplomacyPopup");
 		}
 	}
 }
