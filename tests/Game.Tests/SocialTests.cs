@@ -126,6 +126,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TradePromotionsListTheTradersAndTheirMessages()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			string popup = Open(Tab("DiplomacyPopup", "Btn01"), "DiplomacyPopup", @"DescLabel \[UILabel ""Timber wanted.""]");
+
+			Assert.Contains("DescLabel [UILabel \"Iron for grain at fair rates.\"]", popup);
+			Close("DiplomacyPopup");
+		}
+
+		[Fact]
 		public void TradeIsSentToTheNeighbour()
 		{
 			Open(BUTTONS + "Trade", "DiplomacyPopup", @"BtnLabel \[UILabel ""TradeQuickSale""]");
