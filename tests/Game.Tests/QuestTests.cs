@@ -58,6 +58,20 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 			Close("QuestListPopup");
 		}
+
+		[Fact]
+		public void SpecialQuestsListThePremiumQuestAndOpenIt()
+		{
+			const string ITEMS = "GameMain/GameUIRoot/SpecialQuestPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemGrid/";
+
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn06_Trade", "SpecialQuestPopup", @"TitleLabel \[UILabel ""Gather wood""]");
+			m_Game.Click(ITEMS + "QuestItem00");
+			m_Game.WaitForScreen("PremiumQuestPopup(Clone)");
+			Assert.Null(Engine.LastException);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			Close("SpecialQuestPopup");
+		}
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game whose territory has a trading post on its seventh land and the tech for all-territory trade.
+	/// A game whose territory has a trading post on its seventh land and the tech for all-territory trade, with two community boards.
 	/// </summary>
 	public sealed class TradePostGame : IDisposable
 	{
@@ -22,6 +22,11 @@ namespace Game.Tests
 			// The commerce tech that all-territory trade needs.
 			info["TechLevelList"].AsArray().Add(JsonNode.Parse("{\"TechType\": 2002, \"TechLevel\": 1, \"InactiveFlag\": 0}"));
 			File.WriteAllText(territory, info.ToJsonString());
+			// Two community boards.
+			string manage = Path.Combine(data, "protocols", "1109.json");
+			File.WriteAllText(manage, File.ReadAllText(manage).Replace("\"BoardDataList\": []",
+				"\"BoardDataList\": [{\"BoardID\": 1, \"BoardType\": \"Common\", \"BoardTitleFmID\": 9001, \"BoardURLFmID\": 9101}, " +
+				"{\"BoardID\": 2, \"BoardType\": \"Common\", \"BoardTitleFmID\": 9501, \"BoardURLFmID\": 9502}]"));
 		});
 
 		public TradePostGame()
@@ -68,6 +73,16 @@ namespace Game.Tests
 			m_Game.Click(ALL + "ButtonUI/OKBtn");
 			m_Game.Player.Wait(0.5f);
 			Assert.Contains("1282", m_Game.Requests.Skip(before));
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("DiplomacyPopup");
+		}
+			[Fact]
+		public void CommunityListsTheBoardsAndOpensTheSecond()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			string popup = Open(Tab("DiplomacyPopup", "Btn03"), "DiplomacyPopup", @"TitleLabel \[UILabel ""Old Continent""].*TitleLabel \[UILabel ""Lord's Road""]");
+			m_Game.Click("GameMain/GameUIRoot/DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/BoardItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Move");
+			m_Game.Player.Wait(0.3f);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("DiplomacyPopup");
 		}
