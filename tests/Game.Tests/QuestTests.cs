@@ -126,4 +126,55 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 	}
+
+	/// <summary>
+	/// A game whose quest order reply answers for the premium quest.
+	/// </summary>
+	public sealed class PremiumQuestGame : IDisposable
+	{
+		public GameHost Game { get; } = new GameHost(data =>
+		{
+			string order = Path.Combine(data, "protocols", "1610.json");
+			File.WriteAllText(order, File.ReadAllText(order).Replace("\"QuestID\": 2,", "\"QuestID\": 3,").Replace("\"MissionID\": 11,", "\"MissionID\": 21,")
+				.Replace("\"ProgressType\": 1,", "\"ProgressType\": 2,"));
+		});
+
+		public PremiumQuestGame()
+		{
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	public class PremiumQuestTests : PopupTests, IClassFixture<PremiumQuestGame>
+	{
+		public PremiumQuestTests(PremiumQuestGame premium) : base(premium.Game)
+		{
+		}
+
+		[Fact]
+		public void PremiumQuestIsAbandonedAfterTheConfirm()
+		{
+			const string QUEST = "GameMain/GameUIRoot/PremiumQuestPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/QuestUI/";
+
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn06_Trade", "SpecialQuestPopup", @"TitleLabel \[UILabel ""Gather wood""]");
+			m_Game.Click("GameMain/GameUIRoot/SpecialQuestPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemGrid/QuestItem00");
+			m_Game.WaitForScreen("PremiumQuestPopup(Clone)");
+			m_Game.Click(QUEST + "ButtonUI/CancelBtn");
+			m_Game.WaitForScreen("PremiumQuestAbandonConfirmMessage");
+			int before = m_Game.Requests.Count;
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			for (int i = 0; i < 30 && !m_Game.Requests.Skip(before).Contains("1602"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+
+			Assert.Equal(new[] { "1610", "1602" }, m_Game.Requests.Skip(before).Where(id => id.StartsWith("16")));
+			Assert.Null(Engine.LastException);
+		}
+	}
 }
