@@ -26,6 +26,15 @@ namespace Game.Tests
 			return Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/FamilyManager", "FamilyPopup", @"LordNameLabel \[UILabel ""Tamsin""]");
 		}
 
+		/// <summary>Opens the family popup's request tab and types a name into its request popup.</summary>
+		private void TypeFamilyRequest(string name)
+		{
+			OpenFamily();
+			Open(Tab("FamilyPopup", "Btn01"), "FamilyPopup", @"LordNameLabel \[UILabel ""Ilse""]");
+			Open(FAMILY + "ButtonUI/FamilyReq", "FamilyRegPopup", "InputBGSprite");
+			m_Game.Player.Execute("type " + ROOT + "FamilyRegPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InputUI/Input/InputBGSprite " + name);
+		}
+
 		/// <summary>Runs frames until the server received the request, after the ones it had.</summary>
 		private void WaitForRequest(int before, string protocolID)
 		{
@@ -68,15 +77,24 @@ namespace Game.Tests
 		[Fact]
 		public void FamilyRequestSendsTheName()
 		{
-			OpenFamily();
-			Open(Tab("FamilyPopup", "Btn01"), "FamilyPopup", @"LordNameLabel \[UILabel ""Ilse""]");
-			Open(FAMILY + "ButtonUI/FamilyReq", "FamilyRegPopup", "InputBGSprite");
-			m_Game.Player.Execute("type " + ROOT + "FamilyRegPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InputUI/Input/InputBGSprite Brenna");
+			TypeFamilyRequest("Brenna");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROOT + "FamilyRegPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
 			WaitForRequest(before, "2310");
 			WaitForRequest(before, "2302");
 			Assert.Null(UnityEngine.Engine.LastException);
+			CloseFamily();
+		}
+
+		[Fact]
+		public void FamilyRequestToOneselfIsRefusedBeforeAnyRequest()
+		{
+			TypeFamilyRequest("Guest");
+			int before = m_Game.Requests.Count;
+			Open(ROOT + "FamilyRegPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK", "AlertPopup", "NotReqMySelfFamilyMessage");
+
+			Assert.DoesNotContain("2310", m_Game.Requests.Skip(before));
+			m_Game.Click(OK);
 			CloseFamily();
 		}
 
