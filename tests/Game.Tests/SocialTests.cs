@@ -250,6 +250,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MailCheckedInTheListIsDeleted()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			m_Game.Click(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(MAIL + "Anchor_TR/Offset/ListButtonUI/DeleteSelected");
+			WaitForRequest(before, "2011");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
 		public void MailGiftIsClaimedFromTheList()
 		{
 			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
