@@ -170,4 +170,31 @@ namespace Game.Tests
 			Open(ROW_BUTTONS + "Extend", "ShopItemExtensionPopup", @"BtnLabel \[UILabel ""Extend""]\s+PriceLabel \[UILabel ""50""]");
 		}
 	}
+	/// <summary>
+	/// The shop's notices after the day's roll book: a user whose daily diamond subscription ends
+	/// within the reminding day logs in on a day of the roll book.
+	/// </summary>
+	public class ShopNoticeTests
+	{
+		[Fact]
+		public void RollBookIsFollowedByTheSubscriptionNotice()
+		{
+			using GameHost game = new GameHost(data =>
+			{
+				string protocols = Path.Combine(data, "protocols");
+				ShopGame.Edit(protocols, "1030.json", loginEvent => loginEvent["InfoResCode"] = 1);
+				ShopGame.Edit(protocols, "1109.json", manage => manage["TotalLoginRewardListCount"] = 7);
+				ShopGame.Edit(protocols, "1107.json", shop => shop["ShopItemDataList"].AsArray().Add(JsonNode.Parse("{\"ShopItemID\": 506, \"ItemCategory\": \"Cash\", \"ItemType\": \"EveryDayDia\", \"ItemRange\": \"CurrTerritory\", \"PayCalcType\": \"None\", \"PayType\": \"Cash\", \"ItemCount\": 1.0, \"DurationTime\": 86400, \"ProfileSpriteName\": \"ShopItem_506\", \"ShowConditionID\": -1}")));
+				ShopGame.Edit(protocols, "1201.json", territory => territory["ItemUsingList"] = JsonNode.Parse("[{\"ItemUsingID\": 2, \"ShopItemID\": 506, \"ItemCount\": 1.0, \"UsingStartTime\": \"2024-12-31 10:00:00\", \"DurationTime\": 86400}]"));
+			});
+			game.LogInAsGuest();
+			game.WaitForScreen("RollBookPopup(Clone)");
+			game.Click("GameMain/GameUIRoot/RollBookPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/OKBtn");
+			string screen = game.WaitForScreen("ItemNoticePopup(Clone)");
+
+			Assert.Contains("MainLabel [UILabel \"ExtendSubscriptionMainMsg\"]", screen);
+			Assert.Contains("InfoLabel [UILabel \"ExtendSubscriptionInfoMsg ", screen);
+			Assert.Null(Engine.LastException);
+		}
+	}
 }

@@ -74,7 +74,7 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class ReplayGame : IDisposable
 	{
-		public GameHost Game { get; } = new GameHost(data => File.WriteAllText(Path.Combine(data, "protocols", "11050.json"), "{\"SendResCode\": 0}"));
+		public GameHost Game { get; } = new GameHost();
 
 		public ReplayGame()
 		{
