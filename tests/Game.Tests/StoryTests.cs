@@ -7,8 +7,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The main story: a user whose main quest's mission needs the rider story (not played yet) logs in
-	/// and plays it, choosing at the gate and giving a name; at its end the quest goes on and the
-	/// territory shows.
+	/// and plays it: the choice at the gate, the name prompt and the end, after which the quest goes on
+	/// and the territory shows.
 	/// </summary>
 	public class StoryTests
 	{
@@ -17,40 +17,25 @@ namespace Game.Tests
 		private const string INPUT = UI + "Anchor_MM/InputUI/InputField/";
 
 		[Fact]
-		public void StoryChoiceNameAndLogLeadToTheTerritory()
+		public void StoryChoiceIsSavedAndLogged()
 		{
-			using GameHost game = new GameHost(data =>
-			{
-				string protocols = Path.Combine(data, "protocols");
-				ShopGame.Edit(protocols, "1600.json", quests => quests["QuestList"][0]["ProgressType"] = 0);
-				File.WriteAllText(Path.Combine(protocols, "1650.json"), "{\"SceneLogList\": []}");
-				File.WriteAllText(Path.Combine(protocols, "1610.json"), "{\"QuestResCode\": 0, \"QuestID\": 1, \"MissionID\": 1, \"ProgressType\": 1, \"QuestCreatedTime\": \"2025-01-01 09:00:00\", \"MissionStartTime\": \"2025-01-01 09:00:00\", \"MissionEndTime\": \"\"}");
-			});
-			foreach (string[] step in new[]
-			{
-				new[] { "ServerItemUI(Clone)", "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK" },
-				new[] { "\"Login_Start\"", "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart" },
-				new[] { "\"Login_Guest\"", "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest" },
-				new[] { "\"GuestLoginMessage\"", "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn" },
-			})
-			{
-				game.WaitForScreen(step[0]);
-				game.Click("GameMain/GameUIRoot/" + step[1]);
-			}
-
-			game.WaitForScreen("Content01 [UILabel \"A rider waits at the gate.\"]");
-			game.Player.Wait(1f);
+			using GameHost game = StartStory(1, "A rider waits at the gate.");
 			game.Click(NEXT);
 			game.WaitForScreen("ContentLabel [UILabel \"Send him away\"]");
 			game.Click(UI + "Anchor_MM/Branches/BranchNode/NodeSrc(Clone)[2]/BGSprite");
 			game.WaitForScreen("Content01 [UILabel \"Tell us your name, lord.\"]");
-
 			game.Click(UI + "Anchor_TR/LogBtn");
 			string log = game.WaitForScreen("LogItemUI(Clone)");
-			Assert.Matches("\"A rider waits at the gate.\"][^\\[]*\\[UILabel \"Send him away\"][^\\[]*\\[UILabel \"Tell us your name, lord.\"]", log);
-			game.Click(UI + "Anchor_TR/LogCloseBtn");
 
-			game.Player.Wait(1f);
+			Assert.Matches("\"A rider waits at the gate.\"][^\\[]*\\[UILabel \"Send him away\"][^\\[]*\\[UILabel \"Tell us your name, lord.\"]", log);
+			Assert.Contains("1660", game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void NameGivenInTheStoryIsSentAndTheStoryEndsInTheTerritory()
+		{
+			using GameHost game = StartStory(2, "Tell us your name, lord.");
 			game.Click(NEXT);
 			game.WaitForScreen("TitleLabel [UILabel \"OptNickName\"]");
 			game.Player.Execute("type " + INPUT + "InputBGSprite A");
@@ -65,10 +50,41 @@ namespace Game.Tests
 			game.Click(NEXT);
 			game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
 
-			Assert.Equal(new[] { "1651", "1650", "1660", "1670", "1660", "1660", "1610" }, Array.FindAll(game.Requests.ToArray(), id => id.StartsWith("16") && id != "1600" && id != "1602"));
+			Assert.Equal(new[] { "1651", "1650", "1670", "1660", "1660", "1610" }, Array.FindAll(game.Requests.ToArray(), id => id.StartsWith("16") && id != "1600" && id != "1602"));
 			Assert.Null(Engine.LastException);
 		}
+
+		/// <summary>
+		/// Logs in as a guest whose story starts at the scene, and waits for the scene's text.
+		/// </summary>
+		private static GameHost StartStory(int startSceneID, string text)
+		{
+			GameHost game = new GameHost(data =>
+			{
+				string protocols = Path.Combine(data, "protocols");
+				ShopGame.Edit(protocols, "1600.json", quests => quests["QuestList"][0]["ProgressType"] = 0);
+				ShopGame.Edit(protocols, "1105.json", stories => stories["VisualNovelDataList"][0]["StartSceneID"] = startSceneID);
+				File.WriteAllText(Path.Combine(protocols, "1650.json"), "{\"SceneLogList\": []}");
+				File.WriteAllText(Path.Combine(protocols, "1610.json"), "{\"QuestResCode\": 0, \"QuestID\": 1, \"MissionID\": 1, \"ProgressType\": 1, \"QuestCreatedTime\": \"2025-01-01 09:00:00\", \"MissionStartTime\": \"2025-01-01 09:00:00\", \"MissionEndTime\": \"\"}");
+			});
+			foreach (string[] step in new[]
+			{
+				new[] { "ServerItemUI(Clone)", "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK" },
+				new[] { "\"Login_Start\"", "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart" },
+				new[] { "\"Login_Guest\"", "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest" },
+				new[] { "\"GuestLoginMessage\"", "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn" },
+			})
+			{
+				game.WaitForScreen(step[0]);
+				game.Click("GameMain/GameUIRoot/" + step[1]);
+			}
+			game.WaitForScreen("Content01 [UILabel \"" + text + "\"]");
+			// The scene's text is typed out before the next click is taken.
+			game.Player.Wait(1f);
+			return game;
+		}
 	}
+
 	/// <summary>
 	/// The rider story, cleared by the default user, replayed from the quest list's replay cards.
 	/// </summary>
