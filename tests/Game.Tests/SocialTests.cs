@@ -11,6 +11,8 @@ namespace Game.Tests
 		private const string ROOT = "GameMain/GameUIRoot/";
 		private const string FAMILY = ROOT + "FamilyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string OK = ROOT + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string MAIL = ROOT + "MessageListPopup(Clone)/PopupPanel/ContentsUI/";
+		private const string CHAT = MAIN + "Anchor_TL/ChattingPreviewUI/BGSprite";
 
 		public SocialTests(TerritoryGame territory) : base(territory.Game)
 		{
@@ -37,6 +39,19 @@ namespace Game.Tests
 		private void CloseFamily()
 		{
 			Close("FamilyPopup");
+			Close("DiplomacyPopup");
+		}
+
+		[Fact]
+		public void FamilyBonusDiamondsAreCollected()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			Open(Tab("DiplomacyPopup", "Btn02"), "DiplomacyPopup", @"CountLabel \[UILabel ""\+5""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/FamilyItemUI(Clone)/Anchor_R/Offset/ButtonUI/Receive");
+			WaitForRequest(before, "2314");
+			m_Game.WaitForScreen("Diamond\n            LabelOffset\n              CountLabel [UILabel \"55\"]");
+			Assert.Null(UnityEngine.Engine.LastException);
 			Close("DiplomacyPopup");
 		}
 
@@ -70,7 +85,7 @@ namespace Game.Tests
 		{
 			OpenFamily();
 			Open(Tab("FamilyPopup", "Btn01"), "FamilyPopup", @"LordNameLabel \[UILabel ""Ilse""]");
-			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
+			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
 			WaitForRequest(before, "2311");
@@ -83,7 +98,7 @@ namespace Game.Tests
 		public void FamilyMemberIsRemovedAfterTheConfirm()
 		{
 			OpenFamily();
-			m_Game.Click(FAMILY + "ItemPanel/FamilyListItemUI(Clone)/BGSprite");
+			m_Game.Click(FAMILY + "ItemPanel/FamilyListItemUI(Clone)[2]/BGSprite");
 			Open(FAMILY + "ButtonUI/FamilyDelete", "AlertPopup", "FamilyDeleteMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
@@ -126,13 +141,146 @@ namespace Game.Tests
 		public void TradePastItsQuickSaleTimeIsSoldQuickly()
 		{
 			string popup = Open(BUTTONS + "Trade", "DiplomacyPopup", @"DescLabel \[UILabel ""KingdomTradeCanQuickSale""]");
-			Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)/Anchor_R/Offset/ButtonUI/QuickSale", "AlertPopup", "TradeQuickSaleTitle");
+			Open(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/TradeItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/QuickSale", "AlertPopup", "TradeQuickSaleTitle");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
 			popup = WaitFor("DiplomacyPopup", @"^(?!.*TradeQuickSale)");
 
 			Assert.Contains("1289", m_Game.Requests.Skip(before));
 			Close("DiplomacyPopup");
+		}
+			[Fact]
+		public void ChatShowsTheLinesOfEachChannelAndSendsOne()
+		{
+			const string INPUT = ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/InputUI/";
+
+			Open(CHAT, "ChattingPopup", @"MessageLabel \[UILabel ""\uFEFF\[ Brenna ] ChatMessageFormat \[FFFFFF]Grain for iron, anyone\?\[-] \[999999]18:00\[-]""]");
+			Open(Tab("ChattingPopup", "Btn01"), "ChattingPopup", @"\[ Neighbour ] ChatMessageKingdomFormat \[FFFFFF]Welcome to Greenvale.\[-]");
+			m_Game.Player.Execute("type " + INPUT + "InputLabelUI/ContentsInput Iron for grain");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(INPUT + "SendBtn");
+			WaitFor("ChattingPopup", @"\[ Guest ] ChatMessageKingdomFormat \[\w+]Iron for grain\[-]");
+
+			Assert.Contains("12510", m_Game.Requests.Skip(before));
+			Close("ChattingPopup");
+		}
+
+		[Fact]
+		public void ChatLineOpensItsUsersActions()
+		{
+			Open(CHAT, "ChattingPopup", "MessageLabel");
+			Open(Tab("ChattingPopup", "Btn00"), "ChattingPopup", "Grain for iron");
+			int before = m_Game.Requests.Count;
+			Open(ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel(Clone)/ChattingItemUI(Clone)[2]/BGSprite", "ChattingUserMngPopup", "Brenna");
+
+			Assert.Contains("2520", m_Game.Requests.Skip(before));
+		}
+			/// <summary>Opens the mailbox and the second message's detail.</summary>
+		private void OpenSecondMessage()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", @"TitleLabel \[UILabel ""Welcome to Ashford""]");
+			Open(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite", "MessageDetailPopup", @"ContentsLabel \[UILabel ""The granary is full; trade what you can spare.""]");
+		}
+
+		[Fact]
+		public void MailDetailShowsTheSecondMessage()
+		{
+			OpenSecondMessage();
+
+			Assert.Contains("ContentsLabel [UILabel \"Brenna\"]", m_Game.Screen());
+			Close("MessageDetailPopup", true);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsWrittenToAPlayer()
+		{
+			const string WRITE = MAIL + "Anchor_TM/Offset/WriteUI/";
+
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			Open(Tab("MessageListPopup", "Btn00"), "MessageListPopup", "WriteUI");
+			m_Game.Player.Execute("type " + WRITE + "Receiver/BGSprite Brenna");
+			m_Game.Player.Execute("type " + WRITE + "Title/BGSprite Iron");
+			m_Game.Player.Execute("type " + WRITE + "Contents/BGSprite Two carts of iron");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(MAIL + "Anchor_TR/Offset/WriteButtonUI/Send");
+			WaitForRequest(before, "2010");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsKeptFromItsDetail()
+		{
+			OpenSecondMessage();
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Keep");
+			WaitForRequest(before, "2021");
+			Assert.Null(UnityEngine.Engine.LastException);
+			m_Game.Player.Wait(0.3f);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailGiftIsClaimedFromTheList()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)/Anchor_R/Offset/ButtonUI/Gift");
+			WaitForRequest(before, "2003");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void MailIsForwardedToAPlayer()
+		{
+			const string FORWARD = ROOT + "ForwardInputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			OpenSecondMessage();
+			Open(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/TopButtonUI/Forward", "ForwardInputPopup", "InputBGSprite");
+			m_Game.Player.Execute("type " + FORWARD + "InputUI/Input/InputBGSprite Corin");
+			Open(FORWARD + "ButtonUI/OK", "AlertPopup", @"MsgLabel \[UILabel ""MessageForwardConfirm Corin""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(OK);
+			WaitForRequest(before, "2030");
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageDetailPopup", true);
+			Close("MessageListPopup");
+		}
+	}
+}
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A visit to a family member's territory, by a user who has left the beginners' kingdom.
+	/// </summary>
+	public class FamilyVisitTests : PopupTests, IClassFixture<KingdomGame>
+	{
+		public FamilyVisitTests(KingdomGame kingdom) : base(kingdom.Game)
+		{
+		}
+
+		private static float Distance(UnityEngine.Vector3 camera, string land)
+		{
+			UnityEngine.Vector3 position = UnityEngine.Engine.Find("KingdomRoot(Clone)/KingdomPanel/KingdomUI/LandUI/" + land).transform.position;
+			return System.Math.Abs(position.x - camera.x) + System.Math.Abs(position.y - camera.y);
+		}
+
+		[Fact]
+		public void VisitingAFamilyMemberFocusesTheKingdomMapOnTheirLand()
+		{
+			Open(BUTTONS + "Trade", "DiplomacyPopup", "TradeItemUI");
+			Open(Tab("DiplomacyPopup", "Btn02"), "DiplomacyPopup", @"BtnLabel \[UILabel ""KingdomActionVisit""]");
+			m_Game.Click("GameMain/GameUIRoot/DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/FamilyItemUI(Clone)/Anchor_R/Offset/ButtonUI/Move");
+			m_Game.WaitForScreen("KingdomRoot(Clone)");
+			m_Game.Player.Wait(2f);
+
+			// The camera stands nearer to Kin's land (15) than to the user's own (12), where it would stand otherwise.
+			UnityEngine.Vector3 camera = UnityEngine.Engine.Find("KingdomRoot(Clone)/KingdomCamera").transform.position;
+			Assert.True(Distance(camera, "Land15") < Distance(camera, "Land12"));
+			Assert.Null(UnityEngine.Engine.LastException);
 		}
 	}
 }
