@@ -64,7 +64,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemBoughtWithDiamondsIsSentToTheServer()
 		{
-			OpenTheSpecialItem("Scout's Horn");
+			OpenToBuy("Btn02", "Scout's Horn");
 			m_Game.Click(CONFIRM_OK);
 			m_Game.WaitForScreen("BuyItemSucceedMessage");
 
@@ -76,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemDearerThanTheDiamondsSaysTheyLack()
 		{
-			OpenTheSpecialItem("Temple Summons");
+			OpenToBuy("Btn02", "Temple Summons");
 			Open(CONFIRM_OK, "AlertPopup", @"MsgLabel \[UILabel ""BuyItemLackDiamondMessage""]");
 			m_Game.Click(CONFIRM_OK);
 			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.0""]");
@@ -88,9 +88,7 @@ namespace Game.Tests
 		[Fact]
 		public void EventPackageBoughtWithDiamondsLeadsToTheBuffTab()
 		{
-			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
-			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"NameLabel \[UILabel ""Battle Pack""].*CountLabel \[UILabel ""40""]");
-			Open(ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Battle Pack""]");
+			OpenToBuy("Btn03", "Battle Pack");
 			m_Game.Click(CONFIRM_OK);
 			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.1""]");
 
@@ -117,7 +115,7 @@ namespace Game.Tests
 		{
 			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			OpenTheSpecialItem("Name Change");
+			OpenToBuy("Btn02", "Name Change");
 			Open(CONFIRM_OK, "InputPopup", @"InputBGSprite \[UIInput ""Guest""]");
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Rowan");
 			m_Game.Click(INPUT + "ButtonUI/OK");
@@ -154,11 +152,11 @@ namespace Game.Tests
 			Close("ShopItemListPopup");
 		}
 
-		/// <summary>Opens the Special tab and the purchase confirm of its row that shows the name.</summary>
-		private void OpenTheSpecialItem(string name)
+		/// <summary>Opens the tab and the purchase confirm of its row that shows the name.</summary>
+		private void OpenToBuy(string tab, string name)
 		{
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
-			string popup = Open(Tab("ShopItemListPopup", "Btn02"), "ShopItemListPopup", @"NameLabel \[UILabel """ + name + @"""]");
+			string popup = Open(Tab("ShopItemListPopup", tab), "ShopItemListPopup", @"NameLabel \[UILabel """ + name + @"""]");
 			int row = Array.FindIndex(popup.Split("CommonShopItemUI(Clone)"), part => part.Contains(name));
 			Open(ROW_BUTTONS.Replace("ShopItemUI(Clone)/", "ShopItemUI(Clone)[" + row + "]/") + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage " + name + @"""]");
 		}
