@@ -168,6 +168,7 @@ namespace Game.Tests
 			Open(ROW_BUTTONS + "Extend", "ShopItemExtensionPopup", @"BtnLabel \[UILabel ""Extend""]\s+PriceLabel \[UILabel ""50""]");
 		}
 	}
+
 	/// <summary>
 	/// The shop's notices after the day's roll book: a user whose daily diamond subscription ends
 	/// within the reminding day logs in on a day of the roll book.
