@@ -303,6 +303,41 @@ namespace Game.Tests
 			Assert.Contains("2225", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
+
+		[Fact]
+		public void MasterBuildsAGuildBuilding()
+		{
+			const string BUILDINGS = "GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
+			Open(Tab("GuildBuildingMngPopup", "Btn01"), "GuildBuildingMngPopup", @"BuildingItemUI\(Clone\).*Building\s+LabelOffset\s+BtnLabel");
+			m_Game.Click(BUILDINGS + "BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2270"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2270", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("GuildBuildingMngPopup");
+		}
+
+		[Fact]
+		public void MasterActivatesABuiltGuildBuilding()
+		{
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[4]", "GuildBuildingPopup", @"PassiveItemUI\(Clone\).*LevelLabel \[UILabel ""1""]");
+			Open(Tab("GuildBuildingPopup", "Btn01"), "GuildBuildingPopup", @"ActiveItemUI\(Clone\).*Active\s+LabelOffset");
+			m_Game.Click("GameMain/GameUIRoot/GuildBuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/ActiveItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingActiveConfirmMessage");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2272"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2272", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
 	}
 }
 
