@@ -307,17 +307,18 @@ namespace Game.Tests
 		[Fact]
 		public void MasterBuildsAGuildBuilding()
 		{
+			int built = m_Game.Requests.Count(id => id == "2270");
 			const string BUILDINGS = "GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/";
 
 			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
 			Open(Tab("GuildBuildingMngPopup", "Btn01"), "GuildBuildingMngPopup", @"BuildingItemUI\(Clone\).*Building\s+LabelOffset\s+BtnLabel");
 			m_Game.Click(BUILDINGS + "BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2270"); i++)
+			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "2270") == built; i++)
 			{
 				m_Game.Player.Wait(0.2f);
 			}
 
-			Assert.Contains("2270", m_Game.Requests);
+			Assert.Equal(built + 1, m_Game.Requests.Count(id => id == "2270"));
 			Assert.Null(Engine.LastException);
 			Close("GuildBuildingMngPopup");
 		}
@@ -336,6 +337,28 @@ namespace Game.Tests
 			}
 
 			Assert.Contains("2272", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterStartsAGuildShrine()
+		{
+			int built = m_Game.Requests.Count(id => id == "2270");
+			const string ACTIVE = "GameMain/GameUIRoot/GuildShrineActivePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
+			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
+			Open("GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/ShrineItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active", "GuildShrineActivePopup", "BuyOK");
+			m_Game.Click(ACTIVE + "InputUI/CountMaxBtn");
+			m_Game.Click(ACTIVE + "ButtonUI/BuyOK");
+			m_Game.WaitForScreen("AlertPopup(Clone)");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "2270") == built; i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Equal(built + 1, m_Game.Requests.Count(id => id == "2270"));
 			Assert.Null(Engine.LastException);
 		}
 	}
