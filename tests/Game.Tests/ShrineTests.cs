@@ -181,5 +181,17 @@ namespace Game.Tests
 			Assert.Contains("1721", m_Game.Requests);
 			Close("HellgateInfoPopup");
 		}
+
+		[Fact]
+		public void HellgateExplorationShowsItsPartyToFill()
+		{
+			const string EXPLORE = "GameMain/GameUIRoot/HellgateInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ExploreTab/ItemPanel/Table/ExploreItemUI(Clone)/";
+
+			OpenBuilding("Land01", "HellgateInfoPopup", "Hellgate of the shrine.");
+			Open(Tab("HellgateInfoPopup", "Btn02"), "HellgateInfoPopup", @"ExploreItemUI\(Clone\).*NameLabel \[UILabel ""Hellgate""].*ExploreItemUI\(Clone\).*Select\s+LabelOffset");
+			Open(EXPLORE + "Anchor_R/Offset/ButtonUI/Select", "HellgateInfoPopup", @"LeaderLabel \[UILabel ""ExploreLeader"".*BtnLabel \[UILabel ""SelectLeader"".*BtnLabel \[UILabel ""NeedExploreLeader""]");
+			Close("HellgateInfoPopup");
+		}
 	}
 }
+
