@@ -60,6 +60,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EventsListThePurchaseEventAfterTheTimeLimitedOne()
+		{
+			Open(EVENTS + "Btn02_Event", "EventMainPopup", @"EventItem00\s+IconSprite \[UISprite ""EventIcon_1""].*EventItem01\s+IconSprite \[UISprite ""EventIcon_2""]\s+TitleLabel \[UILabel ""Harvest Blessing""]");
+			m_Game.Click("GameMain/GameUIRoot/EventMainPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/EventGrid/EventItem01");
+			Assert.Null(Engine.LastException);
+			Close("EventMainPopup", true);
+		}
+
+		[Fact]
 		public void SpecialQuestsListThePremiumQuestAndOpenIt()
 		{
 			const string ITEMS = "GameMain/GameUIRoot/SpecialQuestPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemGrid/";
