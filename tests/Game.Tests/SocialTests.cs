@@ -184,9 +184,9 @@ namespace Game.Tests
 
 			Open(CHAT, "ChattingPopup", @"MessageLabel \[UILabel ""\uFEFF\[ Brenna ] ChatMessageFormat \[FFFFFF]Grain for iron, anyone\?\[-] \[999999]18:00\[-]""]");
 			Open(Tab("ChattingPopup", "Btn01"), "ChattingPopup", @"\[ Neighbour ] ChatMessageKingdomFormat \[FFFFFF]Welcome to Greenvale.\[-]");
-			m_Game.Player.Execute("type " + INPUT + "InputLabelUI/ContentsInput Iron for grain");
+			// The input's submit sends the line (ChattingPopupContentsUI.InputSubmit), as the send button does.
 			int before = m_Game.Requests.Count;
-			m_Game.Click(INPUT + "SendBtn");
+			m_Game.Player.Execute("type " + INPUT + "InputLabelUI/ContentsInput Iron for grain");
 			WaitFor("ChattingPopup", @"\[ Guest ] ChatMessageKingdomFormat \[\w+]Iron for grain\[-]");
 
 			Assert.Contains("12510", m_Game.Requests.Skip(before));
