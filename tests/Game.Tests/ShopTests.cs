@@ -8,8 +8,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// One game with a coffee package in the shop, whose territory runs the Harvest Blessing buff and
-	/// holds a paid coffee package not yet granted; the shop's purchases answer with success (their
-	/// replies are here until they are in the default data).
+	/// holds a paid coffee package not yet granted; the shop's purchases answer with success and leave
+	/// the diamonds at 50, so that the tests don't depend on their order.
 	/// </summary>
 	public sealed class ShopGame : IDisposable
 	{
