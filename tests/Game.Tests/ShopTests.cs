@@ -170,18 +170,32 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The shop's notices after the day's roll book: a user whose daily diamond subscription ends
-	/// within the reminding day logs in on a day of the roll book.
+	/// The shop's notices after the day's roll book: a user on the login day from which the coffee ad
+	/// shows, whose daily diamond subscription ends within the reminding day, logs in on a day of the
+	/// roll book.
 	/// </summary>
 	public class ShopNoticeTests
 	{
 		[Fact]
-		public void RollBookIsFollowedByTheSubscriptionNotice()
+		public void RollBookIsFollowedByTheCoffeeAdThenTheSubscriptionNotice()
 		{
 			using GameHost game = new GameHost(data =>
 			{
 				string protocols = Path.Combine(data, "protocols");
-				ShopGame.Edit(protocols, "1030.json", loginEvent => loginEvent["InfoResCode"] = 1);
+				ShopGame.Edit(protocols, "1030.json", loginEvent =>
+				{
+					loginEvent["InfoResCode"] = 1;
+					loginEvent["TotalLoginCount"] = 5;
+				});
+				// The coffee ad lists nine coffee packages, each sold through its cash item.
+				ShopGame.Edit(protocols, "1107.json", shop =>
+				{
+					for (int i = 1; i <= 9; i++)
+					{
+						shop["ShopItemDataList"].AsArray().Add(JsonNode.Parse("{\"ShopItemID\": " + (510 + i) + ", \"ItemCategory\": \"Cash\", \"ItemType\": \"CoffeePackage\", \"PayType\": \"Cash\", \"ItemVariable1\": " + (520 + i) + ", \"ShowConditionID\": -1}"));
+						shop["ShopItemCashDataList"].AsArray().Add(JsonNode.Parse("{\"ShopItemID\": " + (520 + i) + ", \"MarketType\": \"GooglePlay\", \"MarketItemID\": \"coffee_" + i + "\", \"PayCount\": 0.99}"));
+					}
+				});
 				ShopGame.Edit(protocols, "1109.json", manage => manage["TotalLoginRewardListCount"] = 7);
 				ShopGame.Edit(protocols, "1107.json", shop => shop["ShopItemDataList"].AsArray().Add(JsonNode.Parse("{\"ShopItemID\": 506, \"ItemCategory\": \"Cash\", \"ItemType\": \"EveryDayDia\", \"ItemRange\": \"CurrTerritory\", \"PayCalcType\": \"None\", \"PayType\": \"Cash\", \"ItemCount\": 1.0, \"DurationTime\": 86400, \"ProfileSpriteName\": \"ShopItem_506\", \"ShowConditionID\": -1}")));
 				ShopGame.Edit(protocols, "1201.json", territory => territory["ItemUsingList"] = JsonNode.Parse("[{\"ItemUsingID\": 2, \"ShopItemID\": 506, \"ItemCount\": 1.0, \"UsingStartTime\": \"2024-12-31 10:00:00\", \"DurationTime\": 86400}]"));
@@ -189,6 +203,8 @@ namespace Game.Tests
 			game.LogInAsGuest();
 			game.WaitForScreen("RollBookPopup(Clone)");
 			game.Click("GameMain/GameUIRoot/RollBookPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/OKBtn");
+			game.WaitForScreen("BalloonLabel [UILabel \"CoffeeADMessage\"]");
+			game.Click("GameMain/GameUIRoot/CoffeeAdPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/PopupUI/CloseBtn");
 			string screen = game.WaitForScreen("ItemNoticePopup(Clone)");
 
 			Assert.Contains("MainLabel [UILabel \"ExtendSubscriptionMainMsg\"]", screen);
