@@ -56,6 +56,36 @@ namespace Game.Tests
 	}
 
 	/// <summary>
+	/// The jobs that a game shows as it enters the territory, each on a game of its own.
+	/// </summary>
+	public class HeroEntryTests
+	{
+		[Fact]
+		public void NewSkillsOfTwoHeroesShowPageByPage()
+		{
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => HeroGame.Merge(Path.Combine(protocols, "1201.json"), new JsonObject
+			{
+				["HeroSkillNotifyList"] = JsonNode.Parse(@"[{""SkillNotifyID"": 1, ""HeroID"": 103, ""HeroLevel"": 3}, {""SkillNotifyID"": 2, ""HeroID"": 102, ""HeroLevel"": 3}]"),
+			})));
+			const string PAGE = "GameMain/GameUIRoot/HeroNewSkillInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+
+			UnityEngine.Engine.LastException = null;
+			game.LogInAsGuest();
+			game.WaitForScreen("HeroNewSkillMessage Bram");
+			Assert.Contains("BtnLabel [UILabel \"HeroNewSkillAllClose\"]", game.Screen());
+			game.Click(PAGE + "ButtonUI/OKBtn");
+
+			string screen = game.WaitForScreen("HeroNewSkillMessage Mira");
+			Assert.DoesNotContain("HeroNewSkillAllClose", screen);
+			game.Click(PAGE + "ButtonUI/OKBtn");
+			game.Player.Wait(0.5f);
+			Assert.DoesNotContain("HeroNewSkillInfoPopup(Clone)", game.Screen());
+			Assert.Contains("1276", game.Requests);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+	}
+
+	/// <summary>
 	/// The hero and item jobs: the temple, healing, the hero card, items, training, transfers.
 	/// </summary>
 	public class HeroTests : PopupTests, IClassFixture<HeroGame>
@@ -144,6 +174,131 @@ namespace Game.Tests
 			Assert.Contains("3001", m_Game.Requests);
 			Assert.DoesNotContain("ItemManagePopup(Clone)", m_Game.Screen());
 			Close("WarehouseInfoPopup");
+		}
+
+		private const string CARD_ITEMS = "GameMain/GameUIRoot/HeroCardProfilePopup(Clone)/PopupPanel/MainUI/ItemUI/ItemPanel/";
+		private const string ITEM_BUTTONS = "GameMain/GameUIRoot/HeroItemProfilePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ButtonItemUI(Clone)";
+
+		/// <summary>Opens Mira's card on its items: a sword equipped, a helmet and two scrolls carried.</summary>
+		private string OpenMirasItems()
+		{
+			OpenCard(4, @"NameLabel \[UILabel ""Mira""]");
+			return Open(CARD_TABS + "LeftTab/TabUI/TabButtons/Btn01", "HeroCardProfilePopup", "InventoryUI");
+		}
+
+		[Fact]
+		public void HeroEquipsByTheItemsButtonAndUnequipsByADrag()
+		{
+			OpenMirasItems();
+			Open(CARD_ITEMS + "InventoryUI/Slot0/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemEquip""]");
+			m_Game.Click(ITEM_BUTTONS + "[4]");
+			WaitFor("HeroCardProfilePopup", @"EquipUI.*Slot1\s+CommonItemUI\(Clone\)\s+IconSprite \[UISprite ""Item_Helmet""]");
+
+			m_Game.Drag(CARD_ITEMS + "EquipUI/Slot0/CommonItemUI(Clone)", CARD_ITEMS + "InventoryUI/Slot2");
+			WaitFor("HeroCardProfilePopup", @"InventoryUI.*Slot2\s+CommonItemUI\(Clone\)\s+IconSprite \[UISprite ""Item_Sword""]");
+			Assert.Contains("3000", m_Game.Requests);
+			CloseCard();
+		}
+
+		[Fact]
+		public void HeroUsesACarriedScroll()
+		{
+			OpenMirasItems();
+			Open(CARD_ITEMS + "InventoryUI/Slot1/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemUse""]");
+			m_Game.Click(ITEM_BUTTONS + "[3]");
+
+			WaitFor("HeroCardProfilePopup", @"ItemProfileSprite \[UISprite ""Item_ExpScroll""]\s+ItemGradeSprite \[UISprite ""ItemGrade_Normal""]\s+EnchantLabel\s+CountLabel \[UILabel ""1""]");
+			Assert.Contains("3002", m_Game.Requests);
+			CloseCard();
+		}
+
+		[Fact]
+		public void StoredEquipmentIsEnchanted()
+		{
+			OpenBuilding("Land04", "WarehouseInfoPopup", "ResEarth");
+			Open(Tab("WarehouseInfoPopup", "Btn02"), "WarehouseInfoPopup", "Item_Sword");
+			Open("GameMain/GameUIRoot/WarehouseInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemTab/StorageUI/ScrollUI/ScrollView/Slot0/CommonItemUI(Clone)", "HeroItemProfilePopup", @"BtnLabel \[UILabel ""ItemEnchant""]");
+			Open(ITEM_BUTTONS + "[3]", "HeroItemEnchantPopup", @"BtnLabel \[UILabel ""ItemEnchantNormal""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroItemEnchantPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/NormalBtn");
+			ConfirmAlert();
+
+			WaitFor("HeroItemEnchantPopup", @"ItemNameLabel \[UILabel ""ItemEnchantFormat 1 Iron Sword""]");
+			Assert.Contains("3003", m_Game.Requests);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Execute("key Escape");
+			Close("WarehouseInfoPopup");
+		}
+
+		private const string NEW_SKILL = "GameMain/GameUIRoot/HeroNewSkillInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+
+		[Fact]
+		public void TrainingRaisesAHeroAndShowsItsNewSkill()
+		{
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open("GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)[1]/ButtonUI/Select", "HeroTrainingPopup", @"BtnLabel \[UILabel ""HeroDrillStart""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroTrainingPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/DrillOK");
+
+			WaitFor("HeroNewSkillInfoPopup", @"MsgLabel \[UILabel ""HeroNewSkillMessage Edda""]\s+SkillItemUI\(Clone\)\s+IconSprite \[UISprite ""Skill_802""]\s+NameLabel \[UILabel ""Good Harvest""]");
+			Assert.Contains("1275", m_Game.Requests);
+			m_Game.Click(NEW_SKILL + "ButtonUI/OKBtn");
+			m_Game.Player.Execute("key Escape");
+			Close("TrainingHeroInfoPopup");
+		}
+
+		private const string TRAINING_HEROES = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)";
+		private const string TRANSFER = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TransTab/";
+
+		/// <summary>Opens the training ground's transfer tab and selects the target row, then the source row (1: Edda, 2: Bram, 3: Mira).</summary>
+		private void SelectTransferHeroes(int target, int source)
+		{
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
+			Open(TRAINING_HEROES + "[" + target + "]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
+			m_Game.Click(TRAINING_HEROES + "[" + source + "]/ButtonUI/Select");
+		}
+
+		[Fact]
+		public void UnionMergesAHeroIntoAnother()
+		{
+			SelectTransferHeroes(3, 2);
+			Open(TRANSFER + "ExpUI/ButtonUI/ExpTrans", "HeroUnionPopup", @"NameLabel \[UILabel ""Bram""].*NameLabel \[UILabel ""Mira""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroUnionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
+
+			WaitFor("HeroUnionPopup", @"InfoLabel \[UILabel ""HeroUnionSucccessMessage""]");
+			Assert.Contains("11263", m_Game.Requests);
+			m_Game.Player.Execute("key Escape");
+			Close("TrainingHeroInfoPopup");
+		}
+
+		[Fact]
+		public void SkillTransferCarriesASkillToAnotherHero()
+		{
+			const string SKILL_TRANS = "GameMain/GameUIRoot/HeroSkillTransPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			const string ACTION = "GameMain/GameUIRoot/HeroSkillTransActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/";
+
+			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
+			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
+			m_Game.Click(TRANSFER + "SubTabUI/Skill");
+			Open(TRAINING_HEROES + "[3]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
+			m_Game.Click(TRAINING_HEROES + "[1]/ButtonUI/Select");
+			Open(TRANSFER + "SkillUI/ButtonUI/SkillTrans", "HeroSkillTransPopup", @"NameLabel \[UILabel ""Edda""]");
+			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TransHeroUI/SkillUI/Slot01");
+			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TargetHeroUI/SkillUI/Slot01");
+			Open(SKILL_TRANS + "BaseUI(Clone)/ButtonUI/OK", "HeroSkillTransConfirmPopup", @"NameLabel \[UILabel ""Good Harvest""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroSkillTransConfirmPopup(Clone)/PopupPanel/ContentsUI/ButtonUI/OK");
+			WaitFor("HeroSkillTransPopup", @"Gold\s+LabelOffset\s+CountLabel \[UILabel ""400""]");
+			Open(SKILL_TRANS + "AdvanceUI(Clone)/ButtonUI/Gold", "HeroSkillTransActionPopup", @"MainLabel \[UILabel ""HeroSkillTransUseGoldMessage""]");
+			m_Game.Click(ACTION + "OKBtn");
+
+			WaitFor("HeroSkillTransActionPopup", @"MainLabel \[UILabel ""HeroSkillTransPerfectMessage""]");
+			Assert.Contains("1271", m_Game.Requests);
+			m_Game.Click(ACTION + "EndBtn");
+			for (int i = 0; i < 3 && m_Game.Screen().Contains("HeroSkillTransPopup(Clone)"); i++)
+			{
+				m_Game.Player.Execute("key Escape");
+				m_Game.Player.Wait(0.3f);
+			}
+			Close("TrainingHeroInfoPopup");
 		}
 
 		[Fact]
