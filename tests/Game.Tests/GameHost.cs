@@ -82,9 +82,10 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Chooses the server, logs in as a guest and waits for the territory screen's main interface.
+		/// Chooses the server, logs in as a guest and waits for the territory screen's main interface, or
+		/// for the text that the first screen after the login shows.
 		/// </summary>
-		public void LogInAsGuest()
+		public void LogInAsGuest(string firstScreen = "BtnLabel [UILabel \"MainEvent_Event\"]")
 		{
 			WaitForScreen("ServerItemUI(Clone)");
 			Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
@@ -94,7 +95,7 @@ namespace Game.Tests
 			Click("GameMain/GameUIRoot/AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest");
 			WaitForScreen("MsgLabel [UILabel \"GuestLoginMessage\"]");
 			Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+			WaitForScreen(firstScreen);
 		}
 
 		/// <summary>

@@ -67,18 +67,7 @@ namespace Game.Tests
 				File.WriteAllText(Path.Combine(protocols, "1650.json"), "{\"SceneLogList\": []}");
 				File.WriteAllText(Path.Combine(protocols, "1610.json"), "{\"QuestResCode\": 0, \"QuestID\": 1, \"MissionID\": 1, \"ProgressType\": 1, \"QuestCreatedTime\": \"2025-01-01 09:00:00\", \"MissionStartTime\": \"2025-01-01 09:00:00\", \"MissionEndTime\": \"\"}");
 			});
-			foreach (string[] step in new[]
-			{
-				new[] { "ServerItemUI(Clone)", "ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK" },
-				new[] { "\"Login_Start\"", "LoginPanel(Clone)/Anchor_MM/LoginUI/BtnStart" },
-				new[] { "\"Login_Guest\"", "AccountPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/AccountUI/Guest" },
-				new[] { "\"GuestLoginMessage\"", "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn" },
-			})
-			{
-				game.WaitForScreen(step[0]);
-				game.Click("GameMain/GameUIRoot/" + step[1]);
-			}
-			game.WaitForScreen("Content01 [UILabel \"" + text + "\"]");
+			game.LogInAsGuest("Content01 [UILabel \"" + text + "\"]");
 			// The scene's text is typed out before the next click is taken.
 			game.Player.Wait(1f);
 			return game;
