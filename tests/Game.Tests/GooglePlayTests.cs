@@ -8,11 +8,11 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// One game, logged in as a guest with the chat on, shared by the store and ad tests.
+	/// One game, logged in as a guest, shared by the store, ad and notification tests.
 	/// </summary>
 	public sealed class GooglePlayGame : IDisposable
 	{
-		public GameHost Game { get; } = new GameHost(data => GooglePlayTests.Replace(Path.Combine(data, "protocols", "2550.json"), "\"ChatServerState\": 0", "\"ChatServerState\": 1"));
+		public GameHost Game { get; } = new GameHost();
 
 		public GooglePlayGame()
 		{
@@ -31,7 +31,7 @@ namespace Game.Tests
 	/// </summary>
 	public class GooglePlayTests : PopupTests, IClassFixture<GooglePlayGame>
 	{
-		private const string SHOP_BUY = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Buy";
+		private const string SHOP_BUY = "GameMain/GameUIRoot/ShopItemListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CommonShopItemUI(Clone)[3]/Anchor_R/Offset/ButtonUI/Buy";
 		private const string DIAMONDS = "Diamond\r?\n\\s+LabelOffset\r?\n\\s+CountLabel \\[UILabel \"";
 		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 
@@ -98,7 +98,7 @@ namespace Game.Tests
 		public void HeroBoughtWithCashReachesItsPurchaseOnceTheStorePays()
 		{
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage|ShopItem_");
-			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"ShopItem_410.*NameLabel \[UILabel ""Aldric""]");
+			Open(Tab("ShopItemListPopup", "Btn00"), "ShopItemListPopup", @"ShopItem_410.*NameLabel \[UILabel ""Aldric""].*ShopItem_401");
 
 			GoogleIAB.PayForTests(true);
 			try
