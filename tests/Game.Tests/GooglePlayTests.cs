@@ -291,25 +291,43 @@ namespace Game.Tests
 			game.WaitForScreen("NameLabel [UILabel \"Ashford\"]");
 		}
 
+		/// <summary>
+		/// Server data that offers two bundles (VNMap, GuildBuildingProfile) and serves the files given.
+		/// </summary>
+		private static Action<string> Bundles(params string[] files)
+		{
+			return data =>
+			{
+				File.WriteAllText(Path.Combine(data, "protocols", "1108.json"), "{\"BundleDataList\": [{\"BundleType\": \"VNMap\", \"BundleFileSize\": 3072, \"BundleVersion\": 3, \"MultiLangFlag\": 0}, {\"BundleType\": \"GuildBuildingProfile\", \"BundleFileSize\": 1024, \"BundleVersion\": 2, \"MultiLangFlag\": 0}]}");
+				foreach (string file in files)
+				{
+					File.WriteAllText(Path.Combine(data, "files", file + "_Windows.unity3d"), new string('b', 1024));
+				}
+			};
+		}
+
+		/// <summary>
+		/// Chooses the server, accepts the bundles and their download.
+		/// </summary>
+		private static void AcceptBundleDownload(GameHost game)
+		{
+			game.WaitForScreen("ServerItemUI(Clone)");
+			game.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			game.WaitForScreen("MsgLabel [UILabel \"BundleDownReqMessage\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("MsgLabel [UILabel \"DownloadBundleDataMessage 4\"]");
+			game.Click(ALERT_OK);
+		}
+
 		[Fact]
 		public void AcceptedBundleDownloadReachesTheTerritoryAndTheNextStartDownloadsNothing()
 		{
 			const string BUNDLE = "/files/bundle/VNMap_Windows.unity3d";
-			Action<string> bundles = data =>
-			{
-				File.WriteAllText(Path.Combine(data, "protocols", "1108.json"), "{\"BundleDataList\": [{\"BundleType\": \"VNMap\", \"BundleFileSize\": 3072, \"BundleVersion\": 3, \"MultiLangFlag\": 0}, {\"BundleType\": \"GuildBuildingProfile\", \"BundleFileSize\": 1024, \"BundleVersion\": 2, \"MultiLangFlag\": 0}]}");
-				File.WriteAllText(Path.Combine(data, "files", "VNMap_Windows.unity3d"), new string('m', 3072));
-				File.WriteAllText(Path.Combine(data, "files", "GuildBuildingProfile_Windows.unity3d"), new string('g', 1024));
-			};
+			Action<string> bundles = Bundles("VNMap", "GuildBuildingProfile");
 			string prefs = GameHost.NewTempDir();
 			using (GameHost first = new GameHost(bundles, prefs))
 			{
-				first.WaitForScreen("ServerItemUI(Clone)");
-				first.Click("GameMain/GameUIRoot/ServerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
-				first.WaitForScreen("MsgLabel [UILabel \"BundleDownReqMessage\"]");
-				first.Click(ALERT_OK);
-				first.WaitForScreen("MsgLabel [UILabel \"DownloadBundleDataMessage 4\"]");
-				first.Click(ALERT_OK);
+				AcceptBundleDownload(first);
 				StartAsGuest(first);
 
 				Assert.Contains(BUNDLE, first.Requests);
@@ -324,6 +342,18 @@ namespace Game.Tests
 				Assert.Null(Engine.LastException);
 				DM.Inst.ConfigData.Unregister();
 			}
+		}
+
+		[Fact]
+		public void BundleThatFailsToDownloadShowsItsError()
+		{
+			using GameHost game = new GameHost(Bundles("GuildBuildingProfile"));
+
+			AcceptBundleDownload(game);
+			game.WaitForScreen("MsgLabel [UILabel \"NTMSG_ErrorBundleDataVersionWithPoint VNMap-404 Not Found\"]");
+			game.Click(ALERT_OK);
+			game.WaitForScreen("ServerItemUI(Clone)");
+			Assert.Null(Engine.LastException);
 		}
 
 		[Fact]
