@@ -64,7 +64,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemBoughtWithDiamondsIsSentToTheServer()
 		{
-			OpenTheSpecialItem("Scout's Horn");
+			OpenToBuy("Btn02", "Scout's Horn");
 			m_Game.Click(CONFIRM_OK);
 			m_Game.WaitForScreen("BuyItemSucceedMessage");
 
@@ -76,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void ItemDearerThanTheDiamondsSaysTheyLack()
 		{
-			OpenTheSpecialItem("Temple Summons");
+			OpenToBuy("Btn02", "Temple Summons");
 			Open(CONFIRM_OK, "AlertPopup", @"MsgLabel \[UILabel ""BuyItemLackDiamondMessage""]");
 			m_Game.Click(CONFIRM_OK);
 			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.0""]");
@@ -88,9 +88,7 @@ namespace Game.Tests
 		[Fact]
 		public void EventPackageBoughtWithDiamondsLeadsToTheBuffTab()
 		{
-			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
-			Open(Tab("ShopItemListPopup", "Btn03"), "ShopItemListPopup", @"NameLabel \[UILabel ""Battle Pack""].*CountLabel \[UILabel ""40""]");
-			Open(ROW_BUTTONS + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage Battle Pack""]");
+			OpenToBuy("Btn03", "Battle Pack");
 			m_Game.Click(CONFIRM_OK);
 			WaitFor("ShopItemListPopup", @"TipLabel \[UILabel ""ShopItemListPopup.1""]");
 
@@ -117,7 +115,7 @@ namespace Game.Tests
 		{
 			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			OpenTheSpecialItem("Name Change");
+			OpenToBuy("Btn02", "Name Change");
 			Open(CONFIRM_OK, "InputPopup", @"InputBGSprite \[UIInput ""Guest""]");
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Rowan");
 			m_Game.Click(INPUT + "ButtonUI/OK");
@@ -154,11 +152,11 @@ namespace Game.Tests
 			Close("ShopItemListPopup");
 		}
 
-		/// <summary>Opens the Special tab and the purchase confirm of its row that shows the name.</summary>
-		private void OpenTheSpecialItem(string name)
+		/// <summary>Opens the tab and the purchase confirm of its row that shows the name.</summary>
+		private void OpenToBuy(string tab, string name)
 		{
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
-			string popup = Open(Tab("ShopItemListPopup", "Btn02"), "ShopItemListPopup", @"NameLabel \[UILabel """ + name + @"""]");
+			string popup = Open(Tab("ShopItemListPopup", tab), "ShopItemListPopup", @"NameLabel \[UILabel """ + name + @"""]");
 			int row = Array.FindIndex(popup.Split("CommonShopItemUI(Clone)"), part => part.Contains(name));
 			Open(ROW_BUTTONS.Replace("ShopItemUI(Clone)/", "ShopItemUI(Clone)[" + row + "]/") + "Buy", "AlertPopup", @"MsgLabel \[UILabel ""BuyItemConfirmMessage " + name + @"""]");
 		}
@@ -168,6 +166,34 @@ namespace Game.Tests
 			Open(BUTTONS + "Shop", "ShopItemListPopup", "Coffee Package");
 			Open(Tab("ShopItemListPopup", "Btn01"), "ShopItemListPopup", @"NameLabel \[UILabel ""Harvest Blessing""].*TitleLabel \[UILabel ""UsingBuff""]");
 			Open(ROW_BUTTONS + "Extend", "ShopItemExtensionPopup", @"BtnLabel \[UILabel ""Extend""]\s+PriceLabel \[UILabel ""50""]");
+		}
+	}
+
+	/// <summary>
+	/// The shop's notices after the day's roll book: a user whose daily diamond subscription ends
+	/// within the reminding day logs in on a day of the roll book.
+	/// </summary>
+	public class ShopNoticeTests
+	{
+		[Fact]
+		public void RollBookIsFollowedByTheSubscriptionNotice()
+		{
+			using GameHost game = new GameHost(data =>
+			{
+				string protocols = Path.Combine(data, "protocols");
+				ShopGame.Edit(protocols, "1030.json", loginEvent => loginEvent["InfoResCode"] = 1);
+				ShopGame.Edit(protocols, "1109.json", manage => manage["TotalLoginRewardListCount"] = 7);
+				ShopGame.Edit(protocols, "1107.json", shop => shop["ShopItemDataList"].AsArray().Add(JsonNode.Parse("{\"ShopItemID\": 506, \"ItemCategory\": \"Cash\", \"ItemType\": \"EveryDayDia\", \"ItemRange\": \"CurrTerritory\", \"PayCalcType\": \"None\", \"PayType\": \"Cash\", \"ItemCount\": 1.0, \"DurationTime\": 86400, \"ProfileSpriteName\": \"ShopItem_506\", \"ShowConditionID\": -1}")));
+				ShopGame.Edit(protocols, "1201.json", territory => territory["ItemUsingList"] = JsonNode.Parse("[{\"ItemUsingID\": 2, \"ShopItemID\": 506, \"ItemCount\": 1.0, \"UsingStartTime\": \"2024-12-31 10:00:00\", \"DurationTime\": 86400}]"));
+			});
+			game.LogInAsGuest();
+			game.WaitForScreen("RollBookPopup(Clone)");
+			game.Click("GameMain/GameUIRoot/RollBookPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/OKBtn");
+			string screen = game.WaitForScreen("ItemNoticePopup(Clone)");
+
+			Assert.Contains("MainLabel [UILabel \"ExtendSubscriptionMainMsg\"]", screen);
+			Assert.Contains("InfoLabel [UILabel \"ExtendSubscriptionInfoMsg ", screen);
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
