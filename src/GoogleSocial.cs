@@ -24,6 +24,11 @@ public class GoogleSocial : SocialBase
 	/// </summary>
 	public void CaptureVideo()
 	{
-		GL.Inst.DebugLog("GoogleSocial::CaptureVideo() : no signed-in user.");
+		if (!UnityEngine.Social.localUser.authenticated)
+		{
+			GL.Inst.DebugLog("GoogleSocial::CaptureVideo() : no signed-in user.");
+			return;
+		}
+		PlayGamesPlatform.Instance.Video.ShowCaptureOverlay();
 	}
 }

@@ -198,11 +198,13 @@ namespace Game.Tests
 			{
 				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/LeaderBoard");
 				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/Achievements");
+				game.Click(MAIN + "Anchor_TL/GoogleButtonUI/VideoCapture");
 			});
 
 			Assert.Contains("1001", game.Requests);
 			Assert.Contains("PlayGamesPlatform::ShowLeaderboardUI()", log);
 			Assert.Contains("PlayGamesPlatform::ShowAchievementsUI()", log);
+			Assert.Contains("PlayGamesPlatform::Video.ShowCaptureOverlay()", log);
 			Assert.Null(Engine.LastException);
 		}
 

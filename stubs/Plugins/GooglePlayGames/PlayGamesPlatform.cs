@@ -1,8 +1,8 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform (GooglePlayGames): there is no
 // Google Play here, so it signs in one local player (a fixed local id and name) at once, on the
 // main thread in the next frame, with a fixed server auth code. Activate makes it Social.Active, as
-// the plugin does. The store screens (achievements, leaderboards) are not shown: each call logs
-// what it would show.
+// the plugin does. The store screens (achievements, leaderboards, the video capture overlay) are
+// not shown: each call logs what it would show.
 
 using System;
 using GooglePlayGames.BasicApi;
@@ -16,6 +16,8 @@ namespace GooglePlayGames
 		private const string AUTH_CODE = "local-play-games-auth-code";
 
 		private static readonly PlayGamesPlatform s_Instance = new PlayGamesPlatform();
+
+		private static readonly VideoClient s_Video = new VideoClient();
 
 		private readonly PlayGamesLocalUser m_LocalUser = new PlayGamesLocalUser();
 
@@ -78,6 +80,11 @@ namespace GooglePlayGames
 			m_LocalUser.authenticated = false;
 		}
 
+		public VideoClient Video
+		{
+			get { return s_Video; }
+		}
+
 		public void ShowAchievementsUI()
 		{
 			Debug.Log("PlayGamesPlatform::ShowAchievementsUI() : would show the achievements of " + m_LocalUser.userName);
@@ -86,6 +93,14 @@ namespace GooglePlayGames
 		public void ShowLeaderboardUI()
 		{
 			Debug.Log("PlayGamesPlatform::ShowLeaderboardUI() : would show the leaderboards of " + m_LocalUser.userName);
+		}
+
+		public sealed class VideoClient
+		{
+			public void ShowCaptureOverlay()
+			{
+				Debug.Log("PlayGamesPlatform::Video.ShowCaptureOverlay() : would show the video capture overlay");
+			}
 		}
 
 		private sealed class PlayGamesLocalUser : ILocalUser
