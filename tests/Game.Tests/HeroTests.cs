@@ -83,6 +83,29 @@ namespace Game.Tests
 			Assert.Contains("1276", game.Requests);
 			Assert.Null(UnityEngine.Engine.LastException);
 		}
+
+		[Fact]
+		public void PendingAttributeTransferIsResumedOnEntry()
+		{
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => HeroGame.Merge(Path.Combine(protocols, "1201.json"), new JsonObject
+			{
+				["AttrTransTerritoryID"] = 5001, ["AttrTargetHiredID"] = 9002, ["AttrTargetSlotID"] = 4, ["AttrTransHiredID"] = 9004, ["AttrTransSlotID"] = 4,
+			})));
+			const string TRANSFER = "GameMain/GameUIRoot/HeroAttrTransPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/TransPropertyUI(Clone)/";
+			const string ACTION = "GameMain/GameUIRoot/HeroAttrTransActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/";
+
+			UnityEngine.Engine.LastException = null;
+			game.LogInAsGuest();
+			game.WaitForScreen("TitleLabel [UILabel \"Iron Will\"]");
+			game.Click(TRANSFER + "ButtonUI/OK");
+			game.WaitForScreen("MainLabel [UILabel \"HeroAttrTransProcessConfirm\"]");
+			game.Click(ACTION + "OKBtn");
+
+			game.WaitForScreen("MainLabel [UILabel \"HeroAttrTransProcessComplete\"]");
+			Assert.Contains("3031", game.Requests);
+			game.Click(ACTION + "CompleteBtn");
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
 	}
 
 	/// <summary>
