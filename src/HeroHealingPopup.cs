@@ -8,6 +8,7 @@ using UnityEngine;
 public class HeroHealingPopup : TabbedFramePopupBase
 {
     private GameObject              m_ContentsUIObj                                         = null;     //  컨텐츠 UI 오브젝트
+    private HeroHealingPopupContentsUI          m_ContentsUI                                = null;     //  컨텐츠 UI
 
     private GLEnum.HeroHealingType              m_ActivatedTab                              = GLEnum.HeroHealingType.None;    //  현재 활성화된 탭
     private Dictionary<GLEnum.HeroHealingType, int> m_TabIndexDict                      = new Dictionary<GLEnum.HeroHealingType, int>();    //  탭 인덱스 딕셔너리
@@ -26,11 +27,16 @@ public class HeroHealingPopup : TabbedFramePopupBase
 
     public override void LateLoadPopup()
     {
+        // Injuries, healings and their ends refresh the rows while the popup is open.
+        m_TerritoryData.HeroDataUpdatedCallBack += m_ContentsUI.ResetHealingListItem;
+        m_TerritoryData.HeroHealingDataUpdatedCallBack += m_ContentsUI.ResetHealingListItem;
         base.LateLoadPopup();
     }
 
     public override void DestroyPopup()
     {
+        m_TerritoryData.HeroDataUpdatedCallBack -= m_ContentsUI.ResetHealingListItem;
+        m_TerritoryData.HeroHealingDataUpdatedCallBack -= m_ContentsUI.ResetHealingListItem;
         base.DestroyPopup();
     }
 
@@ -64,6 +70,7 @@ public class HeroHealingPopup : TabbedFramePopupBase
                 m_TabIndexDict.TryGetValue(m_ActivatedTab, out index);
                 m_CommonFrameUI.ActiveTab   = index;
 
+                m_ContentsUI.ActiveTab      = m_ActivatedTab;
                 m_CommonFrameUI.Tip         = GL.Inst.LocalStringMgr.GetPopupTipString(GLEnum.PopupType.HeroHealingPopup, (int)m_ActivatedTab);
             }
         }
@@ -81,6 +88,16 @@ public class HeroHealingPopup : TabbedFramePopupBase
         m_ContentsUIObj             = m_PopupPanelObj.transform.Find("ContentsUI").gameObject;
 
         base.FindGameObjects();
+    }
+
+    protected override void InitScripts()
+    {
+        m_ContentsUI                        = m_ContentsUIObj.AddComponent<HeroHealingPopupContentsUI>();
+        m_ContentsUI.m_HealingPopup         = this;
+        m_ContentsUI.m_HealingPopupPanel    = m_PopupPanel;
+        m_ContentsUI.m_TerritoryData        = m_TerritoryData;
+
+        base.InitScripts();
     }
 
     protected override void SetCommonFrameUIData()

@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// One game on the hero data (HeroData/: a temple and a training ground, four heroes with skills and
+	/// One game on the hero data (HeroData/: a temple and a training ground, five heroes with skills and
 	/// items, stored items), logged in and on the territory screen, shared by the hero tests.
 	/// </summary>
 	public sealed class HeroGame : IDisposable
@@ -21,7 +21,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// Lays the hero data's files over the copy of the stand-in's data (their keys replace the
-		/// file's), then answers the territory's heroes in the hero lists too; edit changes the result.
+		/// file's), then answers the territory's heroes (and healings) in the hero lists too; edit changes the result.
 		/// </summary>
 		public static void HeroData(string data, Action<string> edit = null)
 		{
@@ -30,11 +30,9 @@ namespace Game.Tests
 			{
 				Merge(Path.Combine(protocols, Path.GetFileName(file)), JsonNode.Parse(File.ReadAllText(file)).AsObject());
 			}
-			JsonNode heroes = JsonNode.Parse(File.ReadAllText(Path.Combine(protocols, "1201.json")))["HeroList"];
-			foreach (string list in new[] { "1244.json", "1246.json" })
-			{
-				Merge(Path.Combine(protocols, list), new JsonObject { ["HeroList"] = heroes.DeepClone() });
-			}
+			JsonNode territory = JsonNode.Parse(File.ReadAllText(Path.Combine(protocols, "1201.json")));
+			Merge(Path.Combine(protocols, "1244.json"), new JsonObject { ["HeroList"] = territory["HeroList"].DeepClone() });
+			Merge(Path.Combine(protocols, "1246.json"), new JsonObject { ["HeroList"] = territory["HeroList"].DeepClone(), ["HeroHealingList"] = territory["HeroHealingList"].DeepClone() });
 			edit?.Invoke(protocols);
 		}
 
@@ -271,7 +269,7 @@ namespace Game.Tests
 		private const string TRAINING_HEROES = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)";
 		private const string TRANSFER = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TransTab/";
 
-		/// <summary>Opens the training ground's transfer tab and selects the target row, then the source row (1: Edda, 2: Bram, 3: Mira).</summary>
+		/// <summary>Opens the training ground's transfer tab and selects the target row, then the source row (1: Edda, 2: Bram, 3: Mira, 4: Tamsin).</summary>
 		private void SelectTransferHeroes(int target, int source)
 		{
 			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
@@ -283,8 +281,8 @@ namespace Game.Tests
 		[Fact]
 		public void UnionMergesAHeroIntoAnother()
 		{
-			SelectTransferHeroes(3, 2);
-			Open(TRANSFER + "ExpUI/ButtonUI/ExpTrans", "HeroUnionPopup", @"NameLabel \[UILabel ""Bram""].*NameLabel \[UILabel ""Mira""]");
+			SelectTransferHeroes(3, 4);
+			Open(TRANSFER + "ExpUI/ButtonUI/ExpTrans", "HeroUnionPopup", @"NameLabel \[UILabel ""Tamsin""].*NameLabel \[UILabel ""Mira""]");
 			m_Game.Click("GameMain/GameUIRoot/HeroUnionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
 
 			WaitFor("HeroUnionPopup", @"InfoLabel \[UILabel ""HeroUnionSucccessMessage""]");
@@ -322,6 +320,23 @@ namespace Game.Tests
 				m_Game.Player.Wait(0.3f);
 			}
 			Close("TrainingHeroInfoPopup");
+		}
+
+		[Fact]
+		public void InjuredHeroIsHealedAndAHealingFinishedAtOnce()
+		{
+			const string ROWS = "GameMain/GameUIRoot/HeroHealingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HealingItemUI(Clone)";
+
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn00_InjuredHero", "HeroHealingPopup", @"NameLabel \[UILabel ""Bram""].*BtnLabel \[UILabel ""Healing""].*MessageLabel \[UILabel ""UnderHealing""]");
+			m_Game.Click(ROWS + "[1]/Anchor_R/Offset/ButtonUI/Healing");
+			WaitFor("HeroHealingPopup", @"TimeLabel \[UILabel ""00:");
+			Assert.Contains("1247", m_Game.Requests);
+
+			m_Game.Click(ROWS + "[2]/Anchor_R/Offset/ButtonUI/Immediate");
+			ConfirmAlert();
+			WaitFor("HeroHealingPopup", @"^((?!UnderHealing).)*$");
+			Assert.Contains("1242", m_Game.Requests);
+			Close("HeroHealingPopup");
 		}
 
 		[Fact]
