@@ -340,6 +340,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CompleteCollectionGivesItsReward()
+		{
+			Open(BUTTONS + "Collection", "CollectionPopup", @"TitleLabel \[UILabel ""Lord's Road""].*BtnLabel \[UILabel ""HeroCollectComplete""]");
+
+			Open("GameMain/GameUIRoot/CollectionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/CollectionItemUI(Clone)/Anchor_R/Offset/ButtonUI/Reward", "CollectionResultPopup", @"TitleLabel \[UILabel ""Lord's Road""]\s+InfoLabel \[UILabel ""CollectCompleteMessage""]");
+			Assert.Contains("1278", m_Game.Requests);
+			m_Game.Player.Execute("key Escape");
+			Close("CollectionPopup");
+		}
+
+		[Fact]
+		public void HeroCommentsAreListedAndOneIsWritten()
+		{
+			const string WRITE = "GameMain/GameUIRoot/HeroCommentPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/";
+
+			OpenCard(4, @"NameLabel \[UILabel ""Mira""]");
+			Open("GameMain/GameUIRoot/HeroCardProfilePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/InfoPanel/Anchor_L/CommentUI/BoardBtn", "HeroCommentListPopup", @"NickNameLabel \[UILabel ""Corin""]\s+ContentsLabel \[UILabel ""Strong in the front line.""].*NickNameLabel \[UILabel ""Brenna""]");
+			Open("GameMain/GameUIRoot/HeroCommentListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ListBtnUI/WriteBtn", "HeroCommentPopup", "InputUI");
+			m_Game.Player.Execute("type " + WRITE + "InputUI Brave and loyal");
+			m_Game.Click(WRITE + "ButtonUI/OK");
+
+			Assert.Contains("MsgLabel [UILabel \"HeroMentWriteSuccess\"]", m_Game.WaitForScreen("HeroMentWriteSuccess"));
+			Assert.Contains("1901", m_Game.Requests);
+			ConfirmAlert();
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			CloseCard();
+		}
+
+		[Fact]
 		public void TempleHiresTheOfferedHero()
 		{
 			OpenBuilding("Land06", "TempleInfoPopup", @"BtnLabel \[UILabel ""CanHire""].*NameLabel \[UILabel ""Mira""].*BtnLabel \[UILabel ""HeroChange""]");
