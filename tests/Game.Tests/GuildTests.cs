@@ -1,0 +1,266 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One game whose user has left the beginners' kingdom, on the territory screen.
+	/// </summary>
+	public abstract class GuildGame : IDisposable
+	{
+		public GameHost Game { get; }
+
+		/// <param name="editData">Further changes to the game's data, after the user has left the beginners' kingdom.</param>
+		protected GuildGame(Action<string> editData)
+		{
+			Game = new GameHost(data =>
+			{
+				string userInfo = Path.Combine(data, "protocols", "1011.json");
+				File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
+				editData?.Invoke(data);
+			});
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>A user with no guild (the default data).</summary>
+	public sealed class GuildlessGame : GuildGame
+	{
+		public GuildlessGame() : base(null)
+		{
+		}
+	}
+
+	/// <summary>A user who masters the guild North, with every authority (15), a notice and two members.</summary>
+	public sealed class GuildMasterGame : GuildGame
+	{
+		public GuildMasterGame() : base(data => File.WriteAllText(Path.Combine(data, "protocols", "2201.json"), MY_GUILD))
+		{
+		}
+
+		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": []}";
+	}
+
+	/// <summary>
+	/// The guild jobs of a user with no guild: browse, search, create, look at a guild and ask to join, answer invitations.
+	/// </summary>
+	public class GuildlessTests : PopupTests, IClassFixture<GuildlessGame>
+	{
+		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/";
+		private const string INFO = "GameMain/GameUIRoot/GuildInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildInfoUI/CommonGuildInfoUI/ButtonUI/";
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public GuildlessTests(GuildlessGame guildless) : base(guildless.Game)
+		{
+		}
+
+		[Fact]
+		public void GuildListShowsTheGuildsInTheirRankingOrder()
+		{
+			string popup = Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""].*TitleLabel \[UILabel ""South""]\s+NickNameLabel \[UILabel ""Corin""]\s+MemberLabel \[UILabel ""5/20""]");
+
+			Assert.Equal(2, Regex.Matches(popup, "GuildItemUI\\(Clone\\)").Count);
+			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void AskingToJoinAnOpenGuildSendsTheRequest()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""]");
+			Open(LIST + "Anchor_TL/Offset/GuildListUI/ItemPanel/GuildItemUI(Clone)/BGSprite", "GuildInfoPopup", @"GuildNameLabel \[UILabel ""North""].*TextLabel \[UILabel ""GuildInfoMember 12 / 30""].*ContentsLabel \[UILabel ""Wardens of the northern pass""]");
+			Open(Tab("GuildInfoPopup", "Btn01"), "GuildInfoPopup", @"TitleLabel \[UILabel ""GuildStatusAlliance""]\s+ListLabel \[UILabel ""South""]");
+			Open(Tab("GuildInfoPopup", "Btn00"), "GuildInfoPopup", "JoinBtn");
+			m_Game.Click(INFO + "JoinBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildJoinConfirmMessage North\"]");
+			m_Game.Click(OK);
+			m_Game.WaitForScreen("GuildJoinSuccessMessage");
+
+			Assert.Contains("2211", m_Game.Requests);
+			Assert.DoesNotContain("GuildInfoPopup(Clone)", m_Game.Screen());
+			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void AGuildOnHoldTakesNoRequest()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""South""]");
+			Open(LIST + "Anchor_TL/Offset/GuildListUI/ItemPanel/GuildItemUI(Clone)[2]/BGSprite", "GuildInfoPopup", @"GuildNameLabel \[UILabel ""North""]");
+			m_Game.Click(INFO + "JoinBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildCantJoinHold\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			Close("GuildInfoPopup");
+			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void RefusingAnInvitationTakesItsGuildOffTheList()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""]");
+			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"TitleLabel \[UILabel ""East""].*TitleLabel \[UILabel ""West""]\s+NickNameLabel \[UILabel ""Edric""]");
+			m_Game.Click(LIST + "Anchor_TL/Offset/GuildInviteListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/RefuseBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildInviteRefuseMessage\"]");
+			m_Game.Click(OK);
+			WaitFor("GuildListPopup", @"^(?!.*""West"").*TitleLabel \[UILabel ""East""]");
+
+			Assert.Contains("2232", m_Game.Requests);
+			Close("GuildListPopup");
+		}
+	}
+
+	/// <summary>
+	/// The guild jobs of its master: the guild's info, members, donations, management, buildings, diplomacy and quests.
+	/// </summary>
+	public class GuildMasterTests : PopupTests, IClassFixture<GuildMasterGame>
+	{
+		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string INFO = LIST + "GuildInfoUI/CommonGuildInfoUI/";
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+
+		public GuildMasterTests(GuildMasterGame master) : base(master.Game)
+		{
+		}
+
+		[Fact]
+		public void MasterEditsTheNoticeAndListsTheMembers()
+		{
+			const string INPUT = "GameMain/GameUIRoot/InputContentsPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", @"GuildNameLabel \[UILabel ""North""].*TextLabel \[UILabel ""GuildInfoMember 2 / 30""].*ContentsLabel \[UILabel ""Muster at dawn""]");
+			m_Game.Click(INFO + "NoticeUI/EditBtn");
+			m_Game.WaitForScreen("InputContentsPopup(Clone)");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/InputBGSprite Muster at noon");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			WaitFor("GuildListPopup", @"ContentsLabel \[UILabel ""Muster at noon""]");
+			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"NickNameLabel \[UILabel ""Guest"".*MemberItemUI\(Clone\).*NickNameLabel \[UILabel ""Brenna""]\s+RankLabel \[UILabel ""1""]\s+ContributionLabel \[UILabel ""300""]");
+
+			Assert.Contains("2219", m_Game.Requests);
+			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void DonatingGoldAsksThenThanks()
+		{
+			const string DONATE = "GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ContentsUI/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoDonate");
+			Open(INFO + "GuildInfoUI/Contents/AppendInfo/DonateBtn", "GuildDonatePopup", @"DonateItemUI\(Clone\).*DonateItemUI\(Clone\).*CountInput");
+			m_Game.Player.Execute("type " + DONATE + "PropertiesUI/PropertiesPanel/Anchor_L/Offset/DonateItemUI(Clone)[2]/CountInput 500");
+			m_Game.Click(DONATE + "DonateBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildDonateWithResConfirm");
+			m_Game.Click(OK);
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildDonateSuccess\"]");
+			m_Game.Click(OK);
+
+			Assert.Contains("2221", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Click("GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/CloseBtn");
+			Close("GuildListPopup");
+		}
+
+		/// <summary>Opens the guild popup on its tab (Btn02 status, Btn03 management) and clicks the row's button.</summary>
+		private void OpenRow(string tab, string row, string popupName, string pattern)
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", tab), "GuildListPopup", "GuildMenuOpen");
+			Open(LIST + row + "/Anchor_R/Offset/ButtonUI/Move", popupName, pattern);
+		}
+
+		[Fact]
+		public void MasterApprovesAJoinRequest()
+		{
+			const string REQUESTS = "GameMain/GameUIRoot/GuildManagerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/RequestListUI/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[4]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildJoinReq""]");
+			Open("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[2]", "GuildManagerListPopup",
+				@"LordNameLabel \[UILabel ""Iris"".*BtnLabel \[UILabel ""GuildInviteCancel"".*LordNameLabel \[UILabel ""Hale"".*BtnLabel \[UILabel ""GuildJoinApprove""]");
+			m_Game.Click(REQUESTS + "MemberItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildJoinApproveConfirm\"]");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2213"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2213", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Execute("key Escape");
+		}
+
+		[Fact]
+		public void MasterUnblocksAUser()
+		{
+			const string BLOCKS = "GameMain/GameUIRoot/GuildBlockUserListPopup(Clone)/PopupPanel/ContentsUI/Anchor_";
+
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[5]", "GuildBlockUserListPopup", @"NickNameLabel \[UILabel ""Fenn"".*NickNameLabel \[UILabel ""Garrick""]\s+GuildNameLabel \[UILabel ""South""]");
+			m_Game.Click(BLOCKS + "TL/Offset/ItemPanel/GuildBlockUserItemUI(Clone)[2]/BGSprite");
+			m_Game.Click(BLOCKS + "TR/Offset/ButtonUI/Delete");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBlockUserDelete");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2235"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2235", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			m_Game.Player.Execute("key Escape");
+		}
+
+		[Fact]
+		public void MasterRenouncesAnAlliance()
+		{
+			const string SELECT = "GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/SelectUI/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[5]", "GuildDiplomacyPopup", @"StatusLabel \[UILabel ""GuildStatusMyGuild""]\s+TitleLabel \[UILabel ""North"".*StatusLabel \[UILabel ""GuildStatusAlliance""]\s+TitleLabel \[UILabel ""South""]");
+			Open("GameMain/GameUIRoot/GuildDiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/ActionBtn", "GuildManagerPopup", @"TextLabel \[UILabel ""GuildRenounceAnAlliance""]");
+			// The only choice shows checked but counts once it is clicked again.
+			m_Game.Click(SELECT + "CheckUI/CheckItem(Clone)/BGSprite");
+			m_Game.Click(SELECT + "CheckUI/CheckItem(Clone)/BGSprite");
+			Open(SELECT + "ButtonUI/AppointBtn", "GuildActionPopup", @"MsgLabel \[UILabel ""GuildRenounceAnAllianceMsg""]");
+			m_Game.Click("GameMain/GameUIRoot/GuildActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2241"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2241", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void DiplomacyStateListsTheAlly()
+		{
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[3]", "GuildDiplomacyStatePopup", @"TitleLabel \[UILabel ""GuildStatusAlliance""]\s+ListLabel \[UILabel ""South""]");
+			m_Game.Player.Execute("key Escape");
+		}
+
+		[Fact]
+		public void TradeTaxIsReceivedFromADependentGuild()
+		{
+			const string DEPENDENTS = "GameMain/GameUIRoot/GuildDiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/DependencyListUI/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[5]", "GuildDiplomacyPopup", @"TitleLabel \[UILabel ""South""]");
+			Open(Tab("GuildDiplomacyPopup", "Btn03"), "GuildDiplomacyPopup", @"NickNameLabel \[UILabel ""Dara"".*NickNameLabel \[UILabel ""Edric""]\s+RankLabel \[UILabel ""4""]\s+TaxCountLabel \[UILabel ""90""]");
+			m_Game.Click(DEPENDENTS + "DependencyItemUI(Clone)[2]/Anchor_L/Offset/ActionBtn");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2264"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2264", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("GuildDiplomacyPopup");
+		}
+	}
+}
+
