@@ -61,11 +61,7 @@ public class HeroHealingPopupContentsUI : RecyclerView
 		if (m_IsStarted == false || m_HealingPopup.ActiveTab != GLEnum.HeroHealingType.HeroHealing)
 			return;
 
-		List<TempleHealingItemUI.HeroHealingData> srcList = new List<TempleHealingItemUI.HeroHealingData>();
-		foreach (TerritoryHeroData heroData in m_TerritoryData.GetHealingHeroDataList())
-			srcList.Add(new TempleHealingItemUI.HeroHealingData(heroData));
-		foreach (TerritoryData.HeroHealingData healingData in m_TerritoryData.GetHeroHealingDataList())
-			srcList.Add(new TempleHealingItemUI.HeroHealingData(healingData));
+		List<TempleHealingItemUI.HeroHealingData> srcList = TempleHealingItemUI.HeroHealingData.GetHealingList(m_TerritoryData);
 
 		if (m_IsHealingLoad == false)
 		{

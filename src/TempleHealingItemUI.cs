@@ -33,6 +33,23 @@ public class TempleHealingItemUI : PopupCommonItemUIBase, IRecyclerView
 			m_HeroData = heroData;
 		}
 
+		/// <summary>
+		/// The rows of a territory's healing list: its injured heroes, then its healings under way.
+		/// </summary>
+		public static List<HeroHealingData> GetHealingList(TerritoryData territoryData)
+		{
+			List<HeroHealingData> srcList = new List<HeroHealingData>();
+			foreach (TerritoryHeroData thd in territoryData.GetHealingHeroDataList())
+			{
+				srcList.Add(new HeroHealingData(thd));
+			}
+			foreach (TerritoryData.HeroHealingData thd in territoryData.GetHeroHealingDataList())
+			{
+				srcList.Add(new HeroHealingData(thd));
+			}
+			return srcList;
+		}
+
 		public int GetHashCode(HeroHealingData co)
 		{
 			if (co == null)

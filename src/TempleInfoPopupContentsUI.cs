@@ -440,19 +440,7 @@ public class TempleInfoPopupContentsUI : RecyclerView
 
 	private void SetHealingListItem()
 	{
-		List<TempleHealingItemUI.HeroHealingData> srcList = new List<TempleHealingItemUI.HeroHealingData>();
-		List<TerritoryData.HeroHealingData> templeHealingDataList = m_TerritoryData.GetHeroHealingDataList();
-		List<TerritoryHeroData> healingHeroDataList = m_TerritoryData.GetHealingHeroDataList();
-
-		foreach(TerritoryHeroData thd in healingHeroDataList)
-		{
-			srcList.Add(new TempleHealingItemUI.HeroHealingData(thd));
-		}
-
-		foreach(TerritoryData.HeroHealingData thd in templeHealingDataList)
-		{
-			srcList.Add(new TempleHealingItemUI.HeroHealingData(thd));
-		}
+		List<TempleHealingItemUI.HeroHealingData> srcList = TempleHealingItemUI.HeroHealingData.GetHealingList(m_TerritoryData);
 
 		if(m_IsHeroHealingLoad == false)
 		{
