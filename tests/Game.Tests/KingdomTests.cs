@@ -23,7 +23,7 @@ namespace Game.Tests
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's and the check's lists).
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's and the check's lists).
 			JsonObject marches = new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(8001),
@@ -34,7 +34,7 @@ namespace Game.Tests
 			// The kingdom to the right has an Eastmarch where Brookfield is.
 			string next = Path.Combine(data, "protocols", "1412.json");
 			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
-			foreach (string protocolID in new[] { "1400", "1405", "1410" })
+			foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
 				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
@@ -194,6 +194,17 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 
+		[Fact]
+		public void CoordinatesJumpToTheMarchsTarget()
+		{
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn04_MilitaryCoord", "QuickMovePopup", @"NameLabel \[UILabel ""Brookfield""]\s+AddrLabel \[UILabel ""1, 1, 13""]");
+			m_Game.Click("GameMain/GameUIRoot/QuickMovePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ItemGrid/MoveItem00");
+			// The map opens on the land and, once faded in, shows its info.
+			WaitFor("KingdomLandInfoPopup", @"TextLabel \[UILabel ""KingdomLord : Neighbour""].*TitleLabel \[UILabel ""Brookfield""]");
+			Assert.Contains("KingdomRoot(Clone)", m_Game.Screen());
+			Close("KingdomLandInfoPopup", true);
+		}
+
 		private void WaitForRequest(string protocolID)
 		{
 			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
@@ -249,6 +260,7 @@ namespace Game.Tests
 			const string ARROWS = MAIN + "Anchor_TR/";
 			m_Game.Click(BUTTONS + "World");
 			m_Game.WaitForScreen("NoticeLabel [UILabel \"Trade welcome\"]");
+			m_Game.Player.Wait(2f);
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
 			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
 			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
