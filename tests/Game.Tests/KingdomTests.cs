@@ -205,6 +205,22 @@ namespace Game.Tests
 			Close("KingdomLandInfoPopup", true);
 		}
 
+		[Fact]
+		public void VillageIsAbandoned()
+		{
+			EnterTheKingdom();
+			Open(KLANDS + "Land14", "KingdomVilInfoPopup", "ResVilAbandon");
+			Open("GameMain/GameUIRoot/KingdomVilInfoPopup" + ACTIONS + "ResVilAbandon", "AlertPopup", "AbandonResVilConfirmMessage");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitForRequest("1415");
+			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomVilInfoPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("KingdomVilInfoPopup(Clone)", m_Game.Screen());
+			Assert.Null(Engine.LastException);
+		}
+
 		private void WaitForRequest(string protocolID)
 		{
 			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
