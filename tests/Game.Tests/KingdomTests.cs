@@ -313,12 +313,28 @@ namespace Game.Tests
 		public GameHost Game { get; } = new GameHost(data =>
 		{
 			KingdomGame.KingdomData(data);
+			// The neighbour's hero also comes to stay in Ashford; the capture leaves the marches as they are.
+			JsonObject stay = KingdomGame.March(8003, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD);
+			stay["ActionType"] = 5;
+			foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501", "1480" })
+			{
+				string file = Path.Combine(data, "protocols", protocolID + ".json");
+				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+				if (protocolID == "1480")
+				{
+					reply = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1400.json")));
+					reply["CaptureResCode"] = 0;
+				}
+				reply["EnemyActionIDList"].AsArray().Add(8003);
+				reply["ActionEnemyList"].AsArray().Add(stay.DeepClone());
+				File.WriteAllText(file, reply.ToJsonString());
+			}
 			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(),
-				["EnemyActionIDList"] = new JsonArray(8002),
+				["EnemyActionIDList"] = new JsonArray(8002, 8003),
 				["ActionList"] = new JsonArray(),
-				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD)),
+				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD), stay.DeepClone()),
 			}.ToJsonString());
 		});
 
@@ -334,7 +350,8 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The troop movements: the user's march and the neighbour's, and the user's recalled.
+	/// The troop movements: the user's march and the neighbour's two, the user's recalled and the neighbour's
+	/// staying hero captured.
 	/// </summary>
 	public class MovementTests : PopupTests, IClassFixture<MarchGame>
 	{
@@ -342,16 +359,40 @@ namespace Game.Tests
 		{
 		}
 
+		private const string POPUPS = "GameMain/GameUIRoot/";
+		private const string ITEMS = POPUPS + "MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+
 		[Fact]
 		public void MarchIsRecalled()
 		{
-			const string ITEMS = "GameMain/GameUIRoot/MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
-			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"NameLabel \[UILabel ""Brookfield""].*NameLabel \[UILabel ""Ashford""].*MovementItemUI\(Clone\).*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
-			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
+			OpenTheMovements();
+			Open(ITEMS + "MovementItemUI(Clone)[3]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitFor("MilitaryMovementPopup", @"^(?!.*MovementItemUI\(Clone\).*MovementItemUI\(Clone\)).*NameLabel \[UILabel ""Brookfield""]");
+			WaitFor("MilitaryMovementPopup", @"^(?!.*KingdomActionBack).*TitleLabel \[UILabel ""Attack""].*TitleLabel \[UILabel ""Dispatch""]");
 			Assert.Contains("1402", m_Game.Requests);
 			Close("MilitaryMovementPopup");
+		}
+
+		[Fact]
+		public void StayingEnemyHeroIsCaptured()
+		{
+			OpenTheMovements();
+			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Action", "DispatchActionPopup", @"MsgLabel \[UILabel ""DispatchActionMessage Neighbour Ashford 1, 1, 12""]");
+			Open(POPUPS + "DispatchActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Capture", "AlertPopup", @"DispatchCatchNewMessage 60.*% 01:00:00");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			for (int i = 0; i < 30 && m_Game.Screen().Contains("DispatchActionPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("DispatchActionPopup(Clone)", m_Game.Screen());
+			Assert.Contains("1481", m_Game.Requests);
+			Assert.Contains("1480", m_Game.Requests);
+			Close("MilitaryMovementPopup");
+		}
+
+		private void OpenTheMovements()
+		{
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"TitleLabel \[UILabel ""Dispatch""].*BtnLabel \[UILabel ""KingdomActionAction""].*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
 		}
 	}
 }
