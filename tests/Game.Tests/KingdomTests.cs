@@ -23,7 +23,14 @@ namespace Game.Tests
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's and the check's lists).
+			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
+			// The user holds the kingdom's shrine.
+			string lands = Path.Combine(data, "protocols", "1410.json");
+			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
+			kingdom["LandList"][0]["UserID"] = 1001;
+			kingdom["LandList"][0]["UserNickName"] = "Guest";
+			File.WriteAllText(lands, kingdom.ToJsonString());
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's, the check's and the summon's lists).
 			JsonObject marches = new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(8001),
@@ -34,7 +41,7 @@ namespace Game.Tests
 			// The kingdom to the right has an Eastmarch where Brookfield is.
 			string next = Path.Combine(data, "protocols", "1412.json");
 			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
-			foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501" })
+			foreach (string protocolID in new[] { "1400", "1405", "1407", "1410", "1500", "1501" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
 				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
@@ -219,6 +226,19 @@ namespace Game.Tests
 			}
 			Assert.DoesNotContain("KingdomVilInfoPopup(Clone)", m_Game.Screen());
 			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void ShrineSummonsTheHellCorpsWhoseHeroSpeaks()
+		{
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land00");
+			Open("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "CallHellArmUnit", "AlertPopup", @"DetailLabel \[UILabel ""RewardDiamond \[ff9c00]-10\[-] RewardReputation \[ff9c00]-10\[-]""]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("HeroMessagePopup", @"MessageLabel \[UILabel ""HellCallSuccess2""]");
+			Assert.Contains("1407", m_Game.Requests);
+			m_Game.Click("GameMain/GameUIRoot/HeroMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			Close("KingdomLandInfoPopup", true);
 		}
 
 		private void WaitForRequest(string protocolID)
