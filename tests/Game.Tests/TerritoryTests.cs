@@ -80,6 +80,49 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ResourcesShowTheCountsAndLeadToTheMarket()
+		{
+			string popup = Open(MAIN + "Anchor_TR/ResourceBarUI/BGSprite", "ResourceInfoPopup", @"NameLabel \[UILabel ""ResWood""]\s+ResLabel \[UILabel ""3,000""]\s+WareLabel \[UILabel ""10,000""]");
+
+			Assert.Contains("ResLabel [UILabel \"2,000\"]", popup);
+			Open("GameMain/GameUIRoot/ResourceInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/InfoUI/GoldUI/UpBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy""]");
+			Close("MarketInfoPopup");
+			Close("ResourceInfoPopup", true);
+		}
+
+		[Fact]
+		public void MarketExchangesGoldForFood()
+		{
+			const string ROW = "GameMain/GameUIRoot/MarketInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/MarketTab/MarketItemUI(Clone)/";
+
+			m_Game.Click(LANDS + "Land08");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy"".*TitleLabel \[UILabel ""ResWoodResBuy""]");
+			// Nothing chosen: Buy does nothing.
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			Open(ROW + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", "MarketInfoPopup", @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
+			m_Game.Click(ROW + "ButtonUI/Buy");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"BuyResourceConfirmMessage ResGold 500 ResFood 1,000\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.WaitForScreen("BuyResourceSucceedMessage");
+
+			Assert.Contains("1801", m_Game.Requests);
+			Open(Tab("MarketInfoPopup", "Btn02"), "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResCell""]");
+			Close("MarketInfoPopup");
+		}
+
+		[Fact]
+		public void CastleLordInfoShowsTheLordAndTheTerritory()
+		{
+			m_Game.Click(LANDS + "Land00");
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "CastleInfoPopup", "DeployItemUI");
+			string popup = Open(Tab("CastleInfoPopup", "Btn02"), "CastleInfoPopup", @"TextLabel \[UILabel ""LordInfoLordName Guest""]");
+
+			Assert.Contains("TextLabel [UILabel \"LordInfoTerritoryName Ashford\"]", popup);
+			Assert.Contains("TextLabel [UILabel \"LordInfoArmUnitInfantry 120\"]", popup);
+			Close("CastleInfoPopup");
+		}
+
+		[Fact]
 		public void TradeListsTheNeighbour()
 		{
 			string popup = Open(BUTTONS + "Trade", "DiplomacyPopup", @"TextLabel \[UILabel ""Brookfield \[c0c0c0\]\(1, 1, 13\)\[-\]""]");
@@ -100,7 +143,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShopTabListsItsItemWithItsPrice()
 		{
-			Open(BUTTONS + "Shop", "ShopItemListPopup", "NoInfoShopItemMessage");
+			Open(BUTTONS + "Shop", "ShopItemListPopup", "DiaDouble");
 			Open(Tab("ShopItemListPopup", "Btn01"), "ShopItemListPopup", @"NameLabel \[UILabel ""Harvest Blessing""].*BtnLabel \[UILabel ""Buy""]\s+CountLabel \[UILabel ""50""]");
 			Close("ShopItemListPopup");
 		}
