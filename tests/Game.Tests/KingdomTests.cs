@@ -23,7 +23,14 @@ namespace Game.Tests
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's and the check's lists).
+			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
+			// The user holds the kingdom's shrine.
+			string lands = Path.Combine(data, "protocols", "1410.json");
+			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
+			kingdom["LandList"][0]["UserID"] = 1001;
+			kingdom["LandList"][0]["UserNickName"] = "Guest";
+			File.WriteAllText(lands, kingdom.ToJsonString());
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's, the check's and the summon's lists).
 			JsonObject marches = new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(8001),
@@ -34,7 +41,7 @@ namespace Game.Tests
 			// The kingdom to the right has an Eastmarch where Brookfield is.
 			string next = Path.Combine(data, "protocols", "1412.json");
 			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
-			foreach (string protocolID in new[] { "1400", "1405", "1410" })
+			foreach (string protocolID in new[] { "1400", "1405", "1407", "1410", "1500", "1501" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
 				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
@@ -194,6 +201,46 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 
+		[Fact]
+		public void CoordinatesJumpToTheMarchsTarget()
+		{
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn04_MilitaryCoord", "QuickMovePopup", @"NameLabel \[UILabel ""Brookfield""]\s+AddrLabel \[UILabel ""1, 1, 13""]");
+			m_Game.Click("GameMain/GameUIRoot/QuickMovePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ItemGrid/MoveItem00");
+			// The map opens on the land and, once faded in, shows its info.
+			WaitFor("KingdomLandInfoPopup", @"TextLabel \[UILabel ""KingdomLord : Neighbour""].*TitleLabel \[UILabel ""Brookfield""]");
+			Assert.Contains("KingdomRoot(Clone)", m_Game.Screen());
+			Close("KingdomLandInfoPopup", true);
+		}
+
+		[Fact]
+		public void VillageIsAbandoned()
+		{
+			EnterTheKingdom();
+			Open(KLANDS + "Land14", "KingdomVilInfoPopup", "ResVilAbandon");
+			Open("GameMain/GameUIRoot/KingdomVilInfoPopup" + ACTIONS + "ResVilAbandon", "AlertPopup", "AbandonResVilConfirmMessage");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitForRequest("1415");
+			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomVilInfoPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("KingdomVilInfoPopup(Clone)", m_Game.Screen());
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void ShrineSummonsTheHellCorpsWhoseHeroSpeaks()
+		{
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land00");
+			Open("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "CallHellArmUnit", "AlertPopup", @"DetailLabel \[UILabel ""RewardDiamond \[ff9c00]-10\[-] RewardReputation \[ff9c00]-10\[-]""]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("HeroMessagePopup", @"MessageLabel \[UILabel ""HellCallSuccess2""]");
+			Assert.Contains("1407", m_Game.Requests);
+			m_Game.Click("GameMain/GameUIRoot/HeroMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
+			Close("KingdomLandInfoPopup", true);
+		}
+
 		private void WaitForRequest(string protocolID)
 		{
 			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
@@ -249,6 +296,7 @@ namespace Game.Tests
 			const string ARROWS = MAIN + "Anchor_TR/";
 			m_Game.Click(BUTTONS + "World");
 			m_Game.WaitForScreen("NoticeLabel [UILabel \"Trade welcome\"]");
+			m_Game.Player.Wait(2f);
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
 			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
 			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
@@ -285,12 +333,28 @@ namespace Game.Tests
 		public GameHost Game { get; } = new GameHost(data =>
 		{
 			KingdomGame.KingdomData(data);
+			// The neighbour's hero also comes to stay in Ashford; the capture leaves the marches as they are.
+			JsonObject stay = KingdomGame.March(8003, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD);
+			stay["ActionType"] = 5;
+			foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501", "1480" })
+			{
+				string file = Path.Combine(data, "protocols", protocolID + ".json");
+				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+				if (protocolID == "1480")
+				{
+					reply = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1400.json")));
+					reply["CaptureResCode"] = 0;
+				}
+				reply["EnemyActionIDList"].AsArray().Add(8003);
+				reply["ActionEnemyList"].AsArray().Add(stay.DeepClone());
+				File.WriteAllText(file, reply.ToJsonString());
+			}
 			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(),
-				["EnemyActionIDList"] = new JsonArray(8002),
+				["EnemyActionIDList"] = new JsonArray(8002, 8003),
 				["ActionList"] = new JsonArray(),
-				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD)),
+				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD), stay.DeepClone()),
 			}.ToJsonString());
 		});
 
@@ -306,7 +370,8 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The troop movements: the user's march and the neighbour's, and the user's recalled.
+	/// The troop movements: the user's march and the neighbour's two, the user's recalled and the neighbour's
+	/// staying hero captured.
 	/// </summary>
 	public class MovementTests : PopupTests, IClassFixture<MarchGame>
 	{
@@ -314,16 +379,40 @@ namespace Game.Tests
 		{
 		}
 
+		private const string POPUPS = "GameMain/GameUIRoot/";
+		private const string ITEMS = POPUPS + "MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+
 		[Fact]
 		public void MarchIsRecalled()
 		{
-			const string ITEMS = "GameMain/GameUIRoot/MilitaryMovementPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
-			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"NameLabel \[UILabel ""Brookfield""].*NameLabel \[UILabel ""Ashford""].*MovementItemUI\(Clone\).*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
-			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
+			OpenTheMovements();
+			Open(ITEMS + "MovementItemUI(Clone)[3]/Anchor_R/Offset/ButtonUI/Back", "AlertPopup", "ActionBackConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitFor("MilitaryMovementPopup", @"^(?!.*MovementItemUI\(Clone\).*MovementItemUI\(Clone\)).*NameLabel \[UILabel ""Brookfield""]");
+			WaitFor("MilitaryMovementPopup", @"^(?!.*KingdomActionBack).*TitleLabel \[UILabel ""Attack""].*TitleLabel \[UILabel ""Dispatch""]");
 			Assert.Contains("1402", m_Game.Requests);
 			Close("MilitaryMovementPopup");
+		}
+
+		[Fact]
+		public void StayingEnemyHeroIsCaptured()
+		{
+			OpenTheMovements();
+			Open(ITEMS + "MovementItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Action", "DispatchActionPopup", @"MsgLabel \[UILabel ""DispatchActionMessage Neighbour Ashford 1, 1, 12""]");
+			Open(POPUPS + "DispatchActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Capture", "AlertPopup", @"DispatchCatchNewMessage 60.*% 01:00:00");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			for (int i = 0; i < 30 && m_Game.Screen().Contains("DispatchActionPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("DispatchActionPopup(Clone)", m_Game.Screen());
+			Assert.Contains("1481", m_Game.Requests);
+			Assert.Contains("1480", m_Game.Requests);
+			Close("MilitaryMovementPopup");
+		}
+
+		private void OpenTheMovements()
+		{
+			Open(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn02_MilitaryMove", "MilitaryMovementPopup", @"TitleLabel \[UILabel ""Dispatch""].*BtnLabel \[UILabel ""KingdomActionAction""].*NameLabel \[UILabel ""Ashford""].*BtnLabel \[UILabel ""KingdomActionBack""]");
 		}
 	}
 }
