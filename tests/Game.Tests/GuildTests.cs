@@ -7,6 +7,20 @@ using Xunit;
 
 namespace Game.Tests
 {
+	/// <summary>Waits for the requests of the tests that follow a click to the server.</summary>
+	internal static class RequestWaits
+	{
+		/// <summary>Runs frames until the server has received the protocol count times in all, then checks it did.</summary>
+		public static void WaitForRequest(this GameHost game, string protocolID, int count = 1)
+		{
+			for (int i = 0; i < 50 && game.Requests.Count(id => id == protocolID) < count; i++)
+			{
+				game.Player.Wait(0.2f);
+			}
+			Assert.True(game.Requests.Count(id => id == protocolID) >= count, protocolID + " was not sent");
+		}
+	}
+
 	/// <summary>
 	/// One game whose user has left the beginners' kingdom, on the territory screen.
 	/// </summary>
@@ -103,10 +117,7 @@ namespace Game.Tests
 			m_Game.Click(CREATE + "ButtonUI/Create");
 			m_Game.WaitForScreen("GuildCreateConfirmPopup(Clone)");
 			m_Game.Click(CONFIRM + "ButtonUI/BtnOK");
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2210"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2210");
 
 			Assert.Contains("2210", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -208,10 +219,7 @@ namespace Game.Tests
 			m_Game.Click(REQUESTS + "MemberItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn");
 			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildJoinApproveConfirm\"]");
 			m_Game.Click(OK);
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2213"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2213");
 
 			Assert.Contains("2213", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -229,10 +237,7 @@ namespace Game.Tests
 			m_Game.Click(BLOCKS + "TR/Offset/ButtonUI/Delete");
 			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBlockUserDelete");
 			m_Game.Click(OK);
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2235"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2235");
 
 			Assert.Contains("2235", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -251,10 +256,7 @@ namespace Game.Tests
 			m_Game.Click(SELECT + "CheckUI/CheckItem(Clone)/BGSprite");
 			Open(SELECT + "ButtonUI/AppointBtn", "GuildActionPopup", @"MsgLabel \[UILabel ""GuildRenounceAnAllianceMsg""]");
 			m_Game.Click("GameMain/GameUIRoot/GuildActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2241"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2241");
 
 			Assert.Contains("2241", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -275,10 +277,7 @@ namespace Game.Tests
 			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[5]", "GuildDiplomacyPopup", @"TitleLabel \[UILabel ""South""]");
 			Open(Tab("GuildDiplomacyPopup", "Btn03"), "GuildDiplomacyPopup", @"NickNameLabel \[UILabel ""Dara"".*NickNameLabel \[UILabel ""Edric""]\s+RankLabel \[UILabel ""4""]\s+TaxCountLabel \[UILabel ""90""]");
 			m_Game.Click(DEPENDENTS + "DependencyItemUI(Clone)[2]/Anchor_L/Offset/ActionBtn");
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2264"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2264");
 
 			Assert.Contains("2264", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -295,13 +294,17 @@ namespace Game.Tests
 			m_Game.WaitForScreen("InputPopup(Clone)");
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Ravens");
 			m_Game.Click(INPUT + "ButtonUI/OK");
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2225"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2225");
 
 			Assert.Contains("2225", m_Game.Requests);
 			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>Opens the guild buildings from the management tab, on the tab given.</summary>
+		private void OpenBuildingTab(string tab, string pattern)
+		{
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
+			Open(Tab("GuildBuildingMngPopup", tab), "GuildBuildingMngPopup", pattern);
 		}
 
 		[Fact]
@@ -310,13 +313,9 @@ namespace Game.Tests
 			int built = m_Game.Requests.Count(id => id == "2270");
 			const string BUILDINGS = "GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/";
 
-			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
-			Open(Tab("GuildBuildingMngPopup", "Btn01"), "GuildBuildingMngPopup", @"BuildingItemUI\(Clone\).*Building\s+LabelOffset\s+BtnLabel");
+			OpenBuildingTab("Btn01", @"BuildingItemUI\(Clone\).*Building\s+LabelOffset\s+BtnLabel");
 			m_Game.Click(BUILDINGS + "BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
-			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "2270") == built; i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2270", built + 1);
 
 			Assert.Equal(built + 1, m_Game.Requests.Count(id => id == "2270"));
 			Assert.Null(Engine.LastException);
@@ -331,10 +330,7 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/GuildBuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/ActiveItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active");
 			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingActiveConfirmMessage");
 			m_Game.Click(OK);
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2272"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2272");
 
 			Assert.Contains("2272", m_Game.Requests);
 			Assert.Null(Engine.LastException);
@@ -346,17 +342,13 @@ namespace Game.Tests
 			int built = m_Game.Requests.Count(id => id == "2270");
 			const string ACTIVE = "GameMain/GameUIRoot/GuildShrineActivePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
-			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
+			OpenBuildingTab("Btn03", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
 			Open("GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/ShrineItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active", "GuildShrineActivePopup", "BuyOK");
 			m_Game.Click(ACTIVE + "InputUI/CountMaxBtn");
 			m_Game.Click(ACTIVE + "ButtonUI/BuyOK");
 			m_Game.WaitForScreen("AlertPopup(Clone)");
 			m_Game.Click(OK);
-			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "2270") == built; i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("2270", built + 1);
 
 			Assert.Equal(built + 1, m_Game.Requests.Count(id => id == "2270"));
 			Assert.Null(Engine.LastException);

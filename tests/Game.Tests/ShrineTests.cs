@@ -141,10 +141,7 @@ namespace Game.Tests
 			Open(Tab("TaxOfficeInfoPopup", "Btn01"), "TaxOfficeInfoPopup", @"TextLabel \[UILabel ""Brookfield \(1, 1, 13\)"".*TextLabel \[UILabel ""Millbrook \(1, 1, 14\)""]\s+TaxCount\s+LabelOffset\s+CountLabel \[UILabel ""120""]");
 			m_Game.Click(TAX + "ItemPanel/TaxItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Receive");
 			// The gold taken changes the resources, which lists the taxes anew.
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("1731"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("1731");
 			WaitFor("TaxOfficeInfoPopup", @"CountLabel \[UILabel ""120""]");
 
 			Assert.Contains("1731", m_Game.Requests);
