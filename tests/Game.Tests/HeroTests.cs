@@ -269,19 +269,32 @@ namespace Game.Tests
 		private const string TRAINING_HEROES = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroListUI/ItemPanel/HeroItemUI(Clone)";
 		private const string TRANSFER = "GameMain/GameUIRoot/TrainingHeroInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/TransTab/";
 
-		/// <summary>Opens the training ground's transfer tab and selects the target row, then the source row (1: Edda, 2: Bram, 3: Mira, 4: Tamsin).</summary>
-		private void SelectTransferHeroes(int target, int source)
+		/// <summary>
+		/// Opens the training ground's transfer tab on its Exp or Skill part and selects the target row, then
+		/// the source row (1: Edda, 2: Bram, 3: Mira, 4: Tamsin).
+		/// </summary>
+		private void SelectTransferHeroes(string part, int target, int source)
 		{
 			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
 			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
+			m_Game.Click(TRANSFER + "SubTabUI/" + part);
 			Open(TRAINING_HEROES + "[" + target + "]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
 			m_Game.Click(TRAINING_HEROES + "[" + source + "]/ButtonUI/Select");
+		}
+
+		private const string SKILL_TRANS = "GameMain/GameUIRoot/HeroSkillTransPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+		/// <summary>Opens the skill transfer from Edda to Mira.</summary>
+		private void OpenSkillTransfer()
+		{
+			SelectTransferHeroes("Skill", 3, 1);
+			Open(TRANSFER + "SkillUI/ButtonUI/SkillTrans", "HeroSkillTransPopup", @"NameLabel \[UILabel ""Edda""]");
 		}
 
 		[Fact]
 		public void UnionMergesAHeroIntoAnother()
 		{
-			SelectTransferHeroes(3, 4);
+			SelectTransferHeroes("Exp", 3, 4);
 			Open(TRANSFER + "ExpUI/ButtonUI/ExpTrans", "HeroUnionPopup", @"NameLabel \[UILabel ""Tamsin""].*NameLabel \[UILabel ""Mira""]");
 			m_Game.Click("GameMain/GameUIRoot/HeroUnionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK");
 
@@ -294,15 +307,9 @@ namespace Game.Tests
 		[Fact]
 		public void SkillTransferCarriesASkillToAnotherHero()
 		{
-			const string SKILL_TRANS = "GameMain/GameUIRoot/HeroSkillTransPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 			const string ACTION = "GameMain/GameUIRoot/HeroSkillTransActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/";
 
-			OpenBuilding("Land07", "TrainingHeroInfoPopup", @"NameLabel \[UILabel ""Edda""]");
-			Open(Tab("TrainingHeroInfoPopup", "Btn02"), "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Select""]");
-			m_Game.Click(TRANSFER + "SubTabUI/Skill");
-			Open(TRAINING_HEROES + "[3]/ButtonUI/Select", "TrainingHeroInfoPopup", @"BtnLabel \[UILabel ""Deselect""]");
-			m_Game.Click(TRAINING_HEROES + "[1]/ButtonUI/Select");
-			Open(TRANSFER + "SkillUI/ButtonUI/SkillTrans", "HeroSkillTransPopup", @"NameLabel \[UILabel ""Edda""]");
+			OpenSkillTransfer();
 			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TransHeroUI/SkillUI/Slot01");
 			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/TargetHeroUI/SkillUI/Slot01");
 			Open(SKILL_TRANS + "BaseUI(Clone)/ButtonUI/OK", "HeroSkillTransConfirmPopup", @"NameLabel \[UILabel ""Good Harvest""]");
@@ -367,6 +374,20 @@ namespace Game.Tests
 			m_Game.Player.Execute("key Escape");
 			m_Game.Player.Wait(0.3f);
 			CloseCard();
+		}
+
+		[Fact]
+		public void SkillTransferAsksForTheSkillToCarryFirst()
+		{
+			OpenSkillTransfer();
+			m_Game.Click(SKILL_TRANS + "BaseUI(Clone)/ButtonUI/OK");
+
+			Assert.Contains("MsgLabel [UILabel \"HeroSkillTransSelectMessage\"]", m_Game.WaitForScreen("HeroSkillTransSelectMessage"));
+			Assert.DoesNotContain("HeroSkillTransConfirmPopup(Clone)", m_Game.Screen());
+			ConfirmAlert();
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			Close("TrainingHeroInfoPopup");
 		}
 
 		[Fact]
