@@ -24,13 +24,18 @@ namespace Game.Tests
 			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
 			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
-			// The user holds the kingdom's shrine.
+			// The user holds the kingdom's shrine and a second territory, Highmere.
 			string lands = Path.Combine(data, "protocols", "1410.json");
 			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
-			kingdom["LandList"][0]["UserID"] = 1001;
-			kingdom["LandList"][0]["UserNickName"] = "Guest";
+			foreach (int land in new[] { 0, 15 })
+			{
+				kingdom["LandList"][land]["UserID"] = 1001;
+				kingdom["LandList"][land]["UserNickName"] = "Guest";
+			}
+			kingdom["LandList"][15]["TerritoryID"] = 5003;
+			kingdom["LandList"][15]["LordHeroID"] = 101;
 			File.WriteAllText(lands, kingdom.ToJsonString());
-			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's, the check's and the summon's lists).
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the lists of the login, the kingdom, the world, the check, the summon and the start of an action).
 			JsonObject marches = new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(8001),
@@ -41,7 +46,7 @@ namespace Game.Tests
 			// The kingdom to the right has an Eastmarch where Brookfield is.
 			string next = Path.Combine(data, "protocols", "1412.json");
 			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
-			foreach (string protocolID in new[] { "1400", "1405", "1407", "1410", "1500", "1501" })
+			foreach (string protocolID in new[] { "1400", "1405", "1406", "1407", "1410", "1500", "1501" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
 				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
@@ -239,6 +244,19 @@ namespace Game.Tests
 			Assert.Contains("1407", m_Game.Requests);
 			m_Game.Click("GameMain/GameUIRoot/HeroMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
 			Close("KingdomLandInfoPopup", true);
+		}
+
+		[Fact]
+		public void HeroIsDispatchedToTheUsersOtherTerritory()
+		{
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land15");
+			Open("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "Dispatch", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
+			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Highmere""]");
+			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
+			WaitForRequest("1406");
+			Assert.Null(Engine.LastException);
 		}
 
 		private void WaitForRequest(string protocolID)
