@@ -112,6 +112,23 @@ namespace Game.Tests
 			Close("ArmHealingPopup");
 		}
 
+		[Fact]
+		public void LordTakesAllTheTroops()
+		{
+			OpenTheLordsTroops();
+			m_Game.Click(CORPS + "Anchor_TR/Offset/ButtonUI/AllSet");
+			WaitFor("MilitaryCorpsPopup", @"HeroArmItemUI.*NameLabel \[UILabel ""Spearman""]\s+CountLabel \[UILabel ""120""].*NameLabel \[UILabel ""Archer""]\s+CountLabel \[UILabel ""40""]");
+			m_Game.Click(CORPS + "Anchor_TR/Offset/ButtonUI/OK");
+			for (int i = 0; i < 30 && m_Game.Screen().Contains("MilitaryCorpsPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("MilitaryCorpsPopup(Clone)", m_Game.Screen());
+			Assert.Contains("1274", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("HeroActionPopup");
+		}
+
 		private void OpenTheInjured()
 		{
 			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn01_InjuredUnit", "ArmHealingPopup", @"CountInput \[UIInput ""30""]");
