@@ -47,7 +47,7 @@ namespace Game.Tests
 		{
 		}
 
-		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": []}";
+		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": [], ""GuildResourceList"": [{""ResourceType"": 0, ""ResourceCount"": 40}, {""ResourceType"": 1, ""ResourceCount"": 3000}]}";
 	}
 
 	/// <summary>
@@ -87,6 +87,29 @@ namespace Game.Tests
 			Assert.Contains("2211", m_Game.Requests);
 			Assert.DoesNotContain("GuildInfoPopup(Clone)", m_Game.Screen());
 			Close("GuildListPopup");
+		}
+
+		[Fact]
+		public void CreatingAGuildTakesItsNameAndMark()
+		{
+			const string CREATE = "GameMain/GameUIRoot/GuildCreatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			const string CONFIRM = "GameMain/GameUIRoot/GuildCreateConfirmPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", @"BtnLabel \[UILabel ""GuildCreate""]");
+			Open(LIST + "Anchor_TR/Offset/GuildListButtonUI/Create", "GuildCreatePopup", "Next");
+			m_Game.Player.Execute("type " + CREATE + "ContentsUI/Name/BGSprite Ravens");
+			Open(CREATE + "ButtonUI/Next", "GuildCreatePopup", @"GuildMarkItem\(Clone\).*MarkSprite \[UISprite ""GuildMark_2""]");
+			m_Game.Click(CREATE + "GuildMarkUI/Contents/ContentsPanel/GuildMarkItem(Clone)[2]/MarkBGSprite");
+			m_Game.Click(CREATE + "ButtonUI/Create");
+			m_Game.WaitForScreen("GuildCreateConfirmPopup(Clone)");
+			m_Game.Click(CONFIRM + "ButtonUI/BtnOK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2210"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2210", m_Game.Requests);
+			Assert.Null(Engine.LastException);
 		}
 
 		[Fact]
@@ -260,6 +283,60 @@ namespace Game.Tests
 			Assert.Contains("2264", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 			Close("GuildDiplomacyPopup");
+		}
+
+		[Fact]
+		public void MasterRenamesTheGuild()
+		{
+			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[2]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildNameChange""].*TextLabel \[UILabel ""GuildActionTextGuildName North""]");
+			m_Game.Click("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[4]");
+			m_Game.WaitForScreen("InputPopup(Clone)");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Ravens");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2225"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2225", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterBuildsAGuildBuilding()
+		{
+			const string BUILDINGS = "GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/";
+
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
+			Open(Tab("GuildBuildingMngPopup", "Btn01"), "GuildBuildingMngPopup", @"BuildingItemUI\(Clone\).*Building\s+LabelOffset\s+BtnLabel");
+			m_Game.Click(BUILDINGS + "BuildingItemUI(Clone)/Anchor_R/Offset/ButtonUI/Building");
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2270"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2270", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+			Close("GuildBuildingMngPopup");
+		}
+
+		[Fact]
+		public void MasterActivatesABuiltGuildBuilding()
+		{
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[4]", "GuildBuildingPopup", @"PassiveItemUI\(Clone\).*LevelLabel \[UILabel ""1""]");
+			Open(Tab("GuildBuildingPopup", "Btn01"), "GuildBuildingPopup", @"ActiveItemUI\(Clone\).*Active\s+LabelOffset");
+			m_Game.Click("GameMain/GameUIRoot/GuildBuildingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/ActiveItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingActiveConfirmMessage");
+			m_Game.Click(OK);
+			for (int i = 0; i < 50 && !m_Game.Requests.Contains("2272"); i++)
+			{
+				m_Game.Player.Wait(0.2f);
+			}
+
+			Assert.Contains("2272", m_Game.Requests);
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
