@@ -21,7 +21,8 @@ namespace Game.Tests
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
-			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
+			AddActions(data, "Territory", "Mine", "Visit", "Dispatch", "TerritoryAbandon");
+			AddActions(data, "Territory", "Curr", "TerritoryAbandon");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
 			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
 			// The user holds the kingdom's shrine and a second territory, Highmere.
@@ -256,6 +257,27 @@ namespace Game.Tests
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Highmere""]");
 			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
 			WaitForRequest("1406");
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void OtherTerritoryIsAbandonedButNotThePrimary()
+		{
+			const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
+			const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land12");
+			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", "AbandonPrimaryTerritoryTitle");
+			m_Game.Click(OK);
+			Close("KingdomLandInfoPopup", true);
+
+			m_Game.Click(KLANDS + "Land15");
+			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", @"MsgLabel \[UILabel ""AbandonTerritoryConfirmMessage 10""]");
+			m_Game.Click(OK);
+			WaitFor("AlertPopup", "TerritoryAbandonTitle");
+			m_Game.Click(OK);
+			WaitForRequest("1416");
+			Assert.Contains("1208", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
 
