@@ -199,12 +199,7 @@ namespace Game.Tests
 		public void EnemyMarchOnTheTerritoryIsIntercepted()
 		{
 			EnterTheKingdom();
-			Open(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
-			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
-			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Brookfield""]");
-			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
-			WaitForRequest("1406");
-			Assert.Null(Engine.LastException);
+			MarchFromAshford(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "Brookfield");
 		}
 
 		[Fact]
@@ -252,12 +247,7 @@ namespace Game.Tests
 		{
 			EnterTheKingdom();
 			m_Game.Click(KLANDS + "Land15");
-			Open("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "Dispatch", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
-			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
-			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Highmere""]");
-			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
-			WaitForRequest("1406");
-			Assert.Null(Engine.LastException);
+			MarchFromAshford("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "Dispatch", "Highmere");
 		}
 
 		[Fact]
@@ -278,6 +268,19 @@ namespace Game.Tests
 			m_Game.Click(OK);
 			WaitForRequest("1416");
 			Assert.Contains("1208", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>
+		/// Opens the action popup, chooses the first hero, checks the lands on the way and starts the action (1406).
+		/// </summary>
+		private void MarchFromAshford(string opener, string target)
+		{
+			Open(opener, "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
+			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel """ + target + @"""]");
+			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
+			WaitForRequest("1406");
 			Assert.Null(Engine.LastException);
 		}
 
