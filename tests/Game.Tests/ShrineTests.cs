@@ -141,10 +141,7 @@ namespace Game.Tests
 			Open(Tab("TaxOfficeInfoPopup", "Btn01"), "TaxOfficeInfoPopup", @"TextLabel \[UILabel ""Brookfield \(1, 1, 13\)"".*TextLabel \[UILabel ""Millbrook \(1, 1, 14\)""]\s+TaxCount\s+LabelOffset\s+CountLabel \[UILabel ""120""]");
 			m_Game.Click(TAX + "ItemPanel/TaxItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/Receive");
 			// The gold taken changes the resources, which lists the taxes anew.
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains("1731"); i++)
-			{
-				m_Game.Player.Wait(0.2f);
-			}
+			m_Game.WaitForRequest("1731");
 			WaitFor("TaxOfficeInfoPopup", @"CountLabel \[UILabel ""120""]");
 
 			Assert.Contains("1731", m_Game.Requests);
@@ -181,5 +178,17 @@ namespace Game.Tests
 			Assert.Contains("1721", m_Game.Requests);
 			Close("HellgateInfoPopup");
 		}
+
+		[Fact]
+		public void HellgateExplorationShowsItsPartyToFill()
+		{
+			const string EXPLORE = "GameMain/GameUIRoot/HellgateInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ExploreTab/ItemPanel/Table/ExploreItemUI(Clone)/";
+
+			OpenBuilding("Land01", "HellgateInfoPopup", "Hellgate of the shrine.");
+			Open(Tab("HellgateInfoPopup", "Btn02"), "HellgateInfoPopup", @"ExploreItemUI\(Clone\).*NameLabel \[UILabel ""Hellgate""].*ExploreItemUI\(Clone\).*Select\s+LabelOffset");
+			Open(EXPLORE + "Anchor_R/Offset/ButtonUI/Select", "HellgateInfoPopup", @"LeaderLabel \[UILabel ""ExploreLeader"".*BtnLabel \[UILabel ""SelectLeader"".*BtnLabel \[UILabel ""NeedExploreLeader""]");
+			Close("HellgateInfoPopup");
+		}
 	}
 }
+
