@@ -21,16 +21,22 @@ namespace Game.Tests
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
 			AddActions(data, "Territory", "Other", "Attack", "Scouting");
-			AddActions(data, "Territory", "Mine", "Visit", "Dispatch");
+			AddActions(data, "Territory", "Mine", "Visit", "Dispatch", "TerritoryAbandon");
+			AddActions(data, "Territory", "Curr", "TerritoryAbandon");
 			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
 			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
-			// The user holds the kingdom's shrine.
+			// The user holds the kingdom's shrine and a second territory, Highmere.
 			string lands = Path.Combine(data, "protocols", "1410.json");
 			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
-			kingdom["LandList"][0]["UserID"] = 1001;
-			kingdom["LandList"][0]["UserNickName"] = "Guest";
+			foreach (int land in new[] { 0, 15 })
+			{
+				kingdom["LandList"][land]["UserID"] = 1001;
+				kingdom["LandList"][land]["UserNickName"] = "Guest";
+			}
+			kingdom["LandList"][15]["TerritoryID"] = 5003;
+			kingdom["LandList"][15]["LordHeroID"] = 101;
 			File.WriteAllText(lands, kingdom.ToJsonString());
-			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the login's, the kingdom's, the world's, the check's and the summon's lists).
+			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the lists of the login, the kingdom, the world, the check, the summon and the start of an action).
 			JsonObject marches = new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(8001),
@@ -41,7 +47,7 @@ namespace Game.Tests
 			// The kingdom to the right has an Eastmarch where Brookfield is.
 			string next = Path.Combine(data, "protocols", "1412.json");
 			File.WriteAllText(next, File.ReadAllText(next).Replace("\\\"Brookfield\\\"", "\\\"Eastmarch\\\""));
-			foreach (string protocolID in new[] { "1400", "1405", "1407", "1410", "1500", "1501" })
+			foreach (string protocolID in new[] { "1400", "1405", "1406", "1407", "1410", "1500", "1501" })
 			{
 				string file = Path.Combine(data, "protocols", protocolID + ".json");
 				JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
@@ -193,12 +199,7 @@ namespace Game.Tests
 		public void EnemyMarchOnTheTerritoryIsIntercepted()
 		{
 			EnterTheKingdom();
-			Open(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
-			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
-			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel ""Brookfield""]");
-			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
-			WaitForRequest("1406");
-			Assert.Null(Engine.LastException);
+			MarchFromAshford(KLANDS + "Land12/AttackUI(Clone)/ActionUnit", "Brookfield");
 		}
 
 		[Fact]
@@ -239,6 +240,48 @@ namespace Game.Tests
 			Assert.Contains("1407", m_Game.Requests);
 			m_Game.Click("GameMain/GameUIRoot/HeroMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
 			Close("KingdomLandInfoPopup", true);
+		}
+
+		[Fact]
+		public void HeroIsDispatchedToTheUsersOtherTerritory()
+		{
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land15");
+			MarchFromAshford("GameMain/GameUIRoot/KingdomLandInfoPopup" + ACTIONS + "Dispatch", "Highmere");
+		}
+
+		[Fact]
+		public void OtherTerritoryIsAbandonedButNotThePrimary()
+		{
+			const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
+			const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+			EnterTheKingdom();
+			m_Game.Click(KLANDS + "Land12");
+			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", "AbandonPrimaryTerritoryTitle");
+			m_Game.Click(OK);
+			Close("KingdomLandInfoPopup", true);
+
+			m_Game.Click(KLANDS + "Land15");
+			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", @"MsgLabel \[UILabel ""AbandonTerritoryConfirmMessage 10""]");
+			m_Game.Click(OK);
+			WaitFor("AlertPopup", "TerritoryAbandonTitle");
+			m_Game.Click(OK);
+			WaitForRequest("1416");
+			Assert.Contains("1208", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>
+		/// Opens the action popup, chooses the first hero, checks the lands on the way and starts the action (1406).
+		/// </summary>
+		private void MarchFromAshford(string opener, string target)
+		{
+			Open(opener, "KingdomActionPopup", @"NameLabel \[UILabel ""Guest""]");
+			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
+			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel """ + target + @"""]");
+			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
+			WaitForRequest("1406");
+			Assert.Null(Engine.LastException);
 		}
 
 		private void WaitForRequest(string protocolID)
