@@ -50,6 +50,7 @@ public class GL
 	#region fields
 	private const string			CLIENT_VERSION		= "1.0.0";
 	private const float				UI_SCREEN_HEIGHT	= 720f;
+	// The Google store's public key is the publisher's and is not in the source: a placeholder, as the hosts are.
 	private const string			GOOGLE_LICENSE_KEY	= "YOUR_GOOGLE_PLAY_LICENSE_KEY";
 
 	private GameObject				m_RootObj;

@@ -40,16 +40,6 @@ namespace Game.Tests
 				heroes.Add(hero);
 			}
 			File.WriteAllText(Path.Combine(protocols, "1201.json"), territory.ToJsonString());
-			// A hero's military page weighs every section that has units: the hero code table needs each one's battle coefficients.
-			JsonNode heroCode = Read(protocols, "1102");
-			JsonArray sections = heroCode["HeroSectionDataList"].AsArray();
-			foreach (string section in new[] { "Cavalry", "Archery" })
-			{
-				JsonNode coef = sections[7].DeepClone();
-				coef["ArmSection"] = section;
-				sections.Add(coef);
-			}
-			File.WriteAllText(Path.Combine(protocols, "1102.json"), heroCode.ToJsonString());
 			Replace(protocols, "1200", "\"KingdomLandType\": 0", "\"KingdomLandType\": 1");
 			Replace(protocols, "1011", "\"KingdomType\": 0,", "\"KingdomType\": 1,");
 		});
