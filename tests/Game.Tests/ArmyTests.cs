@@ -17,7 +17,7 @@ namespace Game.Tests
 		{
 			foreach (string heroList in new[] { "1201", "1246" })
 			{
-				Edit(data, heroList, reply =>
+				GameHost.EditReply(data, heroList, reply =>
 				{
 					JsonArray heroes = reply["HeroList"].AsArray();
 					foreach (int hiredID in new[] { 9002, 9003 })
@@ -31,18 +31,11 @@ namespace Game.Tests
 				});
 			}
 			// Injured spearmen and archers; healing the archers leaves the spearmen.
-			Edit(data, "1201", territory => territory["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}, {\"UnitType\": 3, \"UnitCount\": 10}]"));
-			Edit(data, "1232", healing => healing["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}]"));
-			Edit(data, "1104", techs => techs["TechDataList"][0]["EffectList"] = JsonNode.Parse("[{\"EffectType\": \"PlusCreateCorpsPoint\", \"EffectValue\": 1}]"));
+			GameHost.EditReply(data, "1201", territory => territory["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}, {\"UnitType\": 3, \"UnitCount\": 10}]"));
+			GameHost.EditReply(data, "1232", healing => healing["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}]"));
+			GameHost.EditReply(data, "1104", techs => techs["TechDataList"][0]["EffectList"] = JsonNode.Parse("[{\"EffectType\": \"PlusCreateCorpsPoint\", \"EffectValue\": 1}]"));
 		});
 
-		public static void Edit(string data, string protocolID, Action<JsonNode> edit)
-		{
-			string file = Path.Combine(data, "protocols", protocolID + ".json");
-			JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
-			edit(reply);
-			File.WriteAllText(file, reply.ToJsonString());
-		}
 
 		public ArmyGame()
 		{

@@ -74,6 +74,23 @@ namespace Game.Tests
 			Player = new Player(url, prefsDir ?? NewTempDir());
 		}
 
+		/// <summary>Replaces the text in a file of a data folder; the text must be there.</summary>
+		public static void Replace(string file, string text, string by)
+		{
+			string contents = File.ReadAllText(file);
+			Assert.Contains(text, contents);
+			File.WriteAllText(file, contents.Replace(text, by));
+		}
+
+		/// <summary>Changes the reply of the protocol in a data folder, read as JSON.</summary>
+		public static void EditReply(string data, string protocolID, Action<JsonNode> edit)
+		{
+			string file = Path.Combine(data, "protocols", protocolID + ".json");
+			JsonNode reply = JsonNode.Parse(File.ReadAllText(file));
+			edit(reply);
+			File.WriteAllText(file, reply.ToJsonString());
+		}
+
 		public static string NewTempDir()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

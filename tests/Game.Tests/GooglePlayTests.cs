@@ -39,12 +39,6 @@ namespace Game.Tests
 		{
 		}
 
-		public static void Replace(string file, string from, string to)
-		{
-			string text = File.ReadAllText(file);
-			Assert.Contains(from, text);
-			File.WriteAllText(file, text.Replace(from, to));
-		}
 
 		/// <summary>
 		/// Runs the action with the game's log kept, and returns the log.
@@ -361,7 +355,7 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookShareOfAHiredHeroAsksForItsReward()
 		{
-			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => GooglePlayTests.Replace(Path.Combine(protocols, "1109.json"), "\"FaceBookBoastList\": []",
+			using GameHost game = new GameHost(data => HeroGame.HeroData(data, protocols => GameHost.Replace(Path.Combine(protocols, "1109.json"), "\"FaceBookBoastList\": []",
 				"\"FaceBookBoastList\": [{\"FBBoastID\": 7, \"ImageURL\": \"http://game.example/files/boast.png\", \"ConditionType\": \"HireHero\", \"Condition1\": 5, \"Condition2\": 0, \"Condition3\": 0, \"RewardType\": 1, \"RewardCount\": 10, \"RewardTarget\": 0, \"ReplaceTarget\": 0}]")));
 			LogInWith(game, "Facebook");
 			game.Click("TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/Land06");

@@ -91,19 +91,13 @@ namespace Game.Tests
 		public GameHost Game { get; } = new GameHost(data =>
 		{
 			string protocols = Path.Combine(data, "protocols");
-			Replace(Path.Combine(protocols, "1030.json"), "\"InfoResCode\": 0,", "\"InfoResCode\": 1,");
-			Replace(Path.Combine(protocols, "1109.json"), "\"TotalLoginRewardListCount\": 0", "\"TotalLoginRewardListCount\": 7");
-			Replace(Path.Combine(protocols, "1113.json"), "\"LoginTotalRewardDataList\": []",
+			GameHost.Replace(Path.Combine(protocols, "1030.json"), "\"InfoResCode\": 0,", "\"InfoResCode\": 1,");
+			GameHost.Replace(Path.Combine(protocols, "1109.json"), "\"TotalLoginRewardListCount\": 0", "\"TotalLoginRewardListCount\": 7");
+			GameHost.Replace(Path.Combine(protocols, "1113.json"), "\"LoginTotalRewardDataList\": []",
 				"\"LoginTotalRewardDataList\": [{\"TotalLoginCount\": 0, \"RewardType\": 1, \"RewardCount\": 100, \"RewardTarget\": 0, \"ReplaceTarget\": 0}, " +
 				"{\"TotalLoginCount\": 1, \"RewardType\": 1, \"RewardCount\": 300, \"RewardTarget\": 0, \"ReplaceTarget\": 0}]");
 		});
 
-		private static void Replace(string file, string text, string by)
-		{
-			string contents = File.ReadAllText(file);
-			Assert.Contains(text, contents);
-			File.WriteAllText(file, contents.Replace(text, by));
-		}
 
 		public void Dispose()
 		{

@@ -36,7 +36,7 @@ namespace Game.Tests
 		[Fact]
 		public void ServerUnderMaintenanceIsRefused()
 		{
-			using GameHost game = new GameHost(data => Replace(Path.Combine(data, "files", "config.cfg"), "\"ServerState\": 0", "\"ServerState\": 1"));
+			using GameHost game = new GameHost(data => GameHost.Replace(Path.Combine(data, "files", "config.cfg"), "\"ServerState\": 0", "\"ServerState\": 1"));
 
 			game.WaitForScreen(SERVER_LIST);
 			game.Click(SERVER_OK);
@@ -108,11 +108,5 @@ namespace Game.Tests
 			Assert.Contains("NTMSG_ErrorBannedUser_Temporary 2025-01-01 10:00:00 2025-01-01 11:00:00", screen);
 		}
 
-		private static void Replace(string file, string text, string by)
-		{
-			string contents = File.ReadAllText(file);
-			Assert.Contains(text, contents);
-			File.WriteAllText(file, contents.Replace(text, by));
-		}
 	}
 }

@@ -89,7 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradeOnTheStateTabStartsTheNextLevel()
 		{
-			using GameHost game = StartGame(data => EditReply(data, "1211", reply => reply["BuildingLevel"] = 2));
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "1211", reply => reply["BuildingLevel"] = 2));
 			Popups popups = new Popups(game);
 			game.Click(LANDS + "Land05");
 			popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/UpgradeBtn", "LaboratoryInfoPopup", @"StateTab\s+CommonBuildingStateUI\s+CompleteUI\s+BuildBtn");
@@ -104,7 +104,7 @@ namespace Game.Tests
 		public void FinishingAConstructionAtOnceCompletesIt()
 		{
 			// A construction of less than a minute costs one diamond: its Immediate button shows.
-			using GameHost game = StartGame(data => EditReply(data, "1211", reply => reply["BuildReqTime"] = 30));
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "1211", reply => reply["BuildReqTime"] = 30));
 			Popups popups = OpenStateOfANewConstruction(game);
 			popups.Open("GameMain/GameUIRoot/BarracksInfoPopup" + STATE + "UnderConstUI/ImmediateBtn", "BarracksInfoPopup", @"CompleteUI\s+BuildBtn");
 
@@ -142,7 +142,7 @@ namespace Game.Tests
 			{
 				foreach (string protocolID in new[] { "1201", "1244", "1246" })
 				{
-					EditReply(data, protocolID, reply =>
+					GameHost.EditReply(data, protocolID, reply =>
 					{
 						JsonNode hero = reply["HeroList"][0].DeepClone();
 						hero["HiredID"] = 9002;
@@ -212,7 +212,7 @@ namespace Game.Tests
 		[Fact]
 		public void VillageReportShowsItsCounts()
 		{
-			using GameHost game = StartGame(data => EditReply(data, "1284", reply =>
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "1284", reply =>
 			{
 				reply["DeployReportCount"] = 2;
 				reply["PatrolReportCount"] = 1;
@@ -245,7 +245,7 @@ namespace Game.Tests
 			using GameHost game = StartGame(copy =>
 			{
 				data = copy;
-				EditReply(copy, "1200", reply =>
+				GameHost.EditReply(copy, "1200", reply =>
 				{
 					JsonNode territory = reply["TerritoryList"][0].DeepClone();
 					territory["TerritoryID"] = 5002;
@@ -259,7 +259,7 @@ namespace Game.Tests
 				});
 			});
 			// The server answers the territory's information with the second territory from now on.
-			EditReply(data, "1201", reply =>
+			GameHost.EditReply(data, "1201", reply =>
 			{
 				reply["TerritoryID"] = 5002;
 				reply["NameValue"] = "\"Brookmere\"";
@@ -277,7 +277,7 @@ namespace Game.Tests
 		public void WarehouseShowsTheProtectedAmounts()
 		{
 			// The warehouse's first level protects 1,000 of each resource.
-			using GameHost game = StartGame(data => EditReply(data, "1101", reply =>
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "1101", reply =>
 			{
 				foreach (JsonNode building in reply["BuildingDataList"].AsArray())
 				{
@@ -301,14 +301,6 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Changes the reply of the protocol, read as JSON.</summary>
-		internal static void EditReply(string data, string protocolID, Action<JsonObject> edit)
-		{
-			string file = Path.Combine(data, "protocols", protocolID + ".json");
-			JsonObject reply = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-			edit(reply);
-			File.WriteAllText(file, reply.ToJsonString());
-		}
 
 		/// <summary>
 		/// Builds the first building offered on the empty Land06 and opens the State tab of its info popup.
