@@ -848,21 +848,22 @@ public class BattleLogInfoData
             HeroUnitData heroUnitData = DM.Inst.GetHeroUnitData(heroData.HeroID);
             string spriteName = heroUnitData.ProfileSpriteName;
             UIAtlas atlas = GL.Inst.LoadResMgrHeroProfileAtlas(spriteName);
+            string atlasName = atlas != null ? atlas.name : string.Empty;
 
             if (heroData.AttackFlag == 0)
             {
                 if (defenseHeroUnitData != null)
                 {
                     defenseHeroUnitData.AddBattleHeroData(heroData);
-                    // Unlike the constructor, this dereferences the atlas without a null check,
-                    // and it passes the atlas name for every hero, even when the name is repeated.
-                    defenseHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlas.name, spriteName);
+                    // As in the constructor, a hero without an atlas gives an empty name; unlike it,
+                    // this passes the atlas name for every hero, even when the name is repeated.
+                    defenseHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlasName, spriteName);
                 }
             }
             else if (attackHeroUnitData != null)
             {
                 attackHeroUnitData.AddBattleHeroData(heroData);
-                attackHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlas.name, spriteName);
+                attackHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlasName, spriteName);
             }
         }
 
