@@ -569,17 +569,17 @@ public class BattleUnitManager : MonoBehaviour
         List<BattleUnitProfileUI> profileUIList = null;
         List<BattleUnitProfileUI> destroyList = null;
 
-        // When the attacker side acts, its units are the right-hand list and the targets are the
-        // left-hand list. Any other flag makes the left side act and the right side take hits.
+        // When the attacker side acts, its units are the left-hand list and the targets are the
+        // right-hand list. Any other flag makes the right side act and the left side take hits.
         if (turnAtkData.AttackFlag == (int)BattleAttackFlag.Attacker)
-        {
-            profileUIList = m_RightUnitUIList;
-            destroyList = m_LeftUnitUIList;
-        }
-        else
         {
             profileUIList = m_LeftUnitUIList;
             destroyList = m_RightUnitUIList;
+        }
+        else
+        {
+            profileUIList = m_RightUnitUIList;
+            destroyList = m_LeftUnitUIList;
         }
 
         string curStrategyName = string.Empty;
