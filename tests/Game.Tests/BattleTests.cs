@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// One game on the territory screen whose mails are reports of a won battle with its log (LogID 7); the
+	/// editLog changes the battle log that the server answers.
+	/// </summary>
+	public abstract class BattleReportGame : IDisposable
+	{
+		public GameHost Game { get; }
+
+		protected BattleReportGame(Action<JsonNode> editLog = null)
+		{
+			Game = new GameHost(data =>
+			{
+				GameHost.EditReply(data, "2002", mail =>
+				{
+					mail["LogID"] = 7;
+					mail["MessageImageType"] = 1;
+				});
+				if (editLog != null)
+				{
+					GameHost.EditReply(data, "2005", editLog);
+				}
+			});
+			Game.LogInAsGuest();
+		}
+
+		public void Dispose()
+		{
+			Game.Dispose();
+		}
+	}
+
+	/// <summary>The default battle log: two turns of one round, a wall, two heroes and two troops a side.</summary>
+	public sealed class BattleGame : BattleReportGame
+	{
+	}
+
+	/// <summary>A battle log that holds no turns.</summary>
+	public sealed class TurnlessBattleGame : BattleReportGame
+	{
+		public TurnlessBattleGame() : base(log => log["BattleLogList"] = new JsonArray())
+		{
+		}
+	}
+
+	/// <summary>
+	/// Watching a battle from its report mail.
+	/// </summary>
+	public abstract class BattleReportTests : PopupTests
+	{
+		private const string ROOT = "GameMain/GameUIRoot/";
+
+		protected BattleReportTests(GameHost game) : base(game)
+		{
+		}
+
+		/// <summary>Opens the second mail and clicks its log button; returns the requests sent before.</summary>
+		protected int OpenBattleLog()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
+			Open(ROOT + "MessageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite", "MessageDetailPopup", @"BtnLabel \[UILabel ""MsgLog""]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Log");
+			return before;
+		}
+	}
+
+	public class BattleTests : BattleReportTests, IClassFixture<BattleGame>
+	{
+		private const string BATTLE = "BattleRoot(Clone)/BattlePanel/BattleUI/";
+		private const string CONTROLS = BATTLE + "Anchor_MM/ButtonUI/";
+
+		public BattleTests(BattleGame battle) : base(battle.Game)
+		{
+		}
+
+		[Fact]
+		public void BattleReportReplaysTheBattleToItsResult()
+		{
+			int before = OpenBattleLog();
+			string screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
+
+			Assert.Contains("2005", m_Game.Requests.Skip(before));
+			Assert.Contains("NameLabel [UILabel \"Brenna\"]", screen);
+			Assert.Contains("NameLabel [UILabel \"Corin\"]", screen);
+			Assert.Contains("CountLabel [UILabel \"180\"]", screen);
+			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
+			Assert.Contains("ProfileSprite [UISprite \"AP_CastleGate\"]", screen);
+			m_Game.Click(CONTROLS + "StartBtn");
+			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			m_Game.Click(CONTROLS + "SpeedBtn");
+			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 4\"]");
+			m_Game.Click(CONTROLS + "PauseBtn");
+			m_Game.WaitForScreen("PauseLabel [UILabel \"Pause\"]");
+			m_Game.Click(CONTROLS + "PauseBtn");
+			screen = m_Game.WaitForScreen("TitleLabel [UILabel \"MsgTypeBattleWin\"]", 60f);
+
+			// The attacker lost 50 of its 180, the defender all of its 170 and its wall.
+			Assert.Contains("CountLabel [UILabel \"130\"]", screen);
+			Assert.Contains("CountLabel [UILabel \"0\"]", screen);
+			Assert.Contains("ButtonLabel [UILabel \"BattleLogRestart\"]", screen);
+			m_Game.Click(BATTLE + "Anchor_TR/CloseBtn");
+			m_Game.WaitForScreen("TerritoryRoot(Clone)");
+			Assert.Null(Engine.LastException);
+		}
+	}
+
+	public class TurnlessBattleTests : BattleReportTests, IClassFixture<TurnlessBattleGame>
+	{
+		public TurnlessBattleTests(TurnlessBattleGame battle) : base(battle.Game)
+		{
+		}
+
+		[Fact]
+		public void BattleLogWithoutTurnsShowsOnlyTheResult()
+		{
+			OpenBattleLog();
+			WaitFor("AlertPopup", "BattleWinMessage");
+
+			Assert.DoesNotContain("BattleRoot(Clone)", m_Game.Screen());
+			Assert.Null(Engine.LastException);
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+		}
+	}
+}
