@@ -62,12 +62,15 @@ namespace Game.Tests
 			Assert.Contains("EffectFX\n          Cloud\n            CloudSprite\n          Rain\n", screen.Replace("\r", ""));
 			Assert.Contains("CountLabel [UILabel \"180\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
+			Assert.Contains("WallSprite", screen);
 
-			// Both rounds play, the second on the broken gate's field, and the result shows with the replay button.
+			// Both rounds play, the gate falls in the second (off the board, the field's background broken), and the
+			// result shows with the replay button.
 			m_Game.Click(FIELD + "Anchor_MM/ButtonUI/StartBtn");
 			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogRestart\"]", 60f);
 			Assert.Contains("TitleLabel [UILabel \"4\"]", screen);
 			Assert.Contains("BattleBG(Clone) [UITexture \"BG_Battle_Flatland_Broken\"]", screen);
+			Assert.DoesNotContain("WallSprite", screen);
 			Assert.Contains("TitleLabel [UILabel \"MsgTypeBattleWin\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"45\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"42\"]", screen);
