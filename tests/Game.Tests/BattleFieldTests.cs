@@ -75,13 +75,19 @@ namespace Game.Tests
 			Assert.Contains("CountLabel [UILabel \"45\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"42\"]", screen);
 
-			// A round in the battle scene comes back to the field, reset to the first round.
+			// The replay button puts the field back to the first round, the wall standing.
+			m_Game.Click(FIELD + "Anchor_MM/ButtonUI/StartBtn");
+			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
+			Assert.Contains("TitleLabel [UILabel \"1\"]", screen);
+			Assert.Contains("BattleBG(Clone) [UITexture \"BG_Battle_Flatland\"]", screen);
+			Assert.Contains("WallSprite", screen);
+
+			// A round in the battle scene comes back to the field.
 			m_Game.Click(FIELD + "Anchor_TR/MovieBtn");
 			m_Game.WaitForScreen("BattleRoot(Clone)");
 			m_Game.Player.Wait(0.5f);
 			m_Game.Click("BattleRoot(Clone)/BattlePanel/BattleUI/Anchor_TR/CloseBtn");
-			screen = m_Game.WaitForScreen("BattleBG(Clone) [UITexture \"BG_Battle_Flatland\"]");
-			Assert.Contains("ButtonLabel [UILabel \"BattleLogStart\"]", screen);
+			m_Game.WaitForScreen("BattleBG(Clone) [UITexture \"BG_Battle_Flatland\"]");
 
 			m_Game.Click(FIELD + "Anchor_TR/CloseBtn");
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
