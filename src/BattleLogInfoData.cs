@@ -848,21 +848,22 @@ public class BattleLogInfoData
             HeroUnitData heroUnitData = DM.Inst.GetHeroUnitData(heroData.HeroID);
             string spriteName = heroUnitData.ProfileSpriteName;
             UIAtlas atlas = GL.Inst.LoadResMgrHeroProfileAtlas(spriteName);
+            // Unlike the constructor, this passes the atlas name for every hero, even when the
+            // name is repeated; a hero without an atlas gets an empty name, as there.
+            string atlasName = (atlas != null) ? atlas.name : string.Empty;
 
             if (heroData.AttackFlag == 0)
             {
                 if (defenseHeroUnitData != null)
                 {
                     defenseHeroUnitData.AddBattleHeroData(heroData);
-                    // Unlike the constructor, this dereferences the atlas without a null check,
-                    // and it passes the atlas name for every hero, even when the name is repeated.
-                    defenseHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlas.name, spriteName);
+                    defenseHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlasName, spriteName);
                 }
             }
             else if (attackHeroUnitData != null)
             {
                 attackHeroUnitData.AddBattleHeroData(heroData);
-                attackHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlas.name, spriteName);
+                attackHeroUnitData.AddHeroProfileInfo(heroData.HeroID, atlasName, spriteName);
             }
         }
 
@@ -878,7 +879,7 @@ public class BattleLogInfoData
             BattleUnitData unitData = new BattleUnitData(GLEnum.BattleUnitType.Unit, armUnitData.UnitType, corpsData.ArmUnitCount, corpsData.Priority);
             unitData.Name = armUnitData.Name;
             unitData.ArmSectionType = armUnitData.SectionType;
-            // ArmAttackType is not set here, although the constructor sets it.
+            unitData.ArmAttackType = armUnitData.AttackType;
             unitData.MaxHP = corpsData.AttackGroupUnitCount;
 
             if (corpsData.AttackFlag == 0)

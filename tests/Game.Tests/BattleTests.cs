@@ -106,6 +106,10 @@ namespace Game.Tests
 			Assert.Contains("CountLabel [UILabel \"130\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"0\"]", screen);
 			Assert.Contains("ButtonLabel [UILabel \"BattleLogRestart\"]", screen);
+			m_Game.Click(CONTROLS + "StartBtn");
+			screen = m_Game.WaitForScreen("CountLabel [UILabel \"180\"]");
+			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
+			Assert.DoesNotContain("MsgTypeBattleWin", screen);
 			m_Game.Click(BATTLE + "Anchor_TR/CloseBtn");
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			Assert.Null(Engine.LastException);
