@@ -94,7 +94,9 @@ namespace Game.Tests
 			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
 			Assert.Contains("ProfileSprite [UISprite \"AP_CastleGate\"]", screen);
 			m_Game.Click(CONTROLS + "StartBtn");
-			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			// The attacker's cavalry meets its condition in the first turn.
+			Assert.Contains("DescLabel [UILabel \"BattleStrategyInfantry [dd9c00]()[-]\"]", screen);
 			m_Game.Click(CONTROLS + "SpeedBtn");
 			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 4\"]");
 			m_Game.Click(CONTROLS + "PauseBtn");
