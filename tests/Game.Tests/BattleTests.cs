@@ -95,8 +95,9 @@ namespace Game.Tests
 			Assert.Contains("ProfileSprite [UISprite \"AP_CastleGate\"]", screen);
 			m_Game.Click(CONTROLS + "StartBtn");
 			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
-			// The attacker's cavalry meets its condition in the first turn.
+			// In the first turn the attacker's cavalry meets its condition and the defender's commander cries.
 			Assert.Contains("DescLabel [UILabel \"BattleStrategyInfantry [dd9c00]()[-]\"]", screen);
+			Assert.Contains("DescLabel [UILabel \"[dd9c00](Battle Cry)[-] BattleStrategyCommander\"]", screen);
 			m_Game.Click(CONTROLS + "SpeedBtn");
 			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 4\"]");
 			m_Game.Click(CONTROLS + "PauseBtn");
