@@ -85,37 +85,43 @@ namespace Game.Tests
 		public void BattleReportReplaysTheBattleToItsResult()
 		{
 			int before = OpenBattleLog();
-			string screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
+			string screen = m_Game.WaitForScreen(Label("ButtonLabel", "BattleLogStart"));
 
 			Assert.Contains("2005", m_Game.Requests.Skip(before));
-			Assert.Contains("NameLabel [UILabel \"Brenna\"]", screen);
-			Assert.Contains("NameLabel [UILabel \"Corin\"]", screen);
-			Assert.Contains("CountLabel [UILabel \"180\"]", screen);
-			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
-			Assert.Contains("ProfileSprite [UISprite \"AP_CastleGate\"]", screen);
+			Shows(screen, Label("NameLabel", "Brenna"), Label("NameLabel", "Corin"), Label("CountLabel", "180"), Label("CountLabel", "170"), "ProfileSprite [UISprite \"AP_CastleGate\"]");
 			m_Game.Click(CONTROLS + "StartBtn");
-			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			screen = m_Game.WaitForScreen(Label("ButtonLabel", "BattleLogSpeed 2"));
 			// In the first turn the attacker's cavalry meets its condition and the defender's commander cries.
-			Assert.Contains("DescLabel [UILabel \"BattleStrategyInfantry [dd9c00]()[-]\"]", screen);
-			Assert.Contains("DescLabel [UILabel \"[dd9c00](Battle Cry)[-] BattleStrategyCommander\"]", screen);
+			Shows(screen, Label("DescLabel", "BattleStrategyInfantry [dd9c00]()[-]"), Label("DescLabel", "[dd9c00](Battle Cry)[-] BattleStrategyCommander"));
 			m_Game.Click(CONTROLS + "SpeedBtn");
-			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 4\"]");
+			m_Game.WaitForScreen(Label("ButtonLabel", "BattleLogSpeed 4"));
 			m_Game.Click(CONTROLS + "PauseBtn");
-			m_Game.WaitForScreen("PauseLabel [UILabel \"Pause\"]");
+			m_Game.WaitForScreen(Label("PauseLabel", "Pause"));
 			m_Game.Click(CONTROLS + "PauseBtn");
-			screen = m_Game.WaitForScreen("TitleLabel [UILabel \"MsgTypeBattleWin\"]", 60f);
+			screen = m_Game.WaitForScreen(Label("TitleLabel", "MsgTypeBattleWin"), 60f);
 
 			// The attacker lost 50 of its 180, the defender all of its 170 and its wall.
-			Assert.Contains("CountLabel [UILabel \"130\"]", screen);
-			Assert.Contains("CountLabel [UILabel \"0\"]", screen);
-			Assert.Contains("ButtonLabel [UILabel \"BattleLogRestart\"]", screen);
+			Shows(screen, Label("CountLabel", "130"), Label("CountLabel", "0"), Label("ButtonLabel", "BattleLogRestart"));
 			m_Game.Click(CONTROLS + "StartBtn");
-			screen = m_Game.WaitForScreen("CountLabel [UILabel \"180\"]");
-			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
+			screen = m_Game.WaitForScreen(Label("CountLabel", "180"));
+			Assert.Contains(Label("CountLabel", "170"), screen);
 			Assert.DoesNotContain("MsgTypeBattleWin", screen);
 			m_Game.Click(BATTLE + "Anchor_TR/CloseBtn");
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			Assert.Null(Engine.LastException);
+		}
+
+		private static string Label(string name, string text)
+		{
+			return name + " [UILabel \"" + text + "\"]";
+		}
+
+		private static void Shows(string screen, params string[] lines)
+		{
+			foreach (string line in lines)
+			{
+				Assert.Contains(line, screen);
+			}
 		}
 	}
 
