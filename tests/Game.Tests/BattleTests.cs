@@ -55,7 +55,7 @@ namespace Game.Tests
 	/// </summary>
 	public abstract class BattleReportTests : PopupTests
 	{
-		private const string ROOT = "GameMain/GameUIRoot/";
+		protected const string ROOT = "GameMain/GameUIRoot/";
 
 		protected BattleReportTests(GameHost game) : base(game)
 		{
@@ -134,12 +134,13 @@ namespace Game.Tests
 		[Fact]
 		public void BattleLogWithoutTurnsShowsOnlyTheResult()
 		{
-			OpenBattleLog();
+			int before = OpenBattleLog();
 			WaitFor("AlertPopup", "BattleWinMessage");
 
+			Assert.Contains("2005", m_Game.Requests.Skip(before));
 			Assert.DoesNotContain("BattleRoot(Clone)", m_Game.Screen());
 			Assert.Null(Engine.LastException);
-			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.Click(ROOT + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 		}
 	}
 }
