@@ -8,33 +8,30 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// One game whose user has left the beginners' kingdom, logged in and on the territory screen; the manage
-	/// table offers actions on others' territories, on the user's own and on the user's farm village.
+	/// One game whose user has left the beginners' kingdom, logged in and on the territory screen; the default
+	/// manage table offers the actions on the lands.
 	/// </summary>
 	public sealed class KingdomGame : IDisposable
 	{
 		public GameHost Game { get; } = new GameHost(KingdomData);
 
-		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, the actions offered, two marches.</summary>
+		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, two marches.</summary>
 		public static void KingdomData(string data)
 		{
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
-			AddActions(data, "Territory", "Other", "Attack", "Scouting");
-			AddActions(data, "Territory", "Mine", "Visit", "Dispatch", "TerritoryAbandon");
-			AddActions(data, "Territory", "Curr", "TerritoryAbandon");
-			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
-			// The user holds the kingdom's shrine and a second territory, Highmere.
+			// The user holds the kingdom's shrine and two more territories: Highmere, the primary one, and Larkspur.
+			GameHost.Replace(userInfo, "\"PrimaryTerritoryID\": 5001,", "\"PrimaryTerritoryID\": 5003,");
 			string lands = Path.Combine(data, "protocols", "1410.json");
 			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
-			foreach (int land in new[] { 0, 15 })
+			foreach (int land in new[] { 0, 15, 16 })
 			{
 				kingdom["LandList"][land]["UserID"] = 1001;
 				kingdom["LandList"][land]["UserNickName"] = "Guest";
 			}
 			kingdom["LandList"][15]["TerritoryID"] = 5003;
 			kingdom["LandList"][15]["LordHeroID"] = 101;
+			kingdom["LandList"][16]["TerritoryID"] = 5004;
 			File.WriteAllText(lands, kingdom.ToJsonString());
 			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the lists of the login, the kingdom, the world, the check, the summon and the start of an action).
 			JsonObject marches = new JsonObject
@@ -83,18 +80,6 @@ namespace Game.Tests
 			return march;
 		}
 
-		/// <summary>Offers the actions on a land type held so (the manage table's KingdomActionTypeList).</summary>
-		public static void AddActions(string data, string landType, string holding, params string[] actions)
-		{
-			string manage = Path.Combine(data, "protocols", "1109.json");
-			JsonNode table = JsonNode.Parse(File.ReadAllText(manage));
-			foreach (string action in actions)
-			{
-				table["KingdomActionTypeList"].AsArray().Add(new JsonObject { ["KingdomLandType"] = landType, ["LandHoldingType"] = holding, ["ActionType"] = action });
-			}
-			File.WriteAllText(manage, table.ToJsonString());
-		}
-
 		public KingdomGame()
 		{
 			Game.LogInAsGuest();
@@ -115,6 +100,8 @@ namespace Game.Tests
 		private const string KLANDS = "KingdomRoot(Clone)/KingdomPanel/KingdomUI/LandUI/";
 		private const string ACTIONS = "(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/";
 		private const string ACTION = "GameMain/GameUIRoot/KingdomActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 
 		public KingdomTests(KingdomGame kingdom) : base(kingdom.Game)
 		{
@@ -253,15 +240,36 @@ namespace Game.Tests
 		[Fact]
 		public void OtherTerritoryIsAbandonedButNotThePrimary()
 		{
-			const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
-			const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 			EnterTheKingdom();
-			m_Game.Click(KLANDS + "Land12");
+			m_Game.Click(KLANDS + "Land15");
 			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", "AbandonPrimaryTerritoryTitle");
 			m_Game.Click(OK);
 			Close("KingdomLandInfoPopup", true);
 
-			m_Game.Click(KLANDS + "Land15");
+			AbandonTerritory("Land16");
+			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomLandInfoPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("KingdomLandInfoPopup(Clone)", m_Game.Screen());
+		}
+
+		[Fact]
+		public void AbandoningTheCurrentTerritoryMovesToThePrimary()
+		{
+			EnterTheKingdom();
+			int sent = m_Game.Requests.Count;
+			AbandonTerritory("Land12");
+			WaitForRequest("1204", sent);
+			m_Game.WaitForScreen("TerritoryRoot(Clone)");
+			m_Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>Abandons the user's territory on the land after both confirmations (1208, 1416).</summary>
+		private void AbandonTerritory(string land)
+		{
+			m_Game.Click(KLANDS + land);
 			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", @"MsgLabel \[UILabel ""AbandonTerritoryConfirmMessage 10""]");
 			m_Game.Click(OK);
 			WaitFor("AlertPopup", "TerritoryAbandonTitle");
@@ -284,13 +292,14 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 		}
 
-		private void WaitForRequest(string protocolID)
+		/// <summary>Waits for the request, sent after the first ones given.</summary>
+		private void WaitForRequest(string protocolID, int after = 0)
 		{
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
+			for (int i = 0; i < 50 && !m_Game.Requests.Skip(after).Contains(protocolID); i++)
 			{
 				m_Game.Player.Wait(0.1f);
 			}
-			Assert.Contains(protocolID, m_Game.Requests);
+			Assert.Contains(protocolID, m_Game.Requests.Skip(after));
 			m_Game.Player.Wait(0.2f);
 		}
 
