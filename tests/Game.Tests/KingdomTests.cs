@@ -162,7 +162,7 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			WaitFor("AlertPopup", "ActionAttackNeighborConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitForRequest("1406");
+			WaitForRequest(m_Game, "1406");
 			Assert.Null(Engine.LastException);
 		}
 
@@ -207,7 +207,7 @@ namespace Game.Tests
 			Open(KLANDS + "Land14", "KingdomVilInfoPopup", "ResVilAbandon");
 			Open("GameMain/GameUIRoot/KingdomVilInfoPopup" + ACTIONS + "ResVilAbandon", "AlertPopup", "AbandonResVilConfirmMessage");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitForRequest("1415");
+			WaitForRequest(m_Game, "1415");
 			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomVilInfoPopup(Clone)"); i++)
 			{
 				m_Game.Player.Wait(0.1f);
@@ -260,7 +260,7 @@ namespace Game.Tests
 			EnterTheKingdom();
 			int sent = m_Game.Requests.Count;
 			AbandonTerritory("Land12");
-			WaitForRequest("1204", sent);
+			WaitForRequest(m_Game, "1204", sent);
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			m_Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
 			Assert.Null(Engine.LastException);
@@ -274,7 +274,7 @@ namespace Game.Tests
 			m_Game.Click(OK);
 			WaitFor("AlertPopup", "TerritoryAbandonTitle");
 			m_Game.Click(OK);
-			WaitForRequest("1416");
+			WaitForRequest(m_Game, "1416");
 			Assert.Contains("1208", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
@@ -288,19 +288,19 @@ namespace Game.Tests
 			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel """ + target + @"""]");
 			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
-			WaitForRequest("1406");
+			WaitForRequest(m_Game, "1406");
 			Assert.Null(Engine.LastException);
 		}
 
-		/// <summary>Waits for the request, sent after the first ones given.</summary>
-		private void WaitForRequest(string protocolID, int after = 0)
+		/// <summary>Waits for the game's request, sent after the first ones given.</summary>
+		internal static void WaitForRequest(GameHost game, string protocolID, int after = 0)
 		{
-			for (int i = 0; i < 50 && !m_Game.Requests.Skip(after).Contains(protocolID); i++)
+			for (int i = 0; i < 50 && !game.Requests.Skip(after).Contains(protocolID); i++)
 			{
-				m_Game.Player.Wait(0.1f);
+				game.Player.Wait(0.1f);
 			}
-			Assert.Contains(protocolID, m_Game.Requests.Skip(after));
-			m_Game.Player.Wait(0.2f);
+			Assert.Contains(protocolID, game.Requests.Skip(after));
+			game.Player.Wait(0.2f);
 		}
 
 		private void EnterTheKingdom()
@@ -352,7 +352,7 @@ namespace Game.Tests
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
 			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
 			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
-			WaitForRequest("1500");
+			WaitForRequest(m_Game, "1500");
 			// The page fades out and in again before the map takes drags.
 			m_Game.Player.Wait(2f);
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "0 -4000");
@@ -378,7 +378,8 @@ namespace Game.Tests
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone.
+	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone, and whose second
+	/// hero is dispatched to Highmere.
 	/// </summary>
 	public sealed class MarchGame : IDisposable
 	{
@@ -401,6 +402,33 @@ namespace Game.Tests
 				reply["ActionEnemyList"].AsArray().Add(stay.DeepClone());
 				File.WriteAllText(file, reply.ToJsonString());
 			}
+			// A second hero of Ashford, dispatched to Highmere (the territory, its heroes, all the heroes and the dispatches).
+			JsonObject kingdom = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1410.json"))).AsObject();
+			JsonObject dispatch = kingdom["LandList"][15].DeepClone().AsObject();
+			foreach (string key in new[] { "WorldID", "WorldAddress", "KingdomID", "KingdomAddress", "KingdomNameValue" })
+			{
+				dispatch[key] = kingdom[key].DeepClone();
+			}
+			dispatch["DispatchID"] = 7001;
+			dispatch["HiredID"] = 9002;
+			dispatch["TargetTerritoryID"] = 5003;
+			dispatch["DispatchTime"] = "2025-01-01 09:00:00";
+			dispatch["CorpsID"] = -1;
+			foreach (string protocolID in new[] { "1201", "1244", "1245", "1246" })
+			{
+				GameHost.EditReply(data, protocolID, reply =>
+				{
+					if (reply["HeroList"] is JsonArray heroes)
+					{
+						JsonNode hero = heroes[0].DeepClone();
+						hero["HiredID"] = 9002;
+						hero["HeroID"] = 102;
+						heroes.Add(hero);
+					}
+					reply["HeroDispatchList"] = new JsonArray(dispatch.DeepClone());
+				});
+			}
+			GameHost.EditReply(data, "1246", heroes => heroes["DispatchingHiredIDList"] = new JsonArray(9002));
 			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(),
@@ -423,7 +451,7 @@ namespace Game.Tests
 
 	/// <summary>
 	/// The troop movements: the user's march and the neighbour's two, the user's recalled and the neighbour's
-	/// staying hero captured.
+	/// staying hero captured; the user's dispatched hero followed and recalled.
 	/// </summary>
 	public class MovementTests : PopupTests, IClassFixture<MarchGame>
 	{
@@ -460,6 +488,21 @@ namespace Game.Tests
 			Assert.Contains("1481", m_Game.Requests);
 			Assert.Contains("1480", m_Game.Requests);
 			Close("MilitaryMovementPopup");
+		}
+
+		[Fact]
+		public void DispatchedHeroIsFollowedAndRecalled()
+		{
+			const string HEROES = POPUPS + "HeroActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+			Open(BUTTONS + "Hero", "HeroActionPopup", @"NameLabel \[UILabel ""Mira""].*StateLabel \[UILabel ""HeroIsDispatched""]");
+			// The hero's dispatch button follows him to the dispatching tab (1244, 1245): where he is and whose land it is.
+			Open(HEROES + "HeroItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/DispatchBtn", "HeroActionPopup", @"NameLabel \[UILabel ""Mira""].*TextLabel \[UILabel ""1, 1, 15""].*TextLabel \[UILabel ""Guest""].*TextLabel \[UILabel ""Highmere""].*BtnLabel \[UILabel ""DispatchBack""]");
+			Assert.Contains("1245", m_Game.Requests);
+			Open(HEROES + "DispatchItemUI(Clone)/Anchor_R/Offset/ButtonUI/Dispatching", "AlertPopup", @"MsgLabel \[UILabel ""DispatchBackConfirmMessage Mira""]");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			KingdomTests.WaitForRequest(m_Game, "1406");
+			Assert.Null(Engine.LastException);
+			Close("HeroActionPopup");
 		}
 
 		private void OpenTheMovements()

@@ -22,9 +22,10 @@ namespace Project.Network.Http {
             return new Dictionary<string, object>() {
                 { PROTOCOLID_KEYSTRING, m_HeaderID },
                 { "ActionType", (int)reqData.ActionType },
-                { "TerritoryID", reqData.StartTerritory.TerritoryID },
-                { "KingdomID", reqData.TargetLandData.Kingdom.KingdomID },
-                { "LandID", (int)reqData.TargetLandData.LandIndex },
+                // A recall (DispatchBack) names only its heroes: no start territory, no target land.
+                { "TerritoryID", reqData.StartTerritory?.TerritoryID ?? -1 },
+                { "KingdomID", reqData.TargetLandData?.Kingdom.KingdomID ?? -1 },
+                { "LandID", (int?)reqData.TargetLandData?.LandIndex ?? -1 },
                 { "GoldCount", reqData.GoldCount },
                 { "FoodCount", reqData.FoodCount },
                 { "WoodCount", reqData.WoodCount },
