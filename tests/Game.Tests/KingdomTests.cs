@@ -429,6 +429,31 @@ namespace Game.Tests
 				});
 			}
 			GameHost.EditReply(data, "1246", heroes => heroes["DispatchingHiredIDList"] = new JsonArray(9002));
+			// The user's armies on the way home from Highmere, ten hours and ten minutes away; the cancel and the check after it
+			// (1403, 1400) answer without the near one.
+			JsonObject far = KingdomGame.March(8005, HIGHMERE, KingdomGame.ASHFORD);
+			JsonObject near = KingdomGame.March(8004, HIGHMERE, KingdomGame.ASHFORD);
+			near["ReqTime"] = 600;
+			foreach (JsonObject home in new[] { far, near })
+			{
+				home["ActionFlag"] = 0;
+				foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501" }.Skip(home == near ? 1 : 0))
+				{
+					GameHost.EditReply(data, protocolID, reply =>
+					{
+						reply["ActionIDList"].AsArray().Add(home["ActionID"].DeepClone());
+						reply["ActionList"].AsArray().Add(home.DeepClone());
+					});
+				}
+			}
+			JsonNode check = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1400.json")));
+			GameHost.EditReply(data, "1403", cancel =>
+			{
+				foreach (string list in new[] { "ActionIDList", "EnemyActionIDList", "ActionList", "ActionEnemyList" })
+				{
+					cancel[list] = check[list].DeepClone();
+				}
+			});
 			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(),
@@ -437,6 +462,8 @@ namespace Game.Tests
 				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD), stay.DeepClone()),
 			}.ToJsonString());
 		});
+
+		public static readonly object[] HIGHMERE = { 15, 1001, "Guest", 5003, "Highmere" };
 
 		public MarchGame()
 		{
@@ -503,6 +530,24 @@ namespace Game.Tests
 			KingdomTests.WaitForRequest(m_Game, "1406");
 			Assert.Null(Engine.LastException);
 			Close("HeroActionPopup");
+		}
+
+		[Fact]
+		public void ArmyOnTheWayHomeArrivesAtOnceForDiamonds()
+		{
+			const string ALERT = POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/";
+			OpenTheMovements();
+			// Ten hours cost more diamonds than the user's 50.
+			Open(ITEMS + "MovementItemUI(Clone)[5]/Anchor_R/Offset/ButtonUI/Immediate", "AlertPopup", @"MsgLabel \[UILabel ""ImmediateTastConfirmMessage \d{3}""]");
+			m_Game.Click(ALERT + "OKBtn");
+			WaitFor("AlertPopup", "LackDiamondConfirmTitle");
+			m_Game.Click(ALERT + "CancelBtn");
+			Open(ITEMS + "MovementItemUI(Clone)[4]/Anchor_R/Offset/ButtonUI/Immediate", "AlertPopup", @"MsgLabel \[UILabel ""ImmediateTastConfirmMessage (10|9)""]");
+			m_Game.Click(ALERT + "OKBtn");
+			// The near army is home: one army from Highmere is left on the way.
+			WaitFor("MilitaryMovementPopup", @"^(?!.*Highmere.*Highmere).*NameLabel \[UILabel ""Highmere""]");
+			Assert.Contains("1403", m_Game.Requests);
+			Close("MilitaryMovementPopup");
 		}
 
 		private void OpenTheMovements()
