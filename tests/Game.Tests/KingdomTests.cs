@@ -378,8 +378,8 @@ namespace Game.Tests
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone, and whose second
-	/// hero is dispatched to Highmere.
+	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone, whose second hero
+	/// is dispatched to Highmere and whose two armies come home from there.
 	/// </summary>
 	public sealed class MarchGame : IDisposable
 	{
@@ -478,7 +478,7 @@ namespace Game.Tests
 
 	/// <summary>
 	/// The troop movements: the user's march and the neighbour's two, the user's recalled and the neighbour's
-	/// staying hero captured; the user's dispatched hero followed and recalled.
+	/// staying hero captured; the user's dispatched hero followed and recalled; an army on the way home arriving at once.
 	/// </summary>
 	public class MovementTests : PopupTests, IClassFixture<MarchGame>
 	{
