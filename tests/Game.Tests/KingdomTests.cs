@@ -8,33 +8,30 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// One game whose user has left the beginners' kingdom, logged in and on the territory screen; the manage
-	/// table offers actions on others' territories, on the user's own and on the user's farm village.
+	/// One game whose user has left the beginners' kingdom, logged in and on the territory screen; the default
+	/// manage table offers the actions on the lands.
 	/// </summary>
 	public sealed class KingdomGame : IDisposable
 	{
 		public GameHost Game { get; } = new GameHost(KingdomData);
 
-		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, the actions offered, two marches.</summary>
+		/// <summary>The kingdom tests' data: a user out of the beginners' kingdom, two marches.</summary>
 		public static void KingdomData(string data)
 		{
 			string userInfo = Path.Combine(data, "protocols", "1011.json");
 			File.WriteAllText(userInfo, File.ReadAllText(userInfo).Replace("\"KingdomType\": 0,", "\"KingdomType\": 1,"));
-			AddActions(data, "Territory", "Other", "Attack", "Scouting");
-			AddActions(data, "Territory", "Mine", "Visit", "Dispatch", "TerritoryAbandon");
-			AddActions(data, "Territory", "Curr", "TerritoryAbandon");
-			AddActions(data, "FarmVil", "Mine", "Recruiting", "ResVilAbandon");
-			AddActions(data, "Shrine", "Mine", "CallHellArmUnit");
-			// The user holds the kingdom's shrine and a second territory, Highmere.
+			// The user holds the kingdom's shrine and two more territories: Highmere, the primary one, and Larkspur.
+			GameHost.Replace(userInfo, "\"PrimaryTerritoryID\": 5001,", "\"PrimaryTerritoryID\": 5003,");
 			string lands = Path.Combine(data, "protocols", "1410.json");
 			JsonNode kingdom = JsonNode.Parse(File.ReadAllText(lands));
-			foreach (int land in new[] { 0, 15 })
+			foreach (int land in new[] { 0, 15, 16 })
 			{
 				kingdom["LandList"][land]["UserID"] = 1001;
 				kingdom["LandList"][land]["UserNickName"] = "Guest";
 			}
 			kingdom["LandList"][15]["TerritoryID"] = 5003;
 			kingdom["LandList"][15]["LordHeroID"] = 101;
+			kingdom["LandList"][16]["TerritoryID"] = 5004;
 			File.WriteAllText(lands, kingdom.ToJsonString());
 			// The user's attack on Brookfield and the neighbour's on Ashford, on the way (the lists of the login, the kingdom, the world, the check, the summon and the start of an action).
 			JsonObject marches = new JsonObject
@@ -83,18 +80,6 @@ namespace Game.Tests
 			return march;
 		}
 
-		/// <summary>Offers the actions on a land type held so (the manage table's KingdomActionTypeList).</summary>
-		public static void AddActions(string data, string landType, string holding, params string[] actions)
-		{
-			string manage = Path.Combine(data, "protocols", "1109.json");
-			JsonNode table = JsonNode.Parse(File.ReadAllText(manage));
-			foreach (string action in actions)
-			{
-				table["KingdomActionTypeList"].AsArray().Add(new JsonObject { ["KingdomLandType"] = landType, ["LandHoldingType"] = holding, ["ActionType"] = action });
-			}
-			File.WriteAllText(manage, table.ToJsonString());
-		}
-
 		public KingdomGame()
 		{
 			Game.LogInAsGuest();
@@ -115,6 +100,8 @@ namespace Game.Tests
 		private const string KLANDS = "KingdomRoot(Clone)/KingdomPanel/KingdomUI/LandUI/";
 		private const string ACTIONS = "(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/";
 		private const string ACTION = "GameMain/GameUIRoot/KingdomActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
+		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 
 		public KingdomTests(KingdomGame kingdom) : base(kingdom.Game)
 		{
@@ -175,7 +162,7 @@ namespace Game.Tests
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			WaitFor("AlertPopup", "ActionAttackNeighborConfirmTitle");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitForRequest("1406");
+			WaitForRequest(m_Game, "1406");
 			Assert.Null(Engine.LastException);
 		}
 
@@ -220,7 +207,7 @@ namespace Game.Tests
 			Open(KLANDS + "Land14", "KingdomVilInfoPopup", "ResVilAbandon");
 			Open("GameMain/GameUIRoot/KingdomVilInfoPopup" + ACTIONS + "ResVilAbandon", "AlertPopup", "AbandonResVilConfirmMessage");
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			WaitForRequest("1415");
+			WaitForRequest(m_Game, "1415");
 			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomVilInfoPopup(Clone)"); i++)
 			{
 				m_Game.Player.Wait(0.1f);
@@ -253,20 +240,41 @@ namespace Game.Tests
 		[Fact]
 		public void OtherTerritoryIsAbandonedButNotThePrimary()
 		{
-			const string INFO = "GameMain/GameUIRoot/KingdomLandInfoPopup";
-			const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 			EnterTheKingdom();
-			m_Game.Click(KLANDS + "Land12");
+			m_Game.Click(KLANDS + "Land15");
 			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", "AbandonPrimaryTerritoryTitle");
 			m_Game.Click(OK);
 			Close("KingdomLandInfoPopup", true);
 
-			m_Game.Click(KLANDS + "Land15");
+			AbandonTerritory("Land16");
+			for (int i = 0; i < 20 && m_Game.Screen().Contains("KingdomLandInfoPopup(Clone)"); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain("KingdomLandInfoPopup(Clone)", m_Game.Screen());
+		}
+
+		[Fact]
+		public void AbandoningTheCurrentTerritoryMovesToThePrimary()
+		{
+			EnterTheKingdom();
+			int sent = m_Game.Requests.Count;
+			AbandonTerritory("Land12");
+			WaitForRequest(m_Game, "1204", sent);
+			m_Game.WaitForScreen("TerritoryRoot(Clone)");
+			m_Game.WaitForScreen("BtnLabel [UILabel \"MainEvent_Event\"]");
+			Assert.Null(Engine.LastException);
+		}
+
+		/// <summary>Abandons the user's territory on the land after both confirmations (1208, 1416).</summary>
+		private void AbandonTerritory(string land)
+		{
+			m_Game.Click(KLANDS + land);
 			Open(INFO + ACTIONS + "TerritoryAbandon", "AlertPopup", @"MsgLabel \[UILabel ""AbandonTerritoryConfirmMessage 10""]");
 			m_Game.Click(OK);
 			WaitFor("AlertPopup", "TerritoryAbandonTitle");
 			m_Game.Click(OK);
-			WaitForRequest("1416");
+			WaitForRequest(m_Game, "1416");
 			Assert.Contains("1208", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
@@ -280,18 +288,19 @@ namespace Game.Tests
 			m_Game.Click(ACTION + "CorpsUI(Clone)/HeroItemPanel/HeroItemUI(Clone)/BGSprite");
 			Open(ACTION + "CorpsUI(Clone)/ButtonUI/OkBtn", "KingdomActionPopup", @"StartLandProfile.*NameLabel \[UILabel ""Ashford""].*TargetLandProfile.*NameLabel \[UILabel """ + target + @"""]");
 			m_Game.Click(ACTION + "ResUI(Clone)/ButtonUI/OkBtn");
-			WaitForRequest("1406");
+			WaitForRequest(m_Game, "1406");
 			Assert.Null(Engine.LastException);
 		}
 
-		private void WaitForRequest(string protocolID)
+		/// <summary>Waits for the game's request, sent after the first ones given.</summary>
+		internal static void WaitForRequest(GameHost game, string protocolID, int after = 0)
 		{
-			for (int i = 0; i < 50 && !m_Game.Requests.Contains(protocolID); i++)
+			for (int i = 0; i < 50 && !game.Requests.Skip(after).Contains(protocolID); i++)
 			{
-				m_Game.Player.Wait(0.1f);
+				game.Player.Wait(0.1f);
 			}
-			Assert.Contains(protocolID, m_Game.Requests);
-			m_Game.Player.Wait(0.2f);
+			Assert.Contains(protocolID, game.Requests.Skip(after));
+			game.Player.Wait(0.2f);
 		}
 
 		private void EnterTheKingdom()
@@ -343,7 +352,7 @@ namespace Game.Tests
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "-4000 0");
 			m_Game.WaitForScreen("RArrowButtonUI" + Environment.NewLine + "          ArrowBtn");
 			m_Game.Click(ARROWS + "RArrowButtonUI/ArrowBtn");
-			WaitForRequest("1500");
+			WaitForRequest(m_Game, "1500");
 			// The page fades out and in again before the map takes drags.
 			m_Game.Player.Wait(2f);
 			m_Game.Drag("WorldRoot(Clone)/WorldBGPanel/WorldBG", "0 -4000");
@@ -369,7 +378,8 @@ namespace Game.Tests
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone.
+	/// A game of the kingdom tests' data whose recall answers with the neighbour's march alone, whose second hero
+	/// is dispatched to Highmere and whose two armies come home from there.
 	/// </summary>
 	public sealed class MarchGame : IDisposable
 	{
@@ -392,6 +402,58 @@ namespace Game.Tests
 				reply["ActionEnemyList"].AsArray().Add(stay.DeepClone());
 				File.WriteAllText(file, reply.ToJsonString());
 			}
+			// A second hero of Ashford, dispatched to Highmere (the territory, its heroes, all the heroes and the dispatches).
+			JsonObject kingdom = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1410.json"))).AsObject();
+			JsonObject dispatch = kingdom["LandList"][15].DeepClone().AsObject();
+			foreach (string key in new[] { "WorldID", "WorldAddress", "KingdomID", "KingdomAddress", "KingdomNameValue" })
+			{
+				dispatch[key] = kingdom[key].DeepClone();
+			}
+			dispatch["DispatchID"] = 7001;
+			dispatch["HiredID"] = 9002;
+			dispatch["TargetTerritoryID"] = 5003;
+			dispatch["DispatchTime"] = "2025-01-01 09:00:00";
+			dispatch["CorpsID"] = -1;
+			foreach (string protocolID in new[] { "1201", "1244", "1245", "1246" })
+			{
+				GameHost.EditReply(data, protocolID, reply =>
+				{
+					if (reply["HeroList"] is JsonArray heroes)
+					{
+						JsonNode hero = heroes[0].DeepClone();
+						hero["HiredID"] = 9002;
+						hero["HeroID"] = 102;
+						heroes.Add(hero);
+					}
+					reply["HeroDispatchList"] = new JsonArray(dispatch.DeepClone());
+				});
+			}
+			GameHost.EditReply(data, "1246", heroes => heroes["DispatchingHiredIDList"] = new JsonArray(9002));
+			// The user's armies on the way home from Highmere, ten hours and ten minutes away; the cancel and the check after it
+			// (1403, 1400) answer without the near one.
+			JsonObject far = KingdomGame.March(8005, HIGHMERE, KingdomGame.ASHFORD);
+			JsonObject near = KingdomGame.March(8004, HIGHMERE, KingdomGame.ASHFORD);
+			near["ReqTime"] = 600;
+			foreach (JsonObject home in new[] { far, near })
+			{
+				home["ActionFlag"] = 0;
+				foreach (string protocolID in new[] { "1400", "1405", "1410", "1500", "1501" }.Skip(home == near ? 1 : 0))
+				{
+					GameHost.EditReply(data, protocolID, reply =>
+					{
+						reply["ActionIDList"].AsArray().Add(home["ActionID"].DeepClone());
+						reply["ActionList"].AsArray().Add(home.DeepClone());
+					});
+				}
+			}
+			JsonNode check = JsonNode.Parse(File.ReadAllText(Path.Combine(data, "protocols", "1400.json")));
+			GameHost.EditReply(data, "1403", cancel =>
+			{
+				foreach (string list in new[] { "ActionIDList", "EnemyActionIDList", "ActionList", "ActionEnemyList" })
+				{
+					cancel[list] = check[list].DeepClone();
+				}
+			});
 			File.WriteAllText(Path.Combine(data, "protocols", "1402.json"), new JsonObject
 			{
 				["ActionIDList"] = new JsonArray(),
@@ -400,6 +462,8 @@ namespace Game.Tests
 				["ActionEnemyList"] = new JsonArray(KingdomGame.March(8002, KingdomGame.BROOKFIELD, KingdomGame.ASHFORD), stay.DeepClone()),
 			}.ToJsonString());
 		});
+
+		public static readonly object[] HIGHMERE = { 15, 1001, "Guest", 5003, "Highmere" };
 
 		public MarchGame()
 		{
@@ -414,7 +478,7 @@ namespace Game.Tests
 
 	/// <summary>
 	/// The troop movements: the user's march and the neighbour's two, the user's recalled and the neighbour's
-	/// staying hero captured.
+	/// staying hero captured; the user's dispatched hero followed and recalled; an army on the way home arriving at once.
 	/// </summary>
 	public class MovementTests : PopupTests, IClassFixture<MarchGame>
 	{
@@ -450,6 +514,39 @@ namespace Game.Tests
 			Assert.DoesNotContain("DispatchActionPopup(Clone)", m_Game.Screen());
 			Assert.Contains("1481", m_Game.Requests);
 			Assert.Contains("1480", m_Game.Requests);
+			Close("MilitaryMovementPopup");
+		}
+
+		[Fact]
+		public void DispatchedHeroIsFollowedAndRecalled()
+		{
+			const string HEROES = POPUPS + "HeroActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/";
+			Open(BUTTONS + "Hero", "HeroActionPopup", @"NameLabel \[UILabel ""Mira""].*StateLabel \[UILabel ""HeroIsDispatched""]");
+			// The hero's dispatch button follows him to the dispatching tab (1244, 1245): where he is and whose land it is.
+			Open(HEROES + "HeroItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/DispatchBtn", "HeroActionPopup", @"NameLabel \[UILabel ""Mira""].*TextLabel \[UILabel ""1, 1, 15""].*TextLabel \[UILabel ""Guest""].*TextLabel \[UILabel ""Highmere""].*BtnLabel \[UILabel ""DispatchBack""]");
+			Assert.Contains("1245", m_Game.Requests);
+			Open(HEROES + "DispatchItemUI(Clone)/Anchor_R/Offset/ButtonUI/Dispatching", "AlertPopup", @"MsgLabel \[UILabel ""DispatchBackConfirmMessage Mira""]");
+			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			KingdomTests.WaitForRequest(m_Game, "1406");
+			Assert.Null(Engine.LastException);
+			Close("HeroActionPopup");
+		}
+
+		[Fact]
+		public void ArmyOnTheWayHomeArrivesAtOnceForDiamonds()
+		{
+			const string ALERT = POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/";
+			OpenTheMovements();
+			// Ten hours cost more diamonds than the user's 50.
+			Open(ITEMS + "MovementItemUI(Clone)[5]/Anchor_R/Offset/ButtonUI/Immediate", "AlertPopup", @"MsgLabel \[UILabel ""ImmediateTastConfirmMessage \d{3}""]");
+			m_Game.Click(ALERT + "OKBtn");
+			WaitFor("AlertPopup", "LackDiamondConfirmTitle");
+			m_Game.Click(ALERT + "CancelBtn");
+			Open(ITEMS + "MovementItemUI(Clone)[4]/Anchor_R/Offset/ButtonUI/Immediate", "AlertPopup", @"MsgLabel \[UILabel ""ImmediateTastConfirmMessage (10|9)""]");
+			m_Game.Click(ALERT + "OKBtn");
+			// The near army is home: one army from Highmere is left on the way.
+			WaitFor("MilitaryMovementPopup", @"^(?!.*Highmere.*Highmere).*NameLabel \[UILabel ""Highmere""]");
+			Assert.Contains("1403", m_Game.Requests);
 			Close("MilitaryMovementPopup");
 		}
 
