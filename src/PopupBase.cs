@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Base of every popup. PopupManager.ShowPopup adds the popup to an object of its own and
 /// returns it, so the caller fills its fields first; the popup loads in its Start (InitVariables,
-/// FindGameObjects, InitScripts), and LateLoadPopup follows a frame later, after the Start of the
-/// parts InitScripts added. HidePopup removes it from the manager, which then runs DestroyPopup.
+/// FindGameObjects, InitScripts), and LateLoadPopup follows at the end of that frame, after the Start
+/// of the parts InitScripts added and before any reply to their requests (a reply is delivered in a
+/// later frame). HidePopup removes it from the manager, which then runs DestroyPopup.
 /// </summary>
 public class PopupBase : MonoBehaviour
 {
@@ -34,7 +35,7 @@ public class PopupBase : MonoBehaviour
 
 	private IEnumerator DoLateLoadPopup()
 	{
-		yield return null;
+		yield return new WaitForEndOfFrame();
 		if (m_IsHiding == false)
 			LateLoadPopup();
 	}

@@ -67,7 +67,7 @@ namespace Game.Tests
 		[InlineData("Land00", "CastleInfoPopup", @"LevelLabel \[UILabel ""2""]\s+NameLabel \[UILabel ""Lumber Camp""]")]
 		[InlineData("Land03", "BarracksInfoPopup", @"NameLabel \[UILabel ""Archer""]\s+CountLabel \[UILabel ""40""]")]
 		[InlineData("Land04", "WarehouseInfoPopup", "ResEarth", "Btn03", @"NameLabel \[UILabel ""ResWood""]\s+CountLabel \[UILabel ""3,000""]\s+ProtectLabel \[UILabel ""0""]")]
-		[InlineData("Land05", "LaboratoryInfoPopup", "DestroyBuild", "Btn02", @"LevelLabel \[UILabel ""0""]\s+NameLabel \[UILabel ""Farming Methods""]")]
+		[InlineData("Land05", "LaboratoryInfoPopup", @"NameLabel \[UILabel ""Commerce""]", "Btn02", @"LevelLabel \[UILabel ""0""]\s+NameLabel \[UILabel ""Farming Methods""]")]
 		public void BuildingInfoShowsTheTerritorysData(string land, string popupName, string shows, string tab = null, string tabShows = null)
 		{
 			m_Game.Click(LANDS + land);

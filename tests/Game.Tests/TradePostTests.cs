@@ -53,8 +53,9 @@ namespace Game.Tests
 		public void TradingPostShowsItsGoodsItsTradesAndTheirStatus()
 		{
 			m_Game.Click(LANDS + "Land07");
-			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "TradePostInfoPopup", "StateTab");
-			Open(Tab("TradePostInfoPopup", "Btn01"), "TradePostInfoPopup", @"CountLabel \[UILabel ""5/10""]");
+			// The info button opens the building's own tab, trade management.
+			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "TradePostInfoPopup", @"ManageTab.*CountLabel \[UILabel ""5/10""]");
+			Open(Tab("TradePostInfoPopup", "Btn00"), "TradePostInfoPopup", @"StateTab\s+CommonBuildingStateUI");
 			Open(Tab("TradePostInfoPopup", "Btn02"), "TradePostInfoPopup", @"TextLabel \[UILabel ""Millbrook .*BtnLabel \[UILabel ""TradeQuickSale""]");
 			Open(Tab("TradePostInfoPopup", "Btn03"), "TradePostInfoPopup", @"UserLabel \[UILabel ""TradeLordName Corin"".*TradeGoldLabel \[UILabel ""LastTradeGoldCount 120""]");
 			Close("TradePostInfoPopup");
