@@ -3,24 +3,32 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The guild quests (G16) of the master of North: the list of the quests the guild has ordered.
+	/// The guild quests (G16) of the master of North: the list of the quests the guild has ordered, and a quest changed.
 	/// </summary>
 	public class GuildQuestTests : PopupTests, IClassFixture<GuildMasterGame>
 	{
 		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string QUESTS = "GameMain/GameUIRoot/GuildQuestListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/QuestUI/ItemPanel/Table/";
 
 		public GuildQuestTests(GuildMasterGame master) : base(master.Game)
 		{
 		}
 
 		[Fact]
-		public void GuildQuestsListTheOrderedQuests()
+		public void GuildQuestsListTheOrderedQuestsAndChangeOne()
 		{
 			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
 			Open(Tab("GuildListPopup", "Btn02"), "GuildListPopup", "GuildMenuOpen");
 			Open(LIST + "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Move", "GuildQuestListPopup", @"TitleLabel \[UILabel ""Guild Treasury"".*TitleLabel \[UILabel ""Gather gold for the guild""]\s+OrdererLabel \[UILabel ""Guest"".*TitleLabel \[UILabel ""Timber for the Hall"".*TitleLabel \[UILabel ""Gather wood""]\s+OrdererLabel \[UILabel ""Guest""");
-
 			Assert.Contains("2280", m_Game.Requests);
+
+			// The guild pays 10 of its 40 diamonds for a new mission of the treasury quest, which is offered again.
+			m_Game.Click(QUESTS + "QuestMainItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/ChangeBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildQuestResetMessage 10\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			WaitFor("GuildQuestListPopup", @"TitleLabel \[UILabel ""Timber for the Hall"".*TitleLabel \[UILabel ""Guild Treasury"".*TitleLabel \[UILabel ""Gather gold for the guild""]\s+OrdererLabel\s+.*BtnLabel \[UILabel ""Accept""]");
+
+			Assert.Contains("2283", m_Game.Requests);
 			m_Game.Player.Execute("key Escape");
 			m_Game.Player.Execute("key Escape");
 		}
