@@ -6497,7 +6497,7 @@ public class GLEnum
 	public enum UnitType
 	{
 		None = -1,
-		CastleGate,
+		CastleGate = 99,
 	}
 
 	public enum UserSymbolType
