@@ -1,48 +1,23 @@
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// A game whose mail carries a battle log, on the territory screen.
-	/// </summary>
-	public sealed class BattleMailGame : System.IDisposable
-	{
-		public GameHost Game { get; } = new GameHost(data => GameHost.EditReply(data, "2002", mail =>
-		{
-			mail["LogID"] = 9001;
-			mail["MessageImageType"] = 1;
-		}));
-
-		public BattleMailGame()
-		{
-			Game.LogInAsGuest();
-		}
-
-		public void Dispose()
-		{
-			Game.Dispose();
-		}
-	}
-
-	/// <summary>
 	/// The battle log (B2): from a battle-report mail into its battle, then the battle's Log button.
 	/// </summary>
-	public class BattleLogTests : PopupTests, IClassFixture<BattleMailGame>
+	public class BattleLogTests : BattleReportTests, IClassFixture<BattleGame>
 	{
 		private const string LOG = "GameMain/GameUIRoot/BattleLogPopup(Clone)/PopupPanel/ContentsUI/";
 
-		public BattleLogTests(BattleMailGame battle) : base(battle.Game)
+		public BattleLogTests(BattleGame battle) : base(battle.Game)
 		{
 		}
 
 		[Fact]
 		public void BattleLogListsEachTurnOfTheBattle()
 		{
-			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
-			Open("GameMain/GameUIRoot/MessageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite", "MessageDetailPopup", "MsgLog");
-			m_Game.Click("GameMain/GameUIRoot/MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Log");
+			OpenBattleLog();
 			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
 			string log = Open("BattleRoot(Clone)/BattlePanel/BattleUI/Anchor_TR/LogBtn", "BattleLogPopup", "TGLabel");
 
