@@ -382,9 +382,10 @@ public class BattleLogPopupContentsUI : MonoBehaviour
         m_BattleLogBoardUI.m_BattleLogInfoData          = m_BattleLogInfoData;
 
         // Hero corps are built only when the shown turn index is 0. Paging to later turns keeps
-        // the corps created on that earlier call.
+        // the corps created on that earlier call; paging back to 0 clears them before building anew.
         if(m_CurTurnIndex == 0)
         {
+            m_BattleLogBoardUI.ClearCreateHeroCorps();
             m_BattleLogBoardUI.CreateHeroCorps();
         }
 

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,9 @@ namespace Game.Tests
 			Assert.Contains("TGLabel [UILabel \"BattleLogAttackHeroMessage Bram 250\"]", log);
 			m_Game.Click(LOG + "Anchor_TM/Offset/PagingButtonUI/Next");
 			m_Game.WaitForScreen("MessageLabel [UILabel \"BattleLogNoMoreNextInfo\"]");
+			// Back on the first round, each side shows its commander once.
+			log = Open(LOG + "Anchor_TM/Offset/PagingButtonUI/Prev", "BattleLogPopup", "BattleLogRound 1");
+			Assert.Single(Regex.Matches(log, "HeroProfile_102"));
 			Assert.Null(Engine.LastException);
 		}
 	}
