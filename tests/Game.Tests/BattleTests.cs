@@ -94,7 +94,9 @@ namespace Game.Tests
 			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
 			Assert.Contains("ProfileSprite [UISprite \"AP_CastleGate\"]", screen);
 			m_Game.Click(CONTROLS + "StartBtn");
-			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			screen = m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 2\"]");
+			// The attacker's cavalry meets its condition in the first turn.
+			Assert.Contains("DescLabel [UILabel \"BattleStrategyInfantry [dd9c00]()[-]\"]", screen);
 			m_Game.Click(CONTROLS + "SpeedBtn");
 			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogSpeed 4\"]");
 			m_Game.Click(CONTROLS + "PauseBtn");
@@ -106,6 +108,10 @@ namespace Game.Tests
 			Assert.Contains("CountLabel [UILabel \"130\"]", screen);
 			Assert.Contains("CountLabel [UILabel \"0\"]", screen);
 			Assert.Contains("ButtonLabel [UILabel \"BattleLogRestart\"]", screen);
+			m_Game.Click(CONTROLS + "StartBtn");
+			screen = m_Game.WaitForScreen("CountLabel [UILabel \"180\"]");
+			Assert.Contains("CountLabel [UILabel \"170\"]", screen);
+			Assert.DoesNotContain("MsgTypeBattleWin", screen);
 			m_Game.Click(BATTLE + "Anchor_TR/CloseBtn");
 			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			Assert.Null(Engine.LastException);
