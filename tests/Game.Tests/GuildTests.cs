@@ -54,14 +54,14 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>A user who masters the guild North, with every authority (15), a notice and two members.</summary>
+	/// <summary>A user who masters the guild North, with every authority (15), a notice, two members and room to block one user.</summary>
 	public sealed class GuildMasterGame : GuildGame
 	{
 		public GuildMasterGame() : base(data => File.WriteAllText(Path.Combine(data, "protocols", "2201.json"), MY_GUILD))
 		{
 		}
 
-		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2025-01-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": [], ""GuildResourceList"": [{""ResourceType"": 0, ""ResourceCount"": 40}, {""ResourceType"": 1, ""ResourceCount"": 3000}]}";
+		private const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2024-12-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": [], ""Togetherness"": 1, ""GuildResourceList"": [{""ResourceType"": 0, ""ResourceCount"": 40}, {""ResourceType"": 1, ""ResourceCount"": 3000}]}";
 	}
 
 	/// <summary>
@@ -148,6 +148,24 @@ namespace Game.Tests
 			Assert.Contains("2232", m_Game.Requests);
 			Close("GuildListPopup");
 		}
+
+		[Fact]
+		public void AcceptingAnInvitationJoinsItsGuild()
+		{
+			int asked = m_Game.Requests.Count(id => id == "2201");
+
+			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""]");
+			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"TitleLabel \[UILabel ""West""].*ApproveBtn\s+LabelOffset\s+BtnLabel \[UILabel ""GuildApprove""]");
+			m_Game.Click(LIST + "Anchor_TL/Offset/GuildInviteListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/ApproveBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildInviteApproveMessage\"]");
+			m_Game.Click(OK);
+			m_Game.WaitForRequest("2231");
+			// The guild info is asked again, now that the user has joined.
+			m_Game.WaitForRequest("2201", asked + 2);
+
+			Assert.Null(Engine.LastException);
+			Close("GuildListPopup");
+		}
 	}
 
 	/// <summary>
@@ -158,6 +176,10 @@ namespace Game.Tests
 		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string INFO = LIST + "GuildInfoUI/CommonGuildInfoUI/";
 		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string MANAGER = "GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/";
+		private const string BUTTON = MANAGER + "ButtonUI/ButtonListUI/ButtonItemUI(Clone)";
+		private const string MEMBERS = "GameMain/GameUIRoot/GuildManagerListPopup(Clone)/PopupPanel/ContentsUI/";
+		private const string ACTION = MEMBERS + "Anchor_TR/Offset/ListBtnUI/Action";
 
 		public GuildMasterTests(GuildMasterGame master) : base(master.Game)
 		{
@@ -208,17 +230,40 @@ namespace Game.Tests
 			Open(LIST + row + "/Anchor_R/Offset/ButtonUI/Move", popupName, pattern);
 		}
 
+		/// <summary>Clicks the path (none: waits only) and answers OK to the alert whose message starts with the text.</summary>
+		private void Confirm(string path, string message)
+		{
+			if (path != null)
+			{
+				m_Game.Click(path);
+			}
+			m_Game.WaitForScreen("MsgLabel [UILabel \"" + message);
+			m_Game.Click(OK);
+		}
+
+		/// <summary>Types the text into the input popup's field (a path under its Anchor_M) and clicks its OK.</summary>
+		private void EnterName(string popupName, string input, string text)
+		{
+			string popup = "GameMain/GameUIRoot/" + popupName + "(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			m_Game.Player.Execute("type " + popup + input + " " + text);
+			m_Game.Click(popup + "ButtonUI/OK");
+		}
+
+		/// <summary>Opens the management tab's row: 1 person, 2 manager, 3 appoint, 4 personnel.</summary>
+		private void OpenManagement(int row, string popupName, string pattern)
+		{
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[" + row + "]", popupName, pattern);
+		}
+
 		[Fact]
 		public void MasterApprovesAJoinRequest()
 		{
 			const string REQUESTS = "GameMain/GameUIRoot/GuildManagerListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/RequestListUI/ItemPanel/";
 
-			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[4]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildJoinReq""]");
-			Open("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[2]", "GuildManagerListPopup",
+			OpenManagement(4, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildJoinReq""]");
+			Open(BUTTON + "[2]", "GuildManagerListPopup",
 				@"LordNameLabel \[UILabel ""Iris"".*BtnLabel \[UILabel ""GuildInviteCancel"".*LordNameLabel \[UILabel ""Hale"".*BtnLabel \[UILabel ""GuildJoinApprove""]");
-			m_Game.Click(REQUESTS + "MemberItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn");
-			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildJoinApproveConfirm\"]");
-			m_Game.Click(OK);
+			Confirm(REQUESTS + "MemberItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "GuildJoinApproveConfirm");
 			m_Game.WaitForRequest("2213");
 
 			Assert.Contains("2213", m_Game.Requests);
@@ -234,9 +279,7 @@ namespace Game.Tests
 
 			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[5]", "GuildBlockUserListPopup", @"NickNameLabel \[UILabel ""Fenn"".*NickNameLabel \[UILabel ""Garrick""]\s+GuildNameLabel \[UILabel ""South""]");
 			m_Game.Click(BLOCKS + "TL/Offset/ItemPanel/GuildBlockUserItemUI(Clone)[2]/BGSprite");
-			m_Game.Click(BLOCKS + "TR/Offset/ButtonUI/Delete");
-			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBlockUserDelete");
-			m_Game.Click(OK);
+			Confirm(BLOCKS + "TR/Offset/ButtonUI/Delete", "GuildBlockUserDelete");
 			m_Game.WaitForRequest("2235");
 
 			Assert.Contains("2235", m_Game.Requests);
@@ -289,14 +332,136 @@ namespace Game.Tests
 		{
 			const string INPUT = "GameMain/GameUIRoot/InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[2]", "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildNameChange""].*TextLabel \[UILabel ""GuildActionTextGuildName North""]");
-			m_Game.Click("GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/ButtonListUI/ButtonItemUI(Clone)[4]");
+			OpenManagement(2, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildNameChange""].*TextLabel \[UILabel ""GuildActionTextGuildName North""]");
+			m_Game.Click(BUTTON + "[4]");
 			m_Game.WaitForScreen("InputPopup(Clone)");
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Ravens");
 			m_Game.Click(INPUT + "ButtonUI/OK");
 			m_Game.WaitForRequest("2225");
 
 			Assert.Contains("2225", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterExpelsTheMemberHeChose()
+		{
+			OpenManagement(4, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildMemberManager""].*TextLabel \[UILabel ""GuildActionTextMember GuildActionTextFormatMember 2/30""]");
+			Open(BUTTON + "[1]", "GuildManagerListPopup", @"NickNameLabel \[UILabel ""Guest"".*NickNameLabel \[UILabel ""Brenna""].*BtnLabel \[UILabel ""GuildForceLeave""]");
+			int listed = m_Game.Requests.Count(id => id == "2204");
+			Confirm(ACTION, "GuildCantMemberForceLeaveChoice");
+			Assert.DoesNotContain("2216", m_Game.Requests);
+			m_Game.Click(MEMBERS + "Anchor_TL/Offset/MemberMgrListUI/ItemPanel/MemberItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
+			Confirm(ACTION, "GuildMemberForceLeaveConfirm Brenna");
+			m_Game.WaitForRequest("2216");
+			// The members are listed again without him.
+			m_Game.WaitForRequest("2204", listed + 1);
+
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterInvitesAUserByName()
+		{
+			OpenManagement(4, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildJoinReq""]");
+			Open(BUTTON + "[2]", "GuildManagerListPopup", @"BtnLabel \[UILabel ""GuildInvite 2/30""]");
+			Open(ACTION, "FamilyRegPopup", "InputBGSprite");
+			EnterName("FamilyRegPopup", "InputUI/Input/InputBGSprite", "Fenn");
+			m_Game.WaitForRequest("2229");
+
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterHandsTheMastershipToAMember()
+		{
+			OpenManagement(1, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildMasterMandate""]");
+			Open(BUTTON + "[3]", "GuildManagerListPopup", @"NickNameLabel \[UILabel ""Brenna"".*BtnLabel \[UILabel ""GuildSetMasterDelegate""]");
+			m_Game.Click(MEMBERS + "Anchor_TL/Offset/MemberListUI/ItemPanel/MemberItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
+			Confirm(ACTION, "GuildSetMasterDelegateConfirm Brenna");
+			Confirm(null, "GuildSetMasterDelegateSuccess");
+			m_Game.Player.Wait(0.2f);
+
+			Assert.Contains("2217", m_Game.Requests);
+			Assert.DoesNotContain("GuildManagerListPopup(Clone)", m_Game.Screen());
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterAppointsAMemberToAnOffice()
+		{
+			OpenManagement(3, "GuildManagerListPopup", @"NickNameLabel \[UILabel ""Brenna"".*BtnLabel \[UILabel ""GuildSetAppoint""]");
+			m_Game.Click(MEMBERS + "Anchor_TL/Offset/MemberListUI/ItemPanel/MemberItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
+			Open(ACTION, "GuildManagerPopup", @"TextLabel \[UILabel ""GuildActionTextLordName Brenna"".*TextLabel \[UILabel ""GuildAppointBuilding""]");
+			m_Game.Player.Execute("type " + MANAGER + "SelectUI/InputUI/TextInput Steward");
+			m_Game.Click(MANAGER + "SelectUI/CheckUI/CheckItem(Clone)[2]/BGSprite");
+			Confirm(MANAGER + "SelectUI/ButtonUI/AppointBtn", "GuildAuthorityAppointMessage");
+
+			Assert.Contains("2227", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterClosesTheGuildToRequestsAndRewritesItsDescription()
+		{
+			OpenManagement(4, "GuildManagerPopup", @"UnlockCheck\s+CheckBox\s+FGSprite\s+LockCheck");
+			Confirm(MANAGER + "ContentsUI/GuildJoinUI/LockCheck/CheckBox", "GuildJoinConfirmStop");
+			m_Game.WaitForRequest("2228");
+			WaitFor("GuildManagerPopup", @"LockCheck\s+CheckBox\s+FGSprite");
+			Open(BUTTON + "[3]", "InputContentsPopup", "InputBGSprite");
+			EnterName("InputContentsPopup", "InputUI/InputBGSprite", "Wardens of the eastern pass");
+			m_Game.WaitForRequest("2218");
+
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterChangesAndBuysTheGuildMark()
+		{
+			const string MARKS = MEMBERS + "Anchor_TL/Offset/GuildMarkUI/ContentsPanel/";
+			const string MARK_OK = "GameMain/GameUIRoot/GuildMarkPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ButtonUI/BtnOK";
+
+			OpenManagement(2, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildMarkChange""]");
+			Open(BUTTON + "[1]", "GuildManagerListPopup", @"CountLabel \[UILabel ""40""].*BuyedSprite\s+MarkSprite \[UISprite ""GuildMark_1""].*MarkSprite \[UISprite ""GuildMark_2""]");
+			Open(MARKS + "GuildMarkUI/Contents/GuildMarkItem(Clone)[2]/MarkBGSprite", "GuildMarkPopup", "GuildChangeMarkConfirmMessage");
+			m_Game.Click(MARK_OK);
+			m_Game.WaitForRequest("2224");
+			WaitFor("GuildManagerListPopup", @"CountLabel \[UILabel ""30""]");
+			m_Game.Player.Execute("key Escape");
+			Open(BUTTON + "[2]", "GuildManagerListPopup", @"CountLabel \[UILabel ""X 10"".*MarkSprite \[UISprite ""GuildMark_3""]");
+			Open(MARKS + "GuildMarkUI(Clone)[2]/Contents/GuildMarkItem(Clone)/MarkBGSprite", "GuildMarkPopup", "GuildBuyMarkConfirmMessage");
+			Confirm(MARK_OK, "GuildBuyMarkConfirmMessage2 10");
+			m_Game.WaitForRequest("2223");
+
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterDeclaresBankruptcyButCannotDismantleAGuildWithMembers()
+		{
+			OpenManagement(2, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildDismantling"".*BtnLabel \[UILabel ""GuildBankruptcy""]");
+			Confirm(BUTTON + "[3]", "GuildCantDismantlingMember");
+			Confirm(BUTTON + "[5]", "GuildBankruptcyMessage");
+			Confirm(null, "GuildBankruptcyConfirm ");
+			m_Game.WaitForRequest("2250");
+
+			Assert.DoesNotContain("2226", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterBlocksAUserUntilTheListIsFull()
+		{
+			OpenManagement(4, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildBlockUser\(0/1\)""]");
+			Open(BUTTON + "[4]", "IconTextInputPopup", @"BtnLabel \[UILabel ""GuildBlockUserRegisterButton 1""]");
+			EnterName("IconTextInputPopup", "InputUI/InputBGSprite", "Fenn");
+			Confirm(null, "GuildBlockUserConfirmMessage Fenn");
+			Confirm(null, "GuildBlockUserSuccessMessage Fenn");
+			WaitFor("GuildManagerPopup", @"BtnLabel \[UILabel ""GuildBlockUser\(1/1\)""]");
+			// The one place is taken now.
+			Confirm(BUTTON + "[4]", "GuildBlockUserFailLimit");
+
+			Assert.Single(m_Game.Requests.Where(id => id == "2234"));
 			Assert.Null(Engine.LastException);
 		}
 
