@@ -21,6 +21,19 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>Answers the guild screen's invitations.</summary>
+	internal static class Invitations
+	{
+		/// <summary>Approves the second invitation of the invitations tab, once asked to confirm, and waits for the request.</summary>
+		public static void ApproveTheSecondInvitation(this GameHost game)
+		{
+			game.Click("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildInviteListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/ApproveBtn");
+			game.WaitForScreen("MsgLabel [UILabel \"GuildInviteApproveMessage\"]");
+			game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			game.WaitForRequest("2231");
+		}
+	}
+
 	/// <summary>
 	/// One game whose user has left the beginners' kingdom, on the territory screen.
 	/// </summary>
@@ -50,6 +63,14 @@ namespace Game.Tests
 	public sealed class GuildlessGame : GuildGame
 	{
 		public GuildlessGame() : base(null)
+		{
+		}
+	}
+
+	/// <summary>A user with no guild, whose invitations lead to guilds that are full.</summary>
+	public sealed class GuildlessInvitedToFullGuildsGame : GuildGame
+	{
+		public GuildlessInvitedToFullGuildsGame() : base(data => GameHost.EditReply(data, "2231", reply => reply["ApproveResCode"] = 2))
 		{
 		}
 	}
@@ -156,15 +177,33 @@ namespace Game.Tests
 
 			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""]");
 			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"TitleLabel \[UILabel ""West""].*ApproveBtn\s+LabelOffset\s+BtnLabel \[UILabel ""GuildApprove""]");
-			m_Game.Click(LIST + "Anchor_TL/Offset/GuildInviteListUI/ItemPanel/GuildItemUI(Clone)[2]/Anchor_R/Offset/ApproveBtn");
-			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildInviteApproveMessage\"]");
-			m_Game.Click(OK);
-			m_Game.WaitForRequest("2231");
+			m_Game.ApproveTheSecondInvitation();
 			// The guild info is asked again, now that the user has joined.
 			m_Game.WaitForRequest("2201", asked + 2);
 
 			Assert.Null(Engine.LastException);
 			Close("GuildListPopup");
+		}
+	}
+
+	/// <summary>
+	/// An invitation to a guild that has filled up meanwhile.
+	/// </summary>
+	public class GuildFullTests : PopupTests, IClassFixture<GuildlessInvitedToFullGuildsGame>
+	{
+		public GuildFullTests(GuildlessInvitedToFullGuildsGame invited) : base(invited.Game)
+		{
+		}
+
+		[Fact]
+		public void AFullGuildTakesNoInvitedMember()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", @"TitleLabel \[UILabel ""North""]");
+			Open(Tab("GuildListPopup", "Btn01"), "GuildListPopup", @"TitleLabel \[UILabel ""West""]");
+			m_Game.ApproveTheSecondInvitation();
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildCantInviteApproveMaxMember\"]");
+
+			Assert.Null(Engine.LastException);
 		}
 	}
 
