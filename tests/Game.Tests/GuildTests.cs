@@ -427,6 +427,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MasterLeavesAfterBeingToldTheMastershipPassesOn()
+		{
+			OpenManagement(1, "GuildManagerPopup", @"BtnLabel \[UILabel ""GuildLeave""]");
+			int asked = m_Game.Requests.Count(id => id == "2201");
+			Confirm(BUTTON + "[1]", "GuildWithdrawalConfirmDelegate");
+			m_Game.WaitForRequest("2215");
+			// The guild screen asks again for the user's guild.
+			m_Game.WaitForRequest("2201", asked + 1);
+
+			Assert.Null(Engine.LastException);
+			Close("GuildListPopup");
+		}
+
+		[Fact]
 		public void MasterAppointsAMemberToAnOffice()
 		{
 			OpenManagement(3, "GuildManagerListPopup", @"NickNameLabel \[UILabel ""Brenna"".*BtnLabel \[UILabel ""GuildSetAppoint""]");
