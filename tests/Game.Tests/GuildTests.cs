@@ -514,7 +514,7 @@ namespace Game.Tests
 			// The one place is taken now.
 			Confirm(BUTTON + "[4]", "GuildBlockUserFailLimit");
 
-			Assert.Single(m_Game.Requests.Where(id => id == "2234"));
+			Assert.Single(m_Game.Requests, id => id == "2234");
 			Assert.Null(Engine.LastException);
 		}
 
