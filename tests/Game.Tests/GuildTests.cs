@@ -440,17 +440,34 @@ namespace Game.Tests
 			Close("GuildListPopup");
 		}
 
-		[Fact]
-		public void MasterAppointsAMemberToAnOffice()
+		/// <summary>Opens the office of the second member, Brenna, who builds for the guild.</summary>
+		private void OpenBrennasOffice()
 		{
 			OpenManagement(3, "GuildManagerListPopup", @"NickNameLabel \[UILabel ""Brenna"".*BtnLabel \[UILabel ""GuildSetAppoint""]");
 			m_Game.Click(MEMBERS + "Anchor_TL/Offset/MemberListUI/ItemPanel/MemberItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
-			Open(ACTION, "GuildManagerPopup", @"TextLabel \[UILabel ""GuildActionTextLordName Brenna"".*TextLabel \[UILabel ""GuildAppointBuilding""]");
+			Open(ACTION, "GuildManagerPopup", @"TextLabel \[UILabel ""GuildActionTextLordName Brenna""]\s+.*TextLabel \[UILabel ""GuildActionTextAuthority Builder"".*TextLabel \[UILabel ""GuildAppointPersonnel"".*DismissBtn");
+		}
+
+		[Fact]
+		public void MasterAppointsAMemberToAnOffice()
+		{
+			OpenBrennasOffice();
 			m_Game.Player.Execute("type " + MANAGER + "SelectUI/InputUI/TextInput Steward");
-			m_Game.Click(MANAGER + "SelectUI/CheckUI/CheckItem(Clone)[2]/BGSprite");
+			m_Game.Click(MANAGER + "SelectUI/CheckUI/CheckItem(Clone)[4]/BGSprite");
 			Confirm(MANAGER + "SelectUI/ButtonUI/AppointBtn", "GuildAuthorityAppointMessage");
 
 			Assert.Contains("2227", m_Game.Requests);
+			Assert.Null(Engine.LastException);
+		}
+
+		[Fact]
+		public void MasterDismissesAnOfficer()
+		{
+			OpenBrennasOffice();
+			Confirm(MANAGER + "SelectUI/ButtonUI/DismissBtn", "GuildAuthorityDismissConfirm");
+			Confirm(null, "GuildAuthorityDismissMessage");
+
+			Assert.Contains("2233", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
 
