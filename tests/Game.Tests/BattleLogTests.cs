@@ -5,22 +5,19 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The battle log (B2): from a battle-report mail into its battle, then the battle's Log button.
+	/// The battle log (B2): from a battle-report mail into its battle, then the battle's Log button; it shares
+	/// the battle tests' game.
 	/// </summary>
-	public class BattleLogTests : BattleReportTests, IClassFixture<BattleGame>
+	public partial class BattleTests
 	{
 		private const string LOG = "GameMain/GameUIRoot/BattleLogPopup(Clone)/PopupPanel/ContentsUI/";
-
-		public BattleLogTests(BattleGame battle) : base(battle.Game)
-		{
-		}
 
 		[Fact]
 		public void BattleLogListsEachTurnOfTheBattle()
 		{
 			OpenBattleLog();
 			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
-			string log = Open("BattleRoot(Clone)/BattlePanel/BattleUI/Anchor_TR/LogBtn", "BattleLogPopup", "TGLabel");
+			string log = Open(BATTLE + "Anchor_TR/LogBtn", "BattleLogPopup", "TGLabel");
 
 			Assert.Contains("TitleLabel [UILabel \"BattleLogRound 1\"]", log);
 			Assert.Matches("LogItem.*NameLabel \\[UILabel \"Rider\"].*TGLabel \\[UILabel \"BattleLogAttackGateMessage BattleLogCastleGate 100\"]"
@@ -32,6 +29,9 @@ namespace Game.Tests
 			// Back on the first round, each side shows its commander once.
 			log = Open(LOG + "Anchor_TM/Offset/PagingButtonUI/Prev", "BattleLogPopup", "BattleLogRound 1");
 			Assert.Single(Regex.Matches(log, "HeroProfile_102"));
+			m_Game.Click(LOG + "Anchor_TR/Offset/LogCloseBtn");
+			m_Game.Click(BATTLE + "Anchor_TR/CloseBtn");
+			m_Game.WaitForScreen("TerritoryRoot(Clone)");
 			Assert.Null(Engine.LastException);
 		}
 	}

@@ -72,7 +72,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class BattleTests : BattleReportTests, IClassFixture<BattleGame>
+	public partial class BattleTests : BattleReportTests, IClassFixture<BattleGame>
 	{
 		private const string BATTLE = "BattleRoot(Clone)/BattlePanel/BattleUI/";
 		private const string CONTROLS = BATTLE + "Anchor_MM/ButtonUI/";
