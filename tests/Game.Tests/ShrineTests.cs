@@ -31,22 +31,38 @@ namespace Game.Tests
 				}
 			}
 			JsonArray heroes = territory["HeroList"].AsArray();
-			for (int level = 3; level <= 4; level++)
+			JsonArray allHeroes = new JsonArray();
+			for (int level = 2; level <= 4; level++)
 			{
 				JsonNode hero = heroes[0].DeepClone();
-				hero["HiredID"] = 8999 + level;
+				hero["HiredID"] = 9006 - level;
 				hero["HeroID"] = 102;
 				hero["Level"] = level;
 				heroes.Add(hero);
+				allHeroes.Add(hero.DeepClone());
 			}
+			// The last of them explores another lord's shrine.
+			territory["HeroShrineExpList"] = JsonNode.Parse(EXPLORER);
 			File.WriteAllText(Path.Combine(protocols, "1201.json"), territory.ToJsonString());
+			foreach (string heroList in new[] { "1244", "1246" })
+			{
+				GameHost.EditReply(data, heroList, list => { foreach (JsonNode hero in allHeroes) list["HeroList"].AsArray().Add(hero.DeepClone()); });
+			}
+			GameHost.EditReply(data, "1714", approve => approve["HeroShrineExpList"] = JsonNode.Parse(EXPLORER));
+			// The mail invites the user to that exploration.
+			GameHost.EditReply(data, "2002", detail => { detail["RequestType"] = 0; detail["RequestValue1"] = 11; });
 			Replace(protocols, "1200", "\"KingdomLandType\": 0", "\"KingdomLandType\": 1");
 			Replace(protocols, "1011", "\"KingdomType\": 0,", "\"KingdomType\": 1,");
 		});
 
+		private const string EXPLORER = "[{\"ExplorationID\": 11, \"HeroHiredID\": 9004, \"EndTime\": \"\", \"ExplorationStatus\": 0, \"TerritoryID\": 7001, \"UserNickName\": \"Corin\", \"WorldAddress\": 1, \"KingdomAddress\": 2, \"LandID\": 5}]";
+
 		public ShrineGame()
 		{
 			Game.LogInAsGuest();
+			// The scene asks for the explorations once it shows: their list is redrawn when they come.
+			Game.WaitForRequest("1710");
+			Game.Player.Wait(0.2f);
 		}
 
 		private static JsonNode Read(string protocols, string id)
@@ -74,6 +90,8 @@ namespace Game.Tests
 		private const string SHRINE_LANDS = "ShrineRoot(Clone)/ShrinePanel/ShrineUI/LandUI/";
 		private const string TAX = "GameMain/GameUIRoot/TaxOfficeInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string DELPHI = "GameMain/GameUIRoot/DelphiInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+		private const string ALERT_OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
+		private const string SECOND_HERO = "GameMain/GameUIRoot/HeroSelectPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/HeroItemUI(Clone)[2]/Anchor_R/Offset/ButtonUI/SelectBtn";
 		private const string LORDS = "GameMain/GameUIRoot/ShrineInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/LordManagerUI/PanelUI/ItemPanel/";
 
 		public ShrineTests(ShrineGame shrine) : base(shrine.Game)
@@ -169,6 +187,41 @@ namespace Game.Tests
 			Close("HellgateInfoPopup");
 		}
 
+		/// <summary>Opens the hellgate's exploration page; returns the path of its list.</summary>
+		private string OpenExplorations()
+		{
+			OpenBuilding("Land01", "HellgateInfoPopup", "Hellgate of the shrine.");
+			Open(Tab("HellgateInfoPopup", "Btn02"), "HellgateInfoPopup", @"ExploreItemUI\(Clone\).*ExploreItemUI\(Clone\).*ExploreItemUI\(Clone\).*ExploreItemUI\(Clone\)");
+			return "GameMain/GameUIRoot/HellgateInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ExploreTab/ItemPanel/Table/";
+		}
+
+		/// <summary>Runs frames until the exploration list, asked for anew after the first requests given, is drawn.</summary>
+		private void WaitForTheListAnew(int before)
+		{
+			m_Game.WaitForRequest("1710", m_Game.Requests.Take(before).Count(id => id == "1710") + 1);
+			WaitFor("HellgateInfoPopup", "ExploreItemUI");
+		}
+
+		/// <summary>Confirms the message; runs frames until the protocol is sent and the list, asked for anew, is drawn.</summary>
+		private void ConfirmThenWaitForTheListAnew(string message, string protocolID)
+		{
+			m_Game.WaitForScreen("MsgLabel [UILabel \"" + message + "\"]");
+			int before = m_Game.Requests.Count;
+			m_Game.Click(ALERT_OK);
+			m_Game.WaitForRequest(protocolID);
+			WaitForTheListAnew(before);
+		}
+
+		/// <summary>Runs frames while the screen shows the text, two seconds at most; fails if it still does.</summary>
+		private void WaitForNo(string text)
+		{
+			for (int i = 0; i < 20 && m_Game.Screen().Contains(text); i++)
+			{
+				m_Game.Player.Wait(0.1f);
+			}
+			Assert.DoesNotContain(text, m_Game.Screen());
+		}
+
 		[Fact]
 		public void HellgateExplorationShowsItsPartyToFill()
 		{
@@ -178,6 +231,109 @@ namespace Game.Tests
 			Open(Tab("HellgateInfoPopup", "Btn02"), "HellgateInfoPopup", @"ExploreItemUI\(Clone\).*NameLabel \[UILabel ""Hellgate""].*ExploreItemUI\(Clone\).*Select\s+LabelOffset");
 			Open(EXPLORE + "Anchor_R/Offset/ButtonUI/Select", "HellgateInfoPopup", @"LeaderLabel \[UILabel ""ExploreLeader"".*BtnLabel \[UILabel ""SelectLeader"".*BtnLabel \[UILabel ""NeedExploreLeader""]");
 			Close("HellgateInfoPopup");
+		}
+
+		[Fact]
+		public void ExplorationLeaderIsChosenThenTheExplorationStarts()
+		{
+			string row = OpenExplorations() + "ExploreItemUI(Clone)[2]/";
+			string party = row + "Anchor_M/Offset/ExploreMemberUI(Clone)/";
+
+			Open(row + "Anchor_R/Offset/ButtonUI/Select", "HellgateInfoPopup", @"BtnLabel \[UILabel ""NeedExploreLeader""]");
+			m_Game.Click(party + "Anchor_R/Offset/ButtonUI/Ready");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"ShrineExplorationNotLeader\"]");
+			m_Game.Click(ALERT_OK);
+			m_Game.Click(party + "Anchor_L/Offset/ButtonUI/LeaderBtn");
+			m_Game.WaitForScreen("BtnLabel [UILabel \"SelectHero\"]");
+			m_Game.Click(SECOND_HERO);
+			WaitFor("HellgateInfoPopup", @"BtnLabel \[UILabel ""ChangeLeader""]\s+.*BtnLabel \[UILabel ""PartyMembers 0 3""]\s+.*BtnLabel \[UILabel ""StartExplore""]");
+			m_Game.Click(party + "Anchor_R/Offset/ButtonUI/Ready");
+			// The started exploration asks for the list anew.
+			ConfirmThenWaitForTheListAnew("ShrineExplorationStartConfirm", "1711");
+
+			Assert.Contains("1714", m_Game.Requests);
+			Close("HellgateInfoPopup");
+		}
+
+		[Fact]
+		public void ExplorationPartyInvitesTheFamily()
+		{
+			const string INVITE = "GameMain/GameUIRoot/HellgateUserInvitePopup(Clone)/PopupPanel/ContentsUI/";
+			string party = OpenExplorations() + "ExploreItemUI(Clone)[4]/Anchor_M/Offset/ExploreMemberUI(Clone)/";
+
+			Open(party + "Anchor_L/Offset/ButtonUI/MemberBtn", "HellgateUserMngPopup", @"MemberLabel \[UILabel ""ExploreMembers 0 3""]");
+			Open("GameMain/GameUIRoot/HellgateUserMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/ButtonUI/Invite", "HellgateUserInvitePopup", "Tamsin");
+			m_Game.Click(INVITE + "Anchor_TL/Offset/ButtonUI/AllInvite");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"HeroInviteAllFamilyConfirm\"]");
+			m_Game.Click(ALERT_OK);
+			m_Game.WaitForRequest("1713");
+			// A sent invitation closes the list of the family.
+			WaitFor("HellgateUserMngPopup", "ExploreMembers");
+			WaitForNo("HellgateUserInvitePopup(Clone)");
+
+			Assert.Contains("1713", m_Game.Requests);
+			m_Game.Click("GameMain/GameUIRoot/HellgateUserMngPopup(Clone)/PopupPanel/CommonMainFrameUI(Clone)/Anchor_TR/Offset/CloseBtn");
+			Close("HellgateInfoPopup");
+		}
+
+		[Fact]
+		public void FinishedExplorationGivesItsReward()
+		{
+			string party = OpenExplorations() + "ExploreItemUI(Clone)[3]/Anchor_M/Offset/ExploreMemberUI(Clone)/";
+
+			int before = m_Game.Requests.Count;
+			m_Game.Click(party + "Anchor_R/Offset/ButtonUI/Result");
+			// The rewarded exploration asks for the list anew.
+			m_Game.WaitForRequest("1716");
+			WaitForTheListAnew(before);
+
+			Assert.Contains("1716", m_Game.Requests);
+			Close("HellgateInfoPopup");
+		}
+
+		[Fact]
+		public void ReadyExplorationIsCancelled()
+		{
+			string row = OpenExplorations() + "ExploreItemUI(Clone)[4]/";
+
+			m_Game.Click(row + "Anchor_R/Offset/ButtonUI/Cancel");
+			// The cancelled exploration asks for the list anew.
+			ConfirmThenWaitForTheListAnew("ShrineExplorationCancelConfirm", "1712");
+			Close("HellgateInfoPopup");
+		}
+
+		[Fact]
+		public void InvitationByMailSendsTheChosenHero()
+		{
+			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "MessageItemUI");
+			Open("GameMain/GameUIRoot/MessageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite", "MessageDetailPopup", @"BtnLabel \[UILabel ""Accept""]");
+			m_Game.Click("GameMain/GameUIRoot/MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Accept");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"ShrineExplorationAcceptMessage\"]");
+			m_Game.Click(ALERT_OK);
+			m_Game.WaitForScreen("BtnLabel [UILabel \"SelectHero\"]");
+			m_Game.Click(SECOND_HERO);
+			m_Game.WaitForRequest("1714");
+			// The answered invitation takes its buttons off the mail.
+			WaitForNo("BtnLabel [UILabel \"Accept\"]");
+
+			Assert.Null(UnityEngine.Engine.LastException);
+			Close("MessageDetailPopup", true);
+			Close("MessageListPopup");
+		}
+
+		[Fact]
+		public void HeroIsWithdrawnFromTheExploration()
+		{
+			Open(BUTTONS + "Hero", "HeroActionPopup", "HeroItemUI");
+			Open(Tab("HeroActionPopup", "Btn01"), "HeroActionPopup", @"NameLabel \[UILabel ""Mira""].*TextLabel \[UILabel ""Corin""].*ReturnExplore\s+LabelOffset\s+BtnLabel \[UILabel ""CancelExplore""]");
+			m_Game.Click("GameMain/GameUIRoot/HeroActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/DispatchItemUI(Clone)/Anchor_R/Offset/ButtonUI/ReturnExplore");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"ShrineExplorationCancelHeroConfirm\"]");
+			m_Game.Click(ALERT_OK);
+			m_Game.WaitForRequest("1715");
+			// The withdrawn hero leaves the list of the dispatched.
+			WaitFor("HeroActionPopup", @"MessageLabel \[UILabel ""NoInfoDispatchingHeroMessage""]");
+
+			Close("HeroActionPopup");
 		}
 	}
 }
