@@ -40,27 +40,12 @@ public class ShrineScene : TerrShriScene
 	Camera m_ShrineCam;
 	UITexture m_ShrineBGTexture;
 
-	MainUIManager m_MainUIMgr;
 	ShrineUI m_ShrineUI;
-
-	TerritoryData m_TerritoryData;
-	KingdomActionData m_KingdomActionData;
-	GuildData m_GuildData;
-
-	bool m_DestroyMainUI;
-	float m_TargetCamSize;
 
 	//--Scene Part
 	public override void LoadScene()
 	{
 		base.LoadScene();
-
-		m_TerritoryData = DM.Inst.UserInfoData.CurrTerritoryData;
-		m_KingdomActionData = DM.Inst.UserInfoData.KingdomActionData;
-		m_GuildData = DM.Inst.GuildData;
-
-		m_DestroyMainUI = false;
-		m_TargetCamSize = CAMERA_ZOOM_DEF;
 
 		FindGameObjects();
 		LoadMainUI();
@@ -75,114 +60,18 @@ public class ShrineScene : TerrShriScene
 		m_MainUIMgr.SetSceneType(GLEnum.SceneType.ShrineScene);
 		m_MainUIMgr.CurrTerritoryData = m_TerritoryData;
 
-		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack += SetCashBarData;
-		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack += SetCashBarVIPData;
-		m_TerritoryData.ResCountUpdatedCallBack += SetResBarData;
-
-		SetCashBarData();
-		SetCashBarVIPData();
-		SetResBarData();
-		SetDecoData();
-
-		InstallResBarUpdateTimer();
+		LoadBars(m_ShrineUIObj);
 
 		GL.Inst.SoundMgr.PlaySceneSound(GLEnum.SoundPlayType.Loop, GLEnum.ShrineSceneSound.BGM_TerritoryScene);
 
 		GL.Inst.HideLoadingPopup();
 	}
 
-	public override void LateLoadSceneInterval()
-	{
-		switch (GL.Inst.SceneMgr.PrevSceneType)
-		{
-			case GLEnum.SceneType.KingdomScene:
-			case GLEnum.SceneType.WorldScene:
-				m_TargetCamSize = CameraMaxZoom;
-				break;
-
-			default:
-				m_TargetCamSize = CAMERA_ZOOM_DEF;
-				break;
-		}
-
-		DoFadeIn();
-	}
-
-	protected override void UpdateEffect(float alpha)
-	{
-		base.UpdateEffect(alpha);
-
-		m_ShrineCam.orthographicSize = Mathf.Lerp(CAMERA_ZOOM_DEF, m_TargetCamSize, alpha);
-	}
-
 	public override void DestroyScene()
 	{
-		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack -= SetCashBarData;
-		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack -= SetCashBarVIPData;
-		m_TerritoryData.ResCountUpdatedCallBack -= SetResBarData;
-
 		UnityEngine.Object.Destroy(m_ShrineRootObj);
 
-		if (m_DestroyMainUI)
-		{
-			m_MainUIMgr.Destroy();
-		}
-
-		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-
 		base.DestroyScene();
-	}
-
-	public override void UpdateScene()
-	{
-		base.UpdateScene();
-
-		m_TerritoryData.Update();
-		m_KingdomActionData.Update();
-
-		if (m_GuildData != null)
-		{
-			m_GuildData.MyGuildUpdate();
-		}
-	}
-
-	public override void OnApplicationPause(bool pause)
-	{
-		if (pause)
-		{
-			GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-		}
-		else if (!GL.Inst.IsExternalProcessing)
-		{
-			GL.Inst.TimeMgr.SyncServerData(true);
-		}
-	}
-
-	public override void OnApplicationQuit()
-	{
-		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-	}
-
-	/// <summary>
-	/// The main UI survives moves between the map scenes; any other scene tears it down.
-	/// </summary>
-	public override void LaunchNextScene(GLEnum.SceneType nextSceneType, bool isReload)
-	{
-		switch (nextSceneType)
-		{
-			case GLEnum.SceneType.TerritoryScene:
-			case GLEnum.SceneType.ShrineScene:
-			case GLEnum.SceneType.KingdomScene:
-			case GLEnum.SceneType.WorldScene:
-				m_DestroyMainUI = false;
-				break;
-
-			default:
-				m_DestroyMainUI = true;
-				break;
-		}
-
-		base.LaunchNextScene(nextSceneType, isReload);
 	}
 
 	/// <summary>
@@ -278,37 +167,5 @@ public class ShrineScene : TerrShriScene
 		m_ShrineUI = m_ShrineUIObj.AddComponent<ShrineUI>();
 		m_ShrineUI.m_ShrineScene = this;
 		m_ShrineUI.m_TerritoryData = m_TerritoryData;
-	}
-
-	private void SetCashBarData()
-	{
-		m_MainUIMgr.UserNameBarUI.DiamonCount = m_TerritoryData.UserInfoData.DiamondCount;
-	}
-
-	private void SetCashBarVIPData()
-	{
-		m_MainUIMgr.UserNameBarUI.VIPPoint = m_TerritoryData.UserInfoData.VIPPoint;
-	}
-
-	private void SetDecoData()
-	{
-		m_MainUIMgr.UserNameBarUI.EventSeasonType = DM.Inst.EventData.GetActiveWeeklyEventSeasonType();
-	}
-
-	private void SetResBarData()
-	{
-		m_MainUIMgr.ResBarUI.ResStorageCount = m_TerritoryData.UIResStorageCount;
-		m_MainUIMgr.ResBarUI.GoldCount = m_TerritoryData.UIGoldCount;
-		m_MainUIMgr.ResBarUI.FoodCount = m_TerritoryData.UIFoodCount;
-		m_MainUIMgr.ResBarUI.WoodCount = m_TerritoryData.UIWoodCount;
-		m_MainUIMgr.ResBarUI.IronCount = m_TerritoryData.UIIronCount;
-	}
-
-	private void InstallResBarUpdateTimer()
-	{
-		SimpleTimer resBarTimer = m_ShrineUIObj.AddComponent<SimpleTimer>();
-		resBarTimer.m_Interval = 1.0f;
-		resBarTimer.m_IgnoreTimeScale = false;
-		resBarTimer.m_CallBack = SetResBarData;
 	}
 }

@@ -52,27 +52,12 @@ public class TerritoryScene : TerrShriScene
 	Camera m_TerritoryCam;
 	UITexture m_TerritoryBGTexture;
 
-	MainUIManager m_MainUIMgr;
 	TerritoryUI m_TerritoryUI;
-
-	TerritoryData m_TerritoryData;
-	KingdomActionData m_KingdomActionData;
-	GuildData m_GuildData;
-
-	bool m_DestroyMainUI;
-	float m_TargetCamSize;
 
 	//--Scene Part
 	public override void LoadScene()
 	{
 		base.LoadScene();
-
-		m_TerritoryData = DM.Inst.UserInfoData.CurrTerritoryData;
-		m_KingdomActionData = DM.Inst.UserInfoData.KingdomActionData;
-		m_GuildData = DM.Inst.GuildData;
-
-		m_DestroyMainUI = false;
-		m_TargetCamSize = CAMERA_ZOOM_DEF;
 
 		FindGameObjects();
 		LoadMainUI();
@@ -87,125 +72,18 @@ public class TerritoryScene : TerrShriScene
 		m_MainUIMgr.SetSceneType(GLEnum.SceneType.TerritoryScene);
 		m_MainUIMgr.CurrTerritoryData = m_TerritoryData;
 
-		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack += SetCashBarData;
-		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack += SetCashBarVIPData;
-		m_TerritoryData.ResCountUpdatedCallBack += SetResBarData;
-
-		// The bars are filled once now, since the callbacks only fire on later changes.
-		SetCashBarData();
-		SetCashBarVIPData();
-		SetResBarData();
-		SetDecoData();
-
-		InstallResBarUpdateTimer();
+		LoadBars(m_TerritoryUIObj);
 
 		GL.Inst.SoundMgr.PlaySceneSound(GLEnum.SoundPlayType.Loop, GLEnum.TerritorySceneSound.BGM_TerritoryScene);
 
 		GL.Inst.HideLoadingPopup();
 	}
 
-	/// <summary>
-	/// Coming from the kingdom or world map the camera starts zoomed out and settles on the
-	/// territory as the curtain opens.
-	/// </summary>
-	public override void LateLoadSceneInterval()
-	{
-		switch (GL.Inst.SceneMgr.PrevSceneType)
-		{
-			case GLEnum.SceneType.KingdomScene:
-			case GLEnum.SceneType.WorldScene:
-				m_TargetCamSize = CameraMaxZoom;
-				break;
-
-			default:
-				m_TargetCamSize = CAMERA_ZOOM_DEF;
-				break;
-		}
-
-		DoFadeIn();
-	}
-
-	protected override void UpdateEffect(float alpha)
-	{
-		base.UpdateEffect(alpha);
-
-		m_TerritoryCam.orthographicSize = Mathf.Lerp(CAMERA_ZOOM_DEF, m_TargetCamSize, alpha);
-	}
-
-	/// <summary>
-	/// Every handler added in LateLoadScene is removed here, or the shared data would keep
-	/// calling into this destroyed scene.
-	/// </summary>
 	public override void DestroyScene()
 	{
-		m_TerritoryData.UserInfoData.DiamondCountUpdatedCallBack -= SetCashBarData;
-		m_TerritoryData.UserInfoData.VIPPointUpdatedCallBack -= SetCashBarVIPData;
-		m_TerritoryData.ResCountUpdatedCallBack -= SetResBarData;
-
 		UnityEngine.Object.Destroy(m_TerritoryRootObj);
 
-		if (m_DestroyMainUI)
-		{
-			m_MainUIMgr.Destroy();
-		}
-
-		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-
 		base.DestroyScene();
-	}
-
-	public override void UpdateScene()
-	{
-		base.UpdateScene();
-
-		m_TerritoryData.Update();
-		m_KingdomActionData.Update();
-
-		// Guild data may be null for a user without a guild.
-		if (m_GuildData != null)
-		{
-			m_GuildData.MyGuildUpdate();
-		}
-	}
-
-	public override void OnApplicationPause(bool pause)
-	{
-		if (pause)
-		{
-			GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-		}
-		else if (!GL.Inst.IsExternalProcessing)
-		{
-			GL.Inst.TimeMgr.SyncServerData(true);
-		}
-	}
-
-	public override void OnApplicationQuit()
-	{
-		GL.Inst.HttpNetMgr.SaveCurrUserInfoData();
-	}
-
-	/// <summary>
-	/// The main UI is shared by the map scenes and survives moves between them; any other scene
-	/// tears it down.
-	/// </summary>
-	public override void LaunchNextScene(GLEnum.SceneType nextSceneType, bool isReload)
-	{
-		switch (nextSceneType)
-		{
-			case GLEnum.SceneType.TerritoryScene:
-			case GLEnum.SceneType.ShrineScene:
-			case GLEnum.SceneType.KingdomScene:
-			case GLEnum.SceneType.WorldScene:
-				m_DestroyMainUI = false;
-				break;
-
-			default:
-				m_DestroyMainUI = true;
-				break;
-		}
-
-		base.LaunchNextScene(nextSceneType, isReload);
 	}
 
 	private void FindGameObjects()
@@ -238,41 +116,6 @@ public class TerritoryScene : TerrShriScene
 		m_TerritoryUI = m_TerritoryUIObj.AddComponent<TerritoryUI>();
 		m_TerritoryUI.m_TerritoryScene = this;
 		m_TerritoryUI.m_TerritoryData = m_TerritoryData;
-	}
-
-	private void SetCashBarData()
-	{
-		m_MainUIMgr.UserNameBarUI.DiamonCount = m_TerritoryData.UserInfoData.DiamondCount;
-	}
-
-	private void SetCashBarVIPData()
-	{
-		m_MainUIMgr.UserNameBarUI.VIPPoint = m_TerritoryData.UserInfoData.VIPPoint;
-	}
-
-	private void SetDecoData()
-	{
-		m_MainUIMgr.UserNameBarUI.EventSeasonType = DM.Inst.EventData.GetActiveWeeklyEventSeasonType();
-	}
-
-	private void SetResBarData()
-	{
-		m_MainUIMgr.ResBarUI.ResStorageCount = m_TerritoryData.UIResStorageCount;
-		m_MainUIMgr.ResBarUI.GoldCount = m_TerritoryData.UIGoldCount;
-		m_MainUIMgr.ResBarUI.FoodCount = m_TerritoryData.UIFoodCount;
-		m_MainUIMgr.ResBarUI.WoodCount = m_TerritoryData.UIWoodCount;
-		m_MainUIMgr.ResBarUI.IronCount = m_TerritoryData.UIIronCount;
-	}
-
-	/// <summary>
-	/// Resources grow with time, so the bar is refreshed every second.
-	/// </summary>
-	private void InstallResBarUpdateTimer()
-	{
-		SimpleTimer resBarTimer = m_TerritoryUIObj.AddComponent<SimpleTimer>();
-		resBarTimer.m_Interval = 1.0f;
-		resBarTimer.m_IgnoreTimeScale = false;
-		resBarTimer.m_CallBack = SetResBarData;
 	}
 
 	#region Building Popups
