@@ -283,8 +283,8 @@ namespace Game.Tests
 
 			int before = m_Game.Requests.Count;
 			m_Game.Click(party + "Anchor_R/Offset/ButtonUI/Result");
-			// The rewarded exploration asks for the list anew.
-			m_Game.WaitForRequest("1716");
+			// The reward is told, and the list asked for anew.
+			m_Game.WaitForScreen("MessageLabel [UILabel \"ShrineExploreCompleteMessage\"]");
 			WaitForTheListAnew(before);
 
 			Assert.Contains("1716", m_Game.Requests);
