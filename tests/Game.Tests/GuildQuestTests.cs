@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -31,6 +33,35 @@ namespace Game.Tests
 			Assert.Contains("2283", m_Game.Requests);
 			m_Game.Player.Execute("key Escape");
 			m_Game.Player.Execute("key Escape");
+		}
+	}
+
+	/// <summary>The master of a guild that holds fewer diamonds than a quest change costs.</summary>
+	public sealed class PoorGuildMasterGame : GuildGame
+	{
+		public PoorGuildMasterGame() : base(data => File.WriteAllText(Path.Combine(data, "protocols", "2201.json"),
+			GuildMasterGame.MY_GUILD.Replace(@"""ResourceType"": 0, ""ResourceCount"": 40", @"""ResourceType"": 0, ""ResourceCount"": 5")))
+		{
+		}
+	}
+
+	public class PoorGuildQuestTests : PopupTests, IClassFixture<PoorGuildMasterGame>
+	{
+		public PoorGuildQuestTests(PoorGuildMasterGame master) : base(master.Game)
+		{
+		}
+
+		[Fact]
+		public void QuestChangeIsRefusedWhenTheGuildLacksDiamonds()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", "Btn02"), "GuildListPopup", "GuildMenuOpen");
+			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Move", "GuildQuestListPopup", "Guild Treasury");
+			m_Game.Click("GameMain/GameUIRoot/GuildQuestListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/QuestUI/ItemPanel/Table/QuestMainItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/ChangeBtn");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingErrorLackGuildDiamond\"]");
+
+			Assert.DoesNotContain("2283", m_Game.Requests);
+			Assert.Null(Engine.LastException);
 		}
 	}
 }
