@@ -17,8 +17,7 @@ public class Player
 	public Player(string proxy, string prefsDir)
 	{
 		Engine.Reset();
-		BestHTTP.HTTPManager.ProxyAddress = proxy;
-		WWW.ProxyAddress = proxy;
+		Engine.ProxyAddress = proxy;
 		if (prefsDir != null)
 		{
 			Engine.PersistentDataPath = prefsDir;

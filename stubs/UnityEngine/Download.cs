@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the download classes WWW, AssetBundle and Caching. A WWW downloads its URL over HTTP on a
-// worker thread, sent to ProxyAddress when it is set (the player sets it as it sets BestHTTP's), and is waited for as a yield
+// worker thread, through Engine.ProxyAddress when it is set, and is waited for as a yield
 // instruction. Caching keeps each downloaded bundle version as a file under the persistent data path, so a later start finds it
 // kept. An AssetBundle made from the bytes is plain: its loads give what Resources.Load gives for the same name.
 using System;
@@ -14,9 +14,6 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient(new SocketsHttpHandler { UseProxy = false });
-
-		/// <summary>e.g. "http://127.0.0.1:5080": every download goes to this scheme, host and port, keeping its path and query.</summary>
-		public static string ProxyAddress;
 
 		readonly int m_Version;
 		volatile bool m_Done;
@@ -67,15 +64,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				UriBuilder target = new UriBuilder(url);
-				if (!string.IsNullOrEmpty(ProxyAddress))
-				{
-					Uri proxy = new Uri(ProxyAddress);
-					target.Scheme = proxy.Scheme;
-					target.Host = proxy.Host;
-					target.Port = proxy.Port;
-				}
-				using (HttpResponseMessage response = await s_Client.GetAsync(target.Uri, HttpCompletionOption.ResponseHeadersRead))
+				using (HttpResponseMessage response = await s_Client.GetAsync(Engine.ThroughProxy(new Uri(url)), HttpCompletionOption.ResponseHeadersRead))
 				{
 					if (!response.IsSuccessStatusCode)
 						throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);

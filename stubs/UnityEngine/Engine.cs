@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the player loop that Unity runs natively. Stand-in only (not Unity API): the player,
-// the tests and the other stand-ins drive the scene through this class (Frame, Post, DumpScreen, Find, PressKey, Quit, Reset).
+// the tests and the other stand-ins drive the scene through this class (Frame, Post, DumpScreen, Find, PressKey, Quit, Reset, ProxyAddress).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -47,6 +47,21 @@ namespace UnityEngine
 
 		/// <summary>The last exception thrown by a script's message or coroutine (logged, as Unity does, and swallowed).</summary>
 		public static Exception LastException { get; set; }
+
+		/// <summary>
+		/// e.g. "http://127.0.0.1:5080" (the player's --proxy). When set, every request and download goes to this scheme, host
+		/// and port, keeping its own path and query. Null sends them where their URL says.
+		/// </summary>
+		public static string ProxyAddress { get; set; }
+
+		/// <summary>Where a request or download for uri is sent: uri itself, or uri moved onto ProxyAddress.</summary>
+		public static Uri ThroughProxy(Uri uri)
+		{
+			if (string.IsNullOrEmpty(ProxyAddress))
+				return uri;
+			Uri proxy = new Uri(ProxyAddress);
+			return new UriBuilder(uri) { Scheme = proxy.Scheme, Host = proxy.Host, Port = proxy.Port }.Uri;
+		}
 
 		/// <summary>Set when the game calls Application.Quit.</summary>
 		public static bool QuitRequested { get; set; }

@@ -1,7 +1,7 @@
 // Stand-in for BestHTTP's HTTPRequest: one HTTP request, sent for real through System.Net.Http.
 // Send() runs it on a worker thread; progress and the finished callback run on the engine's main
-// thread, in the frame loop (UnityEngine.Engine.Post). HTTPManager.ProxyAddress, when set, takes
-// the place of the Uri's scheme, host and port.
+// thread, in the frame loop (UnityEngine.Engine.Post). It is sent through UnityEngine.Engine.ProxyAddress
+// when that is set.
 
 using System;
 using System.Collections.Generic;
@@ -159,7 +159,7 @@ namespace BestHTTP
 
 		private HttpRequestMessage MakeMessage()
 		{
-			HttpRequestMessage message = new HttpRequestMessage(MethodType == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get, TargetUri());
+			HttpRequestMessage message = new HttpRequestMessage(MethodType == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get, UnityEngine.Engine.ThroughProxy(Uri));
 			message.Options.Set(s_RequestKey, this);
 			if (RawData != null)
 			{
@@ -178,22 +178,6 @@ namespace BestHTTP
 				}
 			}
 			return message;
-		}
-
-		private Uri TargetUri()
-		{
-			string proxy = HTTPManager.ProxyAddress;
-			if (string.IsNullOrEmpty(proxy))
-			{
-				return Uri;
-			}
-
-			Uri proxyUri = new Uri(proxy);
-			UriBuilder builder = new UriBuilder(Uri);
-			builder.Scheme = proxyUri.Scheme;
-			builder.Host = proxyUri.Host;
-			builder.Port = proxyUri.Port;
-			return builder.Uri;
 		}
 
 		private async Task WatchTimeout(Stopwatch watch, CancellationTokenSource cts)
