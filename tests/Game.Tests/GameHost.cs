@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
@@ -150,6 +151,19 @@ namespace Game.Tests
 				screen = Screen();
 			}
 			return screen;
+		}
+
+		/// <summary>
+		/// Runs frames until the server has received the protocol count times after the first `after` requests, then
+		/// checks it did.
+		/// </summary>
+		public void WaitForRequest(string protocolID, int count = 1, int after = 0)
+		{
+			for (int i = 0; i < 50 && Requests.Skip(after).Count(id => id == protocolID) < count; i++)
+			{
+				Player.Wait(0.2f);
+			}
+			Assert.True(Requests.Skip(after).Count(id => id == protocolID) >= count, protocolID + " was not sent");
 		}
 
 		public void Dispose()

@@ -122,10 +122,7 @@ namespace Game.Tests
 			m_Game.Click(ALARM);
 			WaitFor("GameOptionPopup", "OptNotifySound");
 			Close("GameOptionPopup");
-			for (int i = 0; i < 50 && m_Game.Requests.Count(id => id == "1206") < queries + 3; i++)
-			{
-				m_Game.Player.Wait(0.1f);
-			}
+			m_Game.WaitForRequest("1206", queries + 3);
 			Assert.Equal(queries + 3, m_Game.Requests.Count(id => id == "1206"));
 
 			string log = Log(() =>

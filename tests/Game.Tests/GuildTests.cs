@@ -7,20 +7,6 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Waits for the requests of the tests that follow a click to the server.</summary>
-	internal static class RequestWaits
-	{
-		/// <summary>Runs frames until the server has received the protocol count times in all, then checks it did.</summary>
-		public static void WaitForRequest(this GameHost game, string protocolID, int count = 1)
-		{
-			for (int i = 0; i < 50 && game.Requests.Count(id => id == protocolID) < count; i++)
-			{
-				game.Player.Wait(0.2f);
-			}
-			Assert.True(game.Requests.Count(id => id == protocolID) >= count, protocolID + " was not sent");
-		}
-	}
-
 	/// <summary>Answers the guild screen's invitations.</summary>
 	internal static class Invitations
 	{

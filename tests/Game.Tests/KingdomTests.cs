@@ -295,11 +295,7 @@ namespace Game.Tests
 		/// <summary>Waits for the game's request, sent after the first ones given.</summary>
 		internal static void WaitForRequest(GameHost game, string protocolID, int after = 0)
 		{
-			for (int i = 0; i < 50 && !game.Requests.Skip(after).Contains(protocolID); i++)
-			{
-				game.Player.Wait(0.1f);
-			}
-			Assert.Contains(protocolID, game.Requests.Skip(after));
+			game.WaitForRequest(protocolID, after: after);
 			game.Player.Wait(0.2f);
 		}
 

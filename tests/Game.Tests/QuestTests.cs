@@ -49,10 +49,7 @@ namespace Game.Tests
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROW + "Reward");
 			WaitFor("QuestListPopup", @"BtnLabel \[UILabel ""Rewarded""]");
-			for (int i = 0; i < 30 && !m_Game.Requests.Skip(before).Contains("1600"); i++)
-			{
-				m_Game.Player.Wait(0.1f);
-			}
+			m_Game.WaitForRequest("1600", after: before);
 
 			Assert.Equal(new[] { "1611", "1600" }, QuestRequests(before));
 			Assert.Null(Engine.LastException);
@@ -171,10 +168,7 @@ namespace Game.Tests
 			m_Game.WaitForScreen("PremiumQuestAbandonConfirmMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			for (int i = 0; i < 30 && !m_Game.Requests.Skip(before).Contains("1602"); i++)
-			{
-				m_Game.Player.Wait(0.1f);
-			}
+			m_Game.WaitForRequest("1602", after: before);
 
 			Assert.Equal(new[] { "1610", "1602" }, m_Game.Requests.Skip(before).Where(id => id.StartsWith("16")));
 			Assert.Null(Engine.LastException);

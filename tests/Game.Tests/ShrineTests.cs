@@ -198,7 +198,7 @@ namespace Game.Tests
 		/// <summary>Runs frames until the exploration list, asked for anew after the first requests given, is drawn.</summary>
 		private void WaitForTheListAnew(int before)
 		{
-			m_Game.WaitForRequest("1710", m_Game.Requests.Take(before).Count(id => id == "1710") + 1);
+			m_Game.WaitForRequest("1710", after: before);
 			WaitFor("HellgateInfoPopup", "ExploreItemUI");
 		}
 

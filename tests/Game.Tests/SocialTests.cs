@@ -36,15 +36,6 @@ namespace Game.Tests
 		}
 
 		/// <summary>Runs frames until the server received the request, after the ones it had.</summary>
-		private void WaitForRequest(int before, string protocolID)
-		{
-			for (int i = 0; i < 50 && !m_Game.Requests.Skip(before).Contains(protocolID); i++)
-			{
-				m_Game.Player.Wait(0.1f);
-			}
-			Assert.Contains(protocolID, m_Game.Requests.Skip(before));
-		}
-
 		private void CloseFamily()
 		{
 			Close("FamilyPopup");
@@ -58,7 +49,7 @@ namespace Game.Tests
 			Open(Tab("DiplomacyPopup", "Btn02"), "DiplomacyPopup", @"CountLabel \[UILabel ""\+5""]");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROOT + "DiplomacyPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/FamilyItemUI(Clone)/Anchor_R/Offset/ButtonUI/Receive");
-			WaitForRequest(before, "2314");
+			m_Game.WaitForRequest("2314", after: before);
 			m_Game.WaitForScreen("Diamond\n            LabelOffset\n              CountLabel [UILabel \"55\"]");
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("DiplomacyPopup");
@@ -80,8 +71,8 @@ namespace Game.Tests
 			TypeFamilyRequest("Brenna");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROOT + "FamilyRegPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/OK");
-			WaitForRequest(before, "2310");
-			WaitForRequest(before, "2302");
+			m_Game.WaitForRequest("2310", after: before);
+			m_Game.WaitForRequest("2302", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			CloseFamily();
 		}
@@ -106,8 +97,8 @@ namespace Game.Tests
 			Open(FAMILY + "ItemPanel/FamilyRegItemUI(Clone)[2]/Anchor_L/Offset/ActionUI/Response/ApproveBtn", "AlertPopup", "FamilyReqApproveMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
-			WaitForRequest(before, "2311");
-			WaitForRequest(before, "2302");
+			m_Game.WaitForRequest("2311", after: before);
+			m_Game.WaitForRequest("2302", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			CloseFamily();
 		}
@@ -120,8 +111,8 @@ namespace Game.Tests
 			Open(FAMILY + "ButtonUI/FamilyDelete", "AlertPopup", "FamilyDeleteMessage");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
-			WaitForRequest(before, "2313");
-			WaitForRequest(before, "2301");
+			m_Game.WaitForRequest("2313", after: before);
+			m_Game.WaitForRequest("2301", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			CloseFamily();
 		}
@@ -137,7 +128,7 @@ namespace Game.Tests
 			m_Game.Player.Execute("type " + WRITE + "Contents/BGSprite Bring grain");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROOT + "MessageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TR/Offset/WriteButtonUI/Send");
-			WaitForRequest(before, "2316");
+			m_Game.WaitForRequest("2316", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageListPopup");
 			CloseFamily();
@@ -232,7 +223,7 @@ namespace Game.Tests
 			m_Game.Player.Execute("type " + WRITE + "Contents/BGSprite Two carts of iron");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(MAIL + "Anchor_TR/Offset/WriteButtonUI/Send");
-			WaitForRequest(before, "2010");
+			m_Game.WaitForRequest("2010", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageListPopup");
 		}
@@ -243,7 +234,7 @@ namespace Game.Tests
 			OpenSecondMessage();
 			int before = m_Game.Requests.Count;
 			m_Game.Click(ROOT + "MessageDetailPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ButtonUI/Keep");
-			WaitForRequest(before, "2021");
+			m_Game.WaitForRequest("2021", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			m_Game.Player.Wait(0.3f);
 			Close("MessageListPopup");
@@ -256,7 +247,7 @@ namespace Game.Tests
 			m_Game.Click(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/Anchor_L/Offset/CheckBox");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(MAIL + "Anchor_TR/Offset/ListButtonUI/DeleteSelected");
-			WaitForRequest(before, "2011");
+			m_Game.WaitForRequest("2011", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageListPopup");
 		}
@@ -267,7 +258,7 @@ namespace Game.Tests
 			Open(EVENTS + "Btn01_Mail", "MessageListPopup", "Welcome to Ashford");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(MAIL + "Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)/Anchor_R/Offset/ButtonUI/Gift");
-			WaitForRequest(before, "2003");
+			m_Game.WaitForRequest("2003", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageListPopup");
 		}
@@ -283,7 +274,7 @@ namespace Game.Tests
 			Open(FORWARD + "ButtonUI/OK", "AlertPopup", @"MsgLabel \[UILabel ""MessageForwardConfirm Corin""]");
 			int before = m_Game.Requests.Count;
 			m_Game.Click(OK);
-			WaitForRequest(before, "2030");
+			m_Game.WaitForRequest("2030", after: before);
 			Assert.Null(UnityEngine.Engine.LastException);
 			Close("MessageDetailPopup", true);
 			Close("MessageListPopup");
