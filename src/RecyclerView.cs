@@ -88,6 +88,8 @@ public class RecyclerView : MonoBehaviour
 		// 80 give 5.
 		m_RecyclerMaxItemCount = Mathf.CeilToInt(viewHeight / itemHeight) + 1;
 		m_RecyclerStartIndex = 0;
+		// A null list shows as an empty one.
+		dataList = dataList ?? new List<T>();
 		m_RecyclerDataList = dataList;
 
 		m_CreateItemFunc = CreateViewItem<T, U>;

@@ -360,7 +360,7 @@ namespace Game.Tests
 			game.WaitForScreen("BtnLabel [UILabel \"CanHire\"]");
 			game.Player.Wait(0.2f);
 			game.Click("GameMain/GameUIRoot/TempleInfoPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroItemPanel/HeroItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Hire");
-			game.WaitForScreen("FacebookSharePopup(Clone)");
+			game.WaitForScreen("[UILabel \"FBRewardMessage 10\"]");
 			string log = GooglePlayTests.Log(() =>
 			{
 				game.Click("GameMain/GameUIRoot/FacebookSharePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ShareBtn");
@@ -370,7 +370,7 @@ namespace Game.Tests
 				}
 			});
 
-			Assert.Contains("FB::ShareLink()", log);
+			Assert.Matches(@"FB::ShareLink\(\) : would share ""FBShareHireHeroTitle \w+"" \(FBShareHireHeroMessage \S+ \d+ \w+\)", log);
 			Assert.Contains("1963", game.Requests);
 			Assert.DoesNotContain("FacebookSharePopup(Clone)", game.Screen());
 			Assert.Null(Engine.LastException);

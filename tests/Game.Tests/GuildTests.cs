@@ -363,8 +363,10 @@ namespace Game.Tests
 			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Ravens");
 			m_Game.Click(INPUT + "ButtonUI/OK");
 			m_Game.WaitForRequest("2225");
+			m_Game.Player.Wait(0.3f);
 
-			Assert.Contains("2225", m_Game.Requests);
+			// The guild keeps the diamonds that the reply gives.
+			Assert.Equal(30, DM.Inst.GuildData.MyGuild.GetGuildDiaCount());
 			Assert.Null(Engine.LastException);
 		}
 

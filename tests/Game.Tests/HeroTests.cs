@@ -54,10 +54,33 @@ namespace Game.Tests
 	}
 
 	/// <summary>
-	/// The jobs that a game shows as it enters the territory, each on a game of its own.
+	/// The jobs that a game shows as it enters the territory, and the temple list's expiry (its replies
+	/// change as it runs), each on a game of its own.
 	/// </summary>
 	public class HeroEntryTests
 	{
+		[Fact]
+		public void TempleAsksForANewHeroListWhenItsListExpires()
+		{
+			string data = null;
+			using GameHost game = new GameHost(copy => HeroGame.HeroData(data = copy));
+			game.LogInAsGuest();
+			// The list that the hire tab opens with runs out 3 seconds later; the next one holds other heroes.
+			GameHost.EditReply(data, "1250", reply => reply["TempleHeroUpdateTime"] = GL.Inst.TimeMgr.DateTimeBaseString(GL.Inst.TimeMgr.ServerTime.AddSeconds(3)));
+			game.Click("TerritoryRoot(Clone)/TerritoryPanel/TerritoryUI/LandUI/Land06");
+			game.Click("GameMain/GameUIRoot/MainUIPanel(Clone)/Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn");
+			game.WaitForScreen("NameLabel [UILabel \"Mira\"]");
+			GameHost.EditReply(data, "1250", reply =>
+			{
+				reply["TempleHeroUpdateTime"] = "2025-01-01 12:00:00";
+				reply["TempleHeroList"] = JsonNode.Parse(@"[{""HeroID"": 103}, {""HeroID"": 104}]");
+			});
+
+			game.WaitForRequest("1250", 2);
+			Assert.Contains("NameLabel [UILabel \"Edda\"]", game.WaitForScreen("NameLabel [UILabel \"Bram\"]"));
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
 		[Fact]
 		public void NewSkillsOfTwoHeroesShowPageByPage()
 		{
