@@ -22,15 +22,7 @@ namespace Game.Tests
 			m_Game.Click("ShrineRoot(Clone)/ShrinePanel/ShrineUI/LandUI/Land02");
 			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "TaxOfficeInfoPopup", "ShrineTaxRateCurrent");
 			Open(Tab("TaxOfficeInfoPopup", "Btn02"), "TaxOfficeInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy"".*TitleLabel \[UILabel ""ResWoodResBuy"".*TitleLabel \[UILabel ""ResIronResBuy""]");
-			// Nothing chosen: Buy does nothing.
-			m_Game.Click(row + "ButtonUI/Buy");
-			Open(row + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", "TaxOfficeInfoPopup", @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
-			m_Game.Click(row + "ButtonUI/Buy");
-			m_Game.WaitForScreen("MsgLabel [UILabel \"BuyResourceConfirmMessage ResGold 500 ResWood 1,000\"]");
-			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			m_Game.WaitForScreen("BuyResourceSucceedMessage");
-
-			Assert.Contains("1801", m_Game.Requests);
+			BuyOnMarketRow("TaxOfficeInfoPopup", row, "BuyResourceConfirmMessage ResGold 500 ResWood 1,000");
 			Open(Tab("TaxOfficeInfoPopup", "Btn03"), "TaxOfficeInfoPopup", @"TitleLabel \[UILabel ""ResFoodResCell"".*TitleLabel \[UILabel ""ResWoodResCell"".*TitleLabel \[UILabel ""ResIronResCell""]");
 			Close("TaxOfficeInfoPopup");
 		}

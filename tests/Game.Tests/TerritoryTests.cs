@@ -97,15 +97,7 @@ namespace Game.Tests
 
 			m_Game.Click(LANDS + "Land08");
 			Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResBuy"".*TitleLabel \[UILabel ""ResWoodResBuy""]");
-			// Nothing chosen: Buy does nothing.
-			m_Game.Click(ROW + "ButtonUI/Buy");
-			Open(ROW + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", "MarketInfoPopup", @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
-			m_Game.Click(ROW + "ButtonUI/Buy");
-			m_Game.WaitForScreen("MsgLabel [UILabel \"BuyResourceConfirmMessage ResGold 500 ResFood 1,000\"]");
-			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
-			m_Game.WaitForScreen("BuyResourceSucceedMessage");
-
-			Assert.Contains("1801", m_Game.Requests);
+			BuyOnMarketRow("MarketInfoPopup", ROW, "BuyResourceConfirmMessage ResGold 500 ResFood 1,000");
 			Open(Tab("MarketInfoPopup", "Btn02"), "MarketInfoPopup", @"TitleLabel \[UILabel ""ResFoodResCell""]");
 			Close("MarketInfoPopup");
 		}
@@ -279,6 +271,22 @@ namespace Game.Tests
 				m_Game.Player.Wait(0.1f);
 			}
 			Assert.Null(Popup(popupName));
+		}
+
+		/// <summary>
+		/// Buys on a market row (its path, ending in "/"): Buy does nothing until the row's resource is
+		/// chosen, then the exchange is confirmed with the message given and sent (1801).
+		/// </summary>
+		protected void BuyOnMarketRow(string popupName, string row, string confirmMessage)
+		{
+			// Nothing chosen: Buy does nothing.
+			m_Game.Click(row + "ButtonUI/Buy");
+			Open(row + "ItemPanelUI/ItemPanel/ResourceItemUI(Clone)/ProfileUI/CommonShopItemProfileUI/ProfileSprite", popupName, @"CountFromLabel \[UILabel ""500""]\s+CountToLabel \[UILabel ""1,000""]");
+			m_Game.Click(row + "ButtonUI/Buy");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"" + confirmMessage + "\"]");
+			m_Game.Click("GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
+			m_Game.WaitForScreen("BuyResourceSucceedMessage");
+			Assert.Contains("1801", m_Game.Requests);
 		}
 
 		protected static string Tab(string popupName, string button)
