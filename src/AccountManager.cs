@@ -271,12 +271,16 @@ public class AccountManager : MonoBehaviour
     m_UnregCallBack = UnregCallBack;
 
     // Server-side deletion only starts once the provider confirms the unregister; if it reports
-    // failure, m_UnregCallBack is never invoked.
+    // failure, m_UnregCallBack is invoked with false.
     m_LoginManager.Unregister(delegate (bool isUnreg)
     {
       if (isUnreg)
       {
         RequestDeleteUser();
+      }
+      else
+      {
+        UnregFailCallBack();
       }
     });
 
