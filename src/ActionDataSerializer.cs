@@ -173,9 +173,13 @@ public class ActionDataSerializer {
         dataDict.Add(KEY_PRE_START + KEY_MARKCOLORID, cmpData.MarkColorID);
         dataDict.Add(KEY_PRE_START + KEY_FLAGID, cmpData.FlagID);
         dataDict.Add(KEY_PRE_START + KEY_FLAGCOLORID, cmpData.FlagColorID);
+        dataDict.Add(KEY_PRE_START + KEY_USERGUILDID, cmpData.UserGuildID);
         dataDict.Add(KEY_PRE_START + KEY_USERGUILD, cmpData.UserGuildName);
+        dataDict.Add(KEY_PRE_START + KEY_USERGUILDMARK, cmpData.UserGuildMarkID);
+        dataDict.Add(KEY_PRE_START + KEY_USERGUILDBANKRUPTCY, cmpData.UserGuildBankruptcy);
         dataDict.Add(KEY_PRE_START + KEY_REPUVALUE, cmpData.ReputationValue);
         dataDict.Add(KEY_PRE_START + KEY_REPUNAME, cmpData.ReputationNameFmID);
+        dataDict.Add(KEY_PRE_START + KEY_FAMILYSTATE, (int)(cmpData.FamilyState));
         dataDict.Add(KEY_PRE_START + KEY_TID, cmpData.TerritoryID);
         dataDict.Add(KEY_PRE_START + KEY_KLANDNAME, cmpData.LandNameValue);
         dataDict.Add(KEY_PRE_START + KEY_TNAME, cmpData.TerritoryName);
@@ -186,6 +190,7 @@ public class ActionDataSerializer {
         dataDict.Add(KEY_PRE_START + KEY_STATEDURATIIONTIME, cmpData.StateDurationTime);
         dataDict.Add(KEY_PRE_START + KEY_ADDRX, cmpData.AddrX);
         dataDict.Add(KEY_PRE_START + KEY_ADDRY, cmpData.AddrY);
+        dataDict.Add(KEY_PRE_START + KEY_VALUE1, cmpData.Value1);
 
         cmpData = actionData.TargetLandData;
         dataDict.Add(KEY_PRE_TARGET + KEY_WID, cmpData.Kingdom.WorldID);
@@ -197,10 +202,13 @@ public class ActionDataSerializer {
         dataDict.Add(KEY_PRE_TARGET + KEY_KLANDTYPE, (int)(cmpData.LandType));
         dataDict.Add(KEY_PRE_TARGET + KEY_USERID, cmpData.UserID);
         dataDict.Add(KEY_PRE_TARGET + KEY_USERNICK, cmpData.UserNickName);
+        dataDict.Add(KEY_PRE_TARGET + KEY_USERGUILDID, cmpData.UserGuildID);
         dataDict.Add(KEY_PRE_TARGET + KEY_USERGUILD, cmpData.UserGuildName);
+        dataDict.Add(KEY_PRE_TARGET + KEY_USERGUILDMARK, cmpData.UserGuildMarkID);
+        dataDict.Add(KEY_PRE_TARGET + KEY_USERGUILDBANKRUPTCY, cmpData.UserGuildBankruptcy);
         dataDict.Add(KEY_PRE_TARGET + KEY_REPUVALUE, cmpData.ReputationValue);
         dataDict.Add(KEY_PRE_TARGET + KEY_REPUNAME, cmpData.ReputationNameFmID);
-        // FamilyState is written for the target land only, not for the start land.
+        // FamilyState is written for both the start land and the target land.
         dataDict.Add(KEY_PRE_TARGET + KEY_FAMILYSTATE, (int)(cmpData.FamilyState));
         dataDict.Add(KEY_PRE_TARGET + KEY_TID, cmpData.TerritoryID);
         dataDict.Add(KEY_PRE_TARGET + KEY_KLANDNAME, cmpData.LandNameValue);
@@ -212,6 +220,7 @@ public class ActionDataSerializer {
         dataDict.Add(KEY_PRE_TARGET + KEY_STATEDURATIIONTIME, cmpData.StateDurationTime);
         dataDict.Add(KEY_PRE_TARGET + KEY_ADDRX, cmpData.AddrX);
         dataDict.Add(KEY_PRE_TARGET + KEY_ADDRY, cmpData.AddrY);
+        dataDict.Add(KEY_PRE_TARGET + KEY_VALUE1, cmpData.Value1);
         return dataDict;
     }
 
