@@ -20,7 +20,10 @@ public class AllExploreCommander
 	public long LoadAllExPloreCommander(long territoryID)
 	{
 		long heroHiredID = -1L;
-		m_CommanderDict.TryGetValue(territoryID, out heroHiredID);
+		if (!m_CommanderDict.TryGetValue(territoryID, out heroHiredID))
+		{
+			heroHiredID = -1L;
+		}
 		return heroHiredID;
 	}
 
