@@ -250,7 +250,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 	private void OnScrollValueChangeInternal(bool ignorePrevIndex)
 	{
 		Vector4 itemPanelClipRect = m_ItemPanel.baseClipRegion;
-		Vector3 itemPanelBounds = NGUIMath.CalculateAbsoluteWidgetBounds(m_ItemPanelObj.transform).size;
+		Vector3 itemPanelBounds = NGUIMath.CalculateRelativeWidgetBounds(m_ItemPanelObj.transform).size;
 		float itemValue = m_ItemDraggablePanel.verticalScrollBar.value;
 		// Scroll offset is the overflow height times the scrollbar value (0..1), e.g. content 500,
 		// clip 300, value 0.5 gives 100.

@@ -230,7 +230,7 @@ public class BarracksInfoPopupContentsUI : MonoBehaviour
 	private void OnScrollValueChangeInternal(bool ignorePrevIndex)
 	{
 		Vector4 itemPanelClipRect = m_ItemPanel.baseClipRegion;
-		Vector3 itemPanelBounds = NGUIMath.CalculateAbsoluteWidgetBounds(m_ItemPanelObj.transform).size;
+		Vector3 itemPanelBounds = NGUIMath.CalculateRelativeWidgetBounds(m_ItemPanelObj.transform).size;
 		float itemScrollAmount = (itemPanelBounds.y - itemPanelClipRect.w) * m_ItemDraggablePanel.verticalScrollBar.value;
 		float itemVisibleSize = m_ItemBGBoxCollider.size.y;
 		int itemVisibleCountWork = Mathf.CeilToInt(itemPanelClipRect.w / itemVisibleSize);
