@@ -306,6 +306,7 @@ public class ArmSettingPopupContentsUI : MonoBehaviour
 		}
 
 		// 메시지창이 안보이게 한다
+		m_UnitInfoMessageUIObj.SetActive(false);
 		m_UnitInfoItemPanelObj.SetActive(true);
 
 		// 중대 리스트를 생성한다
@@ -546,6 +547,7 @@ public class ArmSettingPopupContentsUI : MonoBehaviour
 
 				// UI를 업데이트 한다
 				m_PresetName = name;
+				m_ArmSettingPopupContentsUI.m_ArmSetKeyList[m_IndexNum] = name;
 				UpdateUIData();
 			});
 		}

@@ -122,6 +122,29 @@ namespace Game.Tests
 			Close("HeroActionPopup");
 		}
 
+		[Fact]
+		public void RenamedPresetCanBeChosen()
+		{
+			const string INPUT = POPUPS + "InputPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+			const string SET = POPUPS + "ArmSettingPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/ContentsUI/";
+			OpenTheLordsTroops();
+			Open(CORPS + "Anchor_TR/Offset/ButtonUI/Save", "InputPopup", "InputBGSprite");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Front");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			Open(CORPS + "Anchor_TR/Offset/ButtonUI/List", "ArmSettingPopup", @"TitleLabel \[UILabel ""Front""]");
+			Open(SET + "ArmSetSelectUI/ArmSetPanel/ArmSetItemUI(Clone)/Anchor_L/Offset/TitleUI/BGSprite", "InputPopup", "InputBGSprite");
+			m_Game.Player.Execute("type " + INPUT + "InputUI/Input/InputBGSprite Rear");
+			m_Game.Click(INPUT + "ButtonUI/OK");
+			WaitFor("ArmSettingPopup", @"TitleLabel \[UILabel ""Rear""]");
+			m_Game.Click(SET + "OK");
+			m_Game.Player.Wait(0.5f);
+
+			Assert.Null(Engine.LastException);
+			Assert.DoesNotContain("ArmSettingPopup(Clone)", m_Game.Screen());
+			Close("MilitaryCorpsPopup", true);
+			Close("HeroActionPopup");
+		}
+
 		private void OpenTheInjured()
 		{
 			Open(MAIN + "Anchor_TR/QuickButtonUI/Bottom/Btn01_InjuredUnit", "ArmHealingPopup", @"CountInput \[UIInput ""30""]");
