@@ -154,6 +154,7 @@ public class PopupCommonGuildBuildingProfileUI : UnityEngine.MonoBehaviour
             return;
         }
 
+        base.gameObject.SetActive(true);
         m_ProfileSprite.spriteName       = m_GuildBuildingData.ProfileSpriteName;
         m_ProfileNameLabel.text          = m_GuildBuildingData.Name;
         
