@@ -207,11 +207,12 @@ public class BattleCorpsManager : MonoBehaviour {
 	private List<GLEnum.ArmSectionType> m_MasterSectionList;
 
 	/// <summary>
-	/// Removes the existing icons and builds them again. m_CorpsUnitUIList is not cleared here, so
-	/// it keeps the earlier entries.
+	/// Removes the existing icons and builds them again. m_CorpsUnitUIList is cleared here, so
+	/// it holds only the rebuilt entries.
 	/// </summary>
 	public void ResetUIData() {
 		GL.Inst.DestroyChildren(m_MainPointObj.transform);
+		m_CorpsUnitUIList.Clear();
 		SetUIData();
 	}
 
@@ -673,6 +674,10 @@ public class BattleCorpsManager : MonoBehaviour {
 		}
 
 		m_ArmSectionGroup.Clear();
+		if (m_PosArmSectionDict == null)
+		{
+			return;
+		}
 		foreach(var type in m_PosArmSectionDict.Values)
 		{
 			int groupCount = 0;
