@@ -467,7 +467,7 @@ public class BattleFieldUI : MonoBehaviour
             m_NewBGTexture.mainTexture = GL.Inst.LoadResMgrInGameBGTexture(SNConst.GetBattleFieldBGSpriteName(m_BattleLogInfoData, isBrokenGate));
             m_NewBGTexture.MakePixelPerfect();
 
-            if (GL.Inst.UICameraScreenSize.x > m_CurrBGTexture.width)
+            if (GL.Inst.UICameraScreenSize.x > m_NewBGTexture.width)
             {
                 m_NewBGTexture.width = (int)GL.Inst.UICameraScreenSize.x;
             }
