@@ -254,7 +254,7 @@ public class BattleLogPopupContentsUI : MonoBehaviour
             if (checkTurnIndex > m_LastTurnIndex || turnID > m_LastTurnID)
             {
                 endLoop = false;
-                return;
+                break;
             }
 
             BattleLogInfoData.TurnData turnData = battleLogData.TurnDataList[turnID];

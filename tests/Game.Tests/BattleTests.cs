@@ -50,6 +50,14 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>A battle log whose second round holds no turns.</summary>
+	public sealed class EmptyRoundBattleGame : BattleReportGame
+	{
+		public EmptyRoundBattleGame() : base(log => log["BattleLogList"][1]["TurnList"] = new JsonArray())
+		{
+		}
+	}
+
 	/// <summary>
 	/// Watching a battle from its report mail.
 	/// </summary>
@@ -122,6 +130,31 @@ namespace Game.Tests
 			{
 				Assert.Contains(line, screen);
 			}
+		}
+	}
+
+	public class EmptyRoundBattleTests : BattleReportTests, IClassFixture<EmptyRoundBattleGame>
+	{
+		private const string LOG = ROOT + "BattleLogPopup(Clone)/PopupPanel/ContentsUI/";
+
+		public EmptyRoundBattleTests(EmptyRoundBattleGame battle) : base(battle.Game)
+		{
+		}
+
+		[Fact]
+		public void BattleLogRoundWithoutTurnsHidesTheLoading()
+		{
+			OpenBattleLog();
+			m_Game.WaitForScreen("ButtonLabel [UILabel \"BattleLogStart\"]");
+			Open("BattleRoot(Clone)/BattlePanel/BattleUI/Anchor_TR/LogBtn", "BattleLogPopup", "TGLabel");
+			string log = Open(LOG + "Anchor_TM/Offset/PagingButtonUI/Next", "BattleLogPopup", "BattleLogRound 2");
+
+			Assert.DoesNotContain("TGLabel", log);
+			Assert.DoesNotContain("LoadingPopup", m_Game.Screen());
+			m_Game.Click(LOG + "Anchor_TR/Offset/LogCloseBtn");
+			m_Game.Click("BattleRoot(Clone)/BattlePanel/BattleUI/Anchor_TR/CloseBtn");
+			m_Game.WaitForScreen("TerritoryRoot(Clone)");
+			Assert.Null(Engine.LastException);
 		}
 	}
 
