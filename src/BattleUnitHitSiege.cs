@@ -143,8 +143,8 @@ public class BattleUnitHitSiege : MonoBehaviour, IBattleEffect
 
 		// Scale 2.8
 		TweenScale ts5 = m_SubEffectSpriteObj.AddComponent<TweenScale>();
-		ts5.delay = 0.083f;
-		ts5.duration = 0.083f;
+		ts5.delay = 0.166f;
+		ts5.duration = 0.166f;
 		ts5.from = new Vector3(1.8f, 1.8f, 1.8f);
 		ts5.to = new Vector3(2.8f, 2.8f, 2.8f);
 		ts5.ignoreTimeScale = false;
