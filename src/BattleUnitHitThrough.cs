@@ -137,7 +137,7 @@ public class BattleUnitHitThrough : MonoBehaviour, IBattleEffect
 		ta2.duration = 0.166f;
 		ta2.delay = 0f;
 		ta2.from = 1f;
-		ta2.to = 0f;
+		ta2.to = 0.3f;
 		ta2.ignoreTimeScale = false;
 
 		TweenAlpha ta3 = m_SubEffectSpriteObj.AddComponent<TweenAlpha>();
