@@ -86,8 +86,8 @@ public class BattleUnitProfileUI : MonoBehaviour
         SetPosition();
         FirstAppear();
 
-        // The effect scripts are added last, so the weapon effect copies the final localPosition
-        // rather than the slide-in start point.
+        // The effect scripts are added last, and the weapon effect copies the tween's target (the
+        // final localPosition) rather than the slide-in start point.
         InitScripts();
     }
 
@@ -183,7 +183,7 @@ public class BattleUnitProfileUI : MonoBehaviour
         m_BattleUnitWeaponEffect.m_ProfileRootObj = gameObject;
         m_BattleUnitWeaponEffect.m_ProfileUIObj = m_ProfileUIObj;
         m_BattleUnitWeaponEffect.m_CenterPointObj = m_CenterPointObj;
-        m_BattleUnitWeaponEffect.m_CurPosition = transform.localPosition;
+        m_BattleUnitWeaponEffect.m_CurPosition = m_TweenPos.to;
         m_BattleUnitWeaponEffect.m_CreateDepth = m_CreateDepth;
         m_BattleUnitWeaponEffect.m_ProfileSprite = m_ProfileSprite;
         m_BattleUnitWeaponEffect.m_ProfileFGSprite = m_ProfileFGSprite;
