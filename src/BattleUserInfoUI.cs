@@ -376,6 +376,7 @@ public class BattleUserInfoUI : MonoBehaviour {
 			// place.
 			newIconGameObject.SetActive(false);
 			newIconGameObject.transform.parent = iconGameObject.transform.parent;
+			newIconGameObject.transform.localScale = iconGameObject.transform.localScale;
 			
 			Vector3 targetVector = iconGameObject.transform.localPosition;
 			// Each row is one icon height lower; e.g. with 40-pixel icons, index 2 sits 80 below
