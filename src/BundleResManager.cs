@@ -403,7 +403,7 @@ public class BundleResManager : MonoBehaviour, IResourceManager
 
     // The request has finished after the yield. A corrupt byte array would show up as a null
     // assetBundle rather than isDone being false.
-    if (bundleReq.isDone)
+    if (bundleReq.isDone && bundleReq.assetBundle != null)
     {
       DM.Inst.ConfigData.SetBundleVersion(bundleData.BundleType, bundleData.BundleVersion);
       ParseBundleFileList(bundleData.BundleType, bundleReq.assetBundle);
