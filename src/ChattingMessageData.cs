@@ -269,10 +269,10 @@ public class ChattingMessageData : System.IComparable<ChattingMessageData>
             userNickName = string.Format("[{0} {1}]", GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.ChattingPrivateFrom), UserNickName);
         }
 
-        // This always uses ChatPrivateMessageFormat, so a msgFormat chosen for Kingdom, Guild or
-        // preview is not used here. The format takes seven arguments, with the nickname at index 1
+        // This uses the msgFormat chosen for Kingdom, Guild, preview or the general private
+        // format. The format takes seven arguments, with the nickname at index 1
         // and the contents at index 2. The time here is always TimeString, without the date.
-        string resultForUI = string.Format(GL.Inst.LocalStringMgr.GetButtonString(GLEnum.ButtonStringType.ChatPrivateMessageFormat), 
+        string resultForUI = string.Format(msgFormat, 
                                             new object[] { myTextColor, userNickName, MessageContents, textColorEnd, timeTextColor, GL.Inst.TimeMgr.TimeString(CreatedTime), textColorEnd });
 
         return resultForUI;
