@@ -418,8 +418,11 @@ public class ChattingUserMngPopupContentsUI : MonoBehaviour
             else
             {
                 // Outside the Real kingdom the guild invite button is never shown, so its slot is
-                // always counted as unused.
-                lineIdx++; // 길드초대 버튼
+                // counted as unused unless the guild info button takes it.
+                if (m_chattingUserData.GuildID <= 0)
+                {
+                    lineIdx++; // 길드초대 버튼
+                }
                 if (m_chattingUserData.FamilyState == 1)
                 {
                     lineIdx++; // 가족초대 버튼
