@@ -44,6 +44,7 @@ public class CommonGoogleADManager : MonoBehaviour, IGoogleADManager
 
 		m_BannerViewBottom = new BannerView("YOUR_ADMOB_BANNER_UNIT_ID", AdSize.Banner, AdPosition.Bottom);
 		m_InterstitialAd = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+		m_InterstitialAd.OnAdClosed += new EventHandler<EventArgs>(HandleInterstitialClosed);
 
 		m_RewardBasedVideoAd = RewardBasedVideoAd.Instance;
 		m_RewardBasedVideoAd.OnAdRewarded += new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
@@ -68,6 +69,15 @@ public class CommonGoogleADManager : MonoBehaviour, IGoogleADManager
 		m_InterstitialAd.LoadAd(m_AdRequest);
 
 		RequestRewardBasedVideo();
+	}
+
+	void HandleInterstitialClosed(object sender, EventArgs args)
+	{
+		// An interstitial is used once, so a new one is created and loaded for the next call.
+		m_InterstitialAd.Destroy();
+		m_InterstitialAd = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+		m_InterstitialAd.OnAdClosed += new EventHandler<EventArgs>(HandleInterstitialClosed);
+		m_InterstitialAd.LoadAd(m_AdRequest);
 	}
 
 	void HandleRewardBasedVideoClosed(object sender, EventArgs args)

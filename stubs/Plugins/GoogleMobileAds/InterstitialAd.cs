@@ -1,9 +1,13 @@
 // Stand-in for the Google Mobile Ads Unity plugin's InterstitialAd (GoogleMobileAds.Api): loads nothing, so it is never loaded.
 
+using System;
+
 namespace GoogleMobileAds.Api
 {
 	public class InterstitialAd
 	{
+		public event EventHandler<EventArgs> OnAdClosed;
+
 		public InterstitialAd(string adUnitId)
 		{
 		}
@@ -18,6 +22,10 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void Show()
+		{
+		}
+
+		public void Destroy()
 		{
 		}
 	}
