@@ -210,7 +210,7 @@ public class FacebookSharePopupContentsUI : MonoBehaviour
 		// type takes its background from SNConst.
 		if(m_FBShareType == GLEnum.FacebookShareType.MainQuest)
 		{
-			subBGSpriteName = string.Format("{0}_{1}", subBGSpriteName, m_SubLongData.ToString());	
+			subBGSpriteName = string.Format("{0}_{1}", SNConst.GetFacebookShareBG(m_FBShareType), m_SubLongData.ToString());	
 		}
 		else
 		{
