@@ -388,6 +388,7 @@ public class FadableScene : SceneBase {
 	
 		Camera		cam			= camObj.GetComponent<Camera>();
 		Vector3		orgCamPos	= cam.transform.localPosition;
+		float		orgCamSize	= cam.orthographicSize;
 	
 		Vector3		camPos		= focusObj.transform.position;
 		// Keeping the camera's own z means the point is not moved onto the z = 0 plane.
@@ -409,10 +410,9 @@ public class FadableScene : SceneBase {
 		perspectiveMin				= cam.ScreenToWorldPoint(perspectiveMin);
 		perspectiveMax				= cam.ScreenToWorldPoint(perspectiveMax);
 
-		// The camera returns to its old position, but zoom is set to CAMERA_ZOOM_DEF rather than
-		// to its size before the call.
+		// The camera returns to its old position and to its size before the call.
 		cam.transform.localPosition	= orgCamPos;
-		cam.orthographicSize		= CAMERA_ZOOM_DEF;
+		cam.orthographicSize		= orgCamSize;
 	
 		Vector2	constrainedPos		= NGUIMath.ConstrainRect(rootMin, rootMax, perspectiveMin, perspectiveMax);
 	
