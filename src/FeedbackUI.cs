@@ -900,13 +900,9 @@ public class FeedbackUI : MonoBehaviour
         // 로컬 위치
         Vector3 localPos = this.m_EffectItemSrcObj.transform.localPosition;
 
-        // The mail button's world position is fed through this item's local-to-world transform,
-        // then the item's local offset is subtracted, so the result is used as a local target.
-        // Example: item at local (100, -50) gives target = transformed point minus (100, -50),
-        // with z forced to 0 so the flying item stays on the UI plane.
-        Vector3 destWorldPos = this.m_EffectItemSrcObj.transform.TransformPoint(target_obj.transform.position);
-        destWorldPos.x = destWorldPos.x - localPos.x;
-        destWorldPos.y = destWorldPos.y - localPos.y;
+        // The mail button's world position is taken into the effect parent's local space, where
+        // the flying copies are placed, with z forced to 0 so the flying item stays on the UI plane.
+        Vector3 destWorldPos = this.m_EffectParentObj.transform.InverseTransformPoint(target_obj.transform.position);
         destWorldPos.z = 0f;
 
 
@@ -1023,6 +1019,13 @@ public class FeedbackUI : MonoBehaviour
         // The background tweens are dropped from the list without being destroyed, so they stay on
         // the background object.
         this.m_TweenList.Clear();
+
+        // 자동으로 닫히는 코루틴이 있다면 취소를 한다
+        if (this.m_AutoHideCoroutine != null)
+        {
+            StopCoroutine(this.m_AutoHideCoroutine);
+            this.m_AutoHideCoroutine = null;
+        }
 
         // 기존에 설정되어 있던 것 삭제
         UITweener[] components = this.m_FeedbackSpriteObj.GetComponents<UITweener>();
