@@ -80,6 +80,7 @@ public class GameMenuMngPopupContentsUI : MonoBehaviour
 	{
 		set
 		{
+			m_SelectIndex = -1;
 			ClearMenuListUI();
 			SetMenuListData(value);
 			SetMenuListUI();

@@ -349,6 +349,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MenuSelectionIsDroppedWithTheTab()
+		{
+			const string MENU = "GameMain/GameUIRoot/GameMenuMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+			Open(BUTTONS + "Option", "GameOptionPopup", "OptSoundBGM");
+			Open(Tab("GameOptionPopup", "Btn02"), "GameMenuMngPopup", "Btn_Main_Territory");
+
+			// The territory's last button is chosen, then the world tab, which has fewer: its first click only chooses.
+			m_Game.Click(MENU + "MenuUI/ItemPanel/ItemSrc(Clone)[12]");
+			Open(Tab("GameMenuMngPopup", "Btn03"), "GameMenuMngPopup", @"ItemSrc\(Clone\) \[UISprite ""Btn_Main_Territory""].*ItemSrc\(Clone\) \[UISprite ""Btn_Main_Kingdom""].*ItemSrc\(Clone\) \[UISprite ""Btn_Main_Hero""]");
+			Open(MENU + "MenuUI/ItemPanel/ItemSrc(Clone)[1]", "GameMenuMngPopup", @"ItemSrc\(Clone\) \[UISprite ""Btn_Main_Territory""]\s+LabelOffset\s+BtnLabel \[UILabel ""Main_Territory""]\s+SelectSprite.*ItemSrc\(Clone\) \[UISprite ""Btn_Main_Kingdom""]");
+
+			Close("GameMenuMngPopup");
+			Close("GameOptionPopup");
+		}
+
+		[Fact]
 		public void CustomerMessageIsSent()
 		{
 			const string FORM = "GameMain/GameUIRoot/CustomerMessagePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
