@@ -58,6 +58,7 @@ public class GuildBuildingActiveItemUI : PopupCommonItemUIBase
     private int                     m_CurBuildingLevel  = 0;                // other: 길드 건물 현재 레벨.
     // 필요 기여도 key -> -1, 건물 레벨별 비활성화 되어 있거나 비로소 되어있어서 필요 기여도가 없는 경우 -1임.
     private int                     m_OldActiveBuildingLevel = -1;          // other: UI 갱신 타이밍을 체크하기 위한 old변수.
+    private int                     m_OldBuildingLevel = -1;                // other: UI 갱신 타이밍을 체크하기 위한 실제 레벨 old변수.
     private int                     m_CurActiveBuildingLevel = 0;           // other: 활성화된 길드 건물 레벨.
     /// <summary>
     /// -1 means there is no next level, so there is no cost to pay.
@@ -212,13 +213,14 @@ public class GuildBuildingActiveItemUI : PopupCommonItemUIBase
     private void SetLevelIconUIData()
     {
         // update 전 타이밍 체크.
-        if (m_OldActiveBuildingLevel == m_CurActiveBuildingLevel)
+        if (m_OldActiveBuildingLevel == m_CurActiveBuildingLevel && m_OldBuildingLevel == m_CurBuildingLevel)
         {
-            // The icons depend only on the active level, so they are rebuilt only when it changes
-            // and repeated refreshes are cheap.
+            // The icons depend on the active and actual levels, so they are rebuilt only when one
+            // changes and repeated refreshes are cheap.
             return;
         }
         m_OldActiveBuildingLevel = m_CurActiveBuildingLevel;
+        m_OldBuildingLevel = m_CurBuildingLevel;
 
         // 기존 오브젝트 삭제
         GL.Inst.DestroyChildren(m_LevelItemParentObj.transform);
