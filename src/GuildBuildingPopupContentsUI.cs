@@ -264,8 +264,7 @@ public class GuildBuildingPopupContentsUI : MonoBehaviour
     private void SetItemList()
     {
         // The first call only asks the server for the list and builds nothing.
-        // GuildBuildingListCallBack sets the flag but does not draw, so rows appear on the next
-        // SetItemList call.
+        // GuildBuildingListCallBack sets the flag and calls SetItemList again to draw the rows.
         if( m_IsGetBuilingList == false )
         {
             CheckGuildBuildingList();
@@ -454,6 +453,7 @@ public class GuildBuildingPopupContentsUI : MonoBehaviour
         // GL.Inst.DestroyChildren skips inactive children. The Set*ItemUI methods clone those
         // templates afterwards.
         GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
+        m_MessageUIObj.SetActive(false);
         m_ScrollBarUIObj.SetActive(false);
         m_ItemPanelObj.SetActive(false);
     }
@@ -501,6 +501,7 @@ public class GuildBuildingPopupContentsUI : MonoBehaviour
         {
             GL.Inst.HideLoadingPopup();
             m_IsGetBuilingList = true;
+            SetItemList();
         }
     }
 
