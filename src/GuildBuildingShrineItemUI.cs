@@ -136,7 +136,7 @@ public class GuildBuildingShrineItemUI : PopupCommonItemUIBase
         m_BuffInfoLabel.text = StringUtil.GetShrineBuffInfoString(DM.Inst.GuildData, m_GuildBuildingData, m_MyGuildData.GetGuildBuildLevelData(m_GuildBuildingData.BuildingType));
         // Scrolling is allowed only when the text is as tall as the panel or taller. Otherwise the
         // panel is reset to its top so short text is not left scrolled.
-        if (m_BuffInfoLabel.printedSize.y >= m_BuffPanel.finalClipRegion.z)
+        if (m_BuffInfoLabel.printedSize.y >= m_BuffPanel.finalClipRegion.w)
         {
             m_BuffScrollView.ResetPosition();
         }

@@ -357,7 +357,7 @@ public class GuildShrineItemUI : PopupCommonItemUIBase
             m_MyGuildData.GetGuildBuildLevelData(m_GuildBuildingData.BuildingType));
 
         // 길드 버프 텍스트가 스크롤 패널보다 크면 
-        if (m_BuffInfoLabel.printedSize.y >= m_BuffPanel.finalClipRegion.z)
+        if (m_BuffInfoLabel.printedSize.y >= m_BuffPanel.finalClipRegion.w)
         {
             m_BuffScrollView.ResetPosition();
         }

@@ -132,7 +132,7 @@ public class GuildShrineProfilePopupContentsUI : MonoBehaviour
         m_DescLabel.text = m_GuildBuildingData.Description;
         // Rewinds the scroll only when the text is at least as tall as the clip region, e.g. a 300
         // high label in a 240 clip is reset to the top after a refresh.
-        if (m_DescLabel.printedSize.y >= m_DescPanel.finalClipRegion.z)
+        if (m_DescLabel.printedSize.y >= m_DescPanel.finalClipRegion.w)
         {
             m_DescScrollView.ResetPosition();
         }
