@@ -661,11 +661,10 @@ public class GuildData
 
 		foreach (GuildListData data in m_GuildListDataDict.Values)
 		{
-			// Clears IsDiplomacy on every list entry visited before the match is found. The loop
-			// stops at the matching guild, so entries after it keep their flag.
-			data.IsDiplomacy = false;
 			if (data.GuildID == guildID)
 			{
+				// Clears IsDiplomacy on the matching guild only.
+				data.IsDiplomacy = false;
 				switch (reqType)
 				{
 				case GLEnum.GuildDiplomacyReqType.DeclarationWar :
@@ -825,6 +824,10 @@ public class GuildData
 	///<summary>My 길드 정보</summary>
 	public void ClearMyGuildInfo()
 	{
+		if (null != m_MyGuildData)
+		{
+			GL.Inst.ChattingMgr.ChatNoticeMessageCallBack -= UpdateMyGuildData;
+		}
 		m_MyGuildData = null;
 		m_IsJoinReq = false;
 
@@ -878,10 +881,14 @@ public class GuildData
 			{
 				GL.Inst.ChattingMgr.ChatNoticeMessageCallBack += UpdateMyGuildData;
 			}
-			// A new MyGuildData object is built on every refresh. Its constructor raises
-			// MyGuildDataChangeCallBack, so listeners see the new object, and earlier references
+			// A new MyGuildData object is built on every refresh. MyGuildDataChangeCallBack is
+			// raised once it is stored, so listeners see the new object, and earlier references
 			// to the old one go stale.
 			m_MyGuildData = new MyGuildData(dataDict, guildData);
+			if (guildData.MyGuildDataChangeCallBack != null)
+			{
+				guildData.MyGuildDataChangeCallBack();
+			}
 		}
 	}
 
@@ -3175,13 +3182,6 @@ public class GuildData
 			ExtractGuildBuildingActive(dataDict);
 			ExtractGuildTogetherness(dataDict);
 
-			// Raised before the two intervals below are cached, so a listener that reads
-			// DiplomacyRemainingSeconds during the callback sees a zero interval.
-			if (m_GuildData.MyGuildDataChangeCallBack != null)
-			{
-				m_GuildData.MyGuildDataChangeCallBack();
-			}
-
 			// 개발 편의 설정
 			m_DiplomacyReqInterval = DM.Inst.GuildCodeData.DiplomacyReqInterval;
 			m_IndependenceReqInterval = DM.Inst.GuildCodeData.IndependenceReqInterval;
@@ -4374,6 +4374,9 @@ public class GuildData
 		public void ExtractGuildBuildingUsingData(Dictionary<string, object> dataDict)
 		{
 			m_GuildBuildingUsingDict.Clear();
+			// remove shrine
+			RemoveGuildShrineStatue();
+
 			List<object> listData = JsonUtil.GetListValue(dataDict, "BuildingUsingList");
 			foreach (Dictionary<string, object> dicData in listData)
 			{
@@ -4384,9 +4387,6 @@ public class GuildData
 				}
 				else
 				{
-					// remove shrine
-					RemoveGuildShrineStatue();
-
 					// remaining Seconds가 0보다 큰 경우만 만듦 data는 사용
 					if (data.RemainingSeconds > 0)
 					{
@@ -4828,9 +4828,9 @@ public class GuildData
 		public int CompareTo(MemberBaseData other)
 		{
 			// 길드 마스터 체크
-			if (m_GuildData.MyGuild.MasterUserID == this.UserID)
+			if ((m_GuildData.MyGuild.MasterUserID == this.UserID) != (m_GuildData.MyGuild.MasterUserID == other.UserID))
 			{
-				return -1;
+				return (m_GuildData.MyGuild.MasterUserID == this.UserID) ? -1 : 1;
 			}
 			else if (other.Contribution != m_Contribution)
 			{
@@ -4877,9 +4877,9 @@ public class GuildData
 		public int CompareTo(MemberData other)
 		{
 			// 길드 마스터 체크
-			if (m_GuildData.MyGuild.MasterUserID == this.UserID)
+			if ((m_GuildData.MyGuild.MasterUserID == this.UserID) != (m_GuildData.MyGuild.MasterUserID == other.UserID))
 			{
-				return -1;
+				return (m_GuildData.MyGuild.MasterUserID == this.UserID) ? -1 : 1;
 			}
 			else if (other.Contribution != Contribution)
 			{
@@ -4943,9 +4943,9 @@ public class GuildData
 		public int CompareTo(MemberMgrData other)
 		{
 			// 길드 마스터 체크
-			if (m_GuildData.MyGuild.MasterUserID == this.UserID)
+			if ((m_GuildData.MyGuild.MasterUserID == this.UserID) != (m_GuildData.MyGuild.MasterUserID == other.UserID))
 			{
-				return -1;
+				return (m_GuildData.MyGuild.MasterUserID == this.UserID) ? -1 : 1;
 			}
 			else if (other.Contribution != Contribution)
 			{
