@@ -880,15 +880,15 @@ public class GuildDiplomacyPopupContentsUI : PopupCommonDiplomacyStateUI {
 	}
 
 	void FindMyGuildItem() {
-		// The row offset is worked out as in the overload that takes a list entry, but here it is
-		// divided by the total guild count. With rank 45, page index 2, 20 per page and 500
-		// guilds, that gives 4 / 500 = 0.008.
+		// The row offset is worked out as in the overload that takes a list entry and is divided
+		// by the rows per page. With rank 45, page index 2 and 20 per page, that gives
+		// 4 / 20 = 0.2.
 		long rankOffsetPos = m_MyGuildData.Ranking - (m_CurrPageIndex * m_CountPerPage) - 1;
-		float currPageYPos = (float)rankOffsetPos / m_TotalGuildCount;
+		float currPageYPos = (float)rankOffsetPos / m_CountPerPage;
 		
 		Vector3 wholePanelSize = NGUIMath.CalculateAbsoluteWidgetBounds(m_GuildItemPanelObj.transform).size;
 		Vector4 clipPanelSize = m_GuildItemPanel.baseClipRegion;
-		float nextPageYPos = Mathf.Clamp01(clipPanelSize.w / wholePanelSize.y) * rankOffsetPos / m_TotalGuildCount;
+		float nextPageYPos = Mathf.Clamp01(clipPanelSize.w / wholePanelSize.y) * rankOffsetPos / m_CountPerPage;
 		m_GuildItemDraggablePanel.verticalScrollBar.value = currPageYPos + nextPageYPos;
 	}
 
