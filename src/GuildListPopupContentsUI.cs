@@ -966,8 +966,8 @@ public class GuildListPopupContentsUI : MonoBehaviour
     }
 
     GL.Inst.ShowLoadingPopup();
-    // The member and invitation requests reuse the clan list's page index.
-    GL.Inst.HttpNetMgr.GuildMemberList( m_CurrPageIndex, GuildMemberCallBack );
+    // The member and invitation requests ask for the first page.
+    GL.Inst.HttpNetMgr.GuildMemberList( 0, GuildMemberCallBack );
   }
 
 //------------------------------------------------
@@ -982,7 +982,7 @@ public class GuildListPopupContentsUI : MonoBehaviour
     }
 
     GL.Inst.ShowLoadingPopup();
-    GL.Inst.HttpNetMgr.GuildInvitationList( m_CurrPageIndex, GuildInviteCallBack );
+    GL.Inst.HttpNetMgr.GuildInvitationList( 0, GuildInviteCallBack );
   }
 
 //------------------------------------------------
