@@ -235,9 +235,9 @@ public class GuildQuestListPopupContentsUI : MonoBehaviour
 		m_GuildQuestDataList = m_MyGuildData.GetGuildQuestDataList();
 		m_GuildQuestItemUIList.Clear();
 
-		// The Count here is read before the null check below, so a null list fails at this line
-		// before the empty-list branch can catch it.
-		Debug.LogWarning("m_GuildQuestDataList "+m_GuildQuestDataList.Count);
+		// The Count is logged as 0 when the list is null; the empty-list branch below handles
+		// both cases.
+		Debug.LogWarning("m_GuildQuestDataList "+(m_GuildQuestDataList == null ? 0 : m_GuildQuestDataList.Count));
 		if(m_GuildQuestDataList == null || m_GuildQuestDataList.Count == 0)
 		{
 			m_ScrollBarUIObj.SetActive(false);
