@@ -90,7 +90,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		// CalcDiscount stops at the first entry whose key is above the count, so this table is
 		// expected to be in ascending key order.
 		m_PeriodDiscount	= m_GuildCodeData.GetBuildingPeriodDiscountData().ToArray();
-		m_BuildingLevelData = m_MyGuildData.GetGuildBuildLevelData(m_GuildBuildingData.BuildingType);
+		m_BuildingLevelData = m_MyGuildData != null ? m_MyGuildData.GetGuildBuildLevelData(m_GuildBuildingData.BuildingType) : null;
 		m_MaxBuyCount = 0;
 		m_MaxCanBuyCount = 0;
 		m_CurShrine = 0;
@@ -405,7 +405,7 @@ public class GuildShrineActivePopupContentsUI : MonoBehaviour
 		float maxPoint = m_MaxBuyCount == 0 ? 0 : (float)m_MaxCanBuyCount / (float)m_MaxBuyCount;
 
 		m_ExtensionCountSlider.value = maxPoint;
-		m_BuyCount = m_MaxCanBuyCount;
+		m_BuyCount = System.Math.Max(COUNT_MIN_BUY, m_MaxCanBuyCount);
 
 		SetUpdateUIData();
 	}

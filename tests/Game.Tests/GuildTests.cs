@@ -71,6 +71,14 @@ namespace Game.Tests
 		internal const string MY_GUILD = @"{""GuildID"": 301, ""GuildMarkID"": 1, ""Name"": ""North"", ""Ranking"": 1, ""CreatedTime"": ""2024-12-01 09:00:00"", ""MasterUserID"": 1001, ""MasterNickName"": ""Guest"", ""RankingPoint"": 12000, ""GuildMemberMaxCount"": 30, ""GuildBankruptcyState"": 0, ""Description"": ""Wardens of the northern pass"", ""Notice"": ""Muster at dawn"", ""GuildMemberCount"": 2, ""MasterGuildID"": -1, ""DiplomacyReqTime"": """", ""SlaveDiplomacyTime"": """", ""BankruptcyStateStartTime"": """", ""JoinFlag"": 0, ""ShrineCount"": 1, ""MemberVilCount"": 0, ""AuthorityID"": 15, ""AuthorityNameValue"": ""Master"", ""Contribution"": 500, ""UsableContribution"": 400, ""DailyDonationCount"": 0, ""DailyDonationMaxCount"": 100000, ""JoinState"": 1, ""JoinTime"": ""2025-01-01 09:00:00"", ""RequestMemberCount"": 2, ""InactiveMemberCount"": 0, ""GuildMarkList"": [1, 2], ""GuildBlockUserIDList"": [], ""Togetherness"": 1, ""GuildResourceList"": [{""ResourceType"": 0, ""ResourceCount"": 40}, {""ResourceType"": 1, ""ResourceCount"": 3000}]}";
 	}
 
+	/// <summary>The master of North, whose guild may run no shrine yet (ShrineCount 0).</summary>
+	public sealed class ShrinelessGuildMasterGame : GuildGame
+	{
+		public ShrinelessGuildMasterGame() : base(data => File.WriteAllText(Path.Combine(data, "protocols", "2201.json"), GuildMasterGame.MY_GUILD.Replace(@"""ShrineCount"": 1", @"""ShrineCount"": 0")))
+		{
+		}
+	}
+
 	/// <summary>
 	/// The guild jobs of a user with no guild: browse, search, create, look at a guild and ask to join, answer invitations.
 	/// </summary>
@@ -189,6 +197,34 @@ namespace Game.Tests
 			m_Game.ApproveTheSecondInvitation();
 			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildCantInviteApproveMaxMember\"]");
 
+			Assert.Null(Engine.LastException);
+		}
+	}
+
+	/// <summary>
+	/// A shrine start where the guild may run none: the most it can buy is nothing.
+	/// </summary>
+	public class ShrinelessGuildMasterTests : PopupTests, IClassFixture<ShrinelessGuildMasterGame>
+	{
+		public ShrinelessGuildMasterTests(ShrinelessGuildMasterGame master) : base(master.Game)
+		{
+		}
+
+		[Fact]
+		public void ShrineStartOfTheMostItCanBuyIsRefusedWhenThatIsNone()
+		{
+			const string ACTIVE = "GameMain/GameUIRoot/GuildShrineActivePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
+
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", "Btn03"), "GuildListPopup", "GuildMenuOpen");
+			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildMngUI/ItemPanel/MngItemUI(Clone)[6]/Anchor_R/Offset/ButtonUI/Move", "GuildBuildingMngPopup", "GuildResourceState");
+			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
+			Open("GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/ShrineItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active", "GuildShrineActivePopup", "BuyOK");
+			m_Game.Click(ACTIVE + "InputUI/CountMaxBtn");
+			m_Game.Click(ACTIVE + "ButtonUI/BuyOK");
+			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingErrorLackResource\"]");
+
+			Assert.DoesNotContain("2270", m_Game.Requests);
 			Assert.Null(Engine.LastException);
 		}
 	}
