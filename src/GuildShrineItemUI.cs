@@ -548,9 +548,9 @@ public class GuildShrineItemUI : PopupCommonItemUIBase
 
         GuildBuildingData.LevelData maxLvData = m_GuildBuildingData.GetLevelData(1);
 
-        // maxLvData is used here without a null check, unlike in SetReqResourceUIData.
-        shrineCond = m_MyGuildData.CheckRequiredShrineCountCondition(maxLvData);
-        reqBuildCond = m_MyGuildData.CheckRequiredBuildingCondition(maxLvData.ReqBuildingDict);
+        // maxLvData can be null here, as in SetReqResourceUIData.
+        shrineCond = maxLvData != null && m_MyGuildData.CheckRequiredShrineCountCondition(maxLvData);
+        reqBuildCond = maxLvData != null && m_MyGuildData.CheckRequiredBuildingCondition(maxLvData.ReqBuildingDict);
 
         // 필요자원 설정
         GuildBuildingData.IReqResource reqData;
@@ -571,7 +571,7 @@ public class GuildShrineItemUI : PopupCommonItemUIBase
         }
 
         // 필요자원 관련
-        resComboCond = m_MyGuildData.CheckRequiredResourceCondition(reqData, beNum);
+        resComboCond = reqData != null && m_MyGuildData.CheckRequiredResourceCondition(reqData, beNum);
 
         bool passCond = resComboCond && shrineCond && reqBuildCond;
 

@@ -201,6 +201,18 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>The master of North, where the shrine's building data has no level-1 entry.</summary>
+	public sealed class ShrineWithoutLevelOneGame : GuildGame
+	{
+		public ShrineWithoutLevelOneGame() : base(data =>
+		{
+			File.WriteAllText(Path.Combine(data, "protocols", "2201.json"), GuildMasterGame.MY_GUILD);
+			GameHost.EditReply(data, "1111", code => code["GuildBuildingDataList"].AsArray().First(building => (int)building["BuildingType"] == 3)["LevelDataList"][0]["Level"] = 2);
+		})
+		{
+		}
+	}
+
 	/// <summary>
 	/// A shrine start where the guild may run none: the most it can buy is nothing.
 	/// </summary>
@@ -226,6 +238,25 @@ namespace Game.Tests
 
 			Assert.DoesNotContain("2270", m_Game.Requests);
 			Assert.Null(Engine.LastException);
+		}
+	}
+
+	public class ShrineWithoutLevelOneTests : PopupTests, IClassFixture<ShrineWithoutLevelOneGame>
+	{
+		public ShrineWithoutLevelOneTests(ShrineWithoutLevelOneGame master) : base(master.Game)
+		{
+		}
+
+		[Fact]
+		public void ShrineWithoutLevelOneDataIsListed()
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", "Btn03"), "GuildListPopup", "GuildMenuOpen");
+			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildMngUI/ItemPanel/MngItemUI(Clone)[6]/Anchor_R/Offset/ButtonUI/Move", "GuildBuildingMngPopup", "GuildResourceState");
+			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Lack\s+LabelOffset\s+BtnLabel");
+
+			Assert.Null(Engine.LastException);
+			Close("GuildBuildingMngPopup");
 		}
 	}
 
