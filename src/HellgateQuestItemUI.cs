@@ -190,6 +190,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 	private void SetRewardItemData()
 	{
 		List<MissionRewardData> missionRewardDataList = m_UserQuestData.MissionData.GetRewardDataList();
+		m_RewardMessageLabelObj.SetActive(false);
 		// If there are no rewards, a message replaces the icons and the list stays empty.
 		if (missionRewardDataList.Count == 0)
 		{
@@ -321,7 +322,7 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 	private void AgainVisualNovel()
 	{
 		// Replay launches the scene only when the log list reports the scene as finished;
-		// otherwise nothing happens.
+		// otherwise the loading popup just closes.
 		if (m_UserQuestData.MissionData.HasVisualNovel)
 		{
 			GL.Inst.ShowLoadingPopup();
@@ -337,6 +338,10 @@ public class HellgateQuestItemUI : PopupCommonItemUIBase {
 			{
 				DM.Inst.VNDataMgr.SetCurrVisualNovel(m_UserQuestData.MissionData.VisualNovelID, m_UserQuestData, GL.Inst.SceneMgr.CurrSceneType);
 				GL.Inst.SceneMgr.CurrScene.LaunchNextScene(GLEnum.SceneType.VisualNovelScene, false);
+			}
+			else
+			{
+				GL.Inst.HideLoadingPopup();
 			}
 		}
 	}

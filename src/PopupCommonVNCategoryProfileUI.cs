@@ -192,6 +192,10 @@ public class PopupCommonVNCategoryProfileUI : MonoBehaviour
                 DM.Inst.VNDataMgr.SetReplayVisualNovel(m_VisualNovelID, m_VisualNovelIDList, GL.Inst.SceneMgr.CurrSceneType);
                 GL.Inst.SceneMgr.CurrScene.LaunchNextScene(GLEnum.SceneType.VisualNovelScene, false);
             }
+            else
+            {
+                GL.Inst.HideLoadingPopup();
+            }
         }
     }
 }
