@@ -343,7 +343,7 @@ public class HeroActionHeroItemUI : PopupCommonItemUIBase, IRecyclerView
         m_StateIconSprite.spriteName = SNConst.GetHeroStateIconSpriteName(m_HeroUnitData);
         m_StateLabel.text = StringUtil.GetHeroStateDescString(m_HeroUnitData);
 
-        bool isDeploySameTerr = (infoData.TerritoryID == m_TerritoryData.TerritoryID);
+        bool isDeploySameTerr = (m_HeroUnitData.TerritoryID == m_TerritoryData.TerritoryID);
 
         // The territory panel and the deploy panel are mutually exclusive. The deploy panel is
         // used only when the hero belongs to the territory being viewed.
@@ -469,7 +469,7 @@ public class HeroActionHeroItemUI : PopupCommonItemUIBase, IRecyclerView
                 else
                 {
 					// Shown one-based, the same as the moving branch.
-					m_CorpsLabel.text = GL.Inst.LocalStringMgr.GetButtonString( GLEnum.ButtonStringType.CorpsHero, m_CorpsData.CorpsFlagID + 1 );
+					m_CorpsLabel.text = GL.Inst.LocalStringMgr.GetButtonString( GLEnum.ButtonStringType.CorpsHero, m_CorpsData.CorpsID + 1 );
                 }
            }
         }
@@ -525,7 +525,7 @@ public class HeroActionHeroItemUI : PopupCommonItemUIBase, IRecyclerView
             pos.x = (bgWidth - LEVEL_BG_MIN_WIDTH) / 2;
             m_CorpsLevelLabelObj.transform.localPosition = pos;
         }
-        else if (infoData.LandType == GLEnum.KingdomLandType.Shrine)
+        else if (infoData != null && infoData.LandType == GLEnum.KingdomLandType.Shrine)
         {            
             if (m_HeroUnitData.HiredID == infoData.LordHeroHiredID)
             {
