@@ -119,7 +119,10 @@ public class HeroActionPopupContentsUI : RecyclerView
                 itemData.m_HeroUnitData = m_TerritoryData.GetHeroData(itemData.m_HeroUnitData.HiredID);
             }
             
-            itemData.UpdateItemUIState();
+            if (itemData.m_HeroUnitData != null)
+            {
+                itemData.UpdateItemUIState();
+            }
         }
     }
 
@@ -138,7 +141,10 @@ public class HeroActionPopupContentsUI : RecyclerView
             {
                 itemData.m_HeroUnitData = m_TerritoryData.GetHeroData(heroHiredID);
 
-                itemData.UpdateItemUIState();
+                if (itemData.m_HeroUnitData != null)
+                {
+                    itemData.UpdateItemUIState();
+                }
             }
         }
     }

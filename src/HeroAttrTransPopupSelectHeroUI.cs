@@ -347,7 +347,10 @@ public class HeroAttrTransPopupSelectHeroUI : RecyclerView
                 // instead of the copy taken when the list was built.
                 heroItemUI.m_HeroUnitData = m_TerritoryData.GetHeroData(heroItemUI.m_HeroUnitData.HiredID);
             }
-            heroItemUI.UpdateItemUIState();
+            if (heroItemUI.m_HeroUnitData != null)
+            {
+                heroItemUI.UpdateItemUIState();
+            }
         }
     }
     #endregion Public Methods

@@ -73,7 +73,10 @@ public class HeroSelectPopupContentsUI : RecyclerView
                         corpItem.m_HeroUnitData = m_TerritoryData.GetHeroData(corpItem.m_HeroUnitData.HiredID);
                     }
 
-                    corpItem.UpdateItemUIState();
+                    if (corpItem.m_HeroUnitData != null)
+                    {
+                        corpItem.UpdateItemUIState();
+                    }
                 }
             }
             break;
@@ -87,7 +90,10 @@ public class HeroSelectPopupContentsUI : RecyclerView
                         heroItem.m_HeroUnitData = m_TerritoryData.GetHeroData(heroItem.m_HeroUnitData.HiredID);
                     }
 
-                    heroItem.UpdateItemUIState();
+                    if (heroItem.m_HeroUnitData != null)
+                    {
+                        heroItem.UpdateItemUIState();
+                    }
                 }
             }
             break;
@@ -107,7 +113,10 @@ public class HeroSelectPopupContentsUI : RecyclerView
                         corpItem.m_HeroUnitData = m_TerritoryData.GetHeroData(corpItem.m_HeroUnitData.HiredID);
                     }
 
-                    corpItem.UpdateItemUIState();
+                    if (corpItem.m_HeroUnitData != null)
+                    {
+                        corpItem.UpdateItemUIState();
+                    }
                 }
             }
             break;
@@ -121,7 +130,10 @@ public class HeroSelectPopupContentsUI : RecyclerView
                         heroItem.m_HeroUnitData = m_TerritoryData.GetHeroData(heroItem.m_HeroUnitData.HiredID);
                     }
 
-                    heroItem.UpdateItemUIState();
+                    if (heroItem.m_HeroUnitData != null)
+                    {
+                        heroItem.UpdateItemUIState();
+                    }
                 }
             }
             break;

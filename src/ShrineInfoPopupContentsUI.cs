@@ -214,7 +214,9 @@ public class ShrineInfoPopupContentsUI : RecyclerView
 					// HiredID, so state changed elsewhere shows after the refresh.
 					item.m_HeroUnitData = m_TerritoryData.GetHeroData(item.m_HeroUnitData.HiredID);
 				}
-				item.UpdateItemUIState();
+				if (item.m_HeroUnitData != null) {
+					item.UpdateItemUIState();
+				}
 			}
 		} else if (m_InfoPopup.ActiveTab == GLEnum.ShrineInfoType.LordInfo) {
 			// In the LordInfo tab only the lord hero item is refreshed. The text rows keep the
