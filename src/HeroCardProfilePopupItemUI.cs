@@ -365,9 +365,9 @@ public class HeroCardProfilePopupItemUI : MonoBehaviour {
 		
 		for (int i = 0; i < m_UnitData.GetMaxInventoryCount(); i++)
 		{
-			// The dictionary indexer throws if a key is missing, so GetMaxInventoryCount must not
-			// have grown since SetHeroInvenUIData filled the dictionary.
-			slotUI = m_InvenItemSlotDict[i];
+			// A slot index with no entry in the dictionary (the inventory size grew since
+			// SetHeroInvenUIData filled it) is skipped.
+			m_InvenItemSlotDict.TryGetValue(i, out slotUI);
 			if (slotUI == null) continue;
 			
 			popupItemUIList = slotUI.GetItemList();
