@@ -102,6 +102,10 @@ public class HeroCommentListPopupContentsUI : MonoBehaviour
         FindGameObjects();
         DoStretch();
         SetUIData();
+        if (null == m_HeroUnitData)
+        {
+            return;
+        }
         InitScripts();
         MakeStarMark();
         SetGreetingMessageUI();
@@ -216,8 +220,8 @@ public class HeroCommentListPopupContentsUI : MonoBehaviour
 
         if (null == m_HeroUnitData)
         {
-            // Without hero data the whole contents object is hidden. The later steps in Start
-            // still read m_HeroUnitData, though.
+            // Without hero data the whole contents object is hidden. Start then skips the later
+            // steps, which read m_HeroUnitData.
             gameObject.SetActive(false);
         }
         else
