@@ -189,10 +189,17 @@ public class HeroCorpsData : System.IComparable<HeroCorpsData>, System.Collectio
 
 		Dictionary<int, TerritoryHeroData> corpsHeroDataDict = new Dictionary<int, TerritoryHeroData>();
 		// Key -1 stands for the leader; formation position IDs key the rest.
-		corpsHeroDataDict.Add(-1, territoryData.GetHeroData(m_MasterHiredID));
+		TerritoryHeroData leaderData = territoryData.GetHeroData(m_MasterHiredID);
+		if (leaderData == null)
+		{
+			return m_ArmSectionBuffDict;
+		}
+		corpsHeroDataDict.Add(-1, leaderData);
 		foreach (int posID in m_PostionDataDict.Keys)
 		{
-			corpsHeroDataDict.Add(posID, territoryData.GetHeroData(m_PostionDataDict[posID]));
+			TerritoryHeroData memberData = territoryData.GetHeroData(m_PostionDataDict[posID]);
+			if (memberData != null)
+				corpsHeroDataDict.Add(posID, memberData);
 		}
 
 		
@@ -231,7 +238,8 @@ public class HeroCorpsData : System.IComparable<HeroCorpsData>, System.Collectio
 
 		foreach(int posID in m_PostionDataDict.Keys)
 		{
-			targetHero = corpsHeroDataDict[posID];
+			if (!corpsHeroDataDict.TryGetValue(posID, out targetHero))
+				continue;
 			posData = formantionData.GetPositionData(posID);
 
 			likePosSynergy = new decimal(0);
