@@ -405,6 +405,9 @@ public class HeroItemActionPopupContentsUI : RecyclerView
 		// The moves are first staged locally for the chosen hero, then sent to the server in one
 		// request; the staged list is cleared first so earlier moves are not sent again.
 		TerritoryHeroData termHeroData = m_TerritoryData.GetHeroData (m_SelectHiredID);
+		if (termHeroData == null) {
+			return;
+		}
 		m_TerritoryData.ClearHeroTransItemDataList();
 		foreach (ITerritoryHeroItemData termItemData in m_SelectedStorageItemList) {
 			int moveSlotID = m_TerritoryData.FindMoveSlotID (termHeroData, termItemData, GLEnum.ItemStoreType.Inventory);	

@@ -220,6 +220,23 @@ namespace Game.Tests
 			Close("WarehouseInfoPopup");
 		}
 
+		[Fact]
+		public void StoredItemWaitsForAHeroToSendItTo()
+		{
+			SelectStoredItem("SendHeroBtn", 2);
+			WaitFor("HeroItemActionPopup", "SelectBtn");
+			m_Game.Click("GameMain/GameUIRoot/HeroItemActionPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/HeroUI/ButtonUI/OKButton");
+			m_Game.Player.Wait(0.3f);
+
+			Assert.Null(UnityEngine.Engine.LastException);
+			Assert.Contains("HeroItemActionPopup(Clone)", m_Game.Screen());
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			Close("WarehouseInfoPopup");
+		}
+
 		private const string CARD_ITEMS = "GameMain/GameUIRoot/HeroCardProfilePopup(Clone)/PopupPanel/MainUI/ItemUI/ItemPanel/";
 		private const string ITEM_BUTTONS = "GameMain/GameUIRoot/HeroItemProfilePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/ButtonUI/ButtonItemUI(Clone)";
 
