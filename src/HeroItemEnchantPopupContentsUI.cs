@@ -512,10 +512,10 @@ public class HeroItemEnchantPopupContentsUI : MonoBehaviour
 			// label, a 30-wide icon and a gap of 3, anything wider than 164 pixels wraps.
 			bool wrapped					= uiLabel.printedSize.x > ((effectLabelWidth / 2) - uiIcon.width - gap2*2) || uiLabel.height > effectLabelHeight;
             
-			// A wrapped unchanging effect puts the arrow and the following label under the text,
+			// A wrapped changing effect puts the arrow and the following label under the text,
 			// indented 20, and narrows that label by 20 to fit. In every other case the arrow and
 			// next value follow the text on the same line.
-			if(wrapped && everlasting)   //if wrapped
+			if(wrapped && m_ItemEnchantData != null && !everlasting)   //if wrapped
 			{
 				pos							= effectArrow.transform.localPosition;
 				pos.x						= 20;
