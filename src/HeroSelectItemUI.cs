@@ -203,6 +203,7 @@ public class HeroSelectItemUI : PopupCommonItemUIBase, IRecyclerView
 
         GL.Inst.InstallButtonEvent(m_BGSpriteObj, this, "OnBGClick");
         GL.Inst.InstallButtonEvent(m_SelectBtnObj, this, "OnSelectBtnClick");
+        GL.Inst.InstallButtonEvent(m_StateObj, this, "OnStateBtnClick");
     }
 
 	void ShowProfileAction(TerritoryData territoryData, HeroUnitData heroUnitData)
