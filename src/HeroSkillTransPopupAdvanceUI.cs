@@ -390,8 +390,8 @@ public class HeroSkillTransPopupAdvanceUI : MonoBehaviour
 			m_DescSelectSkillSprite.spriteName = GL.Inst.HasAtlasSprite(m_SkillIconAtlas, m_TransSkillData.ProfileSpriteName) ? m_TransSkillData.ProfileSpriteName : "Skill_None";		
 		}
 		//
-		m_DescTitleLabel.text            = m_TransSkillData.Name;
-		m_DescContentsLabel.text         = m_TransSkillData.Description;
+		m_DescTitleLabel.text            = m_TransSkillData != null ? m_TransSkillData.Name : string.Empty;
+		m_DescContentsLabel.text         = m_TransSkillData != null ? m_TransSkillData.Description : string.Empty;
 		// The label's local y is negative below the panel origin, so its negated value plus the
 		// label height spans from the top to the text's bottom. For example, y = -40 and height 60
 		// stretch the background to 100.
