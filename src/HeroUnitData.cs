@@ -1471,8 +1471,8 @@ public class HeroUnitData : IComparable<HeroUnitData>, IEqualityComparer<HeroUni
 	/// <returns></returns>
 	public void ResetAdditionalStat()
     {
-        // Redistributes the current total of Plus points at random.
-        int lAbilityPoint = AdditionalStatPoint;
+        // Redistributes the current total of the six rewritten Plus points at random.
+        int lAbilityPoint = AdditionalStatPoint - LeadershipPlus - StatesmanshipPlus;
         int[] lNewAbility = new int[6];
         int buff = 0;
 
