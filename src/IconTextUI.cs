@@ -91,7 +91,7 @@ public class IconTextUI : MonoBehaviour
             Vector3 newPos = gameObject.transform.localPosition;
             // Scaled by the local scale, so for example a 100-wide row with scale 1 at x 0 gives x
             // -50 when centred.
-            newPos.x = (m_CurrectPosition.x - m_TotalWidth * 0.5f) * gameObject.transform.localScale.x;
+            newPos.x = m_CurrectPosition.x - m_TotalWidth * 0.5f * gameObject.transform.localScale.x;
 
             gameObject.transform.localPosition = newPos;
         }
@@ -99,7 +99,7 @@ public class IconTextUI : MonoBehaviour
         {
             gameObject.transform.localPosition = m_CurrectPosition;
             Vector3 newPos = gameObject.transform.localPosition;
-            newPos.x = (m_CurrectPosition.x - m_TotalWidth) * gameObject.transform.localScale.x;
+            newPos.x = m_CurrectPosition.x - m_TotalWidth * gameObject.transform.localScale.x;
 
             gameObject.transform.localPosition = newPos;
         }
