@@ -353,7 +353,7 @@ public class KingdomActionDetailPopupContentsUI : MonoBehaviour
 
 			// 위치 조정
 			posV3 = Vector3.zero;
-			posV3.x = baseLeftX + gapX * (renderCount - 1);
+			posV3.x = baseLeftX + gapX * renderCount;
 			posV3.y = baseTopY;
 			heroItemObj.transform.localPosition = posV3;
 			++renderCount;
