@@ -608,7 +608,7 @@ public class KingdomDataSerializer {
             targetDataDict.Add(KEY_USERGUILDMARK, landData.UserGuildMarkID);
             targetDataDict.Add(KEY_USERGUILDBANKRUPTCY, landData.UserGuildBankruptcy);
             targetDataDict.Add(KEY_REPUVALUE, landData.ReputationValue);
-            targetDataDict.Add(KEY_REPUNAME, landData.ReputationName);
+            targetDataDict.Add(KEY_REPUNAME, landData.ReputationNameFmID);
             targetDataDict.Add(KEY_LNAME, landData.LandNameValue);
             targetDataDict.Add(KEY_TID, landData.TerritoryID);
             targetDataDict.Add(KEY_TNAME, landData.TerritoryNameValue);
