@@ -498,7 +498,7 @@ public class KingdomLandUI : MonoBehaviour
 
 		// Crack lands have no AttackUI or DefenceUI children. Those templates stay hidden, and
 		// only clones of them are shown.
-		if(m_LandData.IsCrack == false)
+		if(m_LandData != null && m_LandData.IsCrack == false)
 		{
 			m_AttackUISrcObj		= transform.Find("AttackUI").gameObject;
 			m_DefenceUISrcObj		= transform.Find("DefenceUI").gameObject;
@@ -566,7 +566,7 @@ public class KingdomLandUI : MonoBehaviour
 		m_EffectUIObj.SetActive(false);
 		m_StateItemSrcObj.SetActive(false);
 
-		m_UserFlagSprite.atlas = GL.Inst.LoadResMgrUserSymbolAtlas();
+		m_UserMarkSprite.atlas = GL.Inst.LoadResMgrUserSymbolAtlas();
 		m_UserFlagSprite.atlas = GL.Inst.LoadResMgrUserSymbolAtlas();
 	}
 
