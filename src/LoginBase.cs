@@ -297,14 +297,17 @@ public abstract class LoginBase : ILoginManager
 	//-----------------------------------------------------
 	protected void GetEmailComplete(string email) {
 		Regex regex = new Regex(StringUtil.GetMailCheckRegexPattern());
-		// An address that fails the pattern is dropped and the callback is never called, only
-		// cleared.
+		// An address that fails the pattern is not cached and the callback receives an empty
+		// string.
 		if(regex.IsMatch(email)) {
 			m_Email = email;
 
 			if(m_GetEmailCallBack != null) {
 				m_GetEmailCallBack(email);
 			}
+		}
+		else if(m_GetEmailCallBack != null) {
+			m_GetEmailCallBack(string.Empty);
 		}
 		m_GetEmailCallBack = null;
 	}
