@@ -214,6 +214,9 @@ public class MainButtonUI : MonoBehaviour
 		m_BtnList.Clear();
 		m_BtnIconDict.Clear();
 
+		if (m_SceneBtnTypeList == null)
+			return;
+
 		// The step between buttons is the template's scaled collider height plus a -3 margin, so
 		// neighbours overlap by 3 units. Example: height 60 at scale 1 puts each button 57 below
 		// the previous one.
