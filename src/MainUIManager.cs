@@ -204,8 +204,11 @@ public class MainUIManager
             RequestChattingMessage();
 
             // TutorialSetting reads m_CurrTerritoryData.UserInfoData without a null check, so
-            // assigning null here throws after the requests are sent.
-            TutorialSetting();
+            // it runs only when a territory is set.
+            if (m_CurrTerritoryData != null)
+            {
+                TutorialSetting();
+            }
         }
     }
 
