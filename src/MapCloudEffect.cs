@@ -85,7 +85,7 @@ public class MapCloudEffect : MonoBehaviour
         GameObject cur = Instantiate(m_CloudObjects[randomIndex]);
         // The copy goes under the template's parent so it uses the same local space as the
         // template.
-        cur.transform.parent = m_CloudObjects[randomIndex].transform.parent;
+        cur.transform.SetParent(m_CloudObjects[randomIndex].transform.parent, false);
         cur.SetActive(true);
 
         //색과 알파 설정
@@ -99,7 +99,7 @@ public class MapCloudEffect : MonoBehaviour
         //위치 설정
         //시작지점(x)는 최대로 왼쪽 지점, 도착지점(x)는 최대로 오른쪽 지점에 설정한다.
         Vector3 startPos = gameObject.transform.localPosition;
-        Bounds cloudSpriteBounds = NGUIMath.CalculateAbsoluteWidgetBounds(cur.transform);
+        Bounds cloudSpriteBounds = NGUIMath.CalculateRelativeWidgetBounds(cur.transform.parent, cur.transform);
         // Starts with the cloud fully past the left edge. With map width 1000 and cloud width 200,
         // x goes from -600 to +600.
         startPos.x = -(m_MapWidth + cloudSpriteBounds.size.x) / 2;

@@ -19,6 +19,14 @@ public static class NGUIMath
 		return CalculateBounds(t, t);
 	}
 
+	/// <summary>
+	/// Bounds of the enabled widgets under content, in relativeTo's local space.
+	/// </summary>
+	public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content)
+	{
+		return CalculateBounds(content, relativeTo);
+	}
+
 	private static Bounds CalculateBounds(Transform t, Transform relativeTo)
 	{
 		if (t == null)
