@@ -235,6 +235,8 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
 
         m_UserMessageData = userMessageData;
         m_MessagePopup.UserMessageData = userMessageData;
+        m_ReplyButtonObj.SetActive(m_UserMessageData.IsUserRecvMessage || m_UserMessageData.IsUserSendedMessage || !string.IsNullOrEmpty(m_UserMessageData.TargetNickName));
+        m_ForwardButtonObj.SetActive(!m_UserMessageData.IsUserSendedMessage && m_UserMessageData.MessageType!= MessageType.RequestSubmit);
 
         m_PageCount = -1;
         m_CurrPage = -1;
@@ -546,7 +548,7 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
         MessageImageType imageType = m_UserMessageData.MessageImageType;
         List<ImageUIData> imageUIDataList = new List<ImageUIData>();
         string title = string.Empty;
-        string[] resultTitle = null;
+        string[] resultTitle = new string[] { string.Empty, string.Empty, string.Empty };
 
         switch(imageType)
         {
@@ -806,8 +808,8 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
                     };
                 }
                 break;
-            // TerritoryReport and DailyReward leave resultTitle null; indexing it below would
-            // throw if any of the three type lists is non-empty for these image types.
+            // TerritoryReport and DailyReward keep the empty default resultTitle entries, so any
+            // info boxes for these image types get an empty title.
             case MessageImageType.TerritoryReport:
                 {
                     title = GL.Inst.LocalStringMgr.GetButtonString(ButtonStringType.MsgTypeTerritoryReport);

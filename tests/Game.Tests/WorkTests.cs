@@ -227,6 +227,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DailyRewardMailShowsItsGold()
+		{
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "2002", mail =>
+			{
+				mail["MessageImageType"] = 28;
+				mail["MessageItemList"] = JsonNode.Parse("[{\"MessageItemType\": 2, \"MessageItemCount\": 100}]");
+			}));
+			game.Click(MAIN + "Anchor_TL/EventButtonUI/Btn01_Mail");
+			game.WaitForScreen("TitleLabel [UILabel \"Welcome to Ashford\"]");
+			game.Click("GameMain/GameUIRoot/MessageListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel/MessageItemUI(Clone)[2]/BGSprite");
+			string screen = game.WaitForScreen("ContentsLabel [UILabel \"The granary is full; trade what you can spare.\"]");
+
+			Assert.Contains("MsgTypeDailyReward", screen);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
 		public void RunningTasksListTheConstruction()
 		{
 			using GameHost game = StartGame(null);
