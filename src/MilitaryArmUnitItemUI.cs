@@ -31,6 +31,8 @@ public class MilitaryArmUnitItemUI : MonoBehaviour
 	{
 		if (this.m_ArmUnitData != null)
 		{
+			var tempCount = (this.m_TempArmCorpsData == null) ? 0 : this.m_TempArmCorpsData.GetArmUnitCount(this.m_ArmUnitData.UnitType);
+			this.m_ArmUnitProfileUI.m_AdditionalCount = (this.m_ArmCorpsData is TerritoryData) ? -tempCount : tempCount;
 			this.m_ArmUnitProfileUI.UpdateUIData();
 		}
 	}
