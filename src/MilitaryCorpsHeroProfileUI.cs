@@ -223,9 +223,15 @@ public class MilitaryCorpsHeroProfileUI : MonoBehaviour
         if (m_HeroProfileUI != null)
         {
             m_HeroProfileUI.m_HeroUnitData = m_HeroUnitData;
+            m_HeroProfileUI.m_HeroLevel = m_HeroUnitData.Level;
+            m_HeroProfileUI.UpdateUIData();
         }
 
         ResetActionReqData();
+        if (m_HeroProfileUI != null)
+        {
+            SetUIData();
+        }
     }
     #endregion
 }
