@@ -367,9 +367,9 @@ public class MilitaryDetailPopupContentsUI : MonoBehaviour
             heroProfileUI.m_UserNickName = m_ActionData.StartLandData.UserNickName;
 
             vec = Vector3.zero;
-            // count - 1 puts the first non-lead hero half a step left of the origin. For example,
-            // with a step of 100, the x positions are -50, 50, 150.
-            vec.x = startPosX + (itemGapX * (count - 1));
+            // count puts the first non-lead hero half a step right of the origin. For example,
+            // with a step of 100, the x positions are 50, 150, 250.
+            vec.x = startPosX + (itemGapX * count);
             vec.y = startPosY;
             obj.transform.localPosition = vec;
 
