@@ -115,6 +115,7 @@ public class PopupCommonLandWithLordProfileUI : MonoBehaviour {
       m_LordProfileSpriteObj.SetActive(false);
     }
     else {
+      m_LordProfileSpriteObj.SetActive(true);
       String profileSpriteName = m_HeroUnitData.ProfileSpriteName;
 
       m_HeroProfileAtlas = GL.Inst.LoadResMgrHeroProfileAtlas(m_HeroUnitData.ProfileSpriteName);
