@@ -94,6 +94,7 @@ public class PopupCommonArmUnitProfileUI : MonoBehaviour
 			return;
 		}
 
+		gameObject.SetActive(true);
 		m_ProfileSprite.spriteName = m_ArmUnitData.ProfileSpriteName;
 		m_NameLabel.text = m_ArmUnitData.Name;
 

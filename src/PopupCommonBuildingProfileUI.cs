@@ -79,14 +79,14 @@ public class PopupCommonBuildingProfileUI : MonoBehaviour
 
 	private void SetUIData()
 	{
-		// Without building data the widget hides itself. It stays hidden on later refreshes too,
-		// because nothing here reactivates it.
+		// Without building data the widget hides itself until a refresh with data shows it again.
 		if (m_BuildingData == null)
 		{
 			gameObject.SetActive(false);
 		}
 		else
 		{
+			gameObject.SetActive(true);
 			TerritoryData.LandData landData = m_TerritoryData.GetLandData(m_BuildingData.BuildingType);
 			int buildingLevel = landData == null ? 0 : landData.BuildingLevel;
 

@@ -135,13 +135,14 @@ public class PopupCommonHeroProfileUI : MonoBehaviour
 
 	protected virtual void SetUIData()
 	{
-		// Without a hero the card is hidden until data is set and it is shown again.
+		// Without a hero the card is hidden until a refresh with a hero shows it again.
 		if (m_HeroUnitData == null)
 		{
 			gameObject.SetActive(false);
 			return;
 		}
 
+		gameObject.SetActive(true);
 		string profileSpriteName = m_HeroUnitData.ProfileSpriteName;
 		m_HeroProfileAtlas = GL.Inst.LoadResMgrHeroProfileAtlas(profileSpriteName);
 		m_ProfileSprite.atlas = m_HeroProfileAtlas;

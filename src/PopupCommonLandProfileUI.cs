@@ -91,9 +91,9 @@ public class PopupCommonLandProfileUI : MonoBehaviour {
   private void SetUIData() {
     // LOGIC : 지역 정보를 이용해서 지역의 프로필을 셋팅한다
     m_CorpsFlagSpriteObj.SetActive(false);
+    gameObject.SetActive(m_LandData != null);
     if(m_LandData == null) {
-      // A null land hides the whole card; the click callback can then no longer fire.
-      gameObject.SetActive(false);
+      // A null land hides the whole card (above); the click callback can then no longer fire.
     }
     else if(m_KingdomActionType == GLEnum.KingdomActionType.Capture) {
       m_ProfileSprite.atlas = m_LandProfileAtlas;

@@ -83,9 +83,9 @@ public class PopupCommonLandWithLordProfileUI : MonoBehaviour {
 
   private void SetUIData() {
     // LOGIC : 지역 정보를 이용해서 지역의 프로필을 셋팅한다
+    gameObject.SetActive(m_LandData != null);
     if(m_LandData == null) {
       // Execution continues to the lord block below, which also hides the portrait for null land.
-      gameObject.SetActive(false);
     }
     else if(m_KingdomActionType == GLEnum.KingdomActionType.Capture) {
       m_ProfileSprite.spriteName = SNConst.GetCaptureLandProfileSpriteName();

@@ -63,6 +63,7 @@ public class PopupCommonQuestProfileUI : MonoBehaviour
 			return;
 		}
 
+		gameObject.SetActive(true);
 		m_ProfileSprite.spriteName = m_UserQuestData.QuestData.ProfileSprite;
 		m_NameLabel.text = m_UserQuestData.QuestData.Title;
 		UpdateProfileUIState();

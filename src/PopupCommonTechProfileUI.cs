@@ -105,6 +105,7 @@ public class PopupCommonTechProfileUI : MonoBehaviour
         }
         else
         {
+            gameObject.SetActive(true);
             m_ProfileSprite.spriteName = m_TechData.ProfileSpriteName;
             m_ProfileNameLabel.text = m_TechData.Name;
             // The level comes from the territory, so m_TerritoryData must be set whenever
