@@ -101,19 +101,20 @@ namespace Project.Network.Http {
 							{
 								armCorpsTempData.AddArmUnitCount(unitType, heroData.GetArmUnitCount(unitType));
 							}
+							
+							// This runs only when GetHeroData found the hero.
+							heroData.ClearArmUnitList();
 						}
-						
-						// This runs even when GetHeroData returned null, so every hired ID in the
-						// dictionary must be a known hero.
-						heroData.ClearArmUnitList();
 					}
 
-					// Also assumes the master hero exists, even though the null check above
-					// allowed it to be missing.
-					masterHeroData.ClearArmUnitList();
-					foreach(int unitType in armCorpsTempData.GetArmUnitTypeList())
+					// Skipped when the master hero is not found locally.
+					if(masterHeroData != null)
 					{
-						masterHeroData.SetArmUnitCount(unitType, armCorpsTempData.GetArmUnitCount(unitType));
+						masterHeroData.ClearArmUnitList();
+						foreach(int unitType in armCorpsTempData.GetArmUnitTypeList())
+						{
+							masterHeroData.SetArmUnitCount(unitType, armCorpsTempData.GetArmUnitCount(unitType));
+						}
 					}
 					
 					territoryData.UpdateHeroCorpsData(corpsData);
