@@ -50,7 +50,7 @@ namespace Project.Network.Http
 
 			// 왕국 액션 영주 영웅에 업데이트 요청
 			TerritoryHeroData tmpTerritoryHeroData = DM.Inst.UserInfoData.CurrTerritoryData.GetHeroData(m_HeroHiredID);
-			if (tmpTerritoryHeroData != null)
+			if (tmpCBData.HireLordResCode == 0 && tmpTerritoryHeroData != null)
 			{
 				// 이 명령어는 고용시에만 사용하고 해지 불가 - 고용이 해지되면 추가가 불가능함
 				DM.Inst.UserInfoData.KingdomActionData.UpdateKingdomLordHero(tmpTerritoryHeroData);
