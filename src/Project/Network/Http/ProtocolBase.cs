@@ -59,6 +59,7 @@ namespace Project.Network.Http
         /// when the request finishes.
         /// </summary>
         private bool m_StartRequest = false;
+        private bool m_HoldsLock = false;
         private float m_RequestTimer = 0f; // 통신 Timeout Count.
 
         #region Main
@@ -135,6 +136,7 @@ namespace Project.Network.Http
             if(m_IsFirstAction)
             {
                 m_IsProcessing = true;
+                m_HoldsLock = true;
             }
 
             // A null packet means a GET with no body. Common fields, encryption and the Time
@@ -216,11 +218,15 @@ namespace Project.Network.Http
 
         private void OnRequestFinished(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
         {
-            // Clears the shared lock before running the callbacks, so a request started from a
-            // callback does not wait forever.
+            // The request holding the shared lock clears it before running the callbacks, so a
+            // request started from a callback does not wait forever.
             m_StartRequest = false;
-            m_IsProcessing = false;
-            m_IsFirstAction = false;
+            if (m_HoldsLock)
+            {
+                m_HoldsLock = false;
+                m_IsProcessing = false;
+                m_IsFirstAction = false;
+            }
 
             if (CheckWWWErrorCode(request, response))
             {
