@@ -66,6 +66,11 @@ public class QuickButtonTaskUI : MonoBehaviour
             return;
         }
 
+        if ((obj != null) && (obj.transform.IsChildOf(m_TaskItemParentObj.transform) == true))
+        {
+            return;
+        }
+
         m_CurShowType = GLEnum.QuickTaskType.None;
         ShowTaskUIInternal(false);
     }

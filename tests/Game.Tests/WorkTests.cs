@@ -256,6 +256,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RunningTasksListStaysWhileItIsDragged()
+		{
+			using GameHost game = StartGame(null);
+			StartNewConstruction(game);
+			game.Click(MAIN + "Anchor_TR/QuickButtonUI/Top/Btn01_Building");
+			game.WaitForScreen("TaskItemUI(Clone)");
+			game.Drag(MAIN + "Anchor_MM/QuickButtonTaskUI/TaskItemParent/TaskItemUI(Clone)/BGSprite", "0 -20");
+			game.Player.Wait(0.3f);
+
+			Assert.Contains("TaskItemUI(Clone)", game.Screen());
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
 		public void VisitingASecondTerritoryShowsIt()
 		{
 			string data = null;
