@@ -244,6 +244,7 @@ public class ShopItemListItemUI : PopupCommonItemUIBase
         m_UseBtnObj.SetActive(false);
         m_ListViewBtnObj.SetActive(false);
         m_DescLabelObj.SetActive(true);
+        m_BuyBtnLabelObj.SetActive(true);
         m_DescInfoTitleLabelObj.SetActive(false);
         m_DescInfoSubLabelObj.SetActive(false);
         m_BuyBtnExtendLabelObj.SetActive(false);
@@ -401,8 +402,8 @@ public class ShopItemListItemUI : PopupCommonItemUIBase
     {
         GL.Inst.SoundMgr.PlayGlobalSound(GLEnum.SoundPlayType.OneShot, GLEnum.GlobalSound.EFM_ButtonNormal);
         ShopItemExtensionPopup popup = GL.Inst.PopupMgr.ShowPopup<ShopItemExtensionPopup>();
-        // Needs m_ContentsUI set; unlike the buy path, there is no null fallback here.
-        popup.m_ShopItemPopup = m_ContentsUI.m_ShopItemPopup;
+        // Without m_ContentsUI the popup gets no owning shop popup, as in the buy path's null fallback.
+        popup.m_ShopItemPopup = (m_ContentsUI != null) ? m_ContentsUI.m_ShopItemPopup : null;
         popup.m_ShopItemData = m_ShopItemData as ShopItemData;
         popup.m_UserInfoData = m_UserInfoData;
     }
