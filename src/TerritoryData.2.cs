@@ -34,18 +34,18 @@ public partial class TerritoryData : IArmCorpsData
         // ((0 + 10) X (1 + 0.2)) = 12
         fIncreasingValue = (fIncreasingValue + fMakeIron) * (1.0f + fIncreaseIron);
 
-        fMakeIron = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResIronPerHour, true);
+        fMakeIron = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResIronPerHour, true) : 0;
         fMakeIron += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         fMakeIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResIronPerHour);
         fMakeIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
 
-        fIncreaseIron = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResIron, true);
+        fIncreaseIron = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResIron, true) : 0;
         fIncreaseIron += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         fIncreaseIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResIron);
         fIncreaseIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
 
-        // Only the domestic rate is guarded against a missing hero. The equip lookups above are
-        // called on heroData before this check.
+        // The equip lookups above and the domestic rate below are skipped when no hero is
+        // assigned.
         if (heroData != null)
         {
             fIncreaseIron += heroData.DomesticIncRate;
@@ -107,11 +107,11 @@ public partial class TerritoryData : IArmCorpsData
         // ((0 + 10) X (1 + 0.2)) = 12
         fIncreasingValue = (fIncreasingValue + fTradeGoods) * (1.0f + fIncreasingTradeGoods);
 
-        fTradeGoods = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, true);
+        fTradeGoods = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, true) : 0;
         fTradeGoods += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, heroData);
         fTradeGoods += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeTradeGoodsPerDay);
 
-        fIncreasingTradeGoods = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingTradeGoods, true);
+        fIncreasingTradeGoods = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingTradeGoods, true) : 0;
         fIncreasingTradeGoods += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingTradeGoods, heroData);
         fIncreasingTradeGoods += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingTradeGoods);
 
@@ -181,7 +181,7 @@ public partial class TerritoryData : IArmCorpsData
         // others. Building/tech 0.2 and hero 0.3 give 0.8 × 0.7 = 0.56, not 0.5.
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue =  heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingDrillTime, true);
+        fDecreasingValue =  heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingDrillTime, true) : 0;
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingDrillTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingDrillTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -213,7 +213,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueBuildingTech(GLEnum.BuffEffectType.ReducingBuildingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingBuildingTime, true);
+        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingBuildingTime, true) : 0;
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingBuildingTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingBuildingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -239,7 +239,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueAllBuildingTech(GLEnum.BuffEffectType.ReducingResearchTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingResearchTime, true);
+        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingResearchTime, true) : 0;
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingResearchTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingResearchTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -271,7 +271,7 @@ public partial class TerritoryData : IArmCorpsData
         // 20% from heroes turn 1000 into 1000 × 1.1 × 1.2 = 1320.
         fIncreasingValue *= (1.0f + fIncreasingPriceVal);
 
-        fIncreasingPriceVal = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingDrillPrice, true);
+        fIncreasingPriceVal = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingDrillPrice, true) : 0;
         fIncreasingPriceVal += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingDrillPrice, heroData);
         fIncreasingPriceVal += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingDrillPrice);
         fIncreasingValue *= (1.0f + fIncreasingPriceVal);
@@ -301,7 +301,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueBuildingTech(GLEnum.BuffEffectType.ReducingTradingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingTradingTime, true);
+        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingTradingTime, true) : 0;
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingTradingTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingTradingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -429,7 +429,7 @@ public partial class TerritoryData : IArmCorpsData
     public long GetUpdateTradeRemainSeconds()
     {
         // Returns 0 for "no timer" when nothing is produced.
-        if (GoodsCountPerDay <= 0 || GoodsCountPerDay >= TradeGoodsStorageCount)
+        if (GoodsCountPerDay <= 0 || GoodsCount >= TradeGoodsStorageCount)
         {
             return 0;
         }
@@ -933,7 +933,7 @@ public partial class TerritoryData : IArmCorpsData
 
             TerritoryHeroData heroData = GetLordHero();
 
-            double fEquipEffectCount = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.TempleHeroMaxCount, true);
+            double fEquipEffectCount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.TempleHeroMaxCount, true) : 0;
             fEquipEffectCount += GetBuffEffectValueLord(GLEnum.BuffEffectType.TempleHeroMaxCount, heroData);
             fTmpHeroCount += fEquipEffectCount;
 

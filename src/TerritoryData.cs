@@ -540,12 +540,11 @@ public partial class TerritoryData : IArmCorpsData
             secretStorage = tempStorage + (m_ResStorageCount * tempRate);
 
 
-            // The lord's equipment rate is read straight from the hero GetLordHero returns, so
-            // this getter relies on that hero being present.
+            // The lord's equipment rate counts only when GetLordHero returns a hero.
             TerritoryHeroData heroData = GetLordHero();
             tempStorage = GetBuffEffectValueLord(GLEnum.BuffEffectType.ResSecretStorageCount, heroData);
             tempStorage += GetBuffEffectValueLord(GLEnum.BuffEffectType.TradeSecretStorageCount, heroData);
-            tempRate = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ResSecretRate, true);
+            tempRate = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ResSecretRate, true) : 0;
             secretStorage += tempStorage + (m_ResStorageCount * tempRate);
 
             return (long)System.Math.Floor(secretStorage);
@@ -569,7 +568,7 @@ public partial class TerritoryData : IArmCorpsData
 
             TerritoryHeroData lordHeroData = GetLordHero();
             tempStorage = GetBuffEffectValueLord(GLEnum.BuffEffectType.ResSecretStorageCount, lordHeroData);
-            tempRate = lordHeroData.GetEquipEffectValue(GLEnum.BuffEffectType.ResSecretRate, true);
+            tempRate = lordHeroData != null ? lordHeroData.GetEquipEffectValue(GLEnum.BuffEffectType.ResSecretRate, true) : 0;
             protectStorage += tempStorage + (m_ResStorageCount * tempRate);
 
             return (long)System.Math.Floor(protectStorage);
@@ -775,11 +774,11 @@ public partial class TerritoryData : IArmCorpsData
         gold = (gold + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResGoldPerHour, true);
+        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResGoldPerHour, true) : 0;
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);        
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResGoldPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResGold, true);
+        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResGold, true) : 0;
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResGold);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
@@ -845,11 +844,11 @@ public partial class TerritoryData : IArmCorpsData
         food = (food + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResFoodPerHour, true);
+        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResFoodPerHour, true) : 0;
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResFoodPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResFood, true);
+        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResFood, true) : 0;
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResFood);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
@@ -910,11 +909,11 @@ public partial class TerritoryData : IArmCorpsData
         wood = (wood + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResWoodPerHour, true);
+        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResWoodPerHour, true) : 0;
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResWoodPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResWood, true);
+        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResWood, true) : 0;
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResWood);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
