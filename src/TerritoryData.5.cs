@@ -320,7 +320,7 @@ public partial class TerritoryData : IArmCorpsData
 
     public bool CheckViewBuildingCondition(Dictionary<GLEnum.BuildingType, int> reqBuildingDict)
     {
-        bool result = true;
+        bool result = false;
         int reqLevel = 0;
         int buildingLevel = 0;
 
@@ -983,7 +983,7 @@ public partial class TerritoryData : IArmCorpsData
             }
         }
 
-        result *= (1 + ratio);
+        result = (result + applyValue) * (1 + ratio);
 
         if (withItem)
         {
@@ -1032,7 +1032,7 @@ public partial class TerritoryData : IArmCorpsData
             }
         }
 
-        result *= (1 + ratio);
+        result = (result + applyValue) * (1 + ratio);
 
         if (withItem)
         {
