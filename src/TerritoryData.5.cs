@@ -953,9 +953,9 @@ public partial class TerritoryData : IArmCorpsData
     {
         double result = armUnit.LightArmorPoint;
         double applyValue = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusArmorPoint, armUnit.UnitType);
-        applyValue = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusLArmorPoint, armUnit.UnitType);
+        applyValue += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusLArmorPoint, armUnit.UnitType);
         double ratio = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingArmorPoint, armUnit.UnitType);
-        ratio = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingLArmorPoint, armUnit.UnitType);
+        ratio += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingLArmorPoint, armUnit.UnitType);
 
         result = (result + applyValue) * (1 + ratio);
 
@@ -1001,9 +1001,9 @@ public partial class TerritoryData : IArmCorpsData
     {
         double result = armUnit.HeavyArmorPoint;
         double applyValue = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusArmorPoint, armUnit.UnitType);
-        applyValue = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusHArmorPoint, armUnit.UnitType);
+        applyValue += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusHArmorPoint, armUnit.UnitType);
         double ratio = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingArmorPoint, armUnit.UnitType);
-        ratio = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingHArmorPoint, armUnit.UnitType);
+        ratio += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingHArmorPoint, armUnit.UnitType);
 
 
         result = (result + applyValue) * (1 + ratio);

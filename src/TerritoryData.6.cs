@@ -17,9 +17,9 @@ public partial class TerritoryData : IArmCorpsData
 
 		// 테크로 누적된 보정치 계산
 		double nPlusMArmorPoint = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusArmorPoint, armUnit.UnitType);
-		nPlusMArmorPoint = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusMArmorPoint, armUnit.UnitType);
+		nPlusMArmorPoint += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.PlusMArmorPoint, armUnit.UnitType);
 		double nIncreasingMArmorPoint = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingArmorPoint, armUnit.UnitType);
-		nIncreasingMArmorPoint = GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingMArmorPoint, armUnit.UnitType);
+		nIncreasingMArmorPoint += GetUnitBuffEffectValueTech(GLEnum.BuffEffectType.IncreasingMArmorPoint, armUnit.UnitType);
 
 		// 테크에서 받은 보너스를 기본값에 적용한다
 		nMagicArmorPoint = (nMagicArmorPoint + nPlusMArmorPoint) * (1.0d + nIncreasingMArmorPoint);
@@ -54,7 +54,7 @@ public partial class TerritoryData : IArmCorpsData
         }
 
         // 영웅 특성으로 획득한 보정값을 기본값에 적용한다
-        nMagicArmorPoint = 	nMagicArmorPoint * (1.0d + nIncreasingMArmorPoint);
+        nMagicArmorPoint = 	(nMagicArmorPoint + nPlusMArmorPoint) * (1.0d + nIncreasingMArmorPoint);
 
 		// 아이템 사용에 의한 증가 보정치
 		if (withItem == true)

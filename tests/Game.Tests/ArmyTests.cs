@@ -34,6 +34,13 @@ namespace Game.Tests
 			GameHost.EditReply(data, "1201", territory => territory["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}, {\"UnitType\": 3, \"UnitCount\": 10}]"));
 			GameHost.EditReply(data, "1232", healing => healing["ArmUnitInjuredList"] = JsonNode.Parse("[{\"UnitType\": 1, \"UnitCount\": 30}]"));
 			GameHost.EditReply(data, "1104", techs => techs["TechDataList"][0]["EffectList"] = JsonNode.Parse("[{\"EffectType\": \"PlusCreateCorpsPoint\", \"EffectValue\": 1}]"));
+			// The same tech adds 5 to the spearmen's armor, which counts for their heavy and magic armor alike.
+			GameHost.EditReply(data, "1104", techs =>
+			{
+				techs["TechDataList"][0]["EffectList"].AsArray().Add(JsonNode.Parse("{\"EffectType\": \"PlusArmorPoint\", \"EffectValue\": 5}"));
+				techs["TechDataList"][0]["EffecteeArmUnitList"] = JsonNode.Parse("[1]");
+			});
+			File.AppendAllText(Path.Combine(data, "files", "Lang_English.txt"), "\nButton.ArmUnitHeavyDef=ArmUnitHeavyDef {0}\nButton.ArmUnitMagicDef=ArmUnitMagicDef {0}\n");
 		});
 
 
@@ -102,6 +109,17 @@ namespace Game.Tests
 			m_Game.Click(POPUPS + "AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn");
 			WaitFor("ArmHealingPopup", @"NameLabel \[UILabel ""Spearman""]\s+CountLabel \[UILabel ""18""]");
 			Assert.Contains("1233", m_Game.Requests);
+			Close("ArmHealingPopup");
+		}
+
+		[Fact]
+		public void UnitProfileCountsTheTechArmorBonus()
+		{
+			OpenTheInjured();
+			string popup = Open(HEALING + "ArmHealingItemUI(Clone)/Anchor_L/Offset/ProfileUI/CommonArmUnitProfileUI/ProfileSprite", "ArmUnitProfilePopup", "ArmUnitMagicDef");
+			Assert.Contains("[UILabel \"ArmUnitHeavyDef 7\"]", popup);
+			Assert.Contains("[UILabel \"ArmUnitMagicDef 6\"]", popup);
+			Close("ArmUnitProfilePopup", true);
 			Close("ArmHealingPopup");
 		}
 
