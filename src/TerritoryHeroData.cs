@@ -189,6 +189,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 			itemData.SlotID = SlotID;
 
 			itemData.CurSlotID = CurSlotID;
+			itemData.CurItemStoreType = CurItemStoreType;
 
 			// ItemGainedData must not be null when cloning.
 			itemData.ItemGainedData = (TerritoryData.ItemGainedData)ItemGainedData.Clone();
@@ -301,6 +302,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 			invenData.SlotID = SlotID;
 
 			invenData.CurSlotID = CurSlotID;
+			invenData.CurItemStoreType = CurItemStoreType;
 
 			invenData.ItemGainedData = (TerritoryData.ItemGainedData)ItemGainedData.Clone();
 
@@ -352,6 +354,8 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 		m_TerritoryData		= twin.m_TerritoryData;
 		m_HeroSection		= twin.m_HeroSection;
 		m_HiredTime			= twin.m_HiredTime;
+		m_IsExpLock			= twin.m_IsExpLock;
+		m_IsDeleteLock		= twin.m_IsDeleteLock;
 
 		m_LearnedSkillDataDict = new Dictionary<int, LearnedSkillData>();
 		m_LearnedPropertyDataDict = new Dictionary<int, LearnedSkillData>();
@@ -379,7 +383,7 @@ public class TerritoryHeroData : HeroUnitData, IArmCorpsData, System.IComparable
 			m_EquipedItemDataDict.Add(p.Key, (ItemData)p.Value.Clone());
 
 		foreach(InvenData p in twin.m_InvenDataList)
-			m_InvenDataList.Add(p);
+			m_InvenDataList.Add((InvenData)p.Clone());
 	}
 
 	public TerritoryHeroData(long hiredID, long userID, HeroUnitData heroUnitData, long territoryID, GLEnum.HeroSectionType heroSection, System.DateTime hiredTime, bool isExpLock, bool isDeleteLock)
