@@ -468,13 +468,15 @@ public class TerritoryLandUI : MonoBehaviour
         // Animation and flag are shown only for a completed building; any other status hides both.
         if(m_LandData.BuildingStatus == GLEnum.BuildingStatus.Completed)
         {
-            m_AniSpriteObj.SetActive(m_BuildingAnimation);
+            if(m_AniSpriteObj != null)
+                m_AniSpriteObj.SetActive(m_BuildingAnimation);
             if(m_FlagUIObj != null)
                 CheckFlagUI();
         }
         else
         {
-            m_AniSpriteObj.SetActive(false);
+            if(m_AniSpriteObj != null)
+                m_AniSpriteObj.SetActive(false);
             if(m_FlagUIObj != null)
                 m_FlagUIObj.SetActive(false);
         }   
