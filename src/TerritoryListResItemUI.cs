@@ -47,7 +47,7 @@ public class TerritoryListResItemUI : PopupCommonItemUIBase, IRecyclerView
 	{
 		m_KingdomLandData = landData as KingdomData.LandData;
 		if (m_KingdomLandData != null) {
-			SetUIData();
+			UpdateUIData();
 		}
 	}
 	
