@@ -1298,7 +1298,7 @@ public class TerritoryDataSerializer {
         foreach (Dictionary<string, object> dict in dsList) {
             expData = new HeroShrineExpData();
             expData.ExplorationID = JsonUtil.GetLongValue(dict, KEY_EXPLORATIONID);
-            expData.HeroHiredID = JsonUtil.GetIntValue(dict, KEY_EXPHEROHIREDID);
+            expData.HeroHiredID = JsonUtil.GetLongValue(dict, KEY_EXPHEROHIREDID);
             expData.EndTime = GL.Inst.TimeMgr.ParseExact(JsonUtil.GetStringValue(dict, KEY_EXPENDTIME));
             expData.ExplorationStatus = (GLEnum.ExplorationStatus)JsonUtil.GetIntValue(dict, KEY_EXPSTATUS);
             expData.CurrTerritory = territoryData;

@@ -206,9 +206,9 @@ public class TerritorySimpleData {
 			List<object> buildingList = JsonUtil.GetListValue(tempDataDict, "LandList");
 			foreach(Dictionary<string, object> buildingData in buildingList) {
 				GLEnum.BuildingType buildingType = (GLEnum.BuildingType)JsonUtil.GetIntValue(buildingData, "BuildingType");
-				// The hired ID is read with GetIntValue and widened to long, so an ID past the int
-				// range is not read as the full value.
-				long buildingHiredID = JsonUtil.GetIntValue(buildingData, "HiredID");
+				// The hired ID is read with GetLongValue, so an ID past the int range is read as
+				// the full value.
+				long buildingHiredID = JsonUtil.GetLongValue(buildingData, "HiredID");
 				
 				terrInfoData.AddDeployHiredID(buildingHiredID, buildingType);
 			}
