@@ -69,7 +69,7 @@ public class UIDragDropContainerExtend : UIDragDropContainer
     {
         int itemCount = 0;
 
-        Transform tr = reparentTarget.transform;
+        Transform tr = (reparentTarget != null) ? reparentTarget : transform;
 
         foreach (Transform child in tr)
         {
@@ -97,7 +97,7 @@ public class UIDragDropContainerExtend : UIDragDropContainer
         
         int itemCount = 0;
 
-        Transform tr = reparentTarget.transform;
+        Transform tr = (reparentTarget != null) ? reparentTarget : transform;
         foreach (Transform child in tr)
         {
             GameObject origitem = child.gameObject;
