@@ -121,7 +121,7 @@ public class UIDragDropItemExtend : UIDragDropItem
         if (container != null)
         {
             //EquipSlot일 경우.
-            if (container.IsEquipSlot && container.CanAppendItem())
+            if (container.IsEquipSlot && !container.CanAppendItem())
             {
                 Transform tr = container.transform;
 
