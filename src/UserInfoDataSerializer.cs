@@ -139,6 +139,7 @@ public class UserInfoDataSerializer
         dataDict.Add(KEY_ADINTERVAL, userInfoData.ADInterval);
         dataDict.Add(KEY_PTERRCOUNT, userInfoData.PrimaryTerrCount);
         dataDict.Add(KEY_PTERRTIME, GL.Inst.TimeMgr.DateTimeString(userInfoData.PrimaryTerrTime));
+        dataDict.Add(KEY_TEMPLETIME, GL.Inst.TimeMgr.DateTimeString(userInfoData.TempleHeroUpdateTime));
         dataDict.Add(KEY_SHRINETIME, GL.Inst.TimeMgr.DateTimeString(userInfoData.ShrineActionTime));
         dataDict.Add(KEY_DISTANCE_SCALE, userInfoData.DistanceScaleRate);
         dataDict.Add(KEY_RANKINGPOINT, userInfoData.UserRankingPoint);
