@@ -50,4 +50,14 @@ public class VideoPopupContentsUI : MonoBehaviour
     {
         m_VideoPopup.m_VideoCtrl.VideoStop();
     }
+
+    private void OnDestroy()
+    {
+        if (m_VideoRenderTexture != null)
+        {
+            m_VideoRenderTexture.Release();
+            Destroy(m_VideoRenderTexture);
+            m_VideoRenderTexture = null;
+        }
+    }
 }
