@@ -636,18 +636,16 @@ public class KingdomLandUI : MonoBehaviour
 		m_FlagUIObj.SetActive(false);
 		if(isUserLand)
 		{
-			// If any flag or mark id is -1, the method returns with the flag hidden. The shield
-			// and effect section below is then not run.
-			if(m_LandData.FlagID == -1 || m_LandData.MarkID == -1 || m_LandData.FlagColorID == -1 || m_LandData.MarkColorID == -1)
+			// If any flag or mark id is -1, the flag stays hidden.
+			if(m_LandData.FlagID != -1 && m_LandData.MarkID != -1 && m_LandData.FlagColorID != -1 && m_LandData.MarkColorID != -1)
 			{
-				return;
-			}
 			m_UserFlagSprite.spriteName				= SNConst.GetFlagSpriteName(GLEnum.UserSymbolType.Flag, m_LandData.FlagID, m_LandData.MarkID);
 			m_UserFlagSprite.color					= SNConst.GetFlagColor(GLEnum.UserSymbolType.Flag, m_LandData.FlagColorID, m_LandData.MarkColorID);
 			m_UserMarkSprite.spriteName				= SNConst.GetFlagSpriteName(GLEnum.UserSymbolType.Mark, m_LandData.FlagID, m_LandData.MarkID);
 			m_UserMarkSprite.color					= SNConst.GetFlagColor(GLEnum.UserSymbolType.Mark, m_LandData.FlagColorID, m_LandData.MarkColorID);
 
 			m_FlagUIObj.SetActive(true);
+			}
 		}
 
 		// An abandoned territory shows the effect instead of the shield. The count badge appears

@@ -225,14 +225,10 @@ public class WorldLandUI : MonoBehaviour
 
                 m_HeroProfileSpriteObj.SetActive(true);
 
-                // If any flag or mark ID is -1, the flag stays hidden. The return also skips the
-                // guild name, mark, position, notice and bankruptcy updates below, so those keep
-                // what they showed before.
-                if (m_KingdomData.ShrineFlagID == -1 || m_KingdomData.ShrineMarkID == -1 ||
-                    m_KingdomData.ShrineFlagColorID == -1 || m_KingdomData.ShrineMarkColorID == -1)
+                // If any flag or mark ID is -1, the flag stays hidden.
+                if (m_KingdomData.ShrineFlagID != -1 && m_KingdomData.ShrineMarkID != -1 &&
+                    m_KingdomData.ShrineFlagColorID != -1 && m_KingdomData.ShrineMarkColorID != -1)
                 {
-                    return;
-                }
 
                 m_FlagSprite.spriteName = SNConst.GetFlagSpriteName(GLEnum.UserSymbolType.Flag,
                     m_KingdomData.ShrineFlagID, m_KingdomData.ShrineMarkID);
@@ -245,6 +241,7 @@ public class WorldLandUI : MonoBehaviour
                     m_KingdomData.ShrineFlagColorID, m_KingdomData.ShrineMarkColorID );
 
                 m_FlagUIObj.SetActive(true);
+                }
             }
 
             // Guild name.

@@ -54,6 +54,12 @@ namespace Game.Tests
 				}
 				File.WriteAllText(file, reply.ToJsonString());
 			}
+			// Morgana, whose shrine lord has chosen no flag yet, leads the Silver Hawks.
+			GameHost.EditReply(data, "1500", world =>
+			{
+				world["KingdomList"][2]["ShrineFlagID"] = -1;
+				world["KingdomList"][2]["ShrineGuildName"] = "Silver Hawks";
+			});
 		}
 
 		public static readonly object[] ASHFORD = { 12, 1001, "Guest", 5001, "Ashford" };
@@ -131,6 +137,7 @@ namespace Game.Tests
 
 			Assert.Contains("NameLabel [UILabel \"Aldric\"]", screen);
 			Assert.Contains("ShrineLabel [UILabel \"Iron Wolves\"]", screen);
+			Assert.Contains("ShrineLabel [UILabel \"Silver Hawks\"]", screen);
 			GoBackToTheTerritory();
 		}
 
