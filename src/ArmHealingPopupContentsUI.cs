@@ -163,8 +163,7 @@ public class ArmHealingPopupContentsUI : MonoBehaviour
 
 	private void ClearListItem()
 	{
-		// This also destroys the hidden template row when it is a child of the item panel, which
-		// matters if the list is rebuilt.
+		// Destroys the rows; the hidden template row is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
 		m_ArmHealingItemUIList.Clear();
 

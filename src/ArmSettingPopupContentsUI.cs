@@ -273,15 +273,14 @@ public class ArmSettingPopupContentsUI : MonoBehaviour
 		m_ArmSetKeyList.Clear();
 		m_ItemUIList.Clear();
 
-		// This also destroys the hidden template row, because the template is a child of this
-		// panel.
+		// Destroys the rows; the hidden template row is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ArmSetPanelObj.transform);
 	}
 
 	// 프리셋 중대 리스트 UI를 세팅한다
 	private void SetPresetArmUnitListUI()
 	{
-		// This destroys the hidden unit-card template too, because it is a child of this panel.
+		// Destroys the cards; the unit-card template is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_UnitInfoItemPanelObj.transform);
 
 		// An out-of-range selection, which includes having no presets at all, shows the no-unit

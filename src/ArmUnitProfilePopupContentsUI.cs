@@ -312,8 +312,8 @@ public class ArmUnitProfilePopupContentsUI : MonoBehaviour {
 		p.x = m_DescWeaponLabelObj.transform.localPosition.x + labelW;
 		m_DescWeaponIconUIObj.transform.localPosition = p;
 
-		// This removes earlier icons, including the hidden template if it sits under this same
-		// parent. UpdateUIData calls this method again, so without this step icons would pile up.
+		// This removes earlier icons; the hidden template is inactive, so GL.DestroyChildren keeps
+		// it. UpdateUIData calls this method again, so without this step icons would pile up.
 		GL.Inst.DestroyChildren(m_DescWeaponIconUIObj.transform);
 
 		int iconCount = 0;

@@ -93,8 +93,7 @@ public class BuildingPopupContentsUI : MonoBehaviour
 	private void
 	ClearListItem()
 	{
-		// Also removes the hidden template's siblings, all under the item panel; the template must
-		// sit elsewhere or be kept by DestroyChildren.
+		// Removes the rows; the hidden template is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
 		m_BuildingItemUIList.Clear();
 	}

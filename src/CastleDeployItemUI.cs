@@ -513,8 +513,8 @@ public class CastleDeployItemUI : PopupCommonItemUIBase, IRecyclerView
 	}
 	private void SetDeployUIData()
 	{
-		// Earlier buff labels are removed first, including the hidden template InfoLabel. A later
-		// call then finds the template destroyed, so this panel can only be built once per item.
+		// Earlier buff labels are removed first; the hidden template InfoLabel is inactive, so
+		// GL.DestroyChildren keeps it for later calls.
 		GL.Inst.DestroyChildren(this.m_DeployBuffUIObj.transform);
 		GameObject gameObject = null;
 		Vector3 localPosition = Vector3.zero;

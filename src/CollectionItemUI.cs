@@ -157,8 +157,8 @@ public class CollectionItemUI : PopupCommonItemUIBase, IRecyclerView
     {
         m_HeroCollectionData = collectData as HeroCollectionData;
 
-        // This also destroys the hidden HeroItemUI template if it sits under the scroll view.
-        // Later rebuilds depend on it still being found.
+        // The hidden HeroItemUI template is inactive, so GL.DestroyChildren keeps it for later
+        // rebuilds.
         GL.Inst.DestroyChildren(m_HeroScrollViewObj.transform);
 
         m_HeroScrollView.ResetPosition();

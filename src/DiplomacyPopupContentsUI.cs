@@ -394,7 +394,7 @@ public class DiplomacyPopupContentsUI : RecyclerView
 
     private void ClearListItem()
     {
-        // Destroys every child of the item panel, the hidden source templates included.
+        // Destroys the rows; the hidden templates are inactive, so GL.DestroyChildren keeps them.
         GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
 
         m_TradeItemUIList.Clear();

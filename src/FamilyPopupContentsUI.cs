@@ -269,8 +269,8 @@ public class FamilyPopupContentsUI : MonoBehaviour
   }
 
   /// <summary>
-  /// Destroys every child of the item panel, which can include the hidden templates, then hides all
-  /// list parts before the caller rebuilds them.
+  /// Destroys the rows of the item panel (the hidden templates are inactive, so GL.DestroyChildren
+  /// keeps them), then hides all list parts before the caller rebuilds them.
   /// </summary>
   void ClearListItem()
   {

@@ -449,9 +449,8 @@ public class GuildBuildingPopupContentsUI : MonoBehaviour
 
     private void ClearListItem()
     {
-        // Destroys every child of the item panel, the hidden templates included, unless
-        // GL.Inst.DestroyChildren skips inactive children. The Set*ItemUI methods clone those
-        // templates afterwards.
+        // Destroys the rows; the hidden templates are inactive, so GL.DestroyChildren keeps them.
+        // The Set*ItemUI methods clone those templates afterwards.
         GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
         m_MessageUIObj.SetActive(false);
         m_ScrollBarUIObj.SetActive(false);

@@ -190,8 +190,7 @@ public class GuildCreatePopupContentsUI : MonoBehaviour
 		m_GuildMarkUIObj.SetActive(false);
 		m_BeforeButtonObj.SetActive(false);
 		m_CreateButtonObj.SetActive(false);
-		// The template mark item stays inactive and is only cloned. ClearGuildMarkUIData destroys
-		// every child of the panel, which includes this template.
+		// The template mark item stays inactive and is only cloned; ClearGuildMarkUIData keeps it.
 		m_GuildMarkItemSrcObj.SetActive(false);
 	}
 
@@ -252,7 +251,7 @@ public class GuildCreatePopupContentsUI : MonoBehaviour
 	/// </summary>
 	private void ClearGuildMarkUIData()
 	{
-		// This also destroys the template GuildMarkItem, because it is a child of the same panel.
+		// Destroys the marks; the inactive template GuildMarkItem is kept by GL.DestroyChildren.
 		GL.Inst.DestroyChildren(m_GuildMarkContentsPanelObj.transform);
 		m_GuildMarkItemList.Clear();
 	}

@@ -146,9 +146,9 @@ public class GuildDiplomacyPopupContentsUI : PopupCommonDiplomacyStateUI {
 	}
 
 	/// <summary>
-	/// This destroys the rows of all three panels, including each hidden template's copies but
-	/// keeping the templates from being reused only if the helper spares them. It also empties the
-	/// tracked guild row list so UpdateUIData does not touch destroyed rows.
+	/// This destroys the rows of all three panels; the hidden templates are inactive, so
+	/// GL.DestroyChildren keeps them. It also empties the tracked guild row list so UpdateUIData
+	/// does not touch destroyed rows.
 	/// </summary>
 	void ClearListItem() {
 		// 길드 목록

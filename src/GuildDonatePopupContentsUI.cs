@@ -371,8 +371,8 @@ public class GuildDonatePopupContentsUI : MonoBehaviour
         SetUIData();
 
         m_DonateItemInputUIList.Clear();
-        // This destroys every child under the template's parent. The template itself stays
-        // referenced, because it is instantiated again just below.
+        // This destroys the rows under the template's parent. The template is inactive, so
+        // GL.DestroyChildren keeps it; it is instantiated again just below.
         GL.Inst.DestroyChildren(m_DonateItemUISrcObj.transform.parent.transform);
 
         m_DonateInitCompleteCount = 0;

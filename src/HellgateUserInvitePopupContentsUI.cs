@@ -228,8 +228,8 @@ public class HellgateUserInvitePopupContentsUI : MonoBehaviour
     /// </summary>
     private void ClearListItem()
     {
-        // Destroying the panel's children also destroys the hidden FamilyItemUI template that rows
-        // are cloned from, because the template is a child of this same panel.
+        // Destroys the rows; the hidden FamilyItemUI template is inactive, so GL.DestroyChildren
+        // keeps it.
         GL.Inst.DestroyChildren(m_ItemPanel.transform);
         m_FamilyTitleUIObj.SetActive(false);
         m_BGSpriteObj.SetActive(false);

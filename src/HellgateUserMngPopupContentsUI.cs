@@ -198,8 +198,7 @@ public class HellgateUserMngPopupContentsUI : MonoBehaviour
 
 	void ClearListItem()
 	{
-		// Destroys every child of the item panel, which includes the template row, so the scheme
-		// relies on rows being cloned from it before this runs again.
+		// Destroys the rows; the template row is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ItemPanel.transform);
 		m_PartyTitleUIObj.SetActive(false);
 

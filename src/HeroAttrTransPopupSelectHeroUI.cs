@@ -385,8 +385,7 @@ public class HeroAttrTransPopupSelectHeroUI : RecyclerView
 
     private void ClearListItem()
     {
-        // Destroying the children of the item panel also destroys the template row, because that
-        // row is a child of the panel.
+        // Destroys the rows; the template row is inactive, so GL.DestroyChildren keeps it.
         GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
         // Resetting this flag makes the next build go through SetRecyclerView again instead of
         // UpdateRecyclerView.

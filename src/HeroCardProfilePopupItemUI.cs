@@ -511,8 +511,7 @@ public class HeroCardProfilePopupItemUI : MonoBehaviour {
 
 	private void SetEquipedItemSummaryUIData()
 	{
-		// Clears every child of the row template's parent, including the template itself, so later
-		// calls clone from a destroyed object; the earlier rows go the same way.
+		// Clears the earlier rows; the row template is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_InfoUIItemSrcObj.transform.parent);
 		
 		HeroItemData		itemData		= null;

@@ -744,7 +744,7 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 	IEnumerator SkillTransHeroFXEffect(float removeDelay) {
 		GameObject heroEffect = Instantiate (m_EffectUIElecticSrcObj) as GameObject;
 		// Clones are parented beside the inactive source objects under m_EffectUIObj, so
-		// DestroyChildren on that transform clears them together with the sources.
+		// DestroyChildren on that transform clears them and keeps the sources.
 		heroEffect.transform.parent = m_EffectUIElecticSrcObj.transform.parent;
 		heroEffect.transform.localPosition = m_EffectUIElecticSrcObj.transform.localPosition;
 		heroEffect.transform.localScale = m_EffectUIElecticSrcObj.transform.localScale;

@@ -498,8 +498,8 @@ public class KingdomVilInfoPopupContentsUI : MonoBehaviour
         m_UserSymbolObj.SetActive(true);
     }
     /// <summary>
-    /// Rebuilds the action button row. All children of the template's parent are destroyed first,
-    /// including the hidden template's siblings from a previous build. When the action list is
+    /// Rebuilds the action button row. The buttons from a previous build are destroyed first; the
+    /// hidden template is inactive, so GL.DestroyChildren keeps it. When the action list is
     /// null, or the player is in a beginner kingdom, no buttons are shown at all.
     /// </summary>
     private void SetButtonUI()

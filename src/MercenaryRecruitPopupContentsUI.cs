@@ -111,8 +111,7 @@ public class MercenaryRecruitPopupContentsUI : MonoBehaviour
 	
 	void ClearListItem()
 	{
-		// DestroyChildren on the item panel also takes the template row, so a second fill finds no
-		// source row.
+		// Destroys the rows; the template row is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ItemPanelObj.transform);
 		m_MercenaryItemUIList.Clear();
 		

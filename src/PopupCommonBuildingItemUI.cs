@@ -330,8 +330,8 @@ public class PopupCommonBuildingItemUI : PopupCommonItemUIBase
 		m_ReqTimeCount = (nextLevelData == null) ? 0 : (long)Math.Round(m_TerritoryData.BuildingTimeEffectValue(nextLevelData.ReqTime));
 		m_TimeCountLabel.text = StringUtil.GetBuildTimeString( GL.Inst.TimeMgr.GetTimeSpan(m_ReqTimeCount) );
 
-		// Clears the resource items from the previous refresh. This also destroys the hidden
-		// template, which is a child of the same parent.
+		// Clears the resource items from the previous refresh. The hidden template is inactive, so
+		// GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(m_ResourceSrcObj.transform.parent);
 
 		// Slot index for resources with a nonzero cost. Zero-cost resources take no slot, so the

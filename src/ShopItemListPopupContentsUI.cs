@@ -155,8 +155,7 @@ public class ShopItemListPopupContentsUI : MonoBehaviour
 
 	private void ClearListItem()
 	{
-		// This also destroys the hidden template unless it sits outside the panel, so clones are
-		// parented to the template's parent, not to the panel itself.
+		// Destroys the rows; the hidden template is inactive, so GL.DestroyChildren keeps it.
 		GL.Inst.DestroyChildren(this.m_ItemPanelObj.transform);
 		this.m_ItemUIList.Clear();
 		this.m_ScrollBarUIObj.SetActive(false);

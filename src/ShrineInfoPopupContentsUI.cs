@@ -480,8 +480,8 @@ public class ShrineInfoPopupContentsUI : RecyclerView
 	{
 		// 이전에 설정한 아이템 제거.
 		GL.Inst.DestroyChildren(m_LordInfoContentsIconTextObj.transform.parent);
-		// Clears the parent of each template, including the template itself. The templates are
-		// still used below as clone sources.
+		// Clears the parent of each template. The templates are inactive, so GL.DestroyChildren
+		// keeps them for the clones made below.
 		GL.Inst.DestroyChildren(m_AffairsInfoContentsIconTextObj.transform.parent);
 		GL.Inst.DestroyChildren(m_TerritoryInfoContentsIconTextObj.transform.parent);
 

@@ -187,9 +187,9 @@ public class TaxOfficeInfoPopupContentsUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroying the children of the item panel and market tab also removes rows added earlier,
-    /// and the template rows are recreated only by cloning, so each build starts from an empty
-    /// list.
+    /// Destroying the children of the item panel and market tab removes rows added earlier; the
+    /// template rows are inactive, so GL.DestroyChildren keeps them. Each build starts from an
+    /// empty list.
     /// </summary>
     private void ClearListItem()
     {
