@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The battle log (B2): from a battle-report mail into its battle, then the battle's Log button; it shares
+	/// The battle log: from a battle-report mail into its battle, then the battle's Log button; it shares
 	/// the battle tests' game.
 	/// </summary>
 	public partial class BattleTests

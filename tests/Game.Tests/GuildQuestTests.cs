@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The guild quests (G16) of the master of North: the list of the quests the guild has ordered, and a quest changed.
+	/// The guild quests of the master of North: the list of the quests the guild has ordered, and a quest changed.
 	/// </summary>
 	public class GuildQuestTests : PopupTests, IClassFixture<GuildMasterGame>
 	{

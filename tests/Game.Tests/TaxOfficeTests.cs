@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The shrine's tax office market (S3): its buy and sell tabs, on the shrine game.
+	/// The shrine's tax office market: its buy and sell tabs, on the shrine game.
 	/// </summary>
 	public class TaxOfficeTests : PopupTests, IClassFixture<ShrineGame>
 	{
