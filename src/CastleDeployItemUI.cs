@@ -488,7 +488,7 @@ public class CastleDeployItemUI : PopupCommonItemUIBase, IRecyclerView
 		Vector3 localPosition = Vector3.zero;
 		// Patrol items sit 112 apart on x, which is 160 times 0.7; the third item, at index 2, is
 		// 224 right of the template.
-		float num2 = 160f * 0.7f;
+		float num2 = PATROL_PROFILE_SIZE * PATROL_PROFILE_SCALE;
 		foreach (TerritoryHeroData current in heroPatrolAllHeroDataList)
 		{
 			gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_PatrolItemSrcObj);
@@ -534,7 +534,7 @@ public class CastleDeployItemUI : PopupCommonItemUIBase, IRecyclerView
 				// The first buff line keeps the template position; num adds the label height plus
 				// a 5 gap for each line, so each later line is moved down by the sum of the
 				// heights above it.
-				num += this.m_DeployBuffInfoSrcLabel.height + 5f;
+				num += this.m_DeployBuffInfoSrcLabel.height + BUFF_ITEM_GAP;
 				gameObject.transform.localPosition = localPosition;
 				gameObject.SetActive(true);
 				num2++;
@@ -547,7 +547,7 @@ public class CastleDeployItemUI : PopupCommonItemUIBase, IRecyclerView
 				gameObject.transform.parent = this.m_DeployBuffUIObj.transform;
 				localPosition = this.m_DeployBuffInfoSrcObj.transform.localPosition;
 				localPosition.y -= num;
-				num += this.m_DeployBuffInfoSrcLabel.height + 5f;
+				num += this.m_DeployBuffInfoSrcLabel.height + BUFF_ITEM_GAP;
 				gameObject.transform.localPosition = localPosition;
 				gameObject.SetActive(true);
 				num2++;

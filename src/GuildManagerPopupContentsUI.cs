@@ -474,8 +474,8 @@ public class GuildManagerPopupContentsUI : MonoBehaviour {
                     // Even indices go in the left column and odd ones in the right, one row per
                     // pair, with BUTTON_HEIGHT + 5 between rows. Index 3 lands at (135, -(60*1) -
                     // 40) = (135, -100).
-                    posVec2 = (i % 2 == 0) ? new Vector2(-BUTTON_POS, -(BUTTON_HEIGHT + 5) * (i/2) - BASE_SPACE_HEIGHT) 
-                                           : new Vector2( BUTTON_POS, -(BUTTON_HEIGHT + 5) * (i/2) - BASE_SPACE_HEIGHT);
+                    posVec2 = (i % 2 == 0) ? new Vector2(-BUTTON_POS, -(BUTTON_HEIGHT + BUTTON_HEIGHTGAP) * (i/2) - BASE_SPACE_HEIGHT) 
+                                           : new Vector2( BUTTON_POS, -(BUTTON_HEIGHT + BUTTON_HEIGHTGAP) * (i/2) - BASE_SPACE_HEIGHT);
                 }
                 GameObject srcObj = Instantiate(m_ButtonItemUISrcObj) as GameObject;
 
@@ -522,7 +522,7 @@ public class GuildManagerPopupContentsUI : MonoBehaviour {
         // Icon-text rows stack straight down, 30 units each, below the template, and each call
         // adds one line. The diplomacy and donate views use only this path, so their properties
         // height comes from here too.
-        posVec2.y += -30 * m_PropertiesLine;
+        posVec2.y += -PROPERTI_HEIGHT * m_PropertiesLine;
         inObj.transform.localPosition = posVec2;
 
         GameObject popupIconTextUIObj = GL.Inst.LoadCommonIconTextUI(inObj);

@@ -255,7 +255,7 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 				// The gold rate is floored to a whole percentage. A rate of 0.755 is shown as 75%.
 				// A cash payment is always shown as 100%.
 				m_SkillUIMainLabel.text = string.Format ("{0}{1}", (Mathf.Floor (DM.Inst.ManageData.SkillTransSuccessProb * 100)).ToString (), StringUtil.GetPercentSimbol ());
-				m_TextUIMainText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransUseGoldMessage), StringUtil.GetCountString (9999999, m_SelectedPaymentData.GoldCount));
+				m_TextUIMainText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransUseGoldMessage), StringUtil.GetCountString (COUNT_MAX, m_SelectedPaymentData.GoldCount));
 				m_TextUIResultText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransGoldMessage), DM.Inst.GetHeroUnitName (m_TransHeroData, m_TerritoryData.UserInfoData.NickName));
 				Vector2 goldIconPos = Vector2.zero;
 				goldIconPos.x -= ((m_TextUIMainText.printedSize.x * m_TextUIMainText.transform.localScale.x) / 2) + 20f;
@@ -263,7 +263,7 @@ public class HeroSkillTransActionPopupContentsUI : MonoBehaviour {
 				m_TextUIGoldIconObj.SetActive (true);
 			} else if (m_SelectedPaymentType == GLEnum.SkillTransPayType.Diamond) {
 				m_SkillUIMainLabel.text = string.Format ("100{0}", StringUtil.GetPercentSimbol ());
-				m_TextUIMainText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransUseDiaMessage), StringUtil.GetCountString (9999999, m_SelectedPaymentData.DiamondCount));
+				m_TextUIMainText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransUseDiaMessage), StringUtil.GetCountString (COUNT_MAX, m_SelectedPaymentData.DiamondCount));
 				m_TextUIResultText.text = string.Format (GL.Inst.LocalStringMgr.GetMessageString (GLEnum.MessageStringType.HeroSkillTransDiaMessage), DM.Inst.GetHeroUnitName (m_TransHeroData, m_TerritoryData.UserInfoData.NickName));
 				Vector2 dia = Vector2.zero;
 				dia.x -= ((m_TextUIMainText.printedSize.x * m_TextUIMainText.transform.localScale.x) / 2) + 20f;

@@ -57,9 +57,9 @@ public class PopupCommonTwinTabFrameUI : MonoBehaviour
     {
         // Both sides start with all three tabs active and the first tab selected, until the title
         // and tab setters are called.
-        m_LeftActivatedTabCount = 3;
+        m_LeftActivatedTabCount = TABBUTTON_MAX_COUNT;
         m_LeftActivatedTabIndex = 0;
-        m_RightActivatedTabCount = 3;
+        m_RightActivatedTabCount = TABBUTTON_MAX_COUNT;
         m_RightActivatedTabIndex = 0;
 
         this.FindGameObjects();

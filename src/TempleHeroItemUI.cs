@@ -290,7 +290,7 @@ public class TempleHeroItemUI : PopupCommonItemUIBase, IRecyclerView
 		GL.Inst.InstallButtonEvent( m_CollectBtnObj, this, "OnCollectBtnClick" );
 
 		// 버튼
-		for ( int i = 0; i < 4; i++ )
+		for ( int i = 0; i < SKILL_SLOT_COUNT; i++ )
 		{
 			GL.Inst.InstallButtonEvent( m_SkillSlotObj[ i ], this, string.Format( "OnSkillSlotClick{0}", i ) );
 		}

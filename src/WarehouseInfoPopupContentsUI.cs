@@ -375,7 +375,7 @@ public class WarehouseInfoPopupContentsUI : MonoBehaviour
         // For example, a uiWidth of 1280 gives (1280 - 140 - 34.5) / 69 = 16.02, which becomes 16
         // columns. The slot layout needs at least one column, which requires a uiWidth of at least
         // 243.5.
-        float itemCountFloat = (uiWidth - ITEM_WIDTH - 69.0f / 2.0f) / ITEM_WIDTH_GAP;
+        float itemCountFloat = (uiWidth - ITEM_WIDTH - ITEM_WIDTH_GAP / 2.0f) / ITEM_WIDTH_GAP;
         this.m_ItemPerLineCount = (int)Math.Floor(itemCountFloat);
         pos = this.m_ExtendBtnObj.transform.localPosition;
         // The Extend button is kept 165 units from the right end of the screen width.
