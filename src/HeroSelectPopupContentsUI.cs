@@ -424,7 +424,7 @@ public class HeroSelectPopupContentsUI : RecyclerView
         checkBoxItemList.Add(heroTypeItem);
         checkBoxItemList.Add(heroActionSeqItem);
 
-        var popup = GL.Inst.PopupMgr.ShowPopup<SelectBoxPopup>() as SelectBoxPopup;
+        var popup = GL.Inst.PopupMgr.ShowPopup<SelectBoxPopup>();
         
         popup.m_TipString = GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.SortHeroActionTipMessage);
         popup.m_CheckBoxItemList = checkBoxItemList;

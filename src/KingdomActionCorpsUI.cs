@@ -157,7 +157,7 @@ public class KingdomActionCorpsUI : RecyclerView
 
 		m_ItemPanel			= m_ItemPanelObj.GetComponent<UIPanel>();
 		m_ItemDraggablePanel= m_ItemPanelObj.GetComponent<UIScrollView>();
-		m_HeroItemBGBoxCollider	= (BoxCollider)m_HeroItemBGSpriteObj.GetComponent<BoxCollider>();
+		m_HeroItemBGBoxCollider	= m_HeroItemBGSpriteObj.GetComponent<BoxCollider>();
 
 		m_TipBGSprite		= m_TipBGSpriteObj.GetComponent<UISprite>();
 		m_TipLabel			= m_TipLabelObj.GetComponent<UILabel>();		

@@ -67,7 +67,7 @@ public class MilitaryArmUnitItemUI : MonoBehaviour
 		// Kept inactive while fields are assigned, so the added profile's own start-up sees the
 		// filled data.
 		this.m_ArmUnitProfileUIObj.SetActive(false);
-		this.m_ArmUnitProfileUI											= this.m_ArmUnitProfileUIObj.AddComponent<PopupCommonArmUnitProfileUI>() as PopupCommonArmUnitProfileUI;
+		this.m_ArmUnitProfileUI											= this.m_ArmUnitProfileUIObj.AddComponent<PopupCommonArmUnitProfileUI>();
 		this.m_ArmUnitProfileUI.m_TerritoryData							= this.m_TerritoryData;
 		this.m_ArmUnitProfileUI.m_ArmUnitData							= this.m_ArmUnitData;
 		this.m_ArmUnitProfileUI.m_ArmCorpsData							= this.m_ArmCorpsData;

@@ -154,19 +154,19 @@ public class MilitaryMovementPopupContentsUI : RecyclerView
 		this.m_InactiveBtnLabelObj				= this.m_InactiveBtnObj.transform.Find("LabelOffset/BtnLabel").gameObject;
 		this.m_AllKingdomBtnLabelObj			= this.m_AllKingdomBtnObj.transform.Find("LabelOffset/BtnLabel").gameObject;
 		this.m_KingdomBtnLabelObj				= this.m_KingdomBtnObj.transform.Find("LabelOffset/BtnLabel").gameObject;
-		this.m_ActiveBtnLabel					= this.m_ActiveBtnLabelObj.GetComponent<UILabel>() as UILabel;
-		this.m_InactiveBtnLabel					= this.m_InactiveBtnLabelObj.GetComponent<UILabel>() as UILabel;
-		this.m_AllKingdomBtnLabel				= this.m_AllKingdomBtnLabelObj.GetComponent<UILabel>() as UILabel;
-		this.m_KingdomBtnLabel					= this.m_KingdomBtnLabelObj.GetComponent<UILabel>() as UILabel;
+		this.m_ActiveBtnLabel					= this.m_ActiveBtnLabelObj.GetComponent<UILabel>();
+		this.m_InactiveBtnLabel					= this.m_InactiveBtnLabelObj.GetComponent<UILabel>();
+		this.m_AllKingdomBtnLabel				= this.m_AllKingdomBtnLabelObj.GetComponent<UILabel>();
+		this.m_KingdomBtnLabel					= this.m_KingdomBtnLabelObj.GetComponent<UILabel>();
 
 		this.m_MovementItemSrcObj				= this.m_ItemPanelObj.transform.Find("MovementItemUI").gameObject;
 		this.m_MovementItemBGSpriteObj			= this.m_MovementItemSrcObj.transform.Find("BGSprite").gameObject;
 
-		this.m_ItemPanel						= this.m_ItemPanelObj.GetComponent<UIPanel>() as UIPanel;
-		this.m_ItemDraggablePanel				= this.m_ItemPanelObj.GetComponent<UIScrollView>() as UIScrollView;
-		this.m_MessageBGSprite					= this.m_MessageBGSpriteObj.GetComponent<UISprite>() as UISprite;
-		this.m_MessageLabel						= this.m_MessageLabelObj.GetComponent<UILabel>() as UILabel;
-		this.m_MovementItemBGBoxCollider		= this.m_MovementItemBGSpriteObj.GetComponent<BoxCollider>() as BoxCollider;
+		this.m_ItemPanel						= this.m_ItemPanelObj.GetComponent<UIPanel>();
+		this.m_ItemDraggablePanel				= this.m_ItemPanelObj.GetComponent<UIScrollView>();
+		this.m_MessageBGSprite					= this.m_MessageBGSpriteObj.GetComponent<UISprite>();
+		this.m_MessageLabel						= this.m_MessageLabelObj.GetComponent<UILabel>();
+		this.m_MovementItemBGBoxCollider		= this.m_MovementItemBGSpriteObj.GetComponent<BoxCollider>();
 
 		// Keeps the item panel drawn above the popup panel it sits in.
 		this.m_ItemPanel.depth					= this.m_MilitaryPopupPanel.depth + 1;

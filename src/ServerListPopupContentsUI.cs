@@ -430,7 +430,7 @@ public class ServerListPopupContentsUI : MonoBehaviour
     {
         GL.Inst.SoundMgr.PlayGlobalSound(SoundPlayType.OneShot, GlobalSound.EFM_ButtonNormal);
 
-        LanguageListPopup popup         = GL.Inst.PopupMgr.ShowPopup<LanguageListPopup>() as LanguageListPopup;
+        LanguageListPopup popup         = GL.Inst.PopupMgr.ShowPopup<LanguageListPopup>();
         popup.SupportLangData           = m_ServerConfigData.SupportLangData;
         popup.LanguageListEndingCallBack = LanguageListEndingCallBack;
     }

@@ -62,7 +62,7 @@ public class ShopItemExtensionPopup : MiniFramePopupBase
             }
             else
             {
-                ShopItemListPopup listPopup = GL.Inst.PopupMgr.SwapPopup<ShopItemListPopup>(this) as ShopItemListPopup;
+                ShopItemListPopup listPopup = GL.Inst.PopupMgr.SwapPopup<ShopItemListPopup>(this);
                 listPopup.ActiveTab         = GLEnum.ShopItemTabType.Cash;
             }
         }
