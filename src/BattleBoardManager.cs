@@ -717,12 +717,12 @@ public class BattleBoardManager : MonoBehaviour
                 case GLEnum.BattleFormation.Normal:
                     {
                         
-                        // The name is reversed: this is true when the laid-out count is odd. With
+                        // This is true when the laid-out count is odd. With
                         // an odd count, the lines fan out from y = 0 as 0, -30, +30, -60. With an
                         // even count, they sit at +15 and -15.
-                        bool isEvenNumber = count % 2 == 1;
+                        bool isOddNumber = count % 2 == 1;
 
-                        if (isEvenNumber)
+                        if (isOddNumber)
                         {
                             for (int i = 0; i < count; ++i)
                             {
@@ -780,10 +780,10 @@ public class BattleBoardManager : MonoBehaviour
 
                 case GLEnum.BattleFormation.Surround:
                     {
-                        bool isEvenNumber = count % 2 == 1;
+                        bool isOddNumber = count % 2 == 1;
                         int rightSideValue = side == Side.Left ? -1 : 1;
 
-                        if (isEvenNumber)
+                        if (isOddNumber)
                         {
 
                             for (int i = 0; i < count; ++i)
@@ -830,10 +830,10 @@ public class BattleBoardManager : MonoBehaviour
 
                 case GLEnum.BattleFormation.Arrow:
                     {
-                        bool isEvenNumber = count % 2 == 1;
+                        bool isOddNumber = count % 2 == 1;
                         int rightSideValue = side == Side.Left ? -1 : 1;
 
-                        if (isEvenNumber)
+                        if (isOddNumber)
                         {
                             for (int i = 0; i < count; ++i)
                             {
@@ -1331,10 +1331,10 @@ public class BattleBoardManager : MonoBehaviour
             }
         }
 
-        // The name is reversed again: this is true for an odd number of shown spares. When it is
+        // This is true for an odd number of shown spares. When it is
         // odd, the first spare sits at x = 125 and the rest alternate outward by 30: 125, 95, 155,
         // 65.
-        bool isEvenNumber = uiList.Count % 2 == 1;
+        bool isOddNumber = uiList.Count % 2 == 1;
 
         for (int i = 0; i < uiList.Count; ++i)
         {
@@ -1343,7 +1343,7 @@ public class BattleBoardManager : MonoBehaviour
             // position, rotation setting
             Vector3 controllerPos = Vector3.zero;
             int controllerRot = -90;
-            if (isEvenNumber)
+            if (isOddNumber)
             {
                 controllerPos.x = 125 + ((i + 1) / 2) * 30 * (((i % 2) == 0 ? 1 : -1));
                 // In the odd branch, the rotation fans from -90 by 10 per step. For i = 0,1,2 it
@@ -1385,7 +1385,7 @@ public class BattleBoardManager : MonoBehaviour
             }
         }
 
-        isEvenNumber = rightUIList.Count % 2 == 1;
+        isOddNumber = rightUIList.Count % 2 == 1;
         for (int i = 0; i < rightUIList.Count; ++i)
         {
             BattleBoardTaticUI uiItem = rightUIList[i];
@@ -1394,7 +1394,7 @@ public class BattleBoardManager : MonoBehaviour
             Vector3 controllerPos = Vector3.zero;
             int controllerRot = 90;
 
-            if (isEvenNumber)
+            if (isOddNumber)
             {
                 // This mirrors the left side around x = -125 with rotation based on +90.
                 controllerPos.x = -125 - ((i + 1) / 2) * 30 * (((i % 2) == 0 ? 1 : -1));

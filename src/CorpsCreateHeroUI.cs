@@ -896,10 +896,10 @@ public class CorpsCreateHeroUI : MonoBehaviour
 // 편성 체크
 		if (m_ContentsUI.m_HeroCorpsData != null)
 		{
-			// Despite its name, true here means the corps is unchanged; it turns false on any
+			// True here means the corps is unchanged; it turns false on any
 			// difference in flag, commander, formation or slot map, and an unchanged edit is
 			// rejected before the server is asked.
-			bool changedCorps = true;
+			bool unchangedCorps = true;
 
 			// 군단기, 포메이션, 지휘관 영웅이 같아야한다.
 			if (m_ContentsUI.CorpsFlagID == m_ContentsUI.m_HeroCorpsData.CorpsFlagID 
@@ -918,28 +918,28 @@ public class CorpsCreateHeroUI : MonoBehaviour
 						long newHeroID = -1;
 						if (newHeroDataDict.TryGetValue(slotID, out newHeroID) == false)
 						{
-							changedCorps = false;
+							unchangedCorps = false;
 							break;
 						}
 
 						if (oldHeroDataDict[slotID] != newHeroID)
 						{
-							changedCorps = false;
+							unchangedCorps = false;
 							break;
 						}
 					}
 				}
 				else
 				{
-					changedCorps = false;
+					unchangedCorps = false;
 				}
 			}
 			else
 			{
-				changedCorps = false;
+				unchangedCorps = false;
 			}
 
-			if (changedCorps)	// 변경사항이 없는 경우
+			if (unchangedCorps)	// 변경사항이 없는 경우
 			{
 				GL.Inst.ShowAlertPopup(alertTitle, GL.Inst.LocalStringMgr.GetMessageString(GLEnum.MessageStringType.HeroCorpsErrorNotChanged));
 				return;

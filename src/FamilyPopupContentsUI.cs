@@ -514,9 +514,9 @@ public class FamilyPopupContentsUI : MonoBehaviour
 
     FamilyListItemUI FLiUI = null;
 
-    // Despite its name, this is the full row step: the background's y scale times its collider
+    // This is the full row step: the background's y scale times its collider
     // height. Row i sits i steps below the template.
-    float FaimilyListItemBGSpriteObjHalfHeight = m_FamilyListItemBGSpriteObj.transform.localScale.y * m_FamilyListItemBGBoxCollider.size.y;
+    float FamilyListItemBGSpriteObjHeight = m_FamilyListItemBGSpriteObj.transform.localScale.y * m_FamilyListItemBGBoxCollider.size.y;
 
     for (int i = 0; i < FamilyListItemCount; i++)
     {
@@ -529,7 +529,7 @@ public class FamilyPopupContentsUI : MonoBehaviour
       NewFamilyListItemUIObj.SetActive(false);
 
       NewPos = m_FamilyListItemUIObj.transform.localPosition;
-      NewPos.y -= (FaimilyListItemBGSpriteObjHalfHeight * i);
+      NewPos.y -= (FamilyListItemBGSpriteObjHeight * i);
       NewFamilyListItemUIObj.transform.localPosition = NewPos;
 
       FLiUI = NewFamilyListItemUIObj.AddComponent<FamilyListItemUI>();
@@ -584,7 +584,7 @@ public class FamilyPopupContentsUI : MonoBehaviour
     FamilyRegItemUI FRUI = null;
 
     // Same row step as the member list, measured from the request row's background.
-    float FaimilyListItemBGSpriteObjHalfHeight = m_FamilyRegListItemBGSpriteObj.transform.localScale.y * m_FamilyRegListItemBGBoxCollider.size.y;
+    float FamilyListItemBGSpriteObjHeight = m_FamilyRegListItemBGSpriteObj.transform.localScale.y * m_FamilyRegListItemBGBoxCollider.size.y;
 
     for (int i = 0; i < FamilyReqListItemCount; i++)
     {
@@ -595,7 +595,7 @@ public class FamilyPopupContentsUI : MonoBehaviour
       NewFamilyReqListItemUIObj.SetActive(false);
 
       NewPos = m_FamilyRegListItemUIObj.transform.localPosition;
-      NewPos.y -= (FaimilyListItemBGSpriteObjHalfHeight * i);
+      NewPos.y -= (FamilyListItemBGSpriteObjHeight * i);
       NewFamilyReqListItemUIObj.transform.localPosition = NewPos;
 
       FRUI = NewFamilyReqListItemUIObj.AddComponent<FamilyRegItemUI>();

@@ -1043,26 +1043,26 @@ public class GuildData
 	}
 
 	/// <summary>
-	/// The parameter is a member user ID, whatever its name says. Removing one member also lowers
+	/// The parameter is a member user ID. Removing one member also lowers
 	/// MyGuild's counters, and the inactive count drops only when that member's light was Red.
 	/// MyGuild must be non-null here.
 	/// </summary>
-	public void RemoveGuildMemberMgrData(long guildID)
+	public void RemoveGuildMemberMgrData(long memberID)
 	{
-		if (m_GuildMemberMgrDataDict.ContainsKey(guildID) == true)
+		if (m_GuildMemberMgrDataDict.ContainsKey(memberID) == true)
 		{
 			MyGuild.MemberCount--;
 
-			if (m_GuildMemberMgrDataDict[guildID].SignalLightType == GLEnum.SignalLightType.Red)
+			if (m_GuildMemberMgrDataDict[memberID].SignalLightType == GLEnum.SignalLightType.Red)
 			{
 				MyGuild.InactiveMemberCount--;
 			}
 
-			m_GuildMemberMgrDataDict.Remove(guildID);
+			m_GuildMemberMgrDataDict.Remove(memberID);
 		}
 		else
 		{
-			GL.Inst.DebugLogWarning("GuildData::RemoveGuildMemberMgrData(" + guildID.ToString() + ") key has already existed!");
+			GL.Inst.DebugLogWarning("GuildData::RemoveGuildMemberMgrData(" + memberID.ToString() + ") key has already existed!");
 		}
 	}
 

@@ -224,11 +224,11 @@ public class RollBookPopupContentsUI : MonoBehaviour
 		bool isLastDailyLogin = (m_LoginEventData.DailyLoginCount == m_LoginEventData.DailyRewardTotalCount);
 		
 		int rewardCount = m_LoginEventData.DailyRewardList.Count;
-		// The row is centered around x = 0. Despite its name, isEvenReward is true when the count
+		// The row is centered around x = 0. isOddReward is true when the count
 		// is odd, and then no half-step shift is added. With 3 rewards, x is -70, 0 and 70. With 2
 		// rewards, x is -35 and 35.
 		int posOffset = rewardCount / 2;
-		bool isEvenReward = (rewardCount % 2) == 1;
+		bool isOddReward = (rewardCount % 2) == 1;
 		
 		GameObject rewardObj = null;
 		PopupCommonRewardItemProfileUI rewardUi = null;
@@ -243,7 +243,7 @@ public class RollBookPopupContentsUI : MonoBehaviour
 			rewardObj = GameObject.Instantiate(m_RewardItemSrcObj) as GameObject;
 			rewardObj.transform.parent = m_DetailRewardUIObj.transform;
 			rewardObj.transform.localScale = Vector3.one;
-			rewardPos.x = rewardSize * (i - posOffset) + (isEvenReward ? 0 : rewardSize / 2);
+			rewardPos.x = rewardSize * (i - posOffset) + (isOddReward ? 0 : rewardSize / 2);
 			rewardPos.y = 0;
 			rewardObj.transform.localPosition = rewardPos;
 			// The clone is kept inactive so that PopupCommonRewardItemProfileUI gets its data

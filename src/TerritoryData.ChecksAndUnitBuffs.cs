@@ -728,7 +728,7 @@ public partial class TerritoryData : IArmCorpsData
 
     /// <summary>
     /// count is the hero's new total for this unit type, not an amount to add. The garrison gets
-    /// whatever is left of the combined pool, which newHeroUnitCount holds despite its name. For
+    /// whatever is left of the combined pool, which newTerritoryUnitCount holds. For
     /// example, garrison 100 and hero 20 with count 50: pool 120, hero +30 to 50, garrison set to
     /// 70. A count above the pool leaves the garrison negative.
     /// </summary>
@@ -737,12 +737,12 @@ public partial class TerritoryData : IArmCorpsData
         TerritoryHeroData heroData = GetHeroData(heroHiredID);
 
         long unitCount = this.GetArmUnitCount(unitType) + heroData.GetArmUnitCount(unitType);
-        long newHeroUnitCount = unitCount - count;
+        long newTerritoryUnitCount = unitCount - count;
 
         // Both adds are written as differences, so they set absolute values through
         // AddArmUnitCount.
         heroData.AddArmUnitCount(unitType, count - heroData.GetArmUnitCount(unitType));
-        this.AddArmUnitCount(unitType, newHeroUnitCount - this.GetArmUnitCount(unitType));
+        this.AddArmUnitCount(unitType, newTerritoryUnitCount - this.GetArmUnitCount(unitType));
 
         if (this.ArmUnitCountUpdatedCallBack != null)
         {

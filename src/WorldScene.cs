@@ -434,15 +434,15 @@ public class WorldScene : FadableScene
         Vector2 Min = new Vector2( draggingBounds.min.x + PAGING_ARROW_GAB, draggingBounds.min.y + PAGING_ARROW_GAB );
         Vector2 Max = new Vector2( draggingBounds.max.x - PAGING_ARROW_GAB, draggingBounds.max.y - PAGING_ARROW_GAB );
 
-        // Despite the names, relatedMax is the viewport's lower-left corner and relatedMin its
+        // relatedMin is the viewport's lower-left corner and relatedMax its
         // upper-right, both in world space.
-        Vector3 relatedMax = new Vector3( arrowRelatedCam.rect.xMin * Screen.width, arrowRelatedCam.rect.yMin * Screen.height, 0.0f );
-        Vector3 relatedMin = new Vector3( arrowRelatedCam.rect.xMax * Screen.width, arrowRelatedCam.rect.yMax * Screen.height, 0.0f );
+        Vector3 relatedMin = new Vector3( arrowRelatedCam.rect.xMin * Screen.width, arrowRelatedCam.rect.yMin * Screen.height, 0.0f );
+        Vector3 relatedMax = new Vector3( arrowRelatedCam.rect.xMax * Screen.width, arrowRelatedCam.rect.yMax * Screen.height, 0.0f );
 
-        relatedMax = arrowRelatedCam.ScreenToWorldPoint( relatedMax );
         relatedMin = arrowRelatedCam.ScreenToWorldPoint( relatedMin );
+        relatedMax = arrowRelatedCam.ScreenToWorldPoint( relatedMax );
 
-        Vector2 constraint = NGUIMath.ConstrainRect( Min, Max, relatedMax, relatedMin);   // 이 함수는 Rect간의 좌표 상대값을 리턴하는 함수. (Rect Panel의 경계선을 넘지 않았으면, zero 리턴)
+        Vector2 constraint = NGUIMath.ConstrainRect( Min, Max, relatedMin, relatedMax);   // 이 함수는 Rect간의 좌표 상대값을 리턴하는 함수. (Rect Panel의 경계선을 넘지 않았으면, zero 리턴)
         
         // An arrow shows only when the view touches that edge and a neighbouring page or world
         // exists. Left stops at page 0, top at address 0, and bottom at RealWorldCount - 1.
