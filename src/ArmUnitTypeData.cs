@@ -18,7 +18,7 @@ public class ArmUnitTypeData
 	public long ArmUnitTransportUnitCount { get { return m_ArmUnitTransportUnitCount; } }
 
 	/// <summary>Adds unitCount to the total of the unit type's section (as LordInfoData does).</summary>
-	public void SetArmUnitData(int unitType, long unitCount)
+	public void AddArmUnitCount(int unitType, long unitCount)
 	{
 		switch (DM.Inst.GetArmUnitData(unitType).SectionType)
 		{

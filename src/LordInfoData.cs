@@ -3,7 +3,7 @@ using System;
 
 /// <summary>
 /// Plain holder for the ruler profile and the home territory summary. Most fields are set from
-/// outside, and the troop totals change only through SetArmUnitData.
+/// outside, and the troop totals change only through AddArmUnitCount.
 /// </summary>
 public class LordInfoData
 {
@@ -225,7 +225,7 @@ public class LordInfoData
     }
 
     /// <summary>
-    /// The troop totals have no setters, so SetArmUnitData is the only way to change them.
+    /// The troop totals have no setters, so AddArmUnitCount is the only way to change them.
     /// </summary>
     public long ArmUnitInfantryCount
     {
@@ -263,11 +263,11 @@ public class LordInfoData
     }
 
     /// <summary>
-    /// Despite the name, this adds unitCount to the stored total for the unit's section and does
+    /// This adds unitCount to the stored total for the unit's section and does
     /// not replace it. Calling it twice with the same data doubles the count, so totals must be
     /// reset or rebuilt before a full reload. A negative unitCount lowers the total.
     /// </summary>
-    public void SetArmUnitData(int unitType, long unitCount)                    // unitCount를 붙이는 방식(기존 보유수에 추가)
+    public void AddArmUnitCount(int unitType, long unitCount)                   // unitCount를 붙이는 방식(기존 보유수에 추가)
     {
         // The unit type is mapped to its section through the unit data table. A section not listed
         // below is ignored, and the count is dropped without an error.

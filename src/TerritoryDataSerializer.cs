@@ -1048,7 +1048,7 @@ public class TerritoryDataSerializer {
             int unitType = JsonUtil.GetIntValue(dict, KEY_TOTALARMUNITTYPE);
             long unitCount = JsonUtil.GetLongValue(dict, KEY_TOTALARMUNITCOUNT);
             territoryData.AddTotalArmUnitDataCount(unitType, unitCount);
-            armUnitData.SetArmUnitData(unitType, unitCount);
+            armUnitData.AddArmUnitCount(unitType, unitCount);
         }
         // This is set even when the list is empty, so an empty list still replaces the previous
         // totals object.

@@ -2606,7 +2606,7 @@ public class UserInfoData
             int unitType = JsonUtil.GetIntValue(armUnitData, "UnitType");
             long unitCount = JsonUtil.GetLongValue(armUnitData, "UnitCount");
 
-            m_ArmUnitTypeData.SetArmUnitData(unitType, unitCount);
+            m_ArmUnitTypeData.AddArmUnitCount(unitType, unitCount);
         }
     }
 
@@ -2653,7 +2653,7 @@ public class UserInfoData
             int unitType = JsonUtil.GetIntValue(armUnitData, "UnitType");
             long unitCount = JsonUtil.GetLongValue(armUnitData, "UnitCount");
 
-            m_LordInfoData.SetArmUnitData(unitType, unitCount);
+            m_LordInfoData.AddArmUnitCount(unitType, unitCount);
         }
 
         foreach (Dictionary<string, object> usingData in itemUsingList)
