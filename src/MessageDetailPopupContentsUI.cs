@@ -235,8 +235,6 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
 
         m_UserMessageData = userMessageData;
         m_MessagePopup.UserMessageData = userMessageData;
-        m_ReplyButtonObj.SetActive(m_UserMessageData.IsUserRecvMessage || m_UserMessageData.IsUserSendedMessage || !string.IsNullOrEmpty(m_UserMessageData.TargetNickName));
-        m_ForwardButtonObj.SetActive(!m_UserMessageData.IsUserSendedMessage && m_UserMessageData.MessageType!= MessageType.RequestSubmit);
 
         m_PageCount = -1;
         m_CurrPage = -1;
@@ -358,10 +356,6 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
         m_ResultInfoUISrcObj.SetActive(false);
         m_ResultUIObj.SetActive(false);
 
-        // Reply is offered for messages between users or when a target nickname exists, matching
-        // the name choice in OnReplyBtnClick.
-        m_ReplyButtonObj.SetActive(m_UserMessageData.IsUserRecvMessage || m_UserMessageData.IsUserSendedMessage || !string.IsNullOrEmpty(m_UserMessageData.TargetNickName));
-        m_ForwardButtonObj.SetActive(!m_UserMessageData.IsUserSendedMessage && m_UserMessageData.MessageType!= MessageType.RequestSubmit);
         // The Delete button's position is captured once, before any layout, and serves as the
         // origin for every later UpdateButtonPos call.
         m_ButtonPos = m_DeleteButtonObj.transform.localPosition;
@@ -387,6 +381,10 @@ public class MessageDetailPopupContentsUI : MonoBehaviour
 
     void SetUIData()
     {
+        // Reply is offered for messages between users or when a target nickname exists, matching
+        // the name choice in OnReplyBtnClick.
+        m_ReplyButtonObj.SetActive(m_UserMessageData.IsUserRecvMessage || m_UserMessageData.IsUserSendedMessage || !string.IsNullOrEmpty(m_UserMessageData.TargetNickName));
+        m_ForwardButtonObj.SetActive(!m_UserMessageData.IsUserSendedMessage && m_UserMessageData.MessageType!= MessageType.RequestSubmit);
         m_SenderTitleLabel.text         = GL.Inst.LocalStringMgr.GetButtonString(m_UserMessageData.IsUserSendedMessage ? ButtonStringType.MsgSendTo : ButtonStringType.MsgSender);
         m_TimeTitleLabel.text           = GL.Inst.LocalStringMgr.GetButtonString(ButtonStringType.MsgTime);
         m_TitleTitleLabel.text          = GL.Inst.LocalStringMgr.GetButtonString(ButtonStringType.MsgTitle);
