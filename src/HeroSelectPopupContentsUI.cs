@@ -58,8 +58,8 @@ public class HeroSelectPopupContentsUI : RecyclerView
     public void UpdateItemUIStates()
     {
         // Refreshes each visible item from the territory's current data by its hired ID, so that
-        // states such as troop counts show the latest values. Items without a hero are only
-        // redrawn.
+        // states such as troop counts show the latest values. Items without a hero, or whose hero
+        // the territory no longer finds, are not redrawn.
         switch(m_HeroSelectPopup.m_HeroSelectionType)
         {
             case (GLEnum.HeroSelectionType.CorpsComdHero):
