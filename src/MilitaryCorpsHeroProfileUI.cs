@@ -218,6 +218,7 @@ public class MilitaryCorpsHeroProfileUI : MonoBehaviour
     public void ResetHeroData(TerritoryHeroData heroData)
     {
         m_HeroUnitData = heroData;
+        ResetActionReqData();
         // Before Start the profile component does not exist yet; it will pick up m_HeroUnitData
         // when Start runs.
         if (m_HeroProfileUI != null)
@@ -225,11 +226,6 @@ public class MilitaryCorpsHeroProfileUI : MonoBehaviour
             m_HeroProfileUI.m_HeroUnitData = m_HeroUnitData;
             m_HeroProfileUI.m_HeroLevel = m_HeroUnitData.Level;
             m_HeroProfileUI.UpdateUIData();
-        }
-
-        ResetActionReqData();
-        if (m_HeroProfileUI != null)
-        {
             SetUIData();
         }
     }
