@@ -31,8 +31,7 @@ public class MilitaryArmUnitItemUI : MonoBehaviour
 	{
 		if (this.m_ArmUnitData != null)
 		{
-			var tempCount = (this.m_TempArmCorpsData == null) ? 0 : this.m_TempArmCorpsData.GetArmUnitCount(this.m_ArmUnitData.UnitType);
-			this.m_ArmUnitProfileUI.m_AdditionalCount = (this.m_ArmCorpsData is TerritoryData) ? -tempCount : tempCount;
+			this.m_ArmUnitProfileUI.m_AdditionalCount = GetAdditionalCount();
 			this.m_ArmUnitProfileUI.UpdateUIData();
 		}
 	}
@@ -72,30 +71,7 @@ public class MilitaryArmUnitItemUI : MonoBehaviour
 		this.m_ArmUnitProfileUI.m_ArmUnitData							= this.m_ArmUnitData;
 		this.m_ArmUnitProfileUI.m_ArmCorpsData							= this.m_ArmCorpsData;
 
-		// For a territory the temporary corps count is shown as a negative difference; for other
-		// corps it is added. Without unit or temporary data the difference is 0.
-		if (this.m_ArmCorpsData is TerritoryData)
-		{
-			if (this.m_ArmUnitData == null || this.m_TempArmCorpsData == null)
-			{
-				this.m_ArmUnitProfileUI.m_AdditionalCount				= 0;
-			}
-			else
-			{
-				this.m_ArmUnitProfileUI.m_AdditionalCount				= -this.m_TempArmCorpsData.GetArmUnitCount(this.m_ArmUnitData.UnitType);
-			}
-		}
-		else
-		{
-			if (this.m_ArmUnitData == null || this.m_TempArmCorpsData == null)
-			{
-				this.m_ArmUnitProfileUI.m_AdditionalCount				= 0;
-			}
-			else
-			{
-				this.m_ArmUnitProfileUI.m_AdditionalCount				= this.m_TempArmCorpsData.GetArmUnitCount(this.m_ArmUnitData.UnitType);
-			}
-		}
+		this.m_ArmUnitProfileUI.m_AdditionalCount					= GetAdditionalCount();
 
 		// Without a caller callback, clicking the profile opens its own profile popup.
 		if (this.m_ArmUnitProfileClickCallBack == null)
@@ -107,6 +83,22 @@ public class MilitaryArmUnitItemUI : MonoBehaviour
 			this.m_ArmUnitProfileUI.m_ProfileClickCallBack				= this.m_ArmUnitProfileClickCallBack;
 		}
 		this.m_ArmUnitProfileUIObj.SetActive(true);
+	}
+	#endregion
+
+	#region GetAdditionalCount()
+	/// <summary>
+	/// For a territory the temporary corps count is shown as a negative difference; for other
+	/// corps it is added. Without unit or temporary data the difference is 0.
+	/// </summary>
+	private long GetAdditionalCount()
+	{
+		if (this.m_ArmUnitData == null || this.m_TempArmCorpsData == null)
+		{
+			return 0;
+		}
+		long tempCount = this.m_TempArmCorpsData.GetArmUnitCount(this.m_ArmUnitData.UnitType);
+		return (this.m_ArmCorpsData is TerritoryData) ? -tempCount : tempCount;
 	}
 	#endregion
 
