@@ -34,18 +34,17 @@ public partial class TerritoryData : IArmCorpsData
         // ((0 + 10) X (1 + 0.2)) = 12
         fIncreasingValue = (fIncreasingValue + fMakeIron) * (1.0f + fIncreaseIron);
 
-        fMakeIron = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResIronPerHour, true) : 0;
+        fMakeIron = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.MakeResIronPerHour, heroData);
         fMakeIron += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         fMakeIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResIronPerHour);
         fMakeIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
 
-        fIncreaseIron = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResIron, true) : 0;
+        fIncreaseIron = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingResIron, heroData);
         fIncreaseIron += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         fIncreaseIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResIron);
         fIncreaseIron += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
 
-        // The equip lookups above and the domestic rate below are skipped when no hero is
-        // assigned.
+        // Without a hero the equip lookups above give 0 and the domestic rate below is skipped.
         if (heroData != null)
         {
             fIncreaseIron += heroData.DomesticIncRate;
@@ -107,11 +106,11 @@ public partial class TerritoryData : IArmCorpsData
         // ((0 + 10) X (1 + 0.2)) = 12
         fIncreasingValue = (fIncreasingValue + fTradeGoods) * (1.0f + fIncreasingTradeGoods);
 
-        fTradeGoods = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, true) : 0;
+        fTradeGoods = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, heroData);
         fTradeGoods += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeTradeGoodsPerDay, heroData);
         fTradeGoods += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeTradeGoodsPerDay);
 
-        fIncreasingTradeGoods = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingTradeGoods, true) : 0;
+        fIncreasingTradeGoods = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingTradeGoods, heroData);
         fIncreasingTradeGoods += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingTradeGoods, heroData);
         fIncreasingTradeGoods += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingTradeGoods);
 
@@ -181,7 +180,7 @@ public partial class TerritoryData : IArmCorpsData
         // others. Building/tech 0.2 and hero 0.3 give 0.8 × 0.7 = 0.56, not 0.5.
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue =  heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingDrillTime, true) : 0;
+        fDecreasingValue =  GetLordItemBuffEffectValue(GLEnum.BuffEffectType.ReducingDrillTime, heroData);
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingDrillTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingDrillTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -213,7 +212,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueBuildingTech(GLEnum.BuffEffectType.ReducingBuildingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingBuildingTime, true) : 0;
+        fDecreasingValue = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.ReducingBuildingTime, heroData);
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingBuildingTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingBuildingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -239,7 +238,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueAllBuildingTech(GLEnum.BuffEffectType.ReducingResearchTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingResearchTime, true) : 0;
+        fDecreasingValue = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.ReducingResearchTime, heroData);
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingResearchTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingResearchTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -271,7 +270,7 @@ public partial class TerritoryData : IArmCorpsData
         // 20% from heroes turn 1000 into 1000 × 1.1 × 1.2 = 1320.
         fIncreasingValue *= (1.0f + fIncreasingPriceVal);
 
-        fIncreasingPriceVal = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingDrillPrice, true) : 0;
+        fIncreasingPriceVal = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingDrillPrice, heroData);
         fIncreasingPriceVal += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingDrillPrice, heroData);
         fIncreasingPriceVal += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingDrillPrice);
         fIncreasingValue *= (1.0f + fIncreasingPriceVal);
@@ -301,7 +300,7 @@ public partial class TerritoryData : IArmCorpsData
         double fDecreasingValue = GetBuffEffectValueBuildingTech(GLEnum.BuffEffectType.ReducingTradingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
 
-        fDecreasingValue = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ReducingTradingTime, true) : 0;
+        fDecreasingValue = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.ReducingTradingTime, heroData);
         fDecreasingValue += GetBuffEffectValueLord(GLEnum.BuffEffectType.ReducingTradingTime, heroData);
         fDecreasingValue += this.GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.ReducingTradingTime);
         fDecreasingTime *= (1.0f - fDecreasingValue);
@@ -933,7 +932,7 @@ public partial class TerritoryData : IArmCorpsData
 
             TerritoryHeroData heroData = GetLordHero();
 
-            double fEquipEffectCount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.TempleHeroMaxCount, true) : 0;
+            double fEquipEffectCount = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.TempleHeroMaxCount, heroData);
             fEquipEffectCount += GetBuffEffectValueLord(GLEnum.BuffEffectType.TempleHeroMaxCount, heroData);
             fTmpHeroCount += fEquipEffectCount;
 

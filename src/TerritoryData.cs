@@ -544,7 +544,7 @@ public partial class TerritoryData : IArmCorpsData
             TerritoryHeroData heroData = GetLordHero();
             tempStorage = GetBuffEffectValueLord(GLEnum.BuffEffectType.ResSecretStorageCount, heroData);
             tempStorage += GetBuffEffectValueLord(GLEnum.BuffEffectType.TradeSecretStorageCount, heroData);
-            tempRate = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.ResSecretRate, true) : 0;
+            tempRate = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.ResSecretRate, heroData);
             secretStorage += tempStorage + (m_ResStorageCount * tempRate);
 
             return (long)System.Math.Floor(secretStorage);
@@ -774,11 +774,11 @@ public partial class TerritoryData : IArmCorpsData
         gold = (gold + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResGoldPerHour, true) : 0;
+        plusAmount = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.MakeResGoldPerHour, heroData);
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);        
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResGoldPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResGold, true) : 0;
+        plusRate  = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingResGold, heroData);
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResGold);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
@@ -844,11 +844,11 @@ public partial class TerritoryData : IArmCorpsData
         food = (food + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResFoodPerHour, true) : 0;
+        plusAmount = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.MakeResFoodPerHour, heroData);
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResFoodPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResFood, true) : 0;
+        plusRate  = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingResFood, heroData);
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResFood);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
@@ -909,11 +909,11 @@ public partial class TerritoryData : IArmCorpsData
         wood = (wood + plusAmount) * (1.0 + plusRate);
 
         // 영주 버프
-        plusAmount = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.MakeResWoodPerHour, true) : 0;
+        plusAmount = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.MakeResWoodPerHour, heroData);
         plusAmount += GetBuffEffectValueLord(GLEnum.BuffEffectType.MakeResAllPerHour, heroData);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResWoodPerHour);
         plusAmount += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.MakeResAllPerHour);
-        plusRate  = heroData != null ? heroData.GetEquipEffectValue(GLEnum.BuffEffectType.IncreasingResWood, true) : 0;
+        plusRate  = GetLordItemBuffEffectValue(GLEnum.BuffEffectType.IncreasingResWood, heroData);
         plusRate  += GetBuffEffectValueLord(GLEnum.BuffEffectType.IncreasingResAll, heroData);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResWood);
         plusRate  += GetBuffEffectValueDeployedHero(GLEnum.BuffEffectType.IncreasingResAll);
