@@ -43,8 +43,6 @@ public class CommonGoogleADManager : MonoBehaviour, IGoogleADManager
 		MobileAds.Initialize("YOUR_ADMOB_APP_ID");
 
 		m_BannerViewBottom = new BannerView("YOUR_ADMOB_BANNER_UNIT_ID", AdSize.Banner, AdPosition.Bottom);
-		m_InterstitialAd = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
-		m_InterstitialAd.OnAdClosed += new EventHandler<EventArgs>(HandleInterstitialClosed);
 
 		m_RewardBasedVideoAd = RewardBasedVideoAd.Instance;
 		m_RewardBasedVideoAd.OnAdRewarded += new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
@@ -66,7 +64,7 @@ public class CommonGoogleADManager : MonoBehaviour, IGoogleADManager
 		}
 
 		m_BannerViewBottom.LoadAd(m_AdRequest);
-		m_InterstitialAd.LoadAd(m_AdRequest);
+		RequestInterstitial();
 
 		RequestRewardBasedVideo();
 	}
@@ -75,6 +73,11 @@ public class CommonGoogleADManager : MonoBehaviour, IGoogleADManager
 	{
 		// An interstitial is used once, so a new one is created and loaded for the next call.
 		m_InterstitialAd.Destroy();
+		RequestInterstitial();
+	}
+
+	void RequestInterstitial()
+	{
 		m_InterstitialAd = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 		m_InterstitialAd.OnAdClosed += new EventHandler<EventArgs>(HandleInterstitialClosed);
 		m_InterstitialAd.LoadAd(m_AdRequest);
