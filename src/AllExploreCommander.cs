@@ -19,7 +19,7 @@ public class AllExploreCommander
 	/// </summary>
 	public long LoadAllExPloreCommander(long territoryID)
 	{
-		long heroHiredID = -1L;
+		long heroHiredID;
 		if (!m_CommanderDict.TryGetValue(territoryID, out heroHiredID))
 		{
 			heroHiredID = -1L;
