@@ -7,9 +7,8 @@ namespace Game.Tests
 	/// <summary>
 	/// The guild quests of the master of North: the list of the quests the guild has ordered, and a quest changed.
 	/// </summary>
-	public class GuildQuestTests : PopupTests, IClassFixture<GuildMasterGame>
+	public class GuildQuestTests : GuildPopupTests, IClassFixture<GuildMasterGame>
 	{
-		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string QUESTS = "GameMain/GameUIRoot/GuildQuestListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/QuestUI/ItemPanel/Table/";
 
 		public GuildQuestTests(GuildMasterGame master) : base(master.Game)
@@ -19,9 +18,7 @@ namespace Game.Tests
 		[Fact]
 		public void GuildQuestsListTheOrderedQuestsAndChangeOne()
 		{
-			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
-			Open(Tab("GuildListPopup", "Btn02"), "GuildListPopup", "GuildMenuOpen");
-			Open(LIST + "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Move", "GuildQuestListPopup", @"TitleLabel \[UILabel ""Guild Treasury"".*TitleLabel \[UILabel ""Gather gold for the guild""]\s+OrdererLabel \[UILabel ""Guest"".*TitleLabel \[UILabel ""Timber for the Hall"".*TitleLabel \[UILabel ""Gather wood""]\s+OrdererLabel \[UILabel ""Guest""");
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]", "GuildQuestListPopup", @"TitleLabel \[UILabel ""Guild Treasury"".*TitleLabel \[UILabel ""Gather gold for the guild""]\s+OrdererLabel \[UILabel ""Guest"".*TitleLabel \[UILabel ""Timber for the Hall"".*TitleLabel \[UILabel ""Gather wood""]\s+OrdererLabel \[UILabel ""Guest""");
 			Assert.Contains("2280", m_Game.Requests);
 
 			// The guild pays 10 of its 40 diamonds for a new mission of the treasury quest, which is offered again.
@@ -45,7 +42,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class PoorGuildQuestTests : PopupTests, IClassFixture<PoorGuildMasterGame>
+	public class PoorGuildQuestTests : GuildPopupTests, IClassFixture<PoorGuildMasterGame>
 	{
 		public PoorGuildQuestTests(PoorGuildMasterGame master) : base(master.Game)
 		{
@@ -54,9 +51,7 @@ namespace Game.Tests
 		[Fact]
 		public void QuestChangeIsRefusedWhenTheGuildLacksDiamonds()
 		{
-			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
-			Open(Tab("GuildListPopup", "Btn02"), "GuildListPopup", "GuildMenuOpen");
-			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/Move", "GuildQuestListPopup", "Guild Treasury");
+			OpenRow("Btn02", "GuildStatusUI/ItemPanel/StatusItemUI(Clone)[1]", "GuildQuestListPopup", "Guild Treasury");
 			m_Game.Click("GameMain/GameUIRoot/GuildQuestListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/QuestUI/ItemPanel/Table/QuestMainItemUI(Clone)[1]/Anchor_R/Offset/ButtonUI/ChangeBtn");
 			m_Game.WaitForScreen("MsgLabel [UILabel \"GuildBuildingErrorLackGuildDiamond\"]");
 

@@ -216,7 +216,7 @@ namespace Game.Tests
 	/// <summary>
 	/// A shrine start where the guild may run none: the most it can buy is nothing.
 	/// </summary>
-	public class ShrinelessGuildMasterTests : PopupTests, IClassFixture<ShrinelessGuildMasterGame>
+	public class ShrinelessGuildMasterTests : GuildPopupTests, IClassFixture<ShrinelessGuildMasterGame>
 	{
 		public ShrinelessGuildMasterTests(ShrinelessGuildMasterGame master) : base(master.Game)
 		{
@@ -227,10 +227,7 @@ namespace Game.Tests
 		{
 			const string ACTIVE = "GameMain/GameUIRoot/GuildShrineActivePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/";
 
-			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
-			Open(Tab("GuildListPopup", "Btn03"), "GuildListPopup", "GuildMenuOpen");
-			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildMngUI/ItemPanel/MngItemUI(Clone)[6]/Anchor_R/Offset/ButtonUI/Move", "GuildBuildingMngPopup", "GuildResourceState");
-			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
+			OpenBuildingTab("Btn03", @"ShrineItemUI\(Clone\).*Active\s+LabelOffset\s+BtnLabel");
 			Open("GameMain/GameUIRoot/GuildBuildingMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/BuildingTab/ItemPanel/ShrineItemUI(Clone)/Anchor_R/Offset/ButtonUI/Active", "GuildShrineActivePopup", "BuyOK");
 			m_Game.Click(ACTIVE + "InputUI/CountMaxBtn");
 			m_Game.Click(ACTIVE + "ButtonUI/BuyOK");
@@ -241,7 +238,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class ShrineWithoutLevelOneTests : PopupTests, IClassFixture<ShrineWithoutLevelOneGame>
+	public class ShrineWithoutLevelOneTests : GuildPopupTests, IClassFixture<ShrineWithoutLevelOneGame>
 	{
 		public ShrineWithoutLevelOneTests(ShrineWithoutLevelOneGame master) : base(master.Game)
 		{
@@ -250,22 +247,43 @@ namespace Game.Tests
 		[Fact]
 		public void ShrineWithoutLevelOneDataIsListed()
 		{
-			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
-			Open(Tab("GuildListPopup", "Btn03"), "GuildListPopup", "GuildMenuOpen");
-			Open("GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/GuildMngUI/ItemPanel/MngItemUI(Clone)[6]/Anchor_R/Offset/ButtonUI/Move", "GuildBuildingMngPopup", "GuildResourceState");
-			Open(Tab("GuildBuildingMngPopup", "Btn03"), "GuildBuildingMngPopup", @"ShrineItemUI\(Clone\).*Lack\s+LabelOffset\s+BtnLabel");
+			OpenBuildingTab("Btn03", @"ShrineItemUI\(Clone\).*Lack\s+LabelOffset\s+BtnLabel");
 
 			Assert.Null(Engine.LastException);
 			Close("GuildBuildingMngPopup");
 		}
 	}
 
+	/// <summary>The guild popup's ways to the screens behind its rows, which the guild master's tests share.</summary>
+	public abstract class GuildPopupTests : PopupTests
+	{
+		protected const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
+
+		protected GuildPopupTests(GameHost game) : base(game)
+		{
+		}
+
+		/// <summary>Opens the guild popup on its tab (Btn02 status, Btn03 management) and clicks the row's button.</summary>
+		protected void OpenRow(string tab, string row, string popupName, string pattern)
+		{
+			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
+			Open(Tab("GuildListPopup", tab), "GuildListPopup", "GuildMenuOpen");
+			Open(LIST + row + "/Anchor_R/Offset/ButtonUI/Move", popupName, pattern);
+		}
+
+		/// <summary>Opens the guild buildings from the management tab, on the tab given.</summary>
+		protected void OpenBuildingTab(string tab, string pattern)
+		{
+			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
+			Open(Tab("GuildBuildingMngPopup", tab), "GuildBuildingMngPopup", pattern);
+		}
+	}
+
 	/// <summary>
 	/// The guild jobs of its master: the guild's info, members, donations, management, buildings, diplomacy and quests.
 	/// </summary>
-	public class GuildMasterTests : PopupTests, IClassFixture<GuildMasterGame>
+	public class GuildMasterTests : GuildPopupTests, IClassFixture<GuildMasterGame>
 	{
-		private const string LIST = "GameMain/GameUIRoot/GuildListPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/";
 		private const string INFO = LIST + "GuildInfoUI/CommonGuildInfoUI/";
 		private const string OK = "GameMain/GameUIRoot/AlertPopup(Clone)/PopupPanel/ContentsUI/OKBtn";
 		private const string MANAGER = "GameMain/GameUIRoot/GuildManagerPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/";
@@ -312,14 +330,6 @@ namespace Game.Tests
 			Assert.Null(Engine.LastException);
 			m_Game.Click("GameMain/GameUIRoot/GuildDonatePopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/PopupUI/CloseBtn");
 			Close("GuildListPopup");
-		}
-
-		/// <summary>Opens the guild popup on its tab (Btn02 status, Btn03 management) and clicks the row's button.</summary>
-		private void OpenRow(string tab, string row, string popupName, string pattern)
-		{
-			Open(BUTTONS + "Guild", "GuildListPopup", "GuildInfoTitle");
-			Open(Tab("GuildListPopup", tab), "GuildListPopup", "GuildMenuOpen");
-			Open(LIST + row + "/Anchor_R/Offset/ButtonUI/Move", popupName, pattern);
 		}
 
 		/// <summary>Clicks the path (none: waits only) and answers OK to the alert whose message starts with the text.</summary>
@@ -588,13 +598,6 @@ namespace Game.Tests
 
 			Assert.Single(m_Game.Requests, id => id == "2234");
 			Assert.Null(Engine.LastException);
-		}
-
-		/// <summary>Opens the guild buildings from the management tab, on the tab given.</summary>
-		private void OpenBuildingTab(string tab, string pattern)
-		{
-			OpenRow("Btn03", "GuildMngUI/ItemPanel/MngItemUI(Clone)[6]", "GuildBuildingMngPopup", @"TitleLabel \[UILabel ""GuildResourceState""]");
-			Open(Tab("GuildBuildingMngPopup", tab), "GuildBuildingMngPopup", pattern);
 		}
 
 		[Fact]
