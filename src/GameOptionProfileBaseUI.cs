@@ -311,7 +311,7 @@ public abstract class GameOptionProfileBaseUI : MonoBehaviour, IGameOptionProfil
         GL.Inst.ShowLoadingPopup();
         // A loading popup is shown first and hidden only in LoadServerConfigCallBack, so the
         // callback must always run to release it.
-        GL.Inst.HttpNetMgr.LoadServerConfig("http://config.game.example/config/Game_Config.cfg", LoadServerConfigCallBack);
+        GL.Inst.HttpNetMgr.LoadServerConfig("https://config.game.example/config/Game_Config.cfg", LoadServerConfigCallBack);
     }
 
     void OnThanksBtnClick()

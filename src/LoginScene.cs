@@ -421,14 +421,14 @@ public class LoginScene : FadableScene
         ShowProgressUI(GLEnum.MessageStringType.LoadingServerInfoMessage, 2);
         FirebaseGameLoadLog("LoadServerConfig");
 
-        GL.Inst.HttpNetMgr.LoadServerConfig("http://config.example/Godwars/config/Godwars_Config.cfg", LoadServerConfigCallBack);
+        GL.Inst.HttpNetMgr.LoadServerConfig("https://config.example/Godwars/config/Godwars_Config.cfg", LoadServerConfigCallBack);
     }
 
     private void LoadServerConfig(bool isOK)
     {
         FirebaseGameLoadLog("LoadServerConfig");
 
-        GL.Inst.HttpNetMgr.LoadServerConfig(++m_ServerErrorCount % 2 == 0 ? "http://config.example/Godwars/config/Godwars_Config.cfg" : "http://203.0.113.10/Godwars/config/Godwars_Config.cfg", LoadServerConfigCallBack);
+        GL.Inst.HttpNetMgr.LoadServerConfig(++m_ServerErrorCount % 2 == 0 ? "https://config.example/Godwars/config/Godwars_Config.cfg" : "https://203.0.113.10/Godwars/config/Godwars_Config.cfg", LoadServerConfigCallBack);
     }
 
     private void LoadServerConfigCallBack(CommonCBData cbData)
