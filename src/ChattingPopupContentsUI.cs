@@ -999,12 +999,14 @@ public class ChattingPopupContentsUI : MonoBehaviour
                 Object.Destroy(itemUI.gameObject);
             }
             m_ItemUIList.Clear();
+            m_LastMsgID = -1;
+            m_DateSpliteCount = 0;
+            m_BeforeDateTime = new System.DateTime();
 
-            // The list is rebuilt at once only for the visible panel. A hidden panel keeps its
-            // last ID and is filled the next time SetMessageListItem runs.
+            // The list is rebuilt at once only for the visible panel. A hidden panel is filled
+            // from its first message the next time SetMessageListItem runs.
             if (m_PanelObj.activeSelf)
             {
-                m_LastMsgID = -1;
                 SetMessageListItem();
             }
         }
