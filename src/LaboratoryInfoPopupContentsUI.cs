@@ -368,7 +368,7 @@ public class LaboratoryInfoPopupContentsUI : RecyclerView
       // Skips techs that are not visible or are hidden here, unless research on them exists and
       // has moved past NotStarted.
       if ((isViewTech == false || isHideTech == true) &&
-          (techResearchData == null || techResearchData.ResearchStatus != GLEnum.BuildingStatus.None))   // 현재영지에서 조건이 맞지 않는 연구목록 삭제 (완료된 연구목록은 삭제하지 않음)
+          (techResearchData == null || techResearchData.ResearchStatus == GLEnum.BuildingStatus.None))   // 현재영지에서 조건이 맞지 않는 연구목록 삭제 (완료된 연구목록은 삭제하지 않음)
       {
         continue;
       }
