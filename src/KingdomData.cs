@@ -1214,8 +1214,6 @@ public class KingdomData
 				return 1;
 			}
 
-			// When ProgressData is equal or lower, the next rule returns 1 from both sides of the
-			// pair.
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
@@ -1228,7 +1226,8 @@ public class KingdomData
 			if (RecvTradeStatus == GLEnum.BuildingStatus.None &&
 				SendTradeStatus == GLEnum.BuildingStatus.Building &&
 				other.RecvTradeStatus == GLEnum.BuildingStatus.None &&
-				other.SendTradeStatus == GLEnum.BuildingStatus.Building)
+				other.SendTradeStatus == GLEnum.BuildingStatus.Building &&
+				ProgressData < other.ProgressData)
 			{
 				return 1;
 			}
