@@ -61,15 +61,12 @@ public class TrainingHeroInfoUI : MonoBehaviour
 
     public TrainingHeroInfoUI()
     {
-        // This runs in the constructor, which Unity may call before scene load and off the main
-        // thread. The territory is captured once, so later territory changes are not picked up by
-        // this component.
-        m_TerritoryData = DM.Inst.UserInfoData.CurrTerritoryData;
         m_InitComplete = false;
     }
 
     void Start()
     {
+        m_TerritoryData = DM.Inst.UserInfoData.CurrTerritoryData;
         FindObjects();
         InitScript();
         SetUIData();
