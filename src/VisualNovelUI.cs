@@ -1175,7 +1175,7 @@ public class VisualNovelUI : MonoBehaviour
 			mapEffectData = mapEffectList[i];
 
 			// Positions that go past the end of the coordinate table are skipped, not indexed. The
-			// table has 61 rows, so valid positions are 0 to 60.
+			// table has 60 rows, so valid positions are 0 to 59.
 			if (mapEffectData.EffectPosition < posCount)
 			{
 				sphereSpriteObj = GameObject.Instantiate(m_MapSphereSpriteSrcObj);
