@@ -41,8 +41,8 @@ namespace Project.Network.Http
             }
             else
             {
-                // On any failure the local diplomacy state is reset rather than kept, which avoids
-                // stale entries.
+                // On any failure only the reset callback is raised; the diplomacy data held here
+                // stays as it was.
                 DM.Inst.GuildData.MyGuildDiplomacyReset();
             }
             this.m_CallBack.Invoke(cb_data);

@@ -35,8 +35,8 @@ namespace Project.Network.Http
             cb_data.ResCode = dataDict.GetIntValue(RESCODE_KEYSTRING);
             cb_data.RequestResCode = dataDict.GetIntValue("RequestResCode");
 
-            // On success the pending relation is recorded locally; on failure the local diplomacy
-            // state is reset, mirroring GuildDiplomacyDelete.
+            // On success the pending relation is recorded locally; on failure only the reset
+            // callback is raised, as in GuildDiplomacyDelete, and the held diplomacy data stays.
             if(cb_data.RequestResCode == 0)
             {
                 DM.Inst.GuildData.MyGuildDiplomacyUpdate(m_Type, m_GuildID);
