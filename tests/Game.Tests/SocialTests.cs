@@ -195,6 +195,27 @@ namespace Game.Tests
 
 			Assert.Contains("2520", m_Game.Requests.Skip(before));
 		}
+
+		[Fact]
+		public void ChatBlockKeepsTheOtherChannelsLines()
+		{
+			const string ITEMS = ROOT + "ChattingPopup(Clone)/PopupPanel/ContentsUI/Anchor_TL/Offset/ItemPanel(Clone)/";
+
+			Open(CHAT, "ChattingPopup", "MessageLabel");
+			Open(Tab("ChattingPopup", "Btn01"), "ChattingPopup", "Welcome to Greenvale");
+			Open(Tab("ChattingPopup", "Btn00"), "ChattingPopup", "I have iron to spare");
+			// Blocking Corin on the common tab refills every channel's panel (ChattingPopupContentsUI.UpdateBlackListUser).
+			Open(ITEMS + "ChattingItemUI(Clone)[4]/BGSprite", "ChattingUserMngPopup", @"NameLabel \[UILabel ""Corin""]");
+			m_Game.Click(ROOT + "ChattingUserMngPopup(Clone)/PopupPanel/ContentsUI/Anchor_MM/Offset/Anchor_M/ManageUI/ButtonUI/BlockUI");
+			WaitFor("ChattingPopup", @"^(?!.*iron to spare).*Grain for iron");
+			m_Game.Player.Execute("key Escape");
+			m_Game.Player.Wait(0.3f);
+			Assert.DoesNotContain("ChattingUserMngPopup(Clone)", m_Game.Screen());
+
+			// The kingdom tab, hidden during the block, shows its earlier line again.
+			Open(Tab("ChattingPopup", "Btn01"), "ChattingPopup", @"\[ Neighbour ] ChatMessageKingdomFormat \[FFFFFF]Welcome to Greenvale.\[-]");
+			Close("ChattingPopup");
+		}
 			/// <summary>Opens the mailbox and the second message's detail.</summary>
 		private void OpenSecondMessage()
 		{
