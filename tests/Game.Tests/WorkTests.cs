@@ -210,6 +210,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LaboratoryKeepsAHiddenTechOnlyWhileItHasResearch()
+		{
+			// Both basic techs are out of view here (Farming Methods is at level 0): Agriculture's research
+			// has completed, Commerce's has status None.
+			using GameHost game = StartGame(data =>
+			{
+				GameHost.EditReply(data, "1104", reply =>
+				{
+					foreach (JsonNode tech in reply["TechDataList"].AsArray())
+					{
+						if ((int)tech["TechCategory"] == 1)
+						{
+							tech["ViewTechList"] = JsonNode.Parse(@"[{""TechType"": 3001, ""TechLevel"": 1}]");
+						}
+					}
+				});
+				GameHost.EditReply(data, "1201", reply => reply["TechResearchList"] = JsonNode.Parse(
+					@"[{""TechType"": 2001, ""ResearchStatus"": 1, ""ResearchStartTime"": ""2025-01-01 09:00:00"", ""ResearchReqTime"": 120},
+					   {""TechType"": 2002, ""ResearchStatus"": -1, ""ResearchStartTime"": ""2025-01-01 09:00:00"", ""ResearchReqTime"": 0}]"));
+			});
+			Popups popups = new Popups(game);
+			game.Click(LANDS + "Land05");
+			string popup = popups.Open(MAIN + "Anchor_MM/BuildingMenuUI/MenuUI/InfoBtn", "LaboratoryInfoPopup", @"NameLabel \[UILabel ""(Agriculture|Commerce)""]");
+
+			Assert.Contains("NameLabel [UILabel \"Agriculture\"]", popup);
+			Assert.DoesNotContain("NameLabel [UILabel \"Commerce\"]", popup);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
 		public void VillageReportShowsItsCounts()
 		{
 			using GameHost game = StartGame(data => GameHost.EditReply(data, "1284", reply =>
