@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -333,32 +332,6 @@ namespace Game.Tests
 			// The camera stands nearer to Kin's land (15) than to the user's own (12), where it would stand otherwise.
 			UnityEngine.Vector3 camera = UnityEngine.Engine.Find("KingdomRoot(Clone)/KingdomCamera").transform.position;
 			Assert.True(Distance(camera, "Land15") < Distance(camera, "Land12"));
-			Assert.Null(UnityEngine.Engine.LastException);
-		}
-	}
-
-	/// <summary>
-	/// The diplomacy popup's trade tab on a game of its own, whose neighbours' trades differ from the shared data.
-	/// </summary>
-	public class TradeOrderTests
-	{
-		[Fact]
-		public void NeighboursSendingWithEqualProgressAreListedByPreference()
-		{
-			// Both neighbours get a trade sent long ago (progress 1 each); Brookfield, listed first, is now the preferred one.
-			using GameHost game = OwnGameTests.StartGame(data => GameHost.EditReply(data, "1280", reply =>
-			{
-				reply["NeighborList"][0]["PreferPoint"] = 30;
-				JsonNode trade = reply["TradeList"][0].DeepClone();
-				trade["TradeID"] = 702;
-				trade["RTerritoryID"] = 5002;
-				reply["TradeList"].AsArray().Add(trade);
-			}));
-			OwnGameTests.Popups popups = new OwnGameTests.Popups(game);
-			string popup = popups.Open(OwnGameTests.Popups.MAIN_PATH + "Anchor_TR/MainButtonUI/ButtonPanel/Trade", "DiplomacyPopup", @"BtnLabel \[UILabel ""TradeQuickSale"".*BtnLabel \[UILabel ""TradeQuickSale""");
-
-			// Brookfield's row (PreferPoint 30) comes before Millbrook's (20).
-			Assert.Matches(@"(?s)TextLabel \[UILabel ""Brookfield .*TextLabel \[UILabel ""Millbrook ", popup);
 			Assert.Null(UnityEngine.Engine.LastException);
 		}
 	}

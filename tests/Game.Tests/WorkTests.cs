@@ -335,6 +335,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NeighboursSendingWithEqualProgressAreListedByPreference()
+		{
+			// Both neighbours get a trade sent long ago (progress 1 each); Brookfield, listed first, is now the preferred one.
+			using GameHost game = StartGame(data => GameHost.EditReply(data, "1280", reply =>
+			{
+				reply["NeighborList"][0]["PreferPoint"] = 30;
+				JsonNode trade = reply["TradeList"][0].DeepClone();
+				trade["TradeID"] = 702;
+				trade["RTerritoryID"] = 5002;
+				reply["TradeList"].AsArray().Add(trade);
+			}));
+			Popups popups = new Popups(game);
+			string popup = popups.Open(MAIN + "Anchor_TR/MainButtonUI/ButtonPanel/Trade", "DiplomacyPopup", @"BtnLabel \[UILabel ""TradeQuickSale"".*BtnLabel \[UILabel ""TradeQuickSale""");
+
+			// Brookfield's row (PreferPoint 30) comes before Millbrook's (20).
+			Assert.Matches(@"(?s)TextLabel \[UILabel ""Brookfield .*TextLabel \[UILabel ""Millbrook ", popup);
+			Assert.Null(UnityEngine.Engine.LastException);
+		}
+
+		[Fact]
 		public void WarehouseShowsTheProtectedAmounts()
 		{
 			// The warehouse's first level protects 1,000 of each resource.
